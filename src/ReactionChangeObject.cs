@@ -1,0 +1,64 @@
+using BelneLia.Aped.Common;
+
+namespace BelneLia.APED.Controls
+{
+	/// <summary>
+	/// Summary description for ReactionChangeObject.
+	/// </summary>
+	public class ReactionChangeObject : IReactionChange
+	{
+		// Passes an old and new IReaction to the BSF on the exit event
+		// of a reaction edit button.
+		private IReaction oldReactn;
+		private IReaction newReactn;
+		private bool isnewReaction;
+
+		public ReactionChangeObject(IReaction oldRxn, IReaction newRxn, bool isnewRxn)
+		{
+			oldReactn = oldRxn;
+			newReactn = newRxn;
+			isnewReaction = isnewRxn;
+		}
+
+		#region IReactionChange members
+		public BelneLia.Aped.Common.IReaction OldReactionObject
+		{
+			get 
+			{
+				return this.oldReactn;
+			}
+
+			set
+			{
+				this.oldReactn = value;
+			}
+		}
+
+		public BelneLia.Aped.Common.IReaction NewReactionObject
+		{
+			get 
+			{
+				return this.newReactn;
+			}
+
+			set
+			{
+				this.newReactn = value;
+			}
+		}
+
+		public bool IsNewReaction
+		{
+			get 
+			{
+				return this.isnewReaction;
+			}
+
+			set
+			{
+				this.isnewReaction = value;
+			}
+		}
+		#endregion
+	}
+}
