@@ -4,10 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using DIPPR;
-using DIPPR.Databanks;
-using Tigr;
-using Tigr.Gateway;
 
 
 namespace BelneLia.APED.Controls
@@ -686,7 +682,7 @@ namespace BelneLia.APED.Controls
           // name.
           foreach (IApedPropertyChange change in changeObjects.Values)
           {
-            if (change.Type == ApedChangeType.Property)
+            if (change.Type == ApedPropertyChangeType.Property)
             {
               IApedProperty property = (IApedProperty)change.Value;
               if (!property.bIdentifier && !property.bGlobal)

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices.ComTypes;
 using SQLDMO;
 using DTS;
-using APEDSMOFunctions;
 
 namespace BelneLia.APED.Controls
 {

@@ -5,9 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Stingray.Grid;
-using ApedCommon;
-using ApedDataProvider;
-using BelneLia.Data;
 
 namespace BelneLia.APED.Controls
 {

@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 using BelneLia.APED.Controls;
-using BelneLia.APED.ApedGateway;
 
 namespace BelneLia.APED.Controls
 {
@@ -282,7 +281,7 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// Only citations whose bCitation is NOT_CHECKED are removed. The list is the same
+		/// Only citations added in the dialog (bCitation Add) are removed. The list is the same
 		/// SortedList the caller passed in, so the caller sees the removals after the dialog
 		/// closes.
 		/// </summary>
@@ -298,7 +297,7 @@ namespace BelneLia.APED.Controls
 					for (int i = 0; i < myApedCitations.Count; i++)
 					{
 						IApedCitation myApedCitation = (IApedCitation)myApedCitations.GetByIndex(i);
-						if (myApedCitation.bCitation == EnumCheckBoxState.NOT_CHECKED)
+						if (myApedCitation.bCitation == ApedChangeType.Add)
 						{
 							string  aKey = myApedCitations.GetKey(i).ToString();
 							removeKeys.Add(aKey);

@@ -6,11 +6,7 @@ namespace BelneLia.APED.Controls
 	using System.ComponentModel;
 	using System.Windows.Forms;
 
-	using BelneLia.Data;
 	using BelneLia.APED;
-	using BelneLia.APCP;
-	using BelneLia.APCP.AspenProperties;
-	using BelneLia.DataMiner;
 	/// <summary>
 	/// Control for selecting compounds from a source database to be cloned.
 	/// </summary>

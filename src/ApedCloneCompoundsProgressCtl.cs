@@ -4,10 +4,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Threading;
-using ApedGateway;
-using APropDataConvertor;
 
-using BelneLia.APED.Displays;
 
 namespace BelneLia.APED.Controls
 {

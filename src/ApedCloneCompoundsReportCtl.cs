@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Stingray.Grid;
-using ApedGateway;
 
 namespace BelneLia.APED.Controls
 {

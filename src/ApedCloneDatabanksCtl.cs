@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
-using APEDDatabasesForms = BelneLia.APED.Forms;
 
 namespace BelneLia.APED.Controls
 {

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows.Forms;
 
-using Belnelia.Aspen29CF;
 using BelneLia;
-using DigitalFueling;
 
 
 namespace BelneLia.APED.Controls
@@ -675,14 +673,14 @@ namespace BelneLia.APED.Controls
 			            string sourceUserName, string sourceUserPassword, string destServerName, string destDatabaseName, 
 			            string destUserName, string destUserPassword)
 		{
-			Belnelia.Aspen29CF.CopyDatabase.CopyDatabaseClass myCopyDatabase = null;
+			CopyDatabaseClass myCopyDatabase = null;
 			try
 			{
 				if (databaseType.CompareTo(DatabaseProviderType.SqlServer) == 0)
 				{
 					// Passing this control as the PackageEvents sink is what routes OnProgress,
 					// OnError and OnFinish here.
-					myCopyDatabase = new Belnelia.Aspen29CF.CopyDatabase.CopyDatabaseClass(DatabaseProviderType.SqlServer, sourceServerName, sourceDatabaseName, sourceUserName, sourceUserPassword,destServerName,destDatabaseName, destUserName, destUserPassword, (DTS.PackageEvents)this);
+					myCopyDatabase = new CopyDatabaseClass(DatabaseProviderType.SqlServer, sourceServerName, sourceDatabaseName, sourceUserName, sourceUserPassword,destServerName,destDatabaseName, destUserName, destUserPassword, (DTS.PackageEvents)this);
 					if ((myCopyDatabase!= null) && (myCopyDatabase.CopyEntireDatabase()))
 					{
 						return true;
@@ -750,7 +748,7 @@ namespace BelneLia.APED.Controls
 			this.ParentForm.Refresh();
 			if (mySourceDatabanks != null)
 			{
-				foreach (BelneLia.IDatabank myDatabank in mySourceDatabanks)
+				foreach (IDatabank myDatabank in mySourceDatabanks)
 				{	
 					IApedCreation myCreation = new ApedCreation();
 					myCreation.Name = myDatabank.Name;

@@ -6,10 +6,8 @@ using System.Data;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Microsoft.SqlServer.Management.Smo;
-using BelneLia.DataAccess;
 using Stingray.Grid;
 using Stingray.Grid.Print;
-using ApedAspenProperties;
 
 namespace BelneLia.APED.Controls
 {
@@ -44,7 +42,7 @@ namespace BelneLia.APED.Controls
 			myApedDatabase = apedDatabase;
             // ApedSourceDatabase must be a non-null BelneLia.APED.IApedDatabase with a non-null
             // Name, or the cast or ToUpperInvariant throws.
-            BelneLia.APED.IApedDatabase sourceApedDatabase = (BelneLia.APED.IApedDatabase)myApedDatabase.ApedSourceDatabase;
+            IApedDatabase sourceApedDatabase = (IApedDatabase)myApedDatabase.ApedSourceDatabase;
 			groupBox1.Text = "Final report for cloning Database " + sourceApedDatabase.Name.ToUpperInvariant();
 			gridControl1.Initialize();
             ((SqlServerDatabase)database).Connect(database.Alias, database.DataSource, database.UserName, apedDatabase.Password, database.Alias);

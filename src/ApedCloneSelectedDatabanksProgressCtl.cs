@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Microsoft.SqlServer.Management.Smo;
-using BelneLia.DataAccess;
 
 namespace BelneLia.APED.Controls
 {

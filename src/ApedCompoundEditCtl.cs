@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using System.Data;
 using Stingray.Grid;
 using BelneLia.APED;
-using BelneLia.APED.GatewayComponents;
-using BelneLia.APED.MeasUnits;
 
 namespace BelneLia.APED.Controls
 {

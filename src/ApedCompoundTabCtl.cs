@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BelneLia.APED.Gateway;
 
 namespace BelneLia.APED.Controls
 {
@@ -25,7 +24,7 @@ namespace BelneLia.APED.Controls
 		private ICompoundManager myCompoundManager;
 		private bool myIsReadOnly;
 		private ICompound myCompound;
-		private ApedGateway.IDbankCompound myDBCompound;
+		private IDbankCompound myDBCompound;
 		private SortedList myViewGlobalPropertyValues;
 		private SortedList myEditGlobalPropertyValues;
 		private Hashtable myEditGlobalProperties;
@@ -181,7 +180,7 @@ namespace BelneLia.APED.Controls
 		// that are connected to this selected compound show up in SortedList, 
 		//myGlobalPropertyValues, that ApedCompoundTabCtl contains
 		//and updates the appropirate controls on both Edit and View tab.
-		public void PopulateGlobalPropertiesFromCompound(ApedGateway.IDbankCompound compound)
+		public void PopulateGlobalPropertiesFromCompound(IDbankCompound compound)
 		{
 			myDBCompound = compound;
 			// myDBCompound and myCompound must be set before ShowTabPage runs, because both
@@ -453,7 +452,7 @@ namespace BelneLia.APED.Controls
 				for (int i = 0; i < myAllDBIdentifierValueList.Count; i++)
 				{
 					IApedPropertyChange myPropertyChange = (IApedPropertyChange) myAllDBIdentifierValueList.GetByIndex(i);
-					if (myPropertyChange.Type == ApedPropertyChangeType.IndividualProperty)
+					if (myPropertyChange.Type == ApedPropertyChangeType.Property)
 					{
 						IApedProperty myProperty = (IApedProperty)myPropertyChange.Value;
 						if (myProperty.bIdentifier == true || myProperty.bGlobal == true)

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 
-using BelneLia.APED.ApedDataProvider;
 
 #endregion
 
@@ -661,7 +660,7 @@ namespace BelneLia.APED.Controls
 				{
 					// The property page is opened only when at least one compound was selected on
 					// the previous page.
-					if (myApedDatabase.SelectedCompounds != null && myApedDatabase.SelectedCompounds.Count > 0)
+					if (myApedDatabase.SelectedCompounds != null && ((ICollection)myApedDatabase.SelectedCompounds).Count > 0)
 					{
 						//Show the select properties control.
 						if (mybNext)
@@ -742,7 +741,7 @@ namespace BelneLia.APED.Controls
 				if (mybIdentifiers)
 				{
 					// In identifiers-only mode, selected compounds are enough to start the copy.
-					if (myApedDatabase.SelectedCompounds != null && myApedDatabase.SelectedCompounds.Count > 0)
+					if (myApedDatabase.SelectedCompounds != null && ((ICollection)myApedDatabase.SelectedCompounds).Count > 0)
 					{
 						HideCloneCompoundsCtl();
 						ShowCloneCompoundsProgressCtl();
@@ -767,7 +766,7 @@ namespace BelneLia.APED.Controls
 				{
 					// The full copy needs at least one selected property before the progress page
 					// starts.
-					if (myApedDatabase.SelectedProperties != null && myApedDatabase.SelectedProperties.Count > 0)
+					if (myApedDatabase.SelectedProperties != null && ((ICollection)myApedDatabase.SelectedProperties).Count > 0)
 					{
 						HideDatabankPropertiesCtl();
 						ShowCloneCompoundsProgressCtl();

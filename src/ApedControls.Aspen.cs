@@ -290,7 +290,7 @@ namespace BelneLia.APED.Controls
                 myAllChangedProperties = (System.Collections.SortedList)myApedDatabase.AllChangedProperties;
 
                 // Each key is added to at most one group list, so a key never appears in two tabs.
-                // A change whose type is neither General nor Value is placed in no group.
+                // A change whose type is neither Property nor Value is placed in no group.
                 for (int nChange = 0; nChange < myAllChangedProperties.Count; nChange++)
                 {
                     // Get the change stored under this key
@@ -298,7 +298,7 @@ namespace BelneLia.APED.Controls
                     IApedPropertyChange apedPropertyChange = (IApedPropertyChange)myAllChangedProperties[strKey];
                     string strPropertyName = apedPropertyChange.PropertyName;
 
-                    if (apedPropertyChange.Type == ApedPropertyChangeType.General)
+                    if (apedPropertyChange.Type == ApedPropertyChangeType.Property)
                     {
                         myChangedGeneralProperties.Add(strKey, apedPropertyChange);
                     }

@@ -1,7 +1,6 @@
 namespace BelneLia.APED.Controls
 {
     #region Namespaces.
-    using BelneLia.APED.Gateway;
     using Stingray.Grid;
     using System;
     using System.Collections;

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Microsoft.SqlServer.Management.Smo;
-using BelneLia.DataAccess;
-using ApedAspenProperties;
 
 namespace BelneLia.APED.Controls
 {

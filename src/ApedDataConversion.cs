@@ -1,5 +1,4 @@
 using System.Collections;
-using BelneLia.APED.Apdb;
 
 namespace BelneLia.APED.Controls
 {

@@ -8,7 +8,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Security.Permissions;
 
-using BelneLia.APED.ApedGateway;
 using BelneLia.APED.APropDataConvertor;
 using BelneLia.APED.DipprData;
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Stingray.Grid;
 
-using BelneLia.APED.ApedCommon;
 
 namespace BelneLia.APED.Controls
 {
@@ -332,7 +331,7 @@ namespace BelneLia.APED.Controls
           IApedCreation item=(IApedCreation)aList[j-1];
 					gridControl1.get_Cell(j,1).Style.Value = item.Name;
           string descr,sStatus,sDB,sDatabank,sFull;
-          ApedSharedMethods.GetCreationType(item,out descr,out sStatus,out sDB,out sDatabank,out sFull);
+          ApedSharedMethods.GetCreationType(item,out descr,out sStatus,out sFull,out sDatabank,out sDB);
 					gridControl1.get_Cell(j, 2).Style.Value = descr;
 
 					gridControl1.get_Cell(j, 3).Style.Value = sStatus;

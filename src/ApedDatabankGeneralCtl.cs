@@ -362,7 +362,7 @@ namespace BelneLia.APED.Controls
 			// gap. Rows hidden here are never made visible again, so reusing one instance for
 			// another databank can keep rows hidden.
 			myApedDatabank = apedDatabank;			
-			BelneLia.APED.Contracts.Interfaces.IDatabank databank = myApedDatabank.Databank;
+			IDatabank databank = myApedDatabank.Databank;
 			
 			// Set the Databank name
 			textBoxDatabank.Text = databank.Name;
@@ -381,8 +381,8 @@ namespace BelneLia.APED.Controls
 				
 			
 			// Update Reactions
-			Contracts.Interfaces.ISupportsReactions isa = myApedDatabank.Databank.Database as Contracts.Interfaces.ISupportsReactions;			
-			Contracts.Interfaces.IReactionManager reactionManager = null;			
+			ISupportsReactions isa = myApedDatabank.Databank.Database as ISupportsReactions;			
+			IReactionManager reactionManager = null;			
 			int count = 0;			
 			System.Collections.ArrayList reactions = new System.Collections.ArrayList();
 			
@@ -394,7 +394,7 @@ namespace BelneLia.APED.Controls
 				// stays 0, leaving the box blank.
 				if (reactionManager != null && myApedDatabank.Databank.Database.DatabaseVersion != 2006)
 				{
-					reactionManager.GetAllReactionsCount(myApedDatabank.Databank, out count);															
+					reactionManager.GetAllReactionsCount(myApedDatabank.Databank, ref count);															
 				}					
 			}
 

@@ -5,11 +5,7 @@ using System.Windows.Forms;
 
 
 
-using BelneLia.APED.ApedGateway;
-using BelneLia.APED.ApedCommon;
 
-using APROPDATACONVERTORLib;
-using BelneLia.APED.ApedAspenProperties;
 namespace BelneLia.APED.Controls
 {
 	/// <summary>
@@ -465,7 +461,7 @@ namespace BelneLia.APED.Controls
 					textBoxVersion.Visible = false;
 				}
 				//Databanks
-				IDatabankCollection databanks = apedDatabase.Databanks;
+				IDatabankCollection databanks = (IDatabankCollection)apedDatabase.Databanks;
 				// A null or empty collection shows a blank field rather than "0".
 				if (databanks != null && databanks.Count > 0)
 				{
@@ -492,19 +488,19 @@ namespace BelneLia.APED.Controls
 				int countProperty = 0, countParameter = 0, countPair = 0, countTernary = 0;
 				if (apedDatabase.UnaryProperties != null)
 				{
-					countProperty = apedDatabase.UnaryProperties.Count;
+					countProperty = ((ICollection)apedDatabase.UnaryProperties).Count;
 				}
 				if (apedDatabase.BinaryParameters != null)
 				{
-					countParameter = apedDatabase.BinaryParameters.Count;
+					countParameter = ((ICollection)apedDatabase.BinaryParameters).Count;
 				}
 				if (apedDatabase.PairParameters != null)
 				{
-					countPair = apedDatabase.PairParameters.Count;
+					countPair = ((ICollection)apedDatabase.PairParameters).Count;
 				}
 				if (apedDatabase.TernaryParameters != null)
 				{
-					countTernary = apedDatabase.TernaryParameters.Count;
+					countTernary = ((ICollection)apedDatabase.TernaryParameters).Count;
 				}
                 // The four count rows are filled from the top in the fixed order pure, binary,
                 // pair, ternary. Each non-zero count takes the next free row, that row's label is

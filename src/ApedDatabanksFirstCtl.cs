@@ -3,11 +3,6 @@ using System.ComponentModel;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;  
-using BelneLia.Aprop.Apedtlbn;
-using BelneLia.Data;
-using BelneLia.APED.ApedLicenseMgr;
-using BelneLia.Gateway;
-using BelneLia.APED.ApedStruct;
 
 namespace BelneLia.APED.Controls
 {

@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BelneLia.APED.Gateway;
-using BelneLia.APED.APCOMMONDATA;
 
 namespace BelneLia.APED.Controls
 {
@@ -552,10 +550,10 @@ namespace BelneLia.APED.Controls
 				int numTernaryParameters = 0;
 				// A null collection is counted as zero, so its category is treated as empty and
 				// hidden.
-				if (apedDatabase.UnaryProperties != null)    numPureProperties    = apedDatabase.UnaryProperties.Count;
-				if (apedDatabase.BinaryParameters != null)   numBinaryParameters  = apedDatabase.BinaryParameters.Count;
-				if (apedDatabase.PairParameters != null)     numPairParameters    = apedDatabase.PairParameters.Count;
-				if (apedDatabase.TernaryParameters != null)  numTernaryParameters = apedDatabase.TernaryParameters.Count;
+				if (apedDatabase.UnaryProperties != null)    numPureProperties    = ((ICollection)apedDatabase.UnaryProperties).Count;
+				if (apedDatabase.BinaryParameters != null)   numBinaryParameters  = ((ICollection)apedDatabase.BinaryParameters).Count;
+				if (apedDatabase.PairParameters != null)     numPairParameters    = ((ICollection)apedDatabase.PairParameters).Count;
+				if (apedDatabase.TernaryParameters != null)  numTernaryParameters = ((ICollection)apedDatabase.TernaryParameters).Count;
 
 				// Each count is shown in the first visible row, shifting later categories upward
 				// and relabelling the row, so no gap is left for an empty category. For example,

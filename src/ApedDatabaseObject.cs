@@ -1,4 +1,3 @@
-using BelneLia.APED.Apdb;
 
 namespace BelneLia.APED.Controls
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using BelneLia.Data;
 namespace BelneLia.APED.Controls
 {
 	/// <summary>
@@ -540,7 +539,7 @@ namespace BelneLia.APED.Controls
 					labelVersion.Visible=false;
 					textBoxVersion.Visible=false;
 				}
-				IDatabankCollection databanks=apedDatabase.Databanks;
+				IDatabankCollection databanks=(IDatabankCollection)apedDatabase.Databanks;
 				// Zero counts are shown as an empty box, not as "0"; the same rule applies to
 				// compounds and reactions.
 				if(databanks!=null && databanks.Count>0)
@@ -592,19 +591,19 @@ namespace BelneLia.APED.Controls
                 int nTernaryParameters = 0;
 				if(apedDatabase.UnaryProperties!=null)
 				{
-					nProperties=apedDatabase.UnaryProperties.Count;
+					nProperties=((ICollection)apedDatabase.UnaryProperties).Count;
 				}
 				if(apedDatabase.BinaryParameters!=null)
 				{
-					nParameters=apedDatabase.BinaryParameters.Count;
+					nParameters=((ICollection)apedDatabase.BinaryParameters).Count;
 				}
 				if (apedDatabase.PairParameters != null)
 				{
-					nPairParameters = apedDatabase.PairParameters.Count;
+					nPairParameters = ((ICollection)apedDatabase.PairParameters).Count;
 				}
                 if (apedDatabase.TernaryParameters != null)
                 {
-                    nTernaryParameters = apedDatabase.TernaryParameters.Count;
+                    nTernaryParameters = ((ICollection)apedDatabase.TernaryParameters).Count;
                 }
                
 				// The four definition counts (pure, binary, pair, ternary) are packed upward into

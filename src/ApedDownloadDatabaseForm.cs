@@ -5,9 +5,6 @@ namespace BelneLia.APED.Controls
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
-    using BelneLia.APED.Gateway;
-    using BelneLia.APED.Common;
-    using BelneLia.Aspen.Properties;
 
     public class ApedDownloadDatabaseForm : System.Windows.Forms.Form, IApedDatabaseObject
     {

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BelneLia.Apeddownload;
-using BelneLia.APED.ApedGateway;
-using BelneLia.Data;
 using SQLDMO;
 
 namespace BelneLia.APED.Controls

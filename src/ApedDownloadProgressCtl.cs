@@ -8,8 +8,6 @@ using System.IO.Compression;
 using System.Threading;
 using System.Globalization;
 using System.Resources;
-using BelneLia.DataAccess;
-using Aspen.GatewayLoader;
 
 namespace BelneLia.APED.Controls
 {

@@ -3,10 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BelneLia.Data;
-using BelneLia.DataSource.Sql;
-using BelneLia.DataSource;
-using BelneLia.APED.Gateway.Common;
 
 namespace BelneLia.APED.Controls
 {
@@ -19,7 +15,7 @@ namespace BelneLia.APED.Controls
 		#region Let and Get properties
 
 
-		private BelneLia.APED.Gateway.Common.ApedCreationType myCreationType = BelneLia.APED.Gateway.Common.ApedCreationType.Unknown;
+		private ApedCreationType myCreationType = ApedCreationType.Unknown;
 		#endregion
 		System.Windows.Forms.GroupBox groupBoxTitle;
 		System.Windows.Forms.Label labelTitle;
@@ -30,9 +26,9 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		private ApedGateway.IDatabase myDatabase;
+		private IDatabase myDatabase;
 		
-		private ApedGateway.IApedDatabase myApedDatabase;
+		private IApedDatabase myApedDatabase;
 
 		//Dynamic resizing code
 		private System.Drawing.Rectangle m_initBounds;
@@ -44,7 +40,7 @@ namespace BelneLia.APED.Controls
 		{
 			if (m_Controls != null && m_Controls.Count > 0)
 			{
-				foreach (ApedGateway.IChildControl tDesc in m_Controls.Values)
+				foreach (IChildControl tDesc in m_Controls.Values)
 				{
 					Control tControl = tDesc.Child;
 
@@ -69,7 +65,7 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		/// <param name="database">pass the Spid DB</param>
 		/// <param name="apedDatabase">pass the APED DB</param>
-		public ApedDownloadReportCtl(ApedGateway.IDatabase database, ApedGateway.IApedDatabase apedDatabase)
+		public ApedDownloadReportCtl(IDatabase database, IApedDatabase apedDatabase)
 		{
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
@@ -80,7 +76,7 @@ namespace BelneLia.APED.Controls
 			myApedDatabase = apedDatabase;
 
 			//Add the database name and the server name to the Title
-			BelneLia.APED.Gateway.IApedDatabase source_db = (BelneLia.APED.Gateway.IApedDatabase)myApedDatabase.ApedSourceDatabase;
+			IApedDatabase source_db = (IApedDatabase)myApedDatabase.ApedSourceDatabase;
 			// ToUpperInvariant keeps the title casing independent of the user's culture. Name and
 			// ServerName must not be null here, or this line throws.
 			groupBox1.Text = "Final report for downloading Database " + source_db.Name.ToUpperInvariant()
@@ -104,7 +100,7 @@ namespace BelneLia.APED.Controls
 				// are not registered and keep their designer bounds.
 				foreach (Control ctl in this.Controls)
 				{
-					ApedGateway.IChildControl tDesc = new ApedGateway.ChildControl(this, ctl);
+					IChildControl tDesc = new ChildControl(this, ctl);
 					// The SortedList is keyed by control name, so two controls with the same name,
 					// including two unnamed ones, make Add throw an ArgumentException.
 					m_Controls.Add(ctl.Name, tDesc);
@@ -113,7 +109,7 @@ namespace BelneLia.APED.Controls
 					{
 						foreach (Control ctlChild in ctl.Controls)
 						{
-							ApedGateway.IChildControl tDescChild = new ApedGateway.ChildControl(this, ctlChild);
+							IChildControl tDescChild = new ChildControl(this, ctlChild);
 							m_Controls.Add(ctlChild.Name, tDescChild);
 						}
 					}
@@ -140,14 +136,14 @@ namespace BelneLia.APED.Controls
 			{
 				foreach (Control ctl in this.Controls)
 				{
-					ApedGateway.IChildControl tDesc = new ApedGateway.ChildControl(this, ctl);
+					IChildControl tDesc = new ChildControl(this, ctl);
 					m_Controls.Add(ctl.Name, tDesc);
 
 					if (ctl != null && ctl.Controls.Count > 0)
 					{
 						foreach (Control ctlChild in ctl.Controls)
 						{
-							ApedGateway.IChildControl tDescChild = new ApedGateway.ChildControl(this, ctlChild);
+							IChildControl tDescChild = new ChildControl(this, ctlChild);
 							m_Controls.Add(ctlChild.Name, tDescChild);
 						}
 					}
@@ -359,7 +355,7 @@ namespace BelneLia.APED.Controls
 				for (int i = 1; i <= creationArray.Count; i++)
 				{
 					// Row i shows creation i-1, because row 0 holds the headers.
-					ApedGateway.IApedCreation myCreation = (ApedGateway.IApedCreation) creationArray[i-1];
+					IApedCreation myCreation = (IApedCreation) creationArray[i-1];
 
 					gridControl1.ParamCore.Cell[i,1].Style.Value = myCreation.Name;
 					string s1, s2, s3, s4, s5;

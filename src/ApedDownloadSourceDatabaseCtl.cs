@@ -4,13 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Apcd.AspenBase;
-using Apcd.Common.Service.AspenIcd;
-using Apcd.MolBase.Interface;
 using System.Data.SqlClient;
-using Aspen.Framework.UTL;
-using Aspen.Framework.Properties;
-using DDBSService.Utility;
 
 namespace BelneLia.APED.Controls
 {

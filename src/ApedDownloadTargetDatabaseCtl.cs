@@ -3,10 +3,7 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ApedCommon;
-using BelneLia.APED.Common;
 using SQLDMO;
-using BelneLia.APED.Gateway;
 
 namespace BelneLia.APED.Controls
 {
@@ -112,7 +109,7 @@ namespace BelneLia.APED.Controls
             
             // Passed by ref only because the lookup needs it; the value written back is not used.
             int nVersion = 1;// only connect server, no need res, just set this
-            string sqlinst = BelneLia.APED.Database.ApedApplication.GetSQLInstanceNameFromDataSource(serverName, ref nVersion);
+            string sqlinst = ApedApplication.GetSQLInstanceNameFromDataSource(serverName, ref nVersion);
 
             labelSQLInstance.Visible = true;
             labelSQLInstance.Text =  sqlinst;            
@@ -244,7 +241,7 @@ namespace BelneLia.APED.Controls
             // A stored preference of 2 selects SQL authentication; any other value selects
             // Windows. Setting Checked raises authRadio2_CheckedChanged, which also updates
             // GlobalControl.authenticationMode.
-            if (BelneLia.APED.Database.ApedApplication.GetSQLAuthPreference() == 2)
+            if (ApedApplication.GetSQLAuthPreference() == 2)
             {                                       
                 authRadio1.Checked = true;                
             }
@@ -927,7 +924,7 @@ namespace BelneLia.APED.Controls
 			{
                 databaseName = databaseName.ToUpperInvariant();
                 SQLDMO.SQLServer sqlserver = null;
-                bool pass = BelneLia.APED.Database.ApedApplication.LinkingToSQLServer(serverName, userName, userPassword, ref sqlserver);
+                bool pass = ApedApplication.LinkingToSQLServer(serverName, userName, userPassword, ref sqlserver);
                 if (!pass)
                 {
                     return false;
@@ -990,7 +987,7 @@ namespace BelneLia.APED.Controls
 		{
 			if (databaseType.ToUpperInvariant().CompareTo(DBTYPE_SQLSERVER.ToUpperInvariant()) == 0)
 			{
-                return BelneLia.APED.Database.ApedApplication.LinkingToSQLServer(serverName, userName, userPassword);
+                return ApedApplication.LinkingToSQLServer(serverName, userName, userPassword);
             }
 			return false;
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using System.Drawing;
-using BelneLia.APED.Apdb;
 
 namespace BelneLia.APED.Controls
 {
@@ -13,6 +12,22 @@ namespace BelneLia.APED.Controls
 		}
 
 		public static IDatabank GDatabank;
+
+		/// <summary>Highest database schema release that the wizards list as a source.</summary>
+		public const int APED_DB_SCHEMA_MAX_RELEASE_NUMBER = 38;
+		/// <summary>Highest schema release that the update wizard accepts.</summary>
+		public const int phase1SchemaVersion = 38;
+		/// <summary>Results of Int32.CompareTo.</summary>
+		public const int LESSTHAN = -1;
+		public const int EQUALTO = 0;
+
+		/// <summary>
+		/// Fills apedDatabase.ApedDatabanks (see ApedSharedMethods.GetAllDatabanks).
+		/// </summary>
+		public static void GetAllDatabanks(IApedDatabase apedDatabase)
+		{
+			ApedSharedMethods.GetAllDatabanks(apedDatabase);
+		}
 
 		public static string GatewayError()
 		{

@@ -2,12 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using System.ComponentModel;
-using BelneLia.APED.Gateway;
-using BelneLia.APED.Common;
-using BelneLia.APED.AspenProperties;
-using BelneLia.APED.DataProvider;
-using BelneLia.APED.LoadProperties;
-using APropDataConnector;
 
 namespace BelneLia.APED.Controls
 {

@@ -5,7 +5,6 @@ namespace BelneLia.APED.Controls
 	using System.Collections;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using BelneLia.APED.ApedCommon;
   
 	/// <summary>
 	/// Summary description for ApedImportDataCtl.

@@ -4,7 +4,6 @@ namespace BelneLia.APED.Controls
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using BelneLia.APED.ApedCommon;
 
 	/// <summary>
 	/// Summary description for ApedImportMoleStructCtl.

@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using BelneLia.Data;
-using BelneLia.APED.Gateway;
 
 namespace BelneLia.APED.Controls 
 {

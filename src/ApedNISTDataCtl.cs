@@ -8,7 +8,6 @@ using Stingray.Grid;
 using Stingray.Grid.Designtime;
 
 using BelneLia.APED;
-using BelneLia.Data;
 
 namespace BelneLia.APED.Controls
 {

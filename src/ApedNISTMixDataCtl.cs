@@ -8,7 +8,6 @@ using System.Collections.Generic;
 
 using Stingray.Grid;
 using System.Resources;
-using BelneLia.APED.Common;
 
 namespace BelneLia.APED.Controls
 {

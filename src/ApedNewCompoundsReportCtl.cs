@@ -333,7 +333,7 @@ namespace BelneLia.APED.Controls
                     IApedCreation creation = (IApedCreation)myCreations[i - 1];
                     this.gridControl1.Cell[i, 1].Style.Value = creation.Name;
                     string description, status, dataName, dataSource, data;
-                    ApedSharedMethods.GetCreationType(creation, out description, out status, out dataName, out dataSource, out data);
+                    ApedSharedMethods.GetCreationType(creation, out description, out status, out data, out dataName, out dataSource);
                     this.gridControl1.Cell[i, 2].Style.Value = description;
                     this.gridControl1.Cell[i, 3].Style.Value = status;
                     // The Database column gets dataSource and the Databank column gets dataName.

@@ -8,9 +8,6 @@ namespace BelneLia.APED.Controls
 	using System.Security.Permissions; 
 
 	using STINGRAY = Stingray.Grid;
-	using G2Common;
-	using ApedGateway;
-	using ApedCommon;
 	
 	/// <summary>
 	/// Summary description for ApedPairTabCtl.
@@ -347,7 +344,7 @@ namespace BelneLia.APED.Controls
 			{
 				myPropertyValueManager.GetAllPairPropertyValues(null, null, null, this.myIdentifier, null, ref databanks, ref allICompounds, ref propertyValues, ref properties, bAll, ref convertedValues);
 			}
-			catch (ApedGateway.GatewayException gw)
+			catch (GatewayException gw)
 			{
 				if (gw.Message == "")
 				{
@@ -572,7 +569,7 @@ namespace BelneLia.APED.Controls
 				if (allChanges.Count > 0)
 					foreach (IApedPropertyChange apedPropChange in allChanges.Values)
 					{
-						if (apedPropChange.Type == ApedChangeMessageType.PropertyChange)
+						if (apedPropChange.Type == ApedPropertyChangeType.Property)
 						{
 							IApedProperty apedProperty = (IApedProperty)apedPropChange.Value;
 							if (!apedProperty.bIdentifier && !apedProperty.bGlobal)
@@ -603,7 +600,7 @@ namespace BelneLia.APED.Controls
 		private void GetNewCompoundsForPairParameters(System.Collections.ICollection workingCompounds, out System.Collections.SortedList newWorkingICompoundList)
 		{
 			newWorkingICompoundList = null;
-			APropDataConvertor.IProperty property;
+			IProperty property;
 			myPropertyManager.GetProperty("CHARGE", out property);
 			
 			if (property == null)
@@ -623,7 +620,7 @@ namespace BelneLia.APED.Controls
 			{
 				myPropertyValueManager.GetAllUnaryPropertyValues(null, workingCompounds, properties, ref compounds, ref databanks, ref convertedValues, ref propertyValues); 
 			}
-			catch (ApedGateway.GatewayException gw)
+			catch (GatewayException gw)
 			{
 				if (gw.Message == "")
 				{

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Data;
-using BelneLia.Data;
 using Stingray.Grid;
 
 #region BelneLia.APED.Controls namespace

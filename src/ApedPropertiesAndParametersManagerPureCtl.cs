@@ -6,11 +6,6 @@ using System.Windows.Forms;
 
 using Stingray.Grid;
 
-using BelneLia.APED.ApedAspenProperties;
-using DDBDataProvider = BelneLia.APED.Data.DataProvider;
-using IApedGateway = BelneLia.APED.ApedGateway.IGateway;
-using IMsbConnection = BelneLia.APED.ApedGateway.IMsbConnection;
-using IAlphaPureGateway = BelneLia.APED.ApedGateway.IAlphaPureGateway;
 
 namespace BelneLia.APED.Controls
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using DipprData;
 
 namespace BelneLia.APED.Controls
 {

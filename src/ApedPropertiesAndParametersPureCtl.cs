@@ -4,9 +4,6 @@ using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
 
-using Ascend.Solutions.Gateway;
-using BelneLia.Aspen.Layouts;
-using Mole;
 
 namespace BelneLia.APED.Controls
 {

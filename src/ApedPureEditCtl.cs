@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
-using BelneLia.Data;
 using Stingray.Grid;
 
 namespace BelneLia.APED.Controls
@@ -1182,7 +1181,7 @@ namespace BelneLia.APED.Controls
 							IApedProperty apedProperty = apedPropertyChange.ApedProperty;
 							// Only value changes of properties that are not identifier, global or
 							// interaction properties are restored here.
-							if (!apedProperty.bIdentifier && !apedProperty.bGlobal && apedProperty.InteractionType == ApedPropertyInteractionType.None)
+							if (!apedProperty.bIdentifier && !apedProperty.bGlobal && apedProperty.InteractionType == ApedInteractionType.Unary)
 							{
 								string propName = apedPropertyChange.PropertyName;
 								string strCombineKey = apedPropertyChange.DatabankName + ((ICompound)apedPropertyChange.Compounds).Compound1Name;
@@ -5225,7 +5224,7 @@ namespace BelneLia.APED.Controls
                         IApedProperty apedProperty = apedPropertyChange.ApedProperty;
                         if (!apedProperty.bIdentifier &&
                                 !apedProperty.bGlobal &&
-                                apedProperty.InteractionType == ApedPropertyInteractionType.None)
+                                apedProperty.InteractionType == ApedInteractionType.Unary)
                         {
                             string strCombineKey = apedPropertyChange.DatabankName + ((ICompound)apedPropertyChange.Compounds).Compound1Name;
                             if (myEditPropertyList.ContainsKey(strCombineKey))

@@ -4,20 +4,12 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BelneLia.DataEngineering.IComponentPropertyDataMgr;
-using BelneLia.DataEngineering.APLPropPackInterfaces;
-using BelneLia.DataEngineering.APLPropPackParser;
-using BelneLia.DataEngineering;
 using System.Data.SqlClient;
-using BelneLia.APED.DataProviderTest;
-using BelneLia.APED.ApedGateway;
 
 namespace BelneLia.APED.Controls
 {
 	//This Class has a TabControl that contains the Views for the Pure Compounds controls. 
     //The ApedPureTabCtl user control is a container for two other user controls: ApedPureViewCtl and ApedPureEditCtl
-    
-	public delegate void ApedSelectedCompoundsCtlEventHandler(object sender, object compounds);
     
 	public class ApedPureTabCtl : System.Windows.Forms.UserControl, IApedTabCtl
     {
@@ -364,7 +356,7 @@ namespace BelneLia.APED.Controls
                 m_prevBounds = this.Bounds;
                 if (controls != null)
                 {
-                    BelneLia.APED.ApedGlobal.ResizeControls(this, controls, controlIndexs, controlBounds,
+                    ApedGlobal.ResizeControls(this, controls, controlIndexs, controlBounds,
                           controlLefts, controlWidths, controlRights, controlTops, controlHeights, controlBottoms);
                     int index = tabControlPure.SelectedIndex;
                     if (index == 0)
@@ -596,18 +588,18 @@ namespace BelneLia.APED.Controls
                 if (changePropHash.Count > 0)
                 {
                     // Only pending property changes that are neither identifiers nor globals are
-                    // merged. Add and Change insert or replace UnaryPure properties by name.
+                    // merged. Add and Change insert or replace Unary properties by name.
                     // Remove deletes the name whatever its interaction type.
                     foreach (IApedPropertyChange c in changePropHash.Values)
                     {
-                        if (c.Type == ApedChangeObject.Property)
+                        if (c.Type == ApedPropertyChangeType.Property)
                         {
                             IApedProperty prop = (IApedProperty)c.Value;
                             if (!prop.bIdentifier && !prop.bGlobal)
                             {
                                 if (prop.bProperty == ApedChangeType.Add || prop.bProperty == ApedChangeType.Change)
                                 {
-                                    if (prop.InteractionType == ApedInteractionType.UnaryPure)
+                                    if (prop.InteractionType == ApedInteractionType.Unary)
                                     {
                                         if (changedApedProperties.ContainsKey(prop.Name))
                                         {

@@ -6,9 +6,6 @@ namespace BelneLia.APED.Controls
    using System.ComponentModel;
    using System.Windows.Forms;
 
-   using BelneLia.Data;
-   using BelneLia.DataRelations;
-   using InfoPlus.Api;
 
 
    /// <summary>

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Collections;
 using System.ComponentModel;
 using Stingray.Grid;
-using BelneLia.Aspen.ModelUtilities;
 using Microsoft.Win32;
 
 namespace BelneLia.APED.Controls

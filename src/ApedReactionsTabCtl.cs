@@ -3,13 +3,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ApedProperties = BelneLia.APED.Properties;
-using ApedGateway;
-using ApedCommon;
-using BelneLia.APED.Gateway;
 using System.Security.Permissions;
-using ApedAspenProperties;
-using ApedRegistryHandler;
 using BelneLia.APED.Controls.Reactions;
 	
 namespace BelneLia.APED.Controls

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using Stingray.Grid;
-using BelneLia.APED.DataGateway;
-using BelneLia.APED.CksvTabCtls;
 using System.Linq;
 
 namespace BelneLia.APED.Controls
@@ -827,7 +825,6 @@ namespace BelneLia.APED.Controls
 				buttonAddCompounds.Enabled = false;
 				IDatabase myIDatabase = TabControl.Database;
 				IApedDatabase myApedDatabase = TabControl.ApedDatabase;
-				DataTable myDataTable = myApedDatabase.bPropertyValues;
 
 				// The global flags copy the database's settings while the dialog runs and are
 				// cleared when it returns.

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 
 using BelneLia.APED;
-using BelneLia.APED.Gateway;
 
 namespace BelneLia.APED.Controls
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Stingray.Grid;
-using ApedCommon;
 
 namespace BelneLia.APED.Controls
 {

@@ -4,9 +4,6 @@ using System.Collections;
 using System.Reflection;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BelneLia.Aspen.Properties.Gateway;
-using BelneLia.Aspen.Properties.Aped;
-using BelneLia.Aspen.Properties.DataManagers;
 
 namespace BelneLia.APED.Controls
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Stingray.Grid;
 using System.Collections;
-using BelneLia.Data;
 
 namespace BelneLia.APED.Controls
 {

@@ -8,8 +8,6 @@ using System.Windows.Forms;
 
 using Stingray.Grid;
 
-using BelneLia.Data;
-using BelneLia.DataRepresent;
 
 #endregion
 

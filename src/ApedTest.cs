@@ -2,8 +2,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using BelneLia.APED.ApedGateway;
-using BelneLia.APED.ApedCommon;
 namespace BelneLia.APED.Controls
 {
     /// <summary>

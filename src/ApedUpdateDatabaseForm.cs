@@ -4,8 +4,6 @@ using System.Collections;
 using Microsoft.Win32;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Aspen.GDM;
-using BelneLia.APED.Common;
 
 namespace BelneLia.APED.Controls
 {
@@ -690,7 +688,7 @@ namespace BelneLia.APED.Controls
 			}
 		}
 
-		public Aspen.GDM.IDatabase Database
+		public IDatabase Database
 		{
 			get
 			{
@@ -702,7 +700,7 @@ namespace BelneLia.APED.Controls
 			}
 		}
 
-		public BelneLia.APED.Common.IApedDatabase ApedDatabase
+		public IApedDatabase ApedDatabase
 		{
 			get
 			{

@@ -319,14 +319,14 @@ namespace BelneLia.APED.Controls
 					gridControl1[iRow, 1].Style.Value = creation.Name;
 
 					//set creation type;
-					string strName, strType, strTypeTitle, strStatus, strDatabase;
-					ApedSharedMethods.GetCreationType(creation, out strName, out strType, out strTypeTitle, out strStatus, out strDatabase);
+					string strName, strStatus, strType, strDatabank, strDatabase;
+					ApedSharedMethods.GetCreationType(creation, out strName, out strStatus, out strType, out strDatabank, out strDatabase);
 					// Column 2 always shows the same fixed text, while columns 3 to 5 come from
 					// GetCreationType.
 					this.gridControl1[iRow, 2].Style.Value = "Copied databank";
 					this.gridControl1[iRow, 3].Style.Value = strStatus;
 					this.gridControl1[iRow, 4].Style.Value = strDatabase;
-					this.gridControl1[iRow, 5].Style.Value = strType;
+					this.gridControl1[iRow, 5].Style.Value = strDatabank;
 				}
 			}
 		}

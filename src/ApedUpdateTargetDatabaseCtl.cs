@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BelneLia.APED.Common;
-using BelneLia.APED.Gateway;
 
 namespace BelneLia.APED.Controls
 {

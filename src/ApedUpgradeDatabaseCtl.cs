@@ -4,7 +4,6 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
-using BelneLia.APED.ApedProperties;
 
 namespace BelneLia.APED.Controls
 {

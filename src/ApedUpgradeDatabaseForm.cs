@@ -4,12 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using BelneLia.APED.Data;
-using BelneLia.APED.Common;
-using APED.Base.Common;
 
-using www.sci.belnelia.com.apcd.services.apeddataprovider.client41.DatabaseService;
-using www.sci.belnelia.com.apcd.services.apeddataprovider.client41.DatabankService;
 
 namespace BelneLia.APED.Controls
 {

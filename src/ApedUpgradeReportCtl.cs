@@ -7,8 +7,6 @@ using System.Windows.Forms;
 
 using Stingray.Grid;
 
-using BelneLia.APED.Data;
-using BelneLia.APED.Common;
 
 namespace BelneLia.APED.Controls
 {
@@ -247,7 +245,7 @@ namespace BelneLia.APED.Controls
 					string name, status, messages,database, databank;
 					// Only status, database and databank are shown. The description column is
 					// always the fixed text.
-					ApedSharedMethods.GetCreationType(apedCreation, out name, out status, out messages,out database, out databank);
+					ApedSharedMethods.GetCreationType(apedCreation, out name, out status, out messages, out databank, out database);
 
 					this.gridControl1[i, 2].Style.Value = "Upgraded databank";
 					this.gridControl1[i, 3].Style.Value = status;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using BelneLia.APED.ApedAspenProperties;
 using System.Windows.Forms;
 
 namespace BelneLia.APED.Controls

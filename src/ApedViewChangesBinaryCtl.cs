@@ -5,11 +5,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using APedProperty = BelneLia.Data.APedProperty;
-using ApedStair = BelneLia.Data.ApedStair;
-using ApedZeol = BelneLia.Data.ApedZeol;
 using Stingray.Grid;
-using BelneLia.APED.ApedCommon;
 
 namespace BelneLia.APED.Controls
 {
@@ -48,7 +44,7 @@ namespace BelneLia.APED.Controls
         /// </summary>
         private const string RMISS = "0.0";
         private const double DMISS = 0.0;
-		public event BelneLia.APED.ApedCommon.ApedCheckEventHandler CheckBoxClicked;
+		public event ApedCheckEventHandler CheckBoxClicked;
 
 		/// <summary>
 		/// Constructor

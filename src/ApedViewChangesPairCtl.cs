@@ -7,10 +7,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 
-using Aspen.GUIGateway;
-using Aspen.AspenProperties;
-using Aspen.GUIGateway.Diagnostics ;
-using Aspen.APropDataConvertor ;
 using Stingray.Grid;
 
 namespace BelneLia.APED.Controls

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 
 using Stingray.Grid;
 
-using BelneLia.Aspen.IStructure;
-using BelneLia.Data;
 
 namespace BelneLia.APED.Controls
 {

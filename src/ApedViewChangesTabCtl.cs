@@ -4,9 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Xml.Schema;
-using Aspen.ApedDataProvider;
-using BelneLia.ApedURuleEngine;
-using BelneLia.DataRecon;
 
 namespace BelneLia.APED.Controls
 {

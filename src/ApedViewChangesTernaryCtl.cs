@@ -3,11 +3,6 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BelneLia.APED.Gateway;
-using BelneLia.APED.Data;
-using ApedDataProvider;
-using BelneLia.Data;
-using BelneLia.APED.ApedGeneral;
 using Stingray.Grid;
 
 namespace BelneLia.APED.Controls

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using BelneLia.APED.Data;
-using BelneLia.APED.Common;
 
 namespace BelneLia.APED.Controls
 {

@@ -6,11 +6,6 @@ using Stingray.Grid;
 
 namespace BelneLia.APED.Controls
 {
-	public enum BinIpPendingChangesDlgType
-	{
-		ReviewChanges, SubmitChanges, ClearChanges
-	}
-
 	public class BinIpPendingChangesDlg : System.Windows.Forms.Form
 	{
 		protected internal Stingray.Grid.GridControl gridChanges_;

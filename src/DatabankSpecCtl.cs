@@ -4,7 +4,6 @@ using System.Collections;
 using System.IO;
 using System.ComponentModel;
 using System.Windows.Forms;
-using BelneLia.Data;
 
 namespace BelneLia.APED.Controls
 {

@@ -1,4 +1,3 @@
-using BelneLia.DataRecon;
 using System;
 using System.Collections;
 using System.Collections.Generic;

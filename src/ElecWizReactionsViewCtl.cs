@@ -9,10 +9,6 @@ using System.Data;
 
 using Stingray.Grid;
 
-using BelneLia.APED.ApedGateway;
-using BelneLia.APED.ApedCommon;
-using BelneLia.APED.ApedDataProvider;
-using BelneLia.APED.ApedControls;
 
 #endregion
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using BelneLia.APED.ApedProperties;
 namespace BelneLia.APED.Controls
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Collections;
-using ApedDataProviderEx;
 using BelneLia.APED.Controls;
 
 namespace BelneLia.APED.Controls

@@ -1,5 +1,4 @@
 using System.IO;
-using ApedDataProviderEx;
 using BelneLia.APED.Controls;
 
 namespace BelneLia.APED.Controls

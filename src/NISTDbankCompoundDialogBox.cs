@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using ApedDataProvider;
 
-using ApedAspenProperties;
 
 namespace BelneLia.APED.Controls
 {

@@ -1,4 +1,3 @@
-using BelneLia.Aped.Common;
 
 namespace BelneLia.APED.Controls
 {
@@ -21,7 +20,7 @@ namespace BelneLia.APED.Controls
 		}
 
 		#region IReactionChange members
-		public BelneLia.Aped.Common.IReaction OldReactionObject
+		public IReaction OldReactionObject
 		{
 			get 
 			{
@@ -34,7 +33,7 @@ namespace BelneLia.APED.Controls
 			}
 		}
 
-		public BelneLia.Aped.Common.IReaction NewReactionObject
+		public IReaction NewReactionObject
 		{
 			get 
 			{

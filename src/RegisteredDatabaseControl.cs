@@ -5,10 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using BelneLia.ApedProperties;
-using BelneLia.DataStore.ApedGateway;
 using SQLDMO;
-using APED_SMO;
 
 namespace BelneLia.APED.Controls
 {
@@ -166,7 +163,7 @@ namespace BelneLia.APED.Controls
                      // svrValues is computed but not used. Only the display name returned by
                      // GetServerName is added to the list.
                      string[] svrValues = GlobalControl.listOfSQLInstances[svrName].ToString().Split(';');
-                     strServerName = APED_SMO.APEDSMOGlobal.GetServerName(svrName);
+                     strServerName = APEDSMOGlobal.GetServerName(svrName);
                      comboBoxServerName.Items.Add(strServerName);
                  }
                  comboBoxServerName.SelectedItem = GlobalControl.serverName;

@@ -555,8 +555,6 @@ namespace BelneLia.APED.Controls
             this.myDRSID.Clear();
             Close();
         }
-        public delegate void NISTDataButtonClickedEventHandler(object sender, ButtonRowColEventArgs e, string clickHints, ArrayList LeftHeaders, int helpID);
-
         public event NISTDataButtonClickedEventHandler ButtonClicked = null;
         private void buttonHelp_Click(object sender, System.EventArgs e)
         {
