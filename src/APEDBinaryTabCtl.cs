@@ -836,7 +836,7 @@ namespace BelneLia.APED.Controls
       // this line throws.
       if (myIdentifier == null)
       {
-        myCompoundManager.GetIdentifier("NAME", out myIdentifier);
+        myCompoundManager.GetIdentifier("NAME", ref myIdentifier);
       }
       
     }

@@ -371,7 +371,7 @@ this.ResumeLayout(false);
 				}
 			}
 			if (myIdentifier == null) {
-				myCompoundManager.GetIdentifier("NAME", out myIdentifier);
+				myCompoundManager.GetIdentifier("NAME", ref myIdentifier);
 			}
 		}
 

@@ -422,7 +422,7 @@ namespace BelneLia.APED.Controls
 			{
 				// Requires a database implementing ISupportsCompounds, since myCompoundManager is
 				// otherwise null here. Pair data is always fetched with the NAME identifier.
-				myCompoundManager.GetIdentifier("NAME", out myIdentifier);
+				myCompoundManager.GetIdentifier("NAME", ref myIdentifier);
 			}
 		}
 

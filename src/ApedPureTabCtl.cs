@@ -728,7 +728,7 @@ namespace BelneLia.APED.Controls
             {
                 // This needs a compound manager. If the database does not implement
                 // ISupportsCompounds, this call fails on a null reference.
-                myCompoundManager.GetIdentifier("NAME", out myIdentifier);
+                myCompoundManager.GetIdentifier("NAME", ref myIdentifier);
             }
         }
 

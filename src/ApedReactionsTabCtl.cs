@@ -369,7 +369,7 @@ namespace BelneLia.APED.Controls
             {
                 // This needs a compound manager. If the database does not support compounds, this
                 // call fails.
-                this.myCompoundManager.GetIdentifier("NAME", out this.myIdentifier);
+                this.myCompoundManager.GetIdentifier("NAME", ref this.myIdentifier);
             }
         }
         

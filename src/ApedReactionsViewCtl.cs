@@ -983,8 +983,8 @@ namespace BelneLia.APED.Controls
 				ICompound myICompound = null;
 				// Each selected entry is a synonym string, resolved to a compound through its
 				// alias.
-				TabControl.CompoundManager.GetIdentifier("ALIAS", out myIIdentifier);
-				TabControl.CompoundManager.GetCompound(selected.ToString(), myIIdentifier, out myICompound);
+				TabControl.CompoundManager.GetIdentifier("ALIAS", ref myIIdentifier);
+				TabControl.CompoundManager.GetCompound(selected.ToString(), myIIdentifier, ref myICompound);
 				if (myICompound != null)
 				{
 					// Compounds already in the working set are skipped, so a duplicate raises
