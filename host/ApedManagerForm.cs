@@ -11,17 +11,40 @@ namespace BelneLia.APED.Manager
 	/// </summary>
 	public class ApedManagerForm : Form
 	{
+		/// <summary>Kinds of tree node; the node's Tag holds a NodeInfo.</summary>
+		public enum NodeKind { Databases, Database, Databanks, Databank, PureData, BinaryData, PairData, ReactionsData,
+			Compounds, Properties, Pure, Binary, Ternary, Pair, Reactions }
+
+		/// <summary>What a tree node stands for.</summary>
+		public class NodeInfo
+		{
+			public NodeKind Kind;
+			public ApedDatabase ApedDatabase;
+			public IDatabank Databank;
+		}
+
 		private TreeView myTree;
 		private Panel myViewPanel;
 		private MenuStrip myMenu;
-		private ToolStripMenuItem myToolsMenu;
+		private Control myView;
+		private UserOptionsClass myUserOptions = new UserOptionsClass();
+
+		/// <summary>All registered databases: alias to ApedDatabase.</summary>
+		private SortedList myApedDatabases = new SortedList();
+
+		/// <summary>The working compound list of each database: alias to ArrayList of ICompound.</summary>
+		private SortedList myWorkingCompounds = new SortedList();
 
 		/// <summary>
-		/// Creates the main window.
+		/// Creates the main window and reads the registered databases.
 		/// </summary>
 		public ApedManagerForm()
 		{
 			InitializeComponent();
+			ApedMMC dataManager = new ApedMMC();
+			dataManager.DataManagerUpdate += new ApedMMCEventHandler(this.DataManager_Update);
+			ApedGlobal.DataManager = dataManager;
+			LoadDatabases();
 			RefreshTree();
 		}
 
@@ -30,19 +53,105 @@ namespace BelneLia.APED.Manager
 			this.myTree = new TreeView();
 			this.myViewPanel = new Panel();
 			this.myMenu = new MenuStrip();
-			this.myToolsMenu = new ToolStripMenuItem("&Tools");
 			this.myTree.Dock = DockStyle.Left;
 			this.myTree.Width = 260;
+			this.myTree.HideSelection = false;
+			this.myTree.AfterSelect += new TreeViewEventHandler(this.Tree_AfterSelect);
 			this.myViewPanel.Dock = DockStyle.Fill;
-			this.myToolsMenu.DropDownItems.Add("&String selection...", null, new EventHandler(this.StringSelection_Click));
-			this.myMenu.Items.Add(this.myToolsMenu);
+			AddMenu("&Database", "&New database...", new EventHandler(this.NewDatabase_Click),
+				"&Register databases...", new EventHandler(this.RegisterDatabases_Click),
+				"&Delete database", new EventHandler(this.DeleteDatabase_Click),
+				"&Back up a database...", new EventHandler(this.Backup_Click),
+				"R&estore a database...", new EventHandler(this.Restore_Click),
+				"&Upgrade database...", new EventHandler(this.Upgrade_Click),
+				"Do&wnload a database...", new EventHandler(this.Download_Click),
+				"U&pdate database...", new EventHandler(this.Update_Click),
+				"Re&fresh", new EventHandler(this.Refresh_Click));
+			AddMenu("Data&banks", "&Add, import or clone databanks...", new EventHandler(this.DatabanksWizard_Click),
+				"Add &one databank...", new EventHandler(this.AddDatabank_Click));
+			AddMenu("&Compounds", "&Add or clone compounds...", new EventHandler(this.CompoundsWizard_Click));
+			AddMenu("De&finitions", "&Properties and parameters...", new EventHandler(this.PropertiesManager_Click),
+				"&Identifiers and global properties...", new EventHandler(this.IdentifiersManager_Click));
+			AddMenu("C&hanges", "&View changes...", new EventHandler(this.ViewChanges_Click),
+				"&Submit changes...", new EventHandler(this.SubmitChanges_Click));
+			AddMenu("&Tools", "&User options...", new EventHandler(this.UserOptions_Click),
+				"&String selection...", new EventHandler(this.StringSelection_Click));
 			this.Controls.Add(this.myViewPanel);
 			this.Controls.Add(this.myTree);
 			this.Controls.Add(this.myMenu);
 			this.MainMenuStrip = this.myMenu;
 			this.Text = "APED Database Manager";
-			this.Width = 1000;
-			this.Height = 700;
+			this.Width = 1100;
+			this.Height = 750;
+		}
+
+		private void AddMenu(string title, params object[] items)
+		{
+			ToolStripMenuItem menu = new ToolStripMenuItem(title);
+			for (int i = 0; i < items.Length; i += 2)
+				menu.DropDownItems.Add((string)items[i], null, (EventHandler)items[i + 1]);
+			this.myMenu.Items.Add(menu);
+		}
+
+		#region Databases
+		/// <summary>All registered databases: alias to ApedDatabase.</summary>
+		public SortedList ApedDatabases
+		{
+			get { return myApedDatabases; }
+		}
+
+		/// <summary>The tree of databases.</summary>
+		public TreeView Tree
+		{
+			get { return myTree; }
+		}
+
+		/// <summary>The control shown for the selected node.</summary>
+		public Control View
+		{
+			get { return myView; }
+		}
+
+		/// <summary>
+		/// Reads the registered databases from the default configuration file.
+		/// </summary>
+		private void LoadDatabases()
+		{
+			DatabaseCollection databases = new DatabaseCollection();
+			databases.InitializeFromConfigurationFile(null, "");
+			foreach (IDatabase database in databases)
+				AddDatabase(database, "");
+		}
+
+		/// <summary>
+		/// Keeps the shared state the library's controls expect for one database.
+		/// </summary>
+		private ApedDatabase AddDatabase(IDatabase database, string password)
+		{
+			ApedDatabase aped = new ApedDatabase();
+			aped.Name = database.Alias;
+			aped.ServerName = database.DataSource;
+			aped.UserName = database.UserName;
+			aped.Password = password;
+			aped.ServerType = "SQL Server";
+			aped.DatabaseRole = 1;
+			aped.Database = database;
+			ApedUtils.GetAllInformation(database, aped);
+			myApedDatabases[database.Alias] = aped;
+			if (!myWorkingCompounds.ContainsKey(database.Alias))
+				myWorkingCompounds[database.Alias] = new ArrayList();
+			return aped;
+		}
+
+		/// <summary>
+		/// Registers a database in the configuration file and shows it in the tree.
+		/// </summary>
+		public void RegisterDatabase(IDatabase database, string password)
+		{
+			DatabaseCollection.Register(database.Alias, database.DataSource, database.UserName, password,
+				((SqlServerDatabase)database).DatabaseName);
+			AddDatabase(database, password);
+			RefreshTree();
 		}
 
 		/// <summary>
@@ -50,15 +159,513 @@ namespace BelneLia.APED.Manager
 		/// </summary>
 		public void RefreshTree()
 		{
+			myTree.BeginUpdate();
 			myTree.Nodes.Clear();
-			myTree.Nodes.Add("Databases");
-			myTree.ExpandAll();
+			TreeNode root = NewNode(myTree.Nodes, "Databases", NodeKind.Databases, null, null);
+			foreach (ApedDatabase aped in myApedDatabases.Values)
+			{
+				TreeNode node = NewNode(root.Nodes, aped.Name, NodeKind.Database, aped, null);
+				TreeNode databanks = NewNode(node.Nodes, "Databanks", NodeKind.Databanks, aped, null);
+				IDatabankCollection collection;
+				aped.Database.EnumerateDatabanks(out collection);
+				foreach (IDatabank databank in collection)
+				{
+					TreeNode bank = NewNode(databanks.Nodes, databank.Name, NodeKind.Databank, aped, databank);
+					NewNode(bank.Nodes, "Pure data", NodeKind.PureData, aped, databank);
+					NewNode(bank.Nodes, "Binary data", NodeKind.BinaryData, aped, databank);
+					NewNode(bank.Nodes, "Pair data", NodeKind.PairData, aped, databank);
+					NewNode(bank.Nodes, "Reactions", NodeKind.ReactionsData, aped, databank);
+				}
+				NewNode(node.Nodes, "Compounds", NodeKind.Compounds, aped, null);
+				NewNode(node.Nodes, "Properties and parameters", NodeKind.Properties, aped, null);
+				NewNode(node.Nodes, "Pure", NodeKind.Pure, aped, null);
+				NewNode(node.Nodes, "Binary", NodeKind.Binary, aped, null);
+				NewNode(node.Nodes, "Ternary", NodeKind.Ternary, aped, null);
+				NewNode(node.Nodes, "Pair", NodeKind.Pair, aped, null);
+				NewNode(node.Nodes, "Reactions", NodeKind.Reactions, aped, null);
+			}
+			root.Expand();
+			myTree.EndUpdate();
+		}
+
+		private static TreeNode NewNode(TreeNodeCollection nodes, string text, NodeKind kind, ApedDatabase aped, IDatabank databank)
+		{
+			TreeNode node = nodes.Add(text);
+			NodeInfo info = new NodeInfo();
+			info.Kind = kind;
+			info.ApedDatabase = aped;
+			info.Databank = databank;
+			node.Tag = info;
+			return node;
+		}
+
+		/// <summary>
+		/// The database of the selected node, or the only registered one.
+		/// </summary>
+		private ApedDatabase SelectedDatabase(bool tell)
+		{
+			if (myTree.SelectedNode != null && ((NodeInfo)myTree.SelectedNode.Tag).ApedDatabase != null)
+				return ((NodeInfo)myTree.SelectedNode.Tag).ApedDatabase;
+			if (myApedDatabases.Count == 1)
+				return (ApedDatabase)myApedDatabases.GetByIndex(0);
+			if (tell)
+				MessageBox.Show("Select a database in the tree first.", "APED", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			return null;
+		}
+
+		/// <summary>
+		/// The library tells through the data manager which parts changed: the cache of that
+		/// database is read again and the tree rebuilt.
+		/// </summary>
+		private void DataManager_Update(object sender, ApedUpdateType updateType, string database)
+		{
+			ApedDatabase aped = database == null ? null : (ApedDatabase)myApedDatabases[database];
+			if (aped != null)
+				RefreshDatabase(aped);
+			else
+				foreach (ApedDatabase each in new ArrayList(myApedDatabases.Values))
+					RefreshDatabase(each);
+			RefreshTree();
+		}
+
+		private void RefreshDatabase(ApedDatabase aped)
+		{
+			aped.bDatabanks = true;
+			aped.AllCompounds = null;
+			ApedUtils.GetAllInformation(aped.Database, aped);
+		}
+		#endregion
+
+		#region Views
+		private void Tree_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			ShowView(CreateView((NodeInfo)e.Node.Tag));
+		}
+
+		/// <summary>
+		/// Replaces the control on the right; the old one is asked for its pending changes first.
+		/// </summary>
+		private void ShowView(Control view)
+		{
+			if (myView != null)
+			{
+				CheckAnyPendingChanges(myView);
+				myViewPanel.Controls.Remove(myView);
+				myView.Dispose();
+			}
+			myView = view;
+			if (view != null)
+			{
+				view.Dock = DockStyle.Fill;
+				myViewPanel.Controls.Add(view);
+			}
+		}
+
+		private static void CheckAnyPendingChanges(Control view)
+		{
+			if (view is ApedPureTabCtl) ((ApedPureTabCtl)view).CheckAnyPendingChanges();
+			else if (view is ApedBinaryTabCtl) ((ApedBinaryTabCtl)view).CheckAnyPendingChanges();
+			else if (view is ApedPairTabCtl) ((ApedPairTabCtl)view).CheckAnyPendingChanges();
+			else if (view is ApedReactionsTabCtl) ((ApedReactionsTabCtl)view).CheckAnyPendingChanges();
+			else if (view is ApedReactionsDataTabCtl) ((ApedReactionsDataTabCtl)view).CheckAnyPendingChanges();
+			else if (view is ApedCompoundTabCtl) ((ApedCompoundTabCtl)view).CheckAnyPendingChanges();
+		}
+
+		/// <summary>
+		/// Builds the library's control for a node, set up as the control expects.
+		/// </summary>
+		private Control CreateView(NodeInfo info)
+		{
+			ApedDatabase aped = info.ApedDatabase;
+			IDatabase db = aped == null ? null : aped.Database;
+			ArrayList working = aped == null ? null : (ArrayList)myWorkingCompounds[aped.Name];
+			switch (info.Kind)
+			{
+				case NodeKind.Databases:
+				{
+					ApedDatabasesCtl view = new ApedDatabasesCtl();
+					if (myApedDatabases.Count > 0)
+						view.SetApedDatabases(myApedDatabases, (string)myApedDatabases.GetKey(0));
+					return view;
+				}
+				case NodeKind.Database:
+				{
+					ApedDatabaseCtl view = new ApedDatabaseCtl();
+					view.SetApedDatabase(aped);
+					view.ToggleDescription(true);
+					return view;
+				}
+				case NodeKind.Databanks:
+				{
+					ApedDatabanksCtl view = new ApedDatabanksCtl();
+					view.SetApedDatabase(aped);
+					return view;
+				}
+				case NodeKind.Databank:
+				{
+					ApedDatabankTabCtl view = new ApedDatabankTabCtl();
+					ApedDatabank apedDatabank = new ApedDatabank();
+					apedDatabank.Databank = info.Databank;
+					apedDatabank.Database = db;
+					apedDatabank.Name = info.Databank.Name;
+					ApedUtils.GetAllWithDatabank(info.Databank, apedDatabank);
+					view.SetDatabase(db, aped);
+					view.SetDatabank(info.Databank, apedDatabank);
+					view.SetTabPages(aped.bUnaryProperties, aped.bBinaryParameters, aped.bTernaryParameters, aped.bPairParameters);
+					view.ToggleDescription(true);
+					return view;
+				}
+				case NodeKind.Compounds:
+				{
+					ApedSelectedCompoundsTabCtl view = new ApedSelectedCompoundsTabCtl();
+					view.SetDatabase(db, aped);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.ShowCompounds(WorkingList(aped)); };
+					view.CompoundsRemoved += delegate(object s, object compounds) { RemoveWorkingCompounds(aped, compounds); view.ShowCompounds(WorkingList(aped)); };
+					view.ShowCompounds(WorkingList(aped));
+					return view;
+				}
+				case NodeKind.Properties:
+				{
+					ApedPropertiesAndParametersTabCtl view = new ApedPropertiesAndParametersTabCtl();
+					view.SetDatabase(db, aped);
+					view.SetTabPages(aped.bUnaryProperties, aped.bBinaryParameters, aped.bTernaryParameters, aped.bPairParameters);
+					return view;
+				}
+				case NodeKind.Pure:
+				{
+					ApedPureTabCtl view = new ApedPureTabCtl();
+					view.SetDatabase(db, aped);
+					view.SetWorkingCompounds(working);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					return view;
+				}
+				case NodeKind.Binary:
+				{
+					ApedBinaryTabCtl view = new ApedBinaryTabCtl();
+					view.SetDatabase(db, aped);
+					view.SetWorkingCompounds(working);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					return view;
+				}
+				case NodeKind.Pair:
+				{
+					ApedPairTabCtl view = new ApedPairTabCtl();
+					view.SetDatabase(db, aped);
+					view.SetWorkingCompounds(working);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					return view;
+				}
+				case NodeKind.Ternary:
+				{
+					ApedTernaryTabCtl view = new ApedTernaryTabCtl();
+					return view;
+				}
+				case NodeKind.Reactions:
+				{
+					ApedReactionsTabCtl view = new ApedReactionsTabCtl();
+					view.SetDatabase(db, aped);
+					view.SetWorkingCompounds(working);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					return view;
+				}
+				case NodeKind.PureData:
+				{
+					ApedPureDataTabCtl view = new ApedPureDataTabCtl();
+					view.SetDatabase(db, aped);
+					view.SetDatabank(info.Databank);
+					view.SetWorkingCompounds(working);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					return view;
+				}
+				case NodeKind.BinaryData:
+				{
+					ApedBinaryDataTabCtl view = new ApedBinaryDataTabCtl();
+					view.SetDatabase(db, aped);
+					view.SetDatabank(info.Databank);
+					view.SetWorkingCompounds(working);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					return view;
+				}
+				case NodeKind.PairData:
+				{
+					ApedPairDataTabCtl view = new ApedPairDataTabCtl();
+					view.SetDatabase(db, aped);
+					view.SetDatabank(info.Databank);
+					view.SetWorkingCompounds(working);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					return view;
+				}
+				case NodeKind.ReactionsData:
+				{
+					ApedReactionsDataTabCtl view = new ApedReactionsDataTabCtl();
+					view.SetDatabase(db, aped, info.Databank);
+					view.SetWorkingCompounds(working);
+					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					return view;
+				}
+			}
+			return null;
+		}
+		#endregion
+
+		#region Working compounds
+		/// <summary>The working compounds of a database, keyed by compound id, as ShowCompounds takes them.</summary>
+		private SortedList WorkingList(ApedDatabase aped)
+		{
+			SortedList list = new SortedList();
+			foreach (ICompound compound in (ArrayList)myWorkingCompounds[aped.Name])
+				list[compound.Id] = compound;
+			return list;
+		}
+
+		/// <summary>
+		/// The views hand on what the find dialog gave them: compounds, or databank compounds.
+		/// </summary>
+		private static ArrayList ToCompounds(object compounds)
+		{
+			ArrayList list = new ArrayList();
+			IEnumerable items = compounds is IDictionary ? ((IDictionary)compounds).Values : compounds as IEnumerable;
+			if (items != null)
+				foreach (object item in items)
+				{
+					if (item is IDbankCompound)
+						list.Add(((IDbankCompound)item).Compound);
+					else if (item is ICompound)
+						list.Add(item);
+				}
+			return list;
+		}
+
+		private void AddWorkingCompounds(ApedDatabase aped, object compounds)
+		{
+			ArrayList working = (ArrayList)myWorkingCompounds[aped.Name];
+			foreach (ICompound compound in ToCompounds(compounds))
+			{
+				bool known = false;
+				foreach (ICompound each in working)
+					known |= each.Id == compound.Id;
+				if (!known)
+					working.Add(compound);
+			}
+		}
+
+		private void RemoveWorkingCompounds(ApedDatabase aped, object compounds)
+		{
+			ArrayList working = (ArrayList)myWorkingCompounds[aped.Name];
+			foreach (ICompound compound in ToCompounds(compounds))
+				for (int i = working.Count - 1; i >= 0; i--)
+					if (((ICompound)working[i]).Id == compound.Id)
+						working.RemoveAt(i);
+		}
+		#endregion
+
+		#region Database menu
+		private void NewDatabase_Click(object sender, EventArgs e)
+		{
+			ApedDatabasesWizardForm wizard = new ApedDatabasesWizardForm(myApedDatabases);
+			wizard.FinishClicked += delegate(object s, object list)
+			{
+				IApedDatabase a = wizard.ApedDatabase;
+				IDatabase created;
+				new ApedDatabases().CreateNewDatabase(a.ServerType, a.ServerName, a.Name, a.UserName, a.Password, a.CreatorPwd, out created);
+				if (created != null)
+					wizard.Database = created;
+			};
+			wizard.ShowDialog(this);
+			if (wizard.Database != null && !wizard.bAbort)
+				RegisterDatabase(wizard.Database, wizard.ApedDatabase.Password);
+		}
+
+		private void RegisterDatabases_Click(object sender, EventArgs e)
+		{
+			ApedRegisterDatabaseForm form = new ApedRegisterDatabaseForm(myApedDatabases);
+			if (form.ShowDialog(this) == DialogResult.OK)
+				foreach (IDatabase database in form.Databases)
+					RegisterDatabase(database, form.Password);
+		}
+
+		private void DeleteDatabase_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped == null || MessageBox.Show("Delete the database " + aped.Name + " from its server?", "APED",
+				MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+				return;
+			ShowView(null);
+			new ApedDatabases().DeleteDatabase(aped.Database);
+			myApedDatabases.Remove(aped.Name);
+			myWorkingCompounds.Remove(aped.Name);
+			RefreshTree();
+		}
+
+		private void Backup_Click(object sender, EventArgs e)
+		{
+			new ApedBackupDatabaseForm().ShowDialog(this);
+		}
+
+		private void Restore_Click(object sender, EventArgs e)
+		{
+			ApedRestoreDatabaseForm form = new ApedRestoreDatabaseForm(myApedDatabases);
+			form.ShowDialog(this);
+			if (form.bComplete && !form.bAbort)
+			{
+				IApedDatabase restored = form.ApedDatabase;
+				IDatabase database;
+				new ApedDatabases().RegisterDatabase("SQL Server", restored.Name, restored.ServerName, restored.Name,
+					restored.UserName, restored.Password, out database);
+				if (database != null)
+					RegisterDatabase(database, restored.Password);
+			}
+		}
+
+		private void Upgrade_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped != null)
+			{
+				new ApedUpgradeDatabaseForm(aped.Database, aped).ShowDialog(this);
+				RefreshDatabase(aped);
+			}
+		}
+
+		private void Download_Click(object sender, EventArgs e)
+		{
+			ApedDownloadDatabaseForm form = new ApedDownloadDatabaseForm(myApedDatabases);
+			form.OKClicked += delegate(object s, object list)
+			{
+				IApedDatabase a = form.ApedDatabase;
+				IDatabase created;
+				new ApedDatabases().CreateNewDatabase(a.ServerType, a.ServerName, a.Name, a.UserName, a.Password, a.CreatorPwd, out created);
+				if (created != null)
+					form.Database = created;
+			};
+			form.ShowDialog(this);
+			if (form.Database != null && !form.bAbort)
+				RegisterDatabase(form.Database, form.ApedDatabase.Password);
+		}
+
+		private void Update_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped != null)
+			{
+				ApedUpdateDatabaseForm form = new ApedUpdateDatabaseForm(aped.Database, aped);
+				form.ShowDialog(this);
+				if (form.bDatabaseChanged && form.Database != null)
+					aped.Database = form.Database;
+				RefreshDatabase(aped);
+				RefreshTree();
+			}
+		}
+
+		private void Refresh_Click(object sender, EventArgs e)
+		{
+			DataManager_Update(this, ApedUpdateType.DatabasesNode, null);
+		}
+		#endregion
+
+		#region Databanks, compounds, definitions and changes menus
+		private void DatabanksWizard_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped == null)
+				return;
+			ApedDatabanksWizardForm wizard = new ApedDatabanksWizardForm(aped.Database, myApedDatabases);
+			wizard.EnableRadioButtons(new ArrayList(new int[] { 0, 1, 2, 3 }));
+			NodeInfo info = myTree.SelectedNode == null ? null : (NodeInfo)myTree.SelectedNode.Tag;
+			if (info != null && info.Databank != null)
+				wizard.SetDatabankToMergeData(info.Databank);
+			wizard.ShowDialog(this);
+			RefreshDatabase(aped);
+			RefreshTree();
+		}
+
+		private void AddDatabank_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped == null)
+				return;
+			ApedAddNewDatabankForm form = new ApedAddNewDatabankForm();
+			form.SetDatabase(aped.Database);
+			form.ShowDialog(this);
+			RefreshDatabase(aped);
+			RefreshTree();
+		}
+
+		private void CompoundsWizard_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped == null)
+				return;
+			NodeInfo info = myTree.SelectedNode == null ? null : (NodeInfo)myTree.SelectedNode.Tag;
+			ApedCompoundsWizardForm wizard;
+			if (info != null && info.Databank != null)
+			{
+				ApedDatabank apedDatabank = new ApedDatabank();
+				apedDatabank.Databank = info.Databank;
+				apedDatabank.Database = aped.Database;
+				apedDatabank.Name = info.Databank.Name;
+				wizard = new ApedCompoundsWizardForm(apedDatabank, aped.Database, myApedDatabases);
+			}
+			else
+				wizard = new ApedCompoundsWizardForm(aped.Database, myApedDatabases);
+			wizard.ShowDialog(this);
+			RefreshDatabase(aped);
+			RefreshTree();
+		}
+
+		private void PropertiesManager_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped == null)
+				return;
+			ApedPropertiesAndParametersManagerForm form = new ApedPropertiesAndParametersManagerForm();
+			form.apedPropertiesAndParametersManagerTabCtl1.SetDatabase(aped.Database, aped);
+			form.ShowDialog(this);
+		}
+
+		private void IdentifiersManager_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped == null)
+				return;
+			ApedIdentifiersAndGlobalPropertiesManagerForm form = new ApedIdentifiersAndGlobalPropertiesManagerForm();
+			form.apedIdentifiersAndGlobalPropertiesManagerCtl1.SetDatabase(aped.Database, aped);
+			form.ShowDialog(this);
+		}
+
+		private void ViewChanges_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped != null)
+				new ApedViewChangesForm(aped.Database, aped).ShowDialog(this);
+		}
+
+		private void SubmitChanges_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped != null)
+				new ApedSubmitForm(aped.Database, aped).ShowDialog(this);
+		}
+		#endregion
+
+		#region Tools menu
+		private void UserOptions_Click(object sender, EventArgs e)
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped == null)
+				return;
+			ApedUserOptionsForm form = new ApedUserOptionsForm();
+			form.MyUserOptionsCtl.SetDatabaseAndUserOptionsClass(myUserOptions, aped.Database);
+			form.ShowDialog(this);
 		}
 
 		private void StringSelection_Click(object sender, EventArgs e)
 		{
 			ApedStringSelectionForm form = new ApedStringSelectionForm();
+			foreach (ApedDatabase aped in myApedDatabases.Values)
+				form.AddAvailableString(aped.Name);
 			form.ShowDialog(this);
 		}
+		#endregion
 	}
 }

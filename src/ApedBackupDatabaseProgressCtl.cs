@@ -623,7 +623,7 @@ namespace BelneLia.APED.Controls
           System.Collections.IEnumerator myEnumerator = myServer.Databases.GetEnumerator();
           while (myEnumerator.MoveNext())
           {
-            Database mdb = ((Database) myEnumerator.Current);
+            SQLDMO.Database mdb = ((SQLDMO.Database) myEnumerator.Current);
             string dbName = mdb.Name.ToUpperInvariant();
             if (dbName.CompareTo(databaseName) == 0)
             {

@@ -989,8 +989,8 @@ namespace BelneLia.APED.Controls
                     ICollection outCompounds2 = null;
                     ICollection outPropertyUnits = null;
                     myPropertyValueManager.GetAllBinaryPropertyValues(myDatabankList, myCompoundList1, myCompoundList2,
-                        null, myIdentifier, ref outDatabanks, ref outCompounds1, ref outCompounds2, ref outPropertyUnits,
-                        true, ref col);
+                        null, myIdentifier, out outDatabanks, out outCompounds1, out outCompounds2, out outPropertyUnits,
+                        true, out col);
                 }
                 catch (GatewayException ex)
                 {

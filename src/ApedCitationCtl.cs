@@ -240,7 +240,7 @@ namespace BelneLia.APED.Controls
 				{
 					ICitationManager cm = isCitation.CitationManager;
 
-					cm.GetAllCitations(out myAllCitations);
+					cm.GetAllCitations(ref myAllCitations);
 
 					if (myAllCitations != null)
 					{

@@ -446,7 +446,7 @@ namespace BelneLia.APED.Controls
 
 						ApedSharedMethods.ProgressStep();
 
-						CloneCompound((ICompound) oNewCompound.Compound, mySourceDatabank, mySourceProperties, myTargetDatabank, ref myDatabase, strName, strAlias, out oFoundCompounds);
+						CloneCompound(GetSourceCompound(oNewCompound), mySourceDatabank, mySourceProperties, myTargetDatabank, ref myDatabase, strName, strAlias, out oFoundCompounds);
 					}
 					catch(GatewayException eG)
 					{
@@ -551,7 +551,36 @@ namespace BelneLia.APED.Controls
 		// ------------------------------------------------------
 		public void CloneCompound(ICompound sourceCompound, IDatabank sourceDatabank, ICollection sourceProperties, IDatabank targetDatabank, ref IDatabase targetDatabase, string targetCompoundName, string targetCompoundAlias, out IFoundCompounds targetCompound)
 		{
-			targetCompound = null;				// not used here but required parameter
+			// The compound (identifiers, global values, structure) is copied when the target lacks
+			// it; then the chosen properties' values in the source databank go to the target
+			// databank. "Identifiers only" copies no databank values.
+			targetCompound = null;
+			if (sourceCompound == null || sourceDatabank == null)
+			{
+				throw new GatewayException("The source compound or databank is not known.");
+			}
+			ApedDataCopier copier = new ApedDataCopier(sourceDatabank.Database, targetDatabase);
+			ICompound compound = copier.CopyCompound(sourceCompound, targetCompoundName, targetCompoundAlias);
+			bool bIdentifiersOnly = myApedDatabase != null && myApedDatabase.bIdentifiers;
+			if (!bIdentifiersOnly && targetDatabank != null && sourceProperties != null)
+			{
+				copier.CopyPureValues(sourceDatabank, sourceCompound, targetDatabank, compound, sourceProperties);
+			}
+			targetCompound = compound as IFoundCompounds;
+		}
+
+		/// <summary>
+		/// The source ICompound of an entry: its Compound, else its SourceCompound, which for an
+		/// entry renamed on the clone page is the original entry.
+		/// </summary>
+		private static ICompound GetSourceCompound(IApedNewCompound newCompound)
+		{
+			object source = newCompound.Compound ?? newCompound.SourceCompound;
+			if (source is IApedNewCompound)
+			{
+				return GetSourceCompound((IApedNewCompound)source);
+			}
+			return source as ICompound;
 		}
 	}
 }

@@ -333,6 +333,11 @@ namespace BelneLia.APED.Controls
 		
 					IDatabank targetDatabank = null;
 					IDatabank sourceDatabank = databank.Databank;
+					// A renamed entry holds the original entry, not the databank itself.
+					if (sourceDatabank == null && databank.SourceDatabank is IApedNewDatabank)
+					{
+						sourceDatabank = ((IApedNewDatabank)databank.SourceDatabank).Databank;
+					}
 					string strTargetDatabankName = "";
 					string strTargetDatabankDescription = "";
 					// The target name and description are set only when the databank has a
@@ -458,7 +463,15 @@ namespace BelneLia.APED.Controls
 		/// <param name="targetDatabase"> target database</param>
 		public void CloneDatabank(IDatabank sourceDatabank, ref IDatabase targetDatabase, string targetDatabankName, string targetDatabankDescription, out IDatabank targetDatabank)
 		{
+			// The databank keeps its name and description unless a new name is given; its
+			// compounds, values and reactions are copied through the data layer.
 			targetDatabank = null;
+			if (sourceDatabank == null)
+			{
+				throw new GatewayException("The source databank is not known.");
+			}
+			ApedDataCopier copier = new ApedDataCopier(sourceDatabank.Database, targetDatabase);
+			targetDatabank = copier.CopyDatabank(sourceDatabank, targetDatabankName, targetDatabankDescription);
 		}
 
 		#endregion

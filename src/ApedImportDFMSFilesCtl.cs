@@ -710,8 +710,7 @@ namespace BelneLia.APED.Controls
 			if (ApedGlobal.bCheck) {
 				if (mybType) {
 					if (myLogFileName != "") {
-						// Only a drive-rooted path like C:\... passes. Relative paths and \\server
-						// shares are rejected.
+						// Only a rooted path (C:\... or /...) passes. Relative paths are rejected.
 						if (myLogFileName.Length <= 2) {
 							string s = "The file directory is not specified correctly.";
 
@@ -724,7 +723,7 @@ namespace BelneLia.APED.Controls
 						}
 						// The length check above must come first, because Substring(1,1) and
 						// Substring(2,1) throw on strings shorter than three characters.
-						if (myLogFileName.Substring(1,1) != ":") {
+						if (!Path.IsPathRooted(myLogFileName) && myLogFileName.Substring(1,1) != ":") {
 							string s = "The file directory is not specified correctly.";
 
 							MessageBox.Show(s,
@@ -734,7 +733,7 @@ namespace BelneLia.APED.Controls
 							textBoxDestination.Focus();
 							return;
 						}
-						if (myLogFileName.Substring(2,1) != @"\") {
+						if (!Path.IsPathRooted(myLogFileName) && myLogFileName.Substring(2,1) != @"\") {
 							string s = "The file directory is not specified correctly.";
 
 							MessageBox.Show(s,
@@ -888,7 +887,7 @@ namespace BelneLia.APED.Controls
 					textBoxDestination.Focus();
 					return false;
 				}
-				if (myLogFileName.Substring(1,1) != ":") {
+				if (!Path.IsPathRooted(myLogFileName) && myLogFileName.Substring(1,1) != ":") {
 					string s = "The file directory is not specified correctly.";
 
 					MessageBox.Show(s,
@@ -898,7 +897,7 @@ namespace BelneLia.APED.Controls
 					textBoxDestination.Focus();
 					return false;
 				}
-				if (myLogFileName.Substring(2,1) != @"\") {
+				if (!Path.IsPathRooted(myLogFileName) && myLogFileName.Substring(2,1) != @"\") {
 					string s = "The file directory is not specified correctly.";
 
 					MessageBox.Show(s,

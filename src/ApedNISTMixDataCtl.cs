@@ -3469,7 +3469,7 @@ namespace BelneLia.APED.Controls
             if(Fitting == 1000)
 			{
 				// These fields are written on the calling thread before the Invoke. The lambda
-				// uses the captured parameters, not the object array passed after it.
+				// uses the captured parameters.
 				MycalValue = CalValue;
 				MycalX1 = CalX1;
 				MycalTemp = CalTemp;
@@ -3489,7 +3489,7 @@ namespace BelneLia.APED.Controls
                         // the results tree.
                         myVLEResults.Add(desProp);
                     }
-                }), new object[] { MycalValue, MycalX1, MycalTemp, MycalPres });
+                }));
 
 			}
 			if(Fitting == 2000)

@@ -235,7 +235,7 @@ namespace BelneLia.APED.Controls
 				// Exceptions are reported and not rethrown. When no values come back, the else
 				// branch opens the add-compounds view instead.
 				myPropertyValueManager.GetAllPairPropertyValues(iDatabankList, null, null, myIdentifier, null,
-					out databankCollection, out myCompound1Collection, out myCompound2Collection, out myPropertyValuesCollection, loadAllPairsData, out myPropertyCollection);
+					ref databankCollection, ref myCompound1Collection, ref myCompound2Collection, ref myPropertyCollection, loadAllPairsData, ref myPropertyValuesCollection);
 			}
 			catch(GatewayException gw)
 			{

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Stingray.Grid;
-using Apdm = BelneLia.APropDataConvertor.Apdm;
+using Apdm = BelneLia.APED.Controls;
 
 namespace BelneLia.APED.Controls
 {

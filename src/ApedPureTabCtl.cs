@@ -401,7 +401,7 @@ namespace BelneLia.APED.Controls
             {
                 // Null filters ask for every unary property value. If the call throws, props stays
                 // null and the view falls back to add-compounds mode below.
-                myPropertyValueManager.GetAllUnaryPropertyValues(null, null, null, out databanks, out allICompounds, out props, out propValues);
+                myPropertyValueManager.GetAllUnaryPropertyValues(null, null, null, ref databanks, ref allICompounds, ref props, ref propValues);
 
             }
             catch (GatewayException ex)

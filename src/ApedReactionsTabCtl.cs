@@ -422,7 +422,7 @@ namespace BelneLia.APED.Controls
                         // calls grows with the selection.
                         if (myDatabase.Version >= v109)
                         {
-                            myReactionManager.GetCompoundsReactions(myCompoundIndexList, "CompoundIndex", null, out Icol);
+                            myReactionManager.GetCompoundsReactions(myCompoundIndexList, "CompoundIndex", null, ref Icol);
                             if (Icol != null)
                             {
                                 ReactionList.AddRange(Icol);
@@ -436,7 +436,7 @@ namespace BelneLia.APED.Controls
                                 Icol = null;
                                 ArrayList myCompoundList2 = new ArrayList();
                                 myCompoundList2.Add(stg);
-                                myReactionManager.GetCompoundsReactions(myCompoundList2, "CompoundName", null, out Icol);
+                                myReactionManager.GetCompoundsReactions(myCompoundList2, "CompoundName", null, ref Icol);
                                 if (Icol != null)
                                 {
                                     ReactionList.AddRange(Icol);

@@ -609,7 +609,7 @@ namespace BelneLia.APED.Controls
 					// Compounds are matched here by alias, because names added on later passes
 					// come from reaction synonyms rather than compound ids.
 					myReactionManager.GetCompoundsReactions(myCompoundList,
-						"ALIAS", myDatabankNamesList, out myRIReactions);
+						"ALIAS", myDatabankNamesList, ref myRIReactions);
 					if (myRIReactions != null)
 					{
 						foreach (IReaction rn in myRIReactions)
@@ -943,7 +943,7 @@ namespace BelneLia.APED.Controls
 				// This search matches by compound id and is not expanded through the reactions it
 				// finds.
 				myReactionManager.GetCompoundsReactions(compoundList,
-					"CompoundIndex", myDatabankNamesList, out myRIReactions);
+					"CompoundIndex", myDatabankNamesList, ref myRIReactions);
 				if (myRIReactions != null)
 				{
 					foreach (IReaction rn in myRIReactions)

@@ -1291,9 +1291,9 @@ namespace BelneLia.APED.Controls
         }
 
         /// <summary>
-        /// Accepts only drive-letter paths whose second character is ':' and third is '\'. For
-        /// example, "D:\bak\prop.bak" passes. "D:" (length 2) and UNC paths such as "\\host\share"
-        /// fail.
+        /// Accepts drive-letter paths whose second character is ':' and third is '\' (for example
+        /// "D:\bak\prop.bak") and other rooted paths (for example "/home/me/prop.bak"). "D:"
+        /// (length 2) fails.
         /// </summary>
         private bool ValidateFileName()
         {
@@ -1307,7 +1307,7 @@ namespace BelneLia.APED.Controls
                     return false;
                 }
 
-                if (this.restoreFileName.Substring(1, 1) != ":")
+                if (!Path.IsPathRooted(this.restoreFileName) && this.restoreFileName.Substring(1, 1) != ":")
                 {
                     string message = "The file directory is not specified correctly.";
                     MessageBox.Show(message, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1315,7 +1315,7 @@ namespace BelneLia.APED.Controls
                     return false;
                 }
 
-                if (this.restoreFileName.Substring(2, 1) != @"\")
+                if (!Path.IsPathRooted(this.restoreFileName) && this.restoreFileName.Substring(2, 1) != @"\")
                 {
                     string message = "The file directory is not specified correctly.";
                     MessageBox.Show(message, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

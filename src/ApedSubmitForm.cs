@@ -336,6 +336,13 @@ namespace BelneLia.APED.Controls
 				{
 					ReactionChangeObject reactionChangeObject = (ReactionChangeObject)reactionSortedList.GetByIndex(i);
 					newReactionObject = (ReactionObject)reactionChangeObject.NewReactionObject;
+					// A change without a new reaction deletes the old one.
+					if (newReactionObject == null)
+					{
+						myReactionManager.DeleteReaction(reactionChangeObject.OldReactionObject.Name);
+						mybDatabanks = true;
+						continue;
+					}
 					// A reaction is replaced by deleting it by name and adding it again. A failed
 					// delete is ignored so that reactions not yet in the database still get added.
 					// AddReaction is outside any try, so an exception there propagates to

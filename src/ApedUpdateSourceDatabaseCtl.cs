@@ -726,7 +726,7 @@ namespace BelneLia.APED.Controls
         private bool SetSQLInstance(string serverName)
         {
             SQLDMO.SQLServer SQLServer = null;
-            bool linkResult = ApedApplication.LinkingToSQLServer(serverName, GlobalControl.userName, GlobalControl.password, out SQLServer);
+            bool linkResult = ApedApplication.LinkingToSQLServer(serverName, GlobalControl.userName, GlobalControl.password, ref SQLServer);
             if (!linkResult) return false;
             int versionMajor = SQLServer.VersionMajor;
             labelSQLInstance.Text = ApedApplication.GetSQLVersionName(versionMajor);
@@ -743,7 +743,7 @@ namespace BelneLia.APED.Controls
         {
             SQLDMO.SQLServer SQLServer = null;
 
-            bool linkResult = ApedApplication.LinkingToSQLServer(serverName, userName, password, out SQLServer);
+            bool linkResult = ApedApplication.LinkingToSQLServer(serverName, userName, password, ref SQLServer);
             if (!linkResult) return;
 
             int versionMajor = SQLServer.VersionMajor;
@@ -1049,7 +1049,7 @@ namespace BelneLia.APED.Controls
             {
                 SQLDMO.SQLServer aSQLServer = null;
 
-                bool linkResult = ApedApplication.LinkingToSQLServer(serverName, userName, userPassword, out aSQLServer);
+                bool linkResult = ApedApplication.LinkingToSQLServer(serverName, userName, userPassword, ref aSQLServer);
                 // A failed link returns an empty list, which the caller reports as a server with
                 // no properties database.
                 if (!linkResult) return;
@@ -1241,7 +1241,7 @@ namespace BelneLia.APED.Controls
                 databaseName = databaseName.ToUpperInvariant();
                 SQLDMO.SQLServer aSQLServer = null;
 
-                bool linkResult = ApedApplication.LinkingToSQLServer(serverName, userName, userPassword, out aSQLServer);
+                bool linkResult = ApedApplication.LinkingToSQLServer(serverName, userName, userPassword, ref aSQLServer);
                 if (!linkResult) return false;
 
                 IEnumerator iEnum = aSQLServer.Databases.GetEnumerator();

@@ -811,7 +811,7 @@ namespace BelneLia.APED.Controls
 			{
 				databaseName = databaseName.ToUpperInvariant();
 				SQLDMO.SQLServer sqlServer = null;
-                bool success = ApedApplication.LinkingToSQLServer(serverName, userName, userPassword, out sqlServer);
+                bool success = ApedApplication.LinkingToSQLServer(serverName, userName, userPassword, ref sqlServer);
 				if (!success) return false;
 
 				IEnumerator enumDatabase = sqlServer.Databases.GetEnumerator();

@@ -417,6 +417,9 @@ namespace BelneLia.APED.Controls
 						string strCompoundI = this.gridChanges_[i,5].Style.Value;
 						string strCompoundJ = this.gridChanges_[i,6].Style.Value;
 						GUIIPObject objSubmit = (GUIIPObject)this.parentBinCtl_.hashIpObjs[strCompoundI + "_" + strCompoundJ];
+						// A pair whose values could not be stored keeps its changes.
+						if (objSubmit != null && objSubmit.HasBeenUpdated && !SubmitChange(strCompoundI, strCompoundJ, objSubmit))
+							continue;
 						this.parentBinCtl_.ResetChanges(strCompoundI, strCompoundJ);
 					}
 				}
@@ -435,6 +438,34 @@ namespace BelneLia.APED.Controls
 				}
 			}
 			this.Close();
+		}
+
+		/// <summary>
+		/// Stores the pair's new values through the property value manager of the databank's
+		/// database: an update when the pair had stored values, otherwise an addition.
+		/// </summary>
+		private bool SubmitChange(string strCompoundI, string strCompoundJ, GUIIPObject objSubmit)
+		{
+			IDatabank iDatabank = (objSubmit.OrigIPValObj != null && objSubmit.OrigIPValObj.Databank != null) ? objSubmit.OrigIPValObj.Databank : this.parentBinCtl_.iDatabank_;
+			string strParamName = this.parentBinCtl_.strParamName_;
+			IPropertyValue iValue = null;
+			try
+			{
+				IPropertyValueManager iManager = ((ISupportsPropertyValues)iDatabank.Database).PropertyValueManager;
+				if (objSubmit.OrigIPValObj == null)
+					iManager.AddBinaryPropertyValue(iDatabank, strCompoundI, strCompoundJ, this.parentBinCtl_.strIdType_, strParamName,
+						objSubmit.NewVals, null, null, null, null, null, ref iValue);
+				else
+					iManager.UpdateBinaryPropertyValue(iDatabank, strCompoundI, strCompoundJ, this.parentBinCtl_.strIdType_, strParamName,
+						false, objSubmit.NewVals, null, null, null, null, null, ref iValue);
+				return true;
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, "Submitting " + strParamName + " for " + strCompoundI + "/" + strCompoundJ + " failed: " + ex.Message,
+					"APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return false;
+			}
 		}
 
 		private void buttonCancel__Click(object sender, System.EventArgs e)

@@ -75,7 +75,7 @@ namespace BelneLia.APED.Controls
         /// header cells of a column. The header text and the key therefore have to stay in step.
         /// </summary>
         protected internal Hashtable hashIpObjs = new Hashtable();
-        private string strIdType_;
+        protected internal string strIdType_;
         private System.Windows.Forms.Button buttonSubmitChanges_;
         private System.Windows.Forms.Button buttonClearChanges_;
         private System.Windows.Forms.Label labelParameter_;

@@ -1,0 +1,9 @@
+namespace BelneLia.APED.Controls
+{
+	/// <summary>
+	/// A compound object of the data layer.
+	/// </summary>
+	public interface ICompoundObject
+	{
+	}
+}

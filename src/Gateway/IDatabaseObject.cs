@@ -1,0 +1,9 @@
+namespace BelneLia.APED.Controls
+{
+	/// <summary>
+	/// An item of the database's sundry data store.
+	/// </summary>
+	public interface IDatabaseObject
+	{
+	}
+}
