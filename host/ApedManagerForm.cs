@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Windows.Forms;
 using BelneLia.APED.Controls;
+using SimulatorStandIn;
 
 namespace BelneLia.APED.Manager
 {
@@ -76,6 +78,9 @@ namespace BelneLia.APED.Manager
 				"&Submit changes...", new EventHandler(this.SubmitChanges_Click));
 			AddMenu("&Tools", "&User options...", new EventHandler(this.UserOptions_Click),
 				"&String selection...", new EventHandler(this.StringSelection_Click));
+			AddMenu("&Simulator", "&NIST TDE data...", new EventHandler(this.NISTData_Click),
+				"&Electrolyte wizard...", new EventHandler(this.ElectrolyteWizard_Click),
+				"&Binary interaction parameters...", new EventHandler(this.BinaryInteraction_Click));
 			this.Controls.Add(this.myViewPanel);
 			this.Controls.Add(this.myTree);
 			this.Controls.Add(this.myMenu);
@@ -665,6 +670,135 @@ namespace BelneLia.APED.Manager
 			foreach (ApedDatabase aped in myApedDatabases.Values)
 				form.AddAvailableString(aped.Name);
 			form.ShowDialog(this);
+		}
+		#endregion
+		#region Simulator menu
+		/// <summary>
+		/// Asks for an input file of the simulator stand-in (see stubs/Simulator/SimulatorInput.cs);
+		/// null when the user cancels.
+		/// </summary>
+		private string AskInputFile(string title)
+		{
+			using (OpenFileDialog dialog = new OpenFileDialog())
+			{
+				dialog.Title = title + " - simulator input file";
+				dialog.Filter = "Simulator input (*.txt)|*.txt|All files (*.*)|*.*";
+				return dialog.ShowDialog(this) == DialogResult.OK ? dialog.FileName : null;
+			}
+		}
+
+		private void NISTData_Click(object sender, EventArgs e)
+		{
+			string file = AskInputFile("NIST TDE data");
+			try
+			{
+				if (file != null)
+					ShowNISTData(file);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, ex.Message, "NIST TDE data", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+		}
+
+		/// <summary>
+		/// Opens the NIST TDE dialog (pure or mixture data) as the simulator does for the compounds
+		/// and data of an input file; returns the simulator's window holding it (non-modal).
+		/// </summary>
+		public Form ShowNISTData(string inputFile)
+		{
+			return NISTDataHost.ShowNISTData(inputFile);
+		}
+
+		private void ElectrolyteWizard_Click(object sender, EventArgs e)
+		{
+			string file = AskInputFile("Electrolyte wizard");
+			try
+			{
+				if (file != null)
+					MessageBox.Show(this, RunElectrolyteWizard(file), "Electrolyte wizard", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(this, ex.Message, "Electrolyte wizard", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			}
+		}
+
+		/// <summary>
+		/// Runs the electrolyte wizard through its native entry point for the reaction databanks,
+		/// components and identifier type of an input file, over the registered databases; returns
+		/// what the simulator's callbacks received.
+		/// </summary>
+		public string RunElectrolyteWizard(string inputFile)
+		{
+			SimulatorInput input = SimulatorInput.Read(inputFile);
+			StringWriter output = new StringWriter();
+			ElectrolyteWizardCaller.Run("", (string[])input.RxnDatabanks.ToArray(typeof(string)),
+				(string[])input.Components.ToArray(typeof(string)), input.IdentifierType, output);
+			return output.ToString();
+		}
+
+		private void BinaryInteraction_Click(object sender, EventArgs e)
+		{
+			ShowBinaryInteractionParameters();
+		}
+
+		/// <summary>
+		/// Shows the binary interaction parameters of the selected databank (else the database's
+		/// first) as the simulator shows them: its compounds named under the user option's
+		/// identifier, one binary parameter at a time. Returns the window (non-modal) or null.
+		/// </summary>
+		public Form ShowBinaryInteractionParameters()
+		{
+			ApedDatabase aped = SelectedDatabase(true);
+			if (aped == null)
+				return null;
+			NodeInfo info = myTree.SelectedNode == null ? null : (NodeInfo)myTree.SelectedNode.Tag;
+			IDatabank databank = info == null ? null : info.Databank;
+			IDatabankCollection databanks;
+			aped.Database.EnumerateDatabanks(out databanks);
+			if (databank == null && databanks != null && databanks.Count > 0)
+				databank = databanks[0];
+			ComboBox parameters = new ComboBox();
+			parameters.DropDownStyle = ComboBoxStyle.DropDownList;
+			parameters.Dock = DockStyle.Top;
+			ICollection properties;
+			((ISupportsProperties)aped.Database).PropertyManager.GetAllProperties(null, false, out properties);
+			foreach (IProperty property in properties)
+				if (property.InteractionType == InteractionType.Binary)
+					parameters.Items.Add(property.Name);
+			if (databank == null || parameters.Items.Count == 0)
+			{
+				MessageBox.Show(this, "The database " + aped.Name + " needs a databank and a binary parameter.", "APED", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return null;
+			}
+			ICompoundManager compounds = ((ISupportsCompounds)aped.Database).CompoundManager;
+			IIdentifier identifier = null;
+			compounds.GetIdentifier(myUserOptions.CompoundIdentifierType, ref identifier);
+			ICollection found;
+			compounds.Find(null, 0, "", new object[] { databank }, null, identifier, out found);
+			ArrayList names = new ArrayList();
+			foreach (ICompound compound in found)
+				names.Add(compound.Compound1Name);
+			BinaryInteractionCtl view = new BinaryInteractionCtl();
+			view.Dock = DockStyle.Fill;
+			parameters.SelectedIndexChanged += delegate
+			{
+				view.SetAPEDData((string)parameters.SelectedItem, names, myUserOptions.CompoundIdentifierType, aped.Database, databank);
+			};
+			Form form = new Form();
+			form.Text = "Binary interaction parameters - " + databank.Name + " in " + aped.Name;
+			form.ClientSize = new System.Drawing.Size(view.Width, view.Height + parameters.Height);
+			form.Controls.Add(view);
+			form.Controls.Add(parameters);
+			form.FormClosing += delegate(object s, FormClosingEventArgs args)
+			{
+				args.Cancel = view.HasPendingChanges && MessageBox.Show(form, "Close without submitting the changes?", "APED",
+					MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes;
+			};
+			parameters.SelectedIndex = 0;
+			form.Show(this);
+			return form;
 		}
 		#endregion
 	}

@@ -1824,6 +1824,13 @@ namespace BelneLia.APED.Controls
             else
                 tempRow = currentRow + 1;
             gridControl1.get_Cell(tempRow, nPropertyDescCol).Style.Value = "Regression Info";
+            if (propVal != null && myWorkingICompounds.ContainsKey(propVal.Compound.Compound1Name)
+                && myWorkingICompounds.ContainsKey(propVal.Compound.Compound2Name))
+            {
+                IpHelpInfoObject helpInfo;
+                ApedGlobal.GetRegressionInfo(propVal, myWorkingICompounds, myWorkingICompounds, out helpInfo);
+                myHashPropertyRegressionInfo[propName] = helpInfo;
+            }
             gridControl1.get_Cell(tempRow + 1, nPropertyDescCol).Style.Value = "Citation";
             gridControl1.get_Cell(tempRow + 2, nPropertyDescCol).Style.Value = "Note";
             //

@@ -471,10 +471,11 @@ namespace BelneLia.APED.Controls
                         {
                             threadProgress.Abort();
                         }
-                        catch
+                        catch (ThreadAbortException)
                         {
-                            // If the thread is aborted, just ignore it.
-                            // It is OK.
+                            // This is the thread being aborted: the abort is reset so that the
+                            // lines below still take the wizard on to its report.
+                            Thread.ResetAbort();
                         }
                         // Restore back because in threadProc, it was set to false.
                         ApedGlobal.bAbort = false;
@@ -519,10 +520,11 @@ namespace BelneLia.APED.Controls
                         {
                             threadProgress.Abort();
                         }
-                        catch
+                        catch (ThreadAbortException)
                         {
-                            // If the thread is aborted, just ignore it.
-                            // It is OK.
+                            // This is the thread being aborted: the abort is reset so that the
+                            // lines below still take the wizard on to its report.
+                            Thread.ResetAbort();
                         }
                         // Restore back because in threadProc, it was set to false.
                         ApedGlobal.bAbort = false;

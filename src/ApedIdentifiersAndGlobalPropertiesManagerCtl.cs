@@ -442,7 +442,7 @@ namespace BelneLia.APED.Controls
 			FillExistingProperties();
 
 			// Step 4: Other controls initialization.
-            SetPropertyType1();
+            SetPropertyType3();
             SetPropertyValue1();
             // New entries always start with status "User", and users cannot edit the status box.
             textBoxStatus.Text = "User";
@@ -1046,7 +1046,7 @@ namespace BelneLia.APED.Controls
             {
                 ClearUpAll();
                 EnableAll();
-                SetPropertyType1();
+                SetPropertyType3();
                 SetPropertyValue1();
                 textBoxName.Focus();
                 textBoxStatus.Text = "User";

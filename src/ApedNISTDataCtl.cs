@@ -63,6 +63,9 @@ namespace BelneLia.APED.Controls
         private bool                          mybClicked;
         private bool                          mybSingle = true;
         private bool                          mybGo;
+        // True while ShowSingleProperty adds the pages: Mono raises SelectedIndexChanged for the
+        // first page added, and ShowTab must not rebuild the pages from inside that.
+        private bool                          mybAddingPages;
 
         /// <summary>
         /// Required designer variable.
@@ -662,6 +665,7 @@ namespace BelneLia.APED.Controls
             // only pages that have data.
             tabControl1.TabPages.Clear();
             mySelectProperty = propName;
+            mybAddingPages = true;
 
             // The cast assumes propName is a key of myPropSortedList. An unknown name gives null
             // and the next line throws.
@@ -729,6 +733,7 @@ namespace BelneLia.APED.Controls
                 }
             }
 
+            mybAddingPages = false;
             if (tabControl1.TabPages.Contains(tabPageParameters)) 
             {
                 // Setting SelectedTab below can raise SelectedIndexChanged, which goes through
@@ -1408,6 +1413,8 @@ namespace BelneLia.APED.Controls
             switch (pageName)
             {
                 case "Parameters":
+                    if (mybAddingPages)
+                        break;
                     // mybGo set to true tells an outer ShowSingleProperty call, still inside its
                     // SelectedTab assignment, that the grid has already been filled here.
                     mybGo = true;

@@ -10,9 +10,10 @@ using Stingray.Grid;
 namespace BelneLia.APED.Controls
 {
 	/// <summary>
-	/// The working compound list of ApedSelectedCompoundsTabCtl: shows the compounds (IDbankCompound
-	/// keyed by name), adds compounds found in the database and removes checked or all ones. The
-	/// host learns of changes through NewCompoundsAdded and CompoundsRemoved.
+	/// The working compound list of ApedSelectedCompoundsTabCtl: shows the host's compounds
+	/// (ICompound or IDbankCompound items of a SortedList), finds compounds to add and removes
+	/// checked or all ones. The host keeps the list and learns of changes through
+	/// NewCompoundsAdded and CompoundsRemoved.
 	/// </summary>
 	public class ApedSelectedCompoundsCtl : System.Windows.Forms.UserControl, IFindCompoundLauncher
 	{
@@ -253,8 +254,8 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// Shows the host's list (IDbankCompound keyed by name) and keeps it, so adds and removals
-		/// change that same list. An empty list is ignored.
+		/// Shows the host's list and keeps it, so removals change that same list. An empty list is
+		/// ignored.
 		/// </summary>
 		public void ShowCompounds(SortedList compounds)
 		{
@@ -294,7 +295,7 @@ namespace BelneLia.APED.Controls
 			for (int col = 1; col <= 6; col++) gridControlSelectedCompounds[1, col].Style.Value = "";
 			for (int i = 0; i < count; i++)
 			{
-				string[] cells = Cells((IDbankCompound)myCompounds.GetByIndex(i));
+				string[] cells = Cells(myCompounds.GetByIndex(i));
 				int row = i + 1;
 				gridControlSelectedCompounds[row, 1].Style.Value = "";
 				for (int col = 2; col <= 6; col++) gridControlSelectedCompounds[row, col].Style.Value = cells[col - 2];
@@ -304,8 +305,14 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>Name, alias, CAS number, compound class and first alternate name.</summary>
-		private static string[] Cells(IDbankCompound c)
+		private static string[] Cells(object item)
 		{
+			IDbankCompound c = item as IDbankCompound;
+			if (c == null)
+			{
+				ICompound compound = (ICompound)item;
+				return new string[] { compound.Compound1Name ?? "", compound.Compound2Name ?? "", "", "", "" };
+			}
 			string[] synonyms = c.Synonyms as string[];
 			return new string[] { c.AspenName ?? "", c.AspenAlias ?? "", c.CASnumber ?? "", c.CompoundClass ?? "",
 				synonyms != null && synonyms.Length > 0 ? synonyms[0] : "" };
@@ -368,7 +375,7 @@ namespace BelneLia.APED.Controls
 			ArrayList rows = new ArrayList();
 			if (myCompounds != null)
 			{
-				foreach (IDbankCompound c in myCompounds.Values) rows.Add(Cells(c));
+				foreach (object c in myCompounds.Values) rows.Add(Cells(c));
 			}
 			myExcel.Show("SelectedCompounds", new string[] { "Name", "Alias", "CAS number", "Compound class", "Alternate name" }, rows);
 		}
@@ -410,22 +417,15 @@ namespace BelneLia.APED.Controls
 		#region IFindCompoundLauncher members
 
 		/// <summary>
-		/// Adds the found compounds (IDbankCompound) not yet listed, by name, then tells the host
-		/// with the list as the dialog gave it.
+		/// Passes the found compounds (IDbankCompound) to the host, which adds them to its working
+		/// list and shows it again.
 		/// </summary>
 		public void CompoundsAdded(IList AddedCompounds)
 		{
-			if (AddedCompounds == null || AddedCompounds.Count == 0) return;
-			if (myCompounds == null) myCompounds = new SortedList();
-			foreach (IDbankCompound compound in AddedCompounds)
+			if (AddedCompounds != null && AddedCompounds.Count > 0 && NewCompoundsAdded != null)
 			{
-				if (compound.AspenName != null && !myCompounds.ContainsKey(compound.AspenName))
-				{
-					myCompounds.Add(compound.AspenName, compound);
-				}
+				NewCompoundsAdded(this, AddedCompounds);
 			}
-			UpdateShowCompounds();
-			if (NewCompoundsAdded != null) NewCompoundsAdded(this, AddedCompounds);
 		}
 
 		public bool CanModifyDatabankLists()

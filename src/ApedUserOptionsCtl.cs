@@ -68,8 +68,8 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// Builds a gateway over every databank of the current database and keeps it in
-		/// myCompoundGateway.
+		/// Builds a gateway over every databank of the current database, keeps it in
+		/// myCompoundGateway and fills the combo with the identifiers it finds.
 		/// </summary>
 		private void FillIdentifierCombo()
 		{
@@ -79,6 +79,9 @@ namespace BelneLia.APED.Controls
 			myCompoundGateway.Databanks = dbBaseCollection;
 			SortedList myPropertyList;
 			myCompoundGateway.GetProperties(out myPropertyList);
+			comboBoxCompoundIdentifier.Items.Clear();
+			foreach (string strIdentifier in myPropertyList.Keys)
+				comboBoxCompoundIdentifier.Items.Add(strIdentifier);
 			
 		}
 

@@ -383,7 +383,9 @@ namespace BelneLia.APED.Controls
                 }
             }
             
-            int nVals = 0;
+            IProperty iParameter;
+            ((ISupportsProperties)iDB_).PropertyManager.GetProperty(strParamName_, out iParameter);
+            int nVals = iParameter == null ? 0 : iParameter.ElementCount;
             this.nNumVals_ = nVals;
 
             // The grid needs value rows plus three info rows after row 2. With nVals = 0 this
@@ -571,7 +573,8 @@ namespace BelneLia.APED.Controls
         /// </summary>
         private void PopulateCol(int nColNum, string strCompoundI, string strCompoundJ)
         {
-            IInteractionParameterValueObject iIPObject = null;
+            IInteractionParameterValueObject iIPObject;
+            ((ISupportsPropertyValues)iDB_).PropertyValueManager.GetBinaryParameterValues(iDatabank_, strCompoundI, strCompoundJ, strIdType_, strParamName_, out iIPObject);
             GUIIPObject ipHolder = new GUIIPObject(iIPObject, nNumVals_);
             // The value is compared by its formatted text. A value that prints as "1E+35" counts
             // as no value and is shown as 0.
@@ -624,7 +627,8 @@ namespace BelneLia.APED.Controls
         /// </summary>
         private bool PopulateAllCol(int nColNum, string strCompoundI, string strCompoundJ)
         {
-            IInteractionParameterValueObject iIPObject = null;
+            IInteractionParameterValueObject iIPObject;
+            ((ISupportsPropertyValues)iDB_).PropertyValueManager.GetBinaryParameterValues(iDatabank_, strCompoundI, strCompoundJ, strIdType_, strParamName_, out iIPObject);
             GUIIPObject ipHolder = new GUIIPObject(iIPObject, nNumVals_);
             hashIpObjs[strCompoundI + "_" + strCompoundJ] = ipHolder;
             String NullValStr = "1E+35";

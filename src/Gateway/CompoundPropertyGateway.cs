@@ -3,8 +3,8 @@ using System.Collections;
 namespace BelneLia.APED.Controls
 {
 	/// <summary>
-	/// Collects the properties that hold values in the given databanks, through the property
-	/// managers of their databases.
+	/// Collects the compound properties by which compounds are identified (the identifiers:
+	/// NAME, ALIAS, CASRN ...) of the databases of the given databanks.
 	/// </summary>
 	public class CompoundPropertyGateway : ICompoundPropertyGateway
 	{
@@ -21,13 +21,13 @@ namespace BelneLia.APED.Controls
 			if (myDatabanks == null) return;
 			foreach (IDatabank databank in myDatabanks)
 			{
-				ISupportsProperties supportsProperties = databank.Database as ISupportsProperties;
-				if (supportsProperties == null) continue;
-				ICollection list;
-				supportsProperties.PropertyManager.GetAllProperties(databank, true, out list);
-				if (list == null) continue;
-				foreach (IProperty property in list)
-					if (!properties.ContainsKey(property.Name)) properties.Add(property.Name, property);
+				ISupportsCompounds supportsCompounds = databank.Database as ISupportsCompounds;
+				if (supportsCompounds == null) continue;
+				ICollection identifiers;
+				supportsCompounds.CompoundManager.GetAllIdentifiers(out identifiers);
+				if (identifiers == null) continue;
+				foreach (DictionaryEntry entry in (IDictionary)identifiers)
+					if (!properties.ContainsKey(entry.Key)) properties.Add(entry.Key, entry.Value);
 			}
 		}
 	}

@@ -12,9 +12,12 @@ namespace BelneLia.APED.Controls
 		UnifacGroup = Unifac,
 		Electrolyte = 2,
 		ElectrolytePair = Electrolyte,
-		Solute = 3,
-		Solvent = 4,
-		/// <summary>A row that only carries property values (an electrolyte pair row).</summary>
-		PropOnly = 5
+		/// <summary>
+		/// An electrolyte pair row ("CATION ANION"), however it was made. The pair editor pairs a
+		/// Solvent (a plain compound) with non-solvents only, and a Solute (a pair row) with any other.
+		/// </summary>
+		PropOnly = Electrolyte,
+		Solute = Electrolyte,
+		Solvent = Standard
 	}
 }

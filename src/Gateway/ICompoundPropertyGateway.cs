@@ -3,12 +3,13 @@ using System.Collections;
 namespace BelneLia.APED.Controls
 {
 	/// <summary>
-	/// The properties that hold values in a set of databanks.
+	/// The compound properties that identify compounds (the identifiers) in the databases of a
+	/// set of databanks.
 	/// </summary>
 	public interface ICompoundPropertyGateway
 	{
 		IDatabankCollection Databanks { set; }
-		/// <summary>A SortedList: property Name to IProperty.</summary>
+		/// <summary>A SortedList: identifier Name to IIdentifier.</summary>
 		void GetProperties(out SortedList properties);
 	}
 }

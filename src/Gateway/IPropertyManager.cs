@@ -16,7 +16,7 @@ namespace BelneLia.APED.Controls
 		/// <summary>Sets null when no property has that name.</summary>
 		void GetProperty(string name, out IProperty property);
 		void GetAllUnitRows(out ICollection unitRows);
-		/// <summary>Returns an ArrayList of string.</summary>
+		/// <summary>Returns an ArrayList of string; null when the property has no acceptable values (free text).</summary>
 		void GetPropertyEnumerations(string propertyName, ref ICollection values);
 		void UpdatePropertyEnumerations(IProperty property, ICollection values);
 		void AddProperty(string name, string description, bool isGlobal, PropertyDataType dataType, InteractionType interactionType,

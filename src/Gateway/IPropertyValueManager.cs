@@ -30,6 +30,12 @@ namespace BelneLia.APED.Controls
 		void AddBinaryPropertyValue(IDatabank databank, string compoundI, string compoundJ, string identifierName, string propertyName,
 			object values, string uncertainty, string uncertaintySource, string dataSourceType, ICitation citation, string notes,
 			ref IPropertyValue propertyValue);
+		/// <summary>
+		/// The value of a binary parameter stored for compounds i and j (named under identifierName,
+		/// null: NAME) in the databank; null when none is stored or a name is unknown.
+		/// </summary>
+		void GetBinaryParameterValues(IDatabank databank, string compoundI, string compoundJ, string identifierName, string parameterName,
+			out IInteractionParameterValueObject values);
 		void UpdateBinaryPropertyValue(IDatabank databank, string compoundI, string compoundJ, string identifierName, string propertyName,
 			bool updateAttributes, object values, string uncertainty, string uncertaintySource, string dataSourceType, ICitation citation,
 			string notes, ref IPropertyValue propertyValue);

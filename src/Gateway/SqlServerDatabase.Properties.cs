@@ -100,7 +100,7 @@ namespace BelneLia.APED.Controls
 			ArrayList list = new ArrayList();
 			foreach (object[] row in Run(() => GatewaySql.Rows(Connection, "SELECT Value FROM PropertyEnumeration WHERE PropertyId = @p0 ORDER BY Seq", property.Id)))
 				list.Add(GatewaySql.Str(row[0]));
-			values = list;
+			values = list.Count == 0 ? null : list;
 		}
 
 		public void UpdatePropertyEnumerations(IProperty property, ICollection values)

@@ -557,6 +557,20 @@ namespace BelneLia.APED.Controls
 				ResolveCompoundId(compoundJ, identifier), 0, 0 }, property, values, uncertainty, uncertaintySource, dataSourceType, citation, notes, identifier);
 		}
 
+		public void GetBinaryParameterValues(IDatabank databank, string compoundI, string compoundJ, string identifierName, string parameterName,
+			out IInteractionParameterValueObject values)
+		{
+			values = null;
+			IIdentifier identifier = Compounds.FindIdentifier(string.IsNullOrEmpty(identifierName) ? SqlServerCompoundManager.NameIdentifier : identifierName);
+			long i = identifier == null ? 0 : Compounds.FindCompoundId(compoundI, identifier), j = i == 0 ? 0 : Compounds.FindCompoundId(compoundJ, identifier);
+			if (j == 0 || FindProperty(parameterName) == null) return;
+			List<object> args = new List<object>();
+			string condition = "pv.Kind = " + ValueArg(args, KindBinary) + " AND pv.DatabankId = " + ValueArg(args, DatabankId(databank))
+				+ " AND pv.C1 = " + ValueArg(args, i) + " AND pv.C2 = " + ValueArg(args, j) + PropertyFilter(new object[] { FindProperty(parameterName) }, args);
+			List<PropertyValueObject> found = ReadValues(NewReader(identifier), condition, args);
+			if (found.Count > 0) values = found[0];
+		}
+
 		public void UpdateBinaryPropertyValue(IDatabank databank, string compoundI, string compoundJ, string identifierName, string propertyName,
 			bool updateAttributes, object values, string uncertainty, string uncertaintySource, string dataSourceType, ICitation citation,
 			string notes, ref IPropertyValue propertyValue)

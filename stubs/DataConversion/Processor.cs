@@ -96,6 +96,9 @@ namespace BelneLia.APED.APropDataConvertor
 			myDatabase = database;
 			mybUpdateExisting = bUpdateExisting;
 			myCompounds = new Dictionary<string, ICompound>(StringComparer.OrdinalIgnoreCase);
+			// The error texts and counts in GlobalControl tell of this conversion only.
+			GlobalControl.geError = GlobalControl.eError = "";
+			GlobalControl.iAlready = GlobalControl.iObject = GlobalControl.iAll = 0;
 			return true;
 		}
 
@@ -393,16 +396,26 @@ namespace BelneLia.APED.APropDataConvertor
 
 		private int ReadValues(string title, string[] lines, int i, string path)
 		{
-			Match m = Regex.Match(title, @"^Report for (\S+) \(SI Units\) from (.+) in (.+)$", RegexOptions.IgnoreCase);
-			if (!m.Success)
-				throw new FormatException("a value table starts with: Report for PROP (SI Units) from DATABANK in DATABASE");
-			IProperty property;
-			((ISupportsProperties)myDatabase).PropertyManager.GetProperty(m.Groups[1].Value, out property);
-			if (property == null)
-				throw new GatewayException("The property " + m.Groups[1].Value + " is not defined.");
-			if (property.InteractionType != InteractionType.Unary && property.InteractionType != InteractionType.Binary)
-				throw new FormatException("values of " + property.InteractionType + " parameters are not read");
-			IDatabank databank = property.IsGlobal ? null : myMergeDatabank ?? GetDatabank(m.Groups[2].Value.Trim(), "");
+			IProperty property = null;
+			IDatabank databank = null;
+			try
+			{
+				Match m = Regex.Match(title, @"^Report for (\S+) \(SI Units\) from (.+) in (.+)$", RegexOptions.IgnoreCase);
+				if (!m.Success)
+					throw new FormatException("a value table starts with: Report for PROP (SI Units) from DATABANK in DATABASE");
+				((ISupportsProperties)myDatabase).PropertyManager.GetProperty(m.Groups[1].Value, out property);
+				if (property == null)
+					throw new GatewayException("The property " + m.Groups[1].Value + " is not defined.");
+				if (property.InteractionType != InteractionType.Unary && property.InteractionType != InteractionType.Binary)
+					throw new FormatException("values of " + property.InteractionType + " parameters are not read");
+				databank = property.IsGlobal ? null : myMergeDatabank ?? GetDatabank(m.Groups[2].Value.Trim(), "");
+			}
+			catch (Exception ex)
+			{
+				// One error for the title; the rows of its table are passed over.
+				Fail(path, i, ex);
+				property = null;
+			}
 			// Blank lines may stand between the title and the table, as the report writer puts them.
 			int j = i + 1;
 			bool table = false;
@@ -421,7 +434,8 @@ namespace BelneLia.APED.APropDataConvertor
 					return j - 1;
 				try
 				{
-					WriteValue(databank, property, w);
+					if (property != null)
+						WriteValue(databank, property, w);
 				}
 				catch (Exception ex)
 				{
