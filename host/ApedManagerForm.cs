@@ -80,7 +80,9 @@ namespace BelneLia.APED.Manager
 				"&String selection...", new EventHandler(this.StringSelection_Click));
 			AddMenu("&Simulator", "&NIST TDE data...", new EventHandler(this.NISTData_Click),
 				"&Electrolyte wizard...", new EventHandler(this.ElectrolyteWizard_Click),
-				"&Binary interaction parameters...", new EventHandler(this.BinaryInteraction_Click));
+				"&Binary interaction parameters...", new EventHandler(this.BinaryInteraction_Click),
+				"&Find compounds...", new EventHandler(this.FindCompounds_Click),
+				"&Databanks...", new EventHandler(this.SimulationDatabanks_Click));
 			this.Controls.Add(this.myViewPanel);
 			this.Controls.Add(this.myTree);
 			this.Controls.Add(this.myMenu);
@@ -467,6 +469,15 @@ namespace BelneLia.APED.Manager
 		#region Database menu
 		private void NewDatabase_Click(object sender, EventArgs e)
 		{
+			NewDatabaseWizard().ShowDialog(this);
+		}
+
+		/// <summary>
+		/// The Create New Database wizard: Finish creates the (empty) database the wizard then fills,
+		/// and the database is registered when the wizard closes, unless its job was aborted.
+		/// </summary>
+		public ApedDatabasesWizardForm NewDatabaseWizard()
+		{
 			ApedDatabasesWizardForm wizard = new ApedDatabasesWizardForm(myApedDatabases);
 			wizard.FinishClicked += delegate(object s, object list)
 			{
@@ -476,9 +487,12 @@ namespace BelneLia.APED.Manager
 				if (created != null)
 					wizard.Database = created;
 			};
-			wizard.ShowDialog(this);
-			if (wizard.Database != null && !wizard.bAbort)
-				RegisterDatabase(wizard.Database, wizard.ApedDatabase.Password);
+			wizard.FormClosed += delegate
+			{
+				if (wizard.Database != null && !wizard.bAbort)
+					RegisterDatabase(wizard.Database, wizard.ApedDatabase.Password);
+			};
+			return wizard;
 		}
 
 		private void RegisterDatabases_Click(object sender, EventArgs e)
@@ -741,6 +755,41 @@ namespace BelneLia.APED.Manager
 		private void BinaryInteraction_Click(object sender, EventArgs e)
 		{
 			ShowBinaryInteractionParameters();
+		}
+
+		private FindCompoundLauncher myFindCompoundLauncher = new FindCompoundLauncher();
+
+		/// <summary>
+		/// The simulator's component list and databank choice (stubs/Simulator/FindCompoundLauncher.cs),
+		/// answering from the registered databases.
+		/// </summary>
+		public FindCompoundLauncher Simulation
+		{
+			get
+			{
+				DatabaseCollection databases = new DatabaseCollection();
+				foreach (ApedDatabase aped in myApedDatabases.Values)
+					databases.Add(aped.Database);
+				myFindCompoundLauncher.Databases = databases;
+				return myFindCompoundLauncher;
+			}
+		}
+
+		private void FindCompounds_Click(object sender, EventArgs e)
+		{
+			FindCompoundLauncher simulation = Simulation;
+			simulation.FindCompounds("");
+			ArrayList names = new ArrayList();
+			foreach (IDbankCompound compound in simulation.Components)
+				names.Add(compound.AspenName);
+			if (names.Count > 0)
+				MessageBox.Show(this, "Components of the simulation: " + string.Join(", ", (string[])names.ToArray(typeof(string))),
+					"Simulator", MessageBoxButtons.OK, MessageBoxIcon.Information);
+		}
+
+		private void SimulationDatabanks_Click(object sender, EventArgs e)
+		{
+			Simulation.ChooseDatabanks(true);
 		}
 
 		/// <summary>

@@ -411,7 +411,7 @@ namespace BelneLia.APED.Controls
 					progressBar1.PerformStep();
 				}
 
-				foreach (IApedNewCompound oNewCompound in mySelectedCompounds.Values)
+				foreach (IApedNewCompound oNewCompound in new ArrayList(mySelectedCompounds.Values))
 				{
 					// The parent form is refreshed so the current name is painted before the clone
 					// call runs.

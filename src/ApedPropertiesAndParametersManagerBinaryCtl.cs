@@ -2639,6 +2639,9 @@ namespace BelneLia.APED.Controls
         public bool IsNameAlreadyExisted(string name, out string nameType)
         {
             nameType = "";
+            // Another tab may have created the shared change list after this one was set up.
+            if (myAllChangedProperties == null)
+                myAllChangedProperties = (SortedList)myApedDatabase.AllChangedProperties;
             //Check Binary Parameters
             if (myBinaryParameters != null && myBinaryParameters.ContainsKey((name)))
             {

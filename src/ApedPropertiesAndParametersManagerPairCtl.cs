@@ -2375,6 +2375,9 @@ namespace BelneLia.APED.Controls
 		public bool IsNameAlreadyExisted(string name, out string nameType)
 		{
 			nameType = "";
+			// Another tab may have created the shared change list after this one was set up.
+			if (this.myAllChangedProperties == null)
+				this.myAllChangedProperties = (SortedList)this.myApedDatabase.AllChangedProperties;
 			if(this.myPairParameters != null)
 			{
 				if(this.myPairParameters.ContainsKey(name))

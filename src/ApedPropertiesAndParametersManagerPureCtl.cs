@@ -2286,6 +2286,9 @@ namespace BelneLia.APED.Controls
 		public bool IsNameAlreadyExisted(string name, out string nameType)
 		{
 			nameType = "";
+			// Another tab may have created the shared change list after this one was set up.
+			if (myAllChangedProperties == null)
+				myAllChangedProperties = (System.Collections.SortedList)myApedDatabase.AllChangedProperties;
 
 			if (myUnaryProperties != null )
 			{	

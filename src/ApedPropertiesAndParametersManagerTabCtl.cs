@@ -269,10 +269,10 @@ namespace BelneLia.APED.Controls
 			myDatabase = database;
 			myApedDatabase = apedDatabase;
 
-			// Identifiers and properties are reloaded only when nothing is loaded yet or
-			// bProperties is set. Both flags are cleared afterwards, so the next call reuses what
-			// is loaded.
-			if ((myApedDatabase.PropertiesAndParameters == null) || (myApedDatabase.bProperties == true))
+			// Identifiers and properties are reloaded only when nothing is loaded yet, bProperties
+			// is set or the identifiers were never read (bGlobals). Both flags are cleared
+			// afterwards, so the next call reuses what is loaded.
+			if ((myApedDatabase.PropertiesAndParameters == null) || (myApedDatabase.bProperties == true) || myApedDatabase.bGlobals)
 			{
 				// Clear all of the ArrayLists.
 				myApedDatabase.GlobalProperties = null;
@@ -388,6 +388,10 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void tabControlPropertiesAndParametersManager_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			// The edits of the tab left are recorded in the shared change list, so the names they
+			// add count as taken on the other tabs.
+			IsAnyPendingChanges();
+
 			// Get the index of the selected tab.
 			int tabIndex = tabControlPropertiesAndParametersManager.SelectedIndex;
 

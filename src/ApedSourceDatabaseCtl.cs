@@ -719,6 +719,7 @@ namespace BelneLia.APED.Controls
 						myDatabase.Database = sourceDatabase;
 
                         this.myApedDatabase.ApedSourceDatabase = myDatabase;
+                        this.myApedDatabase.SourceDatabase = sourceDatabase;
 					}
 				}
 			}

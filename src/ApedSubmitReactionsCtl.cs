@@ -703,7 +703,7 @@ namespace BelneLia.APED.Controls
 							this.gridControl1[io,6].Style.Value=eqConst+parameter+" = " + newEqConstList[jp].ToString();
 					}
 				}
-				else if (oldRxn.Type!=newRxn.Type)//when the rxn type is changed
+				else if (newRxn!=null && oldRxn.Type!=newRxn.Type)//when the rxn type is changed
 				{
 					if (oldRxn.Type.ToLower(System.Globalization.CultureInfo.InvariantCulture).CompareTo("kinetic")==0)
 					{
@@ -752,8 +752,7 @@ namespace BelneLia.APED.Controls
 				{
 					// Without a type change a row is added only where the string forms of the old
 					// and new slot differ. A delete, where the new reaction is null, reaches this
-					// branch with a null new type and a null new list, so no constant rows are
-					// added.
+					// branch with a null new list, so no constant rows are added.
 					if (oldEqConstList!=null && newEqConstList!=null)
 					{
 						if (oldEqConstList.Count<=jp && newEqConstList.Count<=jp)
