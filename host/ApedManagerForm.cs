@@ -15,7 +15,7 @@ namespace BelneLia.APED.Manager
 	{
 		/// <summary>Kinds of tree node; the node's Tag holds a NodeInfo.</summary>
 		public enum NodeKind { Databases, Database, Databanks, Databank, PureData, BinaryData, PairData, ReactionsData,
-			Compounds, Properties, Pure, Binary, Ternary, Pair, Reactions }
+			Compounds, Properties, Pure, Binary, Ternary, Pair, Reactions, Compound }
 
 		/// <summary>What a tree node stands for.</summary>
 		public class NodeInfo
@@ -23,6 +23,7 @@ namespace BelneLia.APED.Manager
 			public NodeKind Kind;
 			public ApedDatabase ApedDatabase;
 			public IDatabank Databank;
+			public ICompound Compound;
 		}
 
 		private TreeView myTree;
@@ -191,6 +192,8 @@ namespace BelneLia.APED.Manager
 				NewNode(node.Nodes, "Pair", NodeKind.Pair, aped, null);
 				NewNode(node.Nodes, "Reactions", NodeKind.Reactions, aped, null);
 			}
+			foreach (ApedDatabase aped in myApedDatabases.Values)
+				ShowCompoundNodes(aped);
 			root.Expand();
 			myTree.EndUpdate();
 		}
@@ -331,6 +334,19 @@ namespace BelneLia.APED.Manager
 					view.ShowCompounds(WorkingList(aped));
 					return view;
 				}
+				case NodeKind.Compound:
+				{
+					ApedCompoundTabCtl view = new ApedCompoundTabCtl();
+					DbankCompound compound = new DbankCompound();
+					compound.AspenName = info.Compound.Compound1Name;
+					compound.AspenAlias = info.Compound.Compound2Name;
+					compound.Compound = info.Compound;
+					view.SetDatabase(db, aped);
+					view.PopulateGlobalPropertiesFromCompound(compound);
+					// CheckAnyPendingChanges asks about unsaved edits only for the node named so.
+					ApedGlobal.NodeName = aped.Name + info.Compound.Compound1Name;
+					return view;
+				}
 				case NodeKind.Properties:
 				{
 					ApedPropertiesAndParametersTabCtl view = new ApedPropertiesAndParametersTabCtl();
@@ -454,6 +470,7 @@ namespace BelneLia.APED.Manager
 				if (!known)
 					working.Add(compound);
 			}
+			ShowCompoundNodes(aped);
 		}
 
 		private void RemoveWorkingCompounds(ApedDatabase aped, object compounds)
@@ -463,6 +480,25 @@ namespace BelneLia.APED.Manager
 				for (int i = working.Count - 1; i >= 0; i--)
 					if (((ICompound)working[i]).Id == compound.Id)
 						working.RemoveAt(i);
+			ShowCompoundNodes(aped);
+		}
+
+		/// <summary>
+		/// Shows the working compounds of a database as children of its Compounds node; each opens
+		/// the compound's view and edit pages.
+		/// </summary>
+		private void ShowCompoundNodes(ApedDatabase aped)
+		{
+			if (myTree.Nodes.Count == 0)
+				return;
+			foreach (TreeNode database in myTree.Nodes[0].Nodes)
+				foreach (TreeNode node in database.Nodes)
+					if (((NodeInfo)node.Tag).Kind == NodeKind.Compounds && ((NodeInfo)node.Tag).ApedDatabase == aped)
+					{
+						node.Nodes.Clear();
+						foreach (ICompound compound in (ArrayList)myWorkingCompounds[aped.Name])
+							((NodeInfo)NewNode(node.Nodes, compound.Compound1Name, NodeKind.Compound, aped, null).Tag).Compound = compound;
+					}
 		}
 		#endregion
 
@@ -497,10 +533,22 @@ namespace BelneLia.APED.Manager
 
 		private void RegisterDatabases_Click(object sender, EventArgs e)
 		{
+			RegisterDatabasesDialog().ShowDialog(this);
+		}
+
+		/// <summary>
+		/// The Register Databases dialog; the databases chosen in it are registered when it closes with OK.
+		/// </summary>
+		public ApedRegisterDatabaseForm RegisterDatabasesDialog()
+		{
 			ApedRegisterDatabaseForm form = new ApedRegisterDatabaseForm(myApedDatabases);
-			if (form.ShowDialog(this) == DialogResult.OK)
-				foreach (IDatabase database in form.Databases)
-					RegisterDatabase(database, form.Password);
+			form.FormClosed += delegate
+			{
+				if (form.DialogResult == DialogResult.OK)
+					foreach (IDatabase database in form.Databases)
+						RegisterDatabase(database, form.Password);
+			};
+			return form;
 		}
 
 		private void DeleteDatabase_Click(object sender, EventArgs e)

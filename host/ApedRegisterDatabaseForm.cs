@@ -56,10 +56,18 @@ namespace BelneLia.APED.Manager
 			get { return myRegisteredDatabaseControl; }
 		}
 
-		/// <summary>The connected databases chosen in the dialog.</summary>
+		/// <summary>The connected databases chosen in the dialog (the control lists every one it offered).</summary>
 		public ICollection Databases
 		{
-			get { return myRegisteredDatabaseControl.IDatabaseList == null ? new ArrayList() : myRegisteredDatabaseControl.IDatabaseList.Values; }
+			get
+			{
+				ArrayList chosen = new ArrayList();
+				SortedList offered = myRegisteredDatabaseControl.IDatabaseList;
+				foreach (string name in myRegisteredDatabaseControl.DatabaseName)
+					if (offered != null && offered.ContainsKey(name))
+						chosen.Add(offered[name]);
+				return chosen;
+			}
 		}
 
 		/// <summary>The password of the login used.</summary>

@@ -563,10 +563,11 @@ namespace BelneLia.APED.Controls
 			values = null;
 			IIdentifier identifier = Compounds.FindIdentifier(string.IsNullOrEmpty(identifierName) ? SqlServerCompoundManager.NameIdentifier : identifierName);
 			long i = identifier == null ? 0 : Compounds.FindCompoundId(compoundI, identifier), j = i == 0 ? 0 : Compounds.FindCompoundId(compoundJ, identifier);
-			if (j == 0 || FindProperty(parameterName) == null) return;
+			IProperty property = FindProperty(parameterName);
+			if (j == 0 || property == null) return;
 			List<object> args = new List<object>();
 			string condition = "pv.Kind = " + ValueArg(args, KindBinary) + " AND pv.DatabankId = " + ValueArg(args, DatabankId(databank))
-				+ " AND pv.C1 = " + ValueArg(args, i) + " AND pv.C2 = " + ValueArg(args, j) + PropertyFilter(new object[] { FindProperty(parameterName) }, args);
+				+ " AND pv.C1 = " + ValueArg(args, i) + " AND pv.C2 = " + ValueArg(args, j) + PropertyFilter(new object[] { property }, args);
 			List<PropertyValueObject> found = ReadValues(NewReader(identifier), condition, args);
 			if (found.Count > 0) values = found[0];
 		}
