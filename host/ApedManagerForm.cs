@@ -91,6 +91,8 @@ namespace BelneLia.APED.Manager
 			this.Text = "APED Database Manager";
 			this.Width = 1100;
 			this.Height = 750;
+			// the library's pages do not shrink below their designed size
+			this.MinimumSize = new System.Drawing.Size(900, 650);
 		}
 
 		private void AddMenu(string title, params object[] items)
@@ -230,6 +232,8 @@ namespace BelneLia.APED.Manager
 		private void DataManager_Update(object sender, ApedUpdateType updateType, string database)
 		{
 			ApedDatabase aped = database == null ? null : (ApedDatabase)myApedDatabases[database];
+			if (aped != null && updateType == ApedUpdateType.CompoundsNode)
+				RenameWorkingCompounds(aped);
 			if (aped != null)
 				RefreshDatabase(aped);
 			else
@@ -484,6 +488,31 @@ namespace BelneLia.APED.Manager
 		}
 
 		/// <summary>
+		/// A submit that changed a NAME or ALIAS lists it in DataManager.ChangedCompounds; the working
+		/// compound it belonged to is read again under its new values.
+		/// </summary>
+		private void RenameWorkingCompounds(ApedDatabase aped)
+		{
+			IDictionary changed = ApedGlobal.DataManager.ChangedCompounds as IDictionary;
+			ArrayList working = (ArrayList)myWorkingCompounds[aped.Name];
+			if (changed == null || working == null)
+				return;
+			ICompoundManager manager = ((ISupportsCompounds)aped.Database).CompoundManager;
+			foreach (IApedChangedCompound change in changed.Values)
+				for (int i = 0; i < working.Count; i++)
+				{
+					ICompound old = (ICompound)working[i];
+					bool name = change.Identifier.Name == "NAME";
+					if ((name ? old.Compound1Name : old.Compound2Name) != change.OldValue)
+						continue;
+					ICompound renamed = null;
+					manager.GetCompound(name ? change.NewValue : old.Compound1Name, null, ref renamed);
+					if (renamed != null)
+						working[i] = renamed;
+				}
+		}
+
+		/// <summary>
 		/// Shows the working compounds of a database as children of its Compounds node; each opens
 		/// the compound's view and edit pages.
 		/// </summary>
@@ -634,35 +663,56 @@ namespace BelneLia.APED.Manager
 		private void DatabanksWizard_Click(object sender, EventArgs e)
 		{
 			ApedDatabase aped = SelectedDatabase(true);
-			if (aped == null)
-				return;
+			if (aped != null)
+				DatabanksWizard(aped).ShowDialog(this);
+		}
+
+		/// <summary>
+		/// The Databanks wizard of a database (imports merge into the selected databank); the
+		/// database is read again when it closes.
+		/// </summary>
+		public ApedDatabanksWizardForm DatabanksWizard(ApedDatabase aped)
+		{
 			ApedDatabanksWizardForm wizard = new ApedDatabanksWizardForm(aped.Database, myApedDatabases);
 			wizard.EnableRadioButtons(new ArrayList(new int[] { 0, 1, 2, 3 }));
 			NodeInfo info = myTree.SelectedNode == null ? null : (NodeInfo)myTree.SelectedNode.Tag;
 			if (info != null && info.Databank != null)
 				wizard.SetDatabankToMergeData(info.Databank);
-			wizard.ShowDialog(this);
-			RefreshDatabase(aped);
-			RefreshTree();
+			wizard.FormClosed += delegate { RefreshDatabase(aped); RefreshTree(); };
+			return wizard;
 		}
 
 		private void AddDatabank_Click(object sender, EventArgs e)
 		{
 			ApedDatabase aped = SelectedDatabase(true);
-			if (aped == null)
-				return;
+			if (aped != null)
+				AddDatabankDialog(aped).ShowDialog(this);
+		}
+
+		/// <summary>
+		/// The Add New Databank dialog of a database; the database is read again when it closes.
+		/// </summary>
+		public ApedAddNewDatabankForm AddDatabankDialog(ApedDatabase aped)
+		{
 			ApedAddNewDatabankForm form = new ApedAddNewDatabankForm();
 			form.SetDatabase(aped.Database);
-			form.ShowDialog(this);
-			RefreshDatabase(aped);
-			RefreshTree();
+			form.FormClosed += delegate { RefreshDatabase(aped); RefreshTree(); };
+			return form;
 		}
 
 		private void CompoundsWizard_Click(object sender, EventArgs e)
 		{
 			ApedDatabase aped = SelectedDatabase(true);
-			if (aped == null)
-				return;
+			if (aped != null)
+				CompoundsWizard(aped).ShowDialog(this);
+		}
+
+		/// <summary>
+		/// The Compounds wizard of a database (into the selected databank); when it closes, the new
+		/// compounds its report shows as selected join the working list and the database is read again.
+		/// </summary>
+		public ApedCompoundsWizardForm CompoundsWizard(ApedDatabase aped)
+		{
 			NodeInfo info = myTree.SelectedNode == null ? null : (NodeInfo)myTree.SelectedNode.Tag;
 			ApedCompoundsWizardForm wizard;
 			if (info != null && info.Databank != null)
@@ -675,9 +725,16 @@ namespace BelneLia.APED.Manager
 			}
 			else
 				wizard = new ApedCompoundsWizardForm(aped.Database, myApedDatabases);
-			wizard.ShowDialog(this);
-			RefreshDatabase(aped);
-			RefreshTree();
+			wizard.FormClosed += delegate
+			{
+				if (wizard.bCompoundsChanged && aped.NewCompounds != null)
+					foreach (IApedNewCompound added in ((IDictionary)aped.NewCompounds).Values)
+						if (added.Compound != null)
+							AddWorkingCompounds(aped, new ArrayList { added.Compound });
+				RefreshDatabase(aped);
+				RefreshTree();
+			};
+			return wizard;
 		}
 
 		private void PropertiesManager_Click(object sender, EventArgs e)

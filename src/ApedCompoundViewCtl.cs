@@ -734,10 +734,10 @@ namespace BelneLia.APED.Controls
             string value = "";
             object val = null;
 
-            // Added properties read their value from PropertyValue. For an identifier that is its
-            // ValueList, and for a global it is its Value. All other change types read
-            // ApedPropertyValue.Value instead.
-            if (changeType != ApedChangeType.Add)
+            // Added properties, and stored ones left unchanged, read their value from
+            // PropertyValue. For an identifier that is its ValueList, and for a global it is its
+            // Value. All other change types read ApedPropertyValue.Value instead.
+            if (changeType != ApedChangeType.Add && !(changeType == ApedChangeType.NoChange && thisProp.PropertyValue != null))
             {
                 if (thisProp.ApedPropertyValue != null)
                 {

@@ -309,7 +309,7 @@ namespace BelneLia.APED.Controls
                         // Value changes must hold an IApedPropertyValue that has an ApedProperty.
                         // The cast fails on any other value type.
                         IApedProperty apedProperty = apedPropertyValue.ApedProperty;
-                        IProperty property = (IProperty)apedProperty.Property;
+                        IProperty property = apedProperty.Property as IProperty;
 
                         // Identifier, global and STRUCTURE values go to the Pure tab whatever
                         // their interaction type, because this test runs before the interaction

@@ -1127,6 +1127,15 @@ namespace BelneLia.APED.Controls
                }
                else
                {
+                  // As on the import route, a rejected target input keeps the create page shown,
+                  // with the index back on it (the security page was stepped over).
+                  if (!apedCreateNewDatabaseCtl1.bCheckUserLocalDB() &&
+                      !string.IsNullOrEmpty(apedCreateNewDatabaseCtl1.CheckSQLInput()))
+                  {
+                     myNext = 1;
+                     return;
+                  }
+
                   HideNewDatabaseCtl();
                }
             }

@@ -332,6 +332,7 @@ namespace BelneLia.APED.Controls
 			this.myApedPropertyValue = new ApedPropertyValue();
 			this.myApedPropertyValue.Compounds = compound;
 			this.myApedPropertyValue.Name = this.myPropName;
+			this.myApedPropertyValue.ApedProperty = this.myApedProperty;
 
 			if (propertyValue != null)
 			{
