@@ -245,12 +245,14 @@ namespace BelneLia.APED.Controls
 
         /// <summary>
         /// Subscribers are called synchronously before the progress panel is built. A Database set
-        /// by a handler here is therefore what that panel receives.
+        /// by a handler here is therefore what that panel receives; without one the page stays.
         /// </summary>
         private void buttonOK_Click(object sender, System.EventArgs e)
         {
             if (myDatabase == null)
                 OnOKClicked();
+            if (myDatabase == null)
+                return;
             HideTargetDatabaseCtl();
             ShowDownloadProgressCtl();
         }

@@ -238,6 +238,13 @@ namespace BelneLia.APED.Controls
             else
 			    textBoxUserName.Focus();
 
+            // The fixed target (type, local server) stands until leaving the page stores a checked one.
+            if (myApedDatabase != null)
+            {
+                myApedDatabase.ServerType = databaseType;
+                myApedDatabase.ServerName = serverName;
+            }
+
             // A stored preference of 2 selects SQL authentication; any other value selects
             // Windows. Setting Checked raises authRadio2_CheckedChanged, which also updates
             // GlobalControl.authenticationMode.
