@@ -6,6 +6,20 @@ using System.Runtime.InteropServices.ComTypes;
 
 namespace SqlServerStandIn
 {
+	/// <summary>
+	/// Calls an event handler or sink on the thread that owns it (a control made on the UI thread), as the Windows
+	/// message queue would; Mono's controls must not be drawn from two threads. Other owners are called directly.
+	/// </summary>
+	internal static class OwnerThread
+	{
+		internal static void Call(object owner, Action call)
+		{
+			System.ComponentModel.ISynchronizeInvoke control = owner as System.ComponentModel.ISynchronizeInvoke;
+			if (control != null && control.InvokeRequired) control.Invoke(call, null);
+			else call();
+		}
+	}
+
 	/// <summary>An object with one connection point (one sink interface) whose advised sinks it calls synchronously.</summary>
 	public abstract class EventSourceObject : IConnectionPointContainer
 	{
@@ -40,7 +54,7 @@ namespace SqlServerStandIn
 			{
 				T t = sink as T;
 				if (t == null) continue;
-				try { call(t); }
+				try { OwnerThread.Call(t, () => call(t)); }
 				catch (System.Threading.ThreadAbortException) { throw; }
 				catch (Exception) { }
 			}

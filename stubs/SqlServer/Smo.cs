@@ -228,13 +228,17 @@ namespace Microsoft.SqlServer.Management.Smo
 
 		protected Action<int> Reporter()
 		{
-			return ApedServerHost.Steps(PercentCompleteNotification, pct => { PercentCompleteEventHandler h = PercentComplete; if (h != null) h(this, new PercentCompleteEventArgs(pct)); });
+			return ApedServerHost.Steps(PercentCompleteNotification, pct =>
+			{
+				PercentCompleteEventHandler h = PercentComplete;
+				if (h != null) OwnerThread.Call(h.Target, () => h(this, new PercentCompleteEventArgs(pct)));
+			});
 		}
 
 		protected void Completed(string message)
 		{
 			ServerMessageEventHandler h = Complete;
-			if (h != null) h(this, new ServerMessageEventArgs(message));
+			if (h != null) OwnerThread.Call(h.Target, () => h(this, new ServerMessageEventArgs(message)));
 		}
 	}
 

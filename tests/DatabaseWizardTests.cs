@@ -1,0 +1,478 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using BelneLia.APED.Manager;
+using Xunit;
+
+namespace BelneLia.APED.Controls.Tests
+{
+	public class DatabaseWizardTests
+	{
+		public DatabaseWizardTests()
+		{
+			TestEnvironment.Ensure();
+			// The pointer rests in a corner, off every window: a window that opens under it would
+			// get MouseEnter, and the pages' MouseEnter handlers switch their input checks off.
+			Cursor.Position = new System.Drawing.Point(Screen.PrimaryScreen.Bounds.Right - 1, Screen.PrimaryScreen.Bounds.Bottom - 1);
+		}
+
+		#region Helpers
+		private static string NewName()
+		{
+			return "W" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
+		}
+
+		private static T Field<T>(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (field != null)
+					return (T)field.GetValue(owner);
+			}
+			throw new ArgumentException(name);
+		}
+
+		private static void Click(object owner, string button)
+		{
+			Field<Button>(owner, button).PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>Moves the focus as a user does, so that Enter and Leave handlers run.</summary>
+		private static void Focus(object owner, string control)
+		{
+			Field<Control>(owner, control).Focus();
+			Application.DoEvents();
+		}
+
+		private static void Type(object owner, string box, string text)
+		{
+			Focus(owner, box);
+			Field<Control>(owner, box).Text = text;
+		}
+
+		/// <summary>A button as a user presses it with the mouse: pointer in, focus, click.</summary>
+		private static void Press(object owner, string button)
+		{
+			typeof(Control).GetMethod("OnMouseEnter", BindingFlags.Instance | BindingFlags.NonPublic)
+				.Invoke(Field<Button>(owner, button), new object[] { EventArgs.Empty });
+			Focus(owner, button);
+			Click(owner, button);
+		}
+
+		/// <summary>Picks an option as a user can: only an enabled one.</summary>
+		private static void Choose(object page, string radio)
+		{
+			RadioButton button = Field<RadioButton>(page, radio);
+			Assert.True(button.Enabled, radio);
+			button.Checked = true;
+		}
+
+		private static void WaitFor(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(20);
+			while (!condition() && DateTime.Now < end)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			Assert.True(condition());
+		}
+
+		/// <summary>A registered source database: databank BANKA holding WATER with a TC value.</summary>
+		private static SqlServerDatabase NewSource(ApedManagerForm start)
+		{
+			string name = NewName();
+			IDatabase created;
+			new ApedDatabases().CreateNewDatabase("SQL Server", ".", name, "", "", "", out created);
+			SqlServerDatabase db = (SqlServerDatabase)created;
+			IDatabank bank = db.AddDatabank("BANKA", null, "first bank");
+			IIdentifier nameId = null;
+			ICompound water = null;
+			db.CompoundManager.GetIdentifier("NAME", ref nameId);
+			db.CompoundManager.AddCompound("WATER", nameId, ref water);
+			IProperty tc = null;
+			db.AddProperty("TC", "critical temperature", false, PropertyDataType.Float, InteractionType.Unary, CompoundType.Standard, 1,
+				null, null, null, false, ref tc);
+			IPropertyValue value = null;
+			db.AddPropertyValue(bank, water, tc, new double[] { 647.1 }, null, null, null, null, null, ref value);
+			start.RegisterDatabase(db, "");
+			return db;
+		}
+
+		/// <summary>First page (choice), then the create page with the new name.</summary>
+		private static ApedDatabasesWizardForm StartWizard(ApedManagerForm start, string choice, string name)
+		{
+			ApedDatabasesWizardForm wizard = start.NewDatabaseWizard();
+			wizard.Show();
+			Application.DoEvents();
+			Choose(Field<object>(wizard, "apedDatabasesFirstCtl1"), choice);
+			Press(wizard, "buttonNext");
+			Type(Field<object>(wizard, "apedCreateNewDatabaseCtl1"), "textBoxName", name);
+			return wizard;
+		}
+
+		/// <summary>Source page: the source picked from the server's list; then the options page.</summary>
+		private static void PickSource(ApedDatabasesWizardForm wizard, string source)
+		{
+			Press(wizard, "buttonNext");
+			object page = Field<object>(wizard, "apedSourceDatabaseCtl1");
+			Focus(page, "comboBoxDatabase");
+			ComboBox list = Field<ComboBox>(page, "comboBoxDatabase");
+			list.SelectedItem = source;
+			Press(wizard, "buttonNext");
+		}
+
+		/// <summary>Waits for the job, opens the report and closes the wizard from it.</summary>
+		private static void ReportAndClose(Form wizard)
+		{
+			Button cancel = Field<Button>(wizard, "buttonCancel");
+			WaitFor(() => cancel.Text == "Report");
+			Click(wizard, "buttonCancel");
+			Assert.Equal("Close", cancel.Text);
+			Click(wizard, "buttonCancel");
+		}
+
+		private static double[] PureValue(IDatabase db, string databank, string compound)
+		{
+			IDatabankCollection banks;
+			db.EnumerateDatabanks(out banks);
+			ICollection values = null;
+			((ISupportsPropertyValues)db).PropertyValueManager.GetAllUnaryPropertyValues(banks[databank], compound, "NAME", ref values);
+			return values == null || values.Count == 0 ? null : (double[])((IPropertyValue)new ArrayList(values)[0]).Value;
+		}
+
+		private static T Child<T>(Control root) where T : Control
+		{
+			foreach (Control control in root.Controls)
+			{
+				T found = control as T ?? Child<T>(control);
+				if (found != null) return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Clicks the button that opens the find compounds dialog (modal); once it shows, the
+		/// compounds are found by name and added, and the dialog is closed.
+		/// </summary>
+		private static void FindAndAdd(object page, string button, params string[] names)
+		{
+			bool done = false;
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form is TabDialogForm && form.Visible && !done)
+					{
+						done = true;
+						FindCompoundCtl find = Child<FindCompoundCtl>(form);
+						foreach (string name in names)
+						{
+							Field<TextBox>(find, "textBoxSearch").Text = name;
+							Click(find, "buttonFind");
+							for (int i = 0; i < 250 && find.bSearchActive; i++)
+							{
+								Application.DoEvents();
+								System.Threading.Thread.Sleep(20);
+							}
+							foreach (ListViewItem item in Field<ListView>(find, "listViewResults").Items) item.Selected = true;
+							Click(find, "buttonAdd");
+						}
+						form.Close();
+						break;
+					}
+			};
+			timer.Start();
+			try { Click(page, button); }
+			finally { timer.Stop(); timer.Dispose(); }
+			Assert.True(done, "The find dialog did not show.");
+		}
+
+		private static TreeNode DatabaseNode(ApedManagerForm start, string name)
+		{
+			foreach (TreeNode node in start.Tree.Nodes[0].Nodes)
+				if (node.Text == name)
+					return node;
+			return null;
+		}
+		#endregion
+
+		[Fact]
+		public void NewEmptyDatabase()
+		{
+			string name = NewName();
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				ApedDatabasesWizardForm wizard = null;
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					wizard = StartWizard(start, "radioButtonImportData", name);
+					Press(wizard, "buttonNext");
+					object security = Field<object>(wizard, "apedDatabaseSecurityCtl1");
+					Type(security, "textBoxPassword", "secret");
+					Type(security, "textBoxConfirm", "secret");
+					Press(wizard, "buttonNext");
+					Press(wizard, "buttonFinish");
+				});
+				Assert.Single(boxes);
+				Assert.Contains("Select OK to create an empty database", boxes[0]);
+				Assert.Equal(ApedDatabaseWizardCase.CaseOne, wizard.DatabaseWizardCase);
+				SqlServerDatabase db = (SqlServerDatabase)((ApedDatabase)start.ApedDatabases[name]).Database;
+				IDatabankCollection banks;
+				db.EnumerateDatabanks(out banks);
+				Assert.Equal(0, banks.Count);
+				Assert.True(db.ConfirmCreatorsPwd("secret"));
+				Assert.False(db.ConfirmCreatorsPwd("other"));
+				Assert.Empty(DatabaseNode(start, name).Nodes[0].Nodes);
+				start.Close();
+			}
+		}
+
+		[Fact]
+		public void NewDatabaseRefusesAnExistingOrEmptyName()
+		{
+			string unregistered = NewName();
+			IDatabase db;
+			new ApedDatabases().CreateNewDatabase("SQL Server", ".", unregistered, "", "", "", out db);
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				SqlServerDatabase registered = NewSource(start);
+				foreach (string name in new string[] { unregistered, registered.Alias, "" })
+				foreach (string choice in new string[] { "radioButtonImportData", "radioButtonClone" })
+				{
+					ApedDatabasesWizardForm wizard = null;
+					List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+					{
+						wizard = StartWizard(start, choice, name);
+						Press(wizard, "buttonNext");
+					});
+					Assert.Contains(boxes, text => text.Contains(name == "" ? "A database name is required"
+						: name == unregistered ? "A database with this name already exists in the server" : "already registers"));
+					Assert.True(Field<Control>(wizard, "apedCreateNewDatabaseCtl1").Visible);
+					Assert.Null(Field<Control>(wizard, "apedDatabaseSecurityCtl1"));
+					Assert.Null(Field<Control>(wizard, "apedSourceDatabaseCtl1"));
+					wizard.Close();
+				}
+				start.Close();
+			}
+		}
+
+		[Fact]
+		public void CloneFullDatabase()
+		{
+			string name = NewName();
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				SqlServerDatabase source = NewSource(start);
+				ApedDatabasesWizardForm wizard = null;
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					wizard = StartWizard(start, "radioButtonClone", name);
+					PickSource(wizard, source.Alias);
+					Press(wizard, "buttonFinish");
+					ReportAndClose(wizard);
+				});
+				Assert.Empty(boxes);
+				Assert.Equal(ApedDatabaseWizardCase.CaseThree, wizard.DatabaseWizardCase);
+				IDatabase target = ((ApedDatabase)start.ApedDatabases[name]).Database;
+				Assert.Equal(new double[] { 647.1 }, PureValue(target, "BANKA", "WATER"));
+				Assert.Equal("BANKA", DatabaseNode(start, name).Nodes[0].Nodes[0].Text);
+				start.Close();
+			}
+		}
+
+		[Fact]
+		public void CloneSelectedDatabanks()
+		{
+			string name = NewName();
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				SqlServerDatabase source = NewSource(start);
+				source.AddDatabank("BANKB", null, "second bank");
+				ApedDatabasesWizardForm wizard = null;
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					wizard = StartWizard(start, "radioButtonClone", name);
+					PickSource(wizard, source.Alias);
+					Choose(Field<object>(wizard, "apedCloneDatabaseOptionsCtl1"), "radioButtonSelectedDatabanks");
+					Press(wizard, "buttonNext");
+					object page = Field<object>(wizard, "apedCloneDatabanksCtl1");
+					TreeView available = Field<TreeView>(page, "treeViewAvailable");
+					available.SelectedNode = available.Nodes[0].Nodes[0];
+					Press(page, "buttonMove");
+					Press(wizard, "buttonFinish");
+					ReportAndClose(wizard);
+				});
+				Assert.Empty(boxes);
+				Assert.Equal(ApedDatabaseWizardCase.CaseFour, wizard.DatabaseWizardCase);
+				IDatabase target = ((ApedDatabase)start.ApedDatabases[name]).Database;
+				IDatabankCollection banks;
+				target.EnumerateDatabanks(out banks);
+				Assert.Equal(1, banks.Count);
+				Assert.Equal("first bank", banks["BANKA"].Description);
+				Assert.Equal(new double[] { 647.1 }, PureValue(target, "BANKA", "WATER"));
+				Assert.Equal("BANKA", DatabaseNode(start, name).Nodes[0].Nodes[0].Text);
+				start.Close();
+			}
+		}
+
+		[Fact]
+		public void CloneSelectedCompoundsWithTheirValues()
+		{
+			string name = NewName();
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				SqlServerDatabase source = NewSource(start);
+				IIdentifier nameId = null;
+				ICompound ethanol = null;
+				IProperty tc = null;
+				IPropertyValue value = null;
+				source.CompoundManager.GetIdentifier("NAME", ref nameId);
+				source.CompoundManager.AddCompound("ETHANOL", nameId, ref ethanol);
+				source.GetProperty("TC", out tc);
+				IDatabankCollection sourceBanks;
+				source.EnumerateDatabanks(out sourceBanks);
+				source.AddPropertyValue(sourceBanks["BANKA"], ethanol, tc, new double[] { 514.0 }, null, null, null, null, null, ref value);
+				ApedDatabasesWizardForm wizard = null;
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					wizard = StartWizard(start, "radioButtonClone", name);
+					PickSource(wizard, source.Alias);
+					Choose(Field<object>(wizard, "apedCloneDatabaseOptionsCtl1"), "radioButtonSelectedCompounds");
+					Press(wizard, "buttonNext");
+					object page = Field<object>(wizard, "apedCloneCompoundsCtl1");
+					Focus(page, "comboBoxSourceDatabank");
+					Field<ComboBox>(page, "comboBoxSourceDatabank").SelectedItem = "BANKA";
+					FindAndAdd(page, "buttonAddCompounds", "WATER");
+					TreeView available = Field<TreeView>(page, "treeViewAvailable");
+					available.SelectedNode = available.Nodes[0].Nodes[0];
+					Press(page, "buttonMove");
+					Press(wizard, "buttonNext");
+					Press(Field<object>(wizard, "apedDatabankPropertiesCtl1"), "buttonMoveAll");
+					Press(wizard, "buttonFinish");
+					ReportAndClose(wizard);
+				});
+				Assert.Empty(boxes);
+				Assert.Equal(ApedDatabaseWizardCase.CaseFive, wizard.DatabaseWizardCase);
+				IDatabase target = ((ApedDatabase)start.ApedDatabases[name]).Database;
+				Assert.Equal(new double[] { 647.1 }, PureValue(target, "BANKA", "WATER"));
+				ICompound cloned = null;
+				((ISupportsCompounds)target).CompoundManager.GetCompound("ETHANOL", null, ref cloned);
+				Assert.Null(cloned);
+				Assert.Equal("BANKA", DatabaseNode(start, name).Nodes[0].Nodes[0].Text);
+				start.Close();
+			}
+		}
+
+		[Fact]
+		public void RegisterExistingDatabases()
+		{
+			string picked = NewName(), other = NewName();
+			IDatabase db;
+			new ApedDatabases().CreateNewDatabase("SQL Server", ".", picked, "", "", "", out db);
+			((IDatabankManager)db).AddDatabank("BANKA", null, "first bank");
+			new ApedDatabases().CreateNewDatabase("SQL Server", ".", other, "", "", "", out db);
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					ApedRegisterDatabaseForm form = start.RegisterDatabasesDialog();
+					form.Show();
+					Application.DoEvents();
+					RegisteredDatabaseControl control = form.RegisteredDatabaseControl;
+					ListBox list = Field<ListBox>(control, "comboBoxDatabase");
+					// The first entries into the list only count (RegisteredDatabaseControl.comboBoxDatabase_Enter).
+					for (int i = 0; i < 3 && list.Items.Count == 0; i++)
+					{
+						Focus(control, "lblDatabase");
+						Focus(control, "comboBoxDatabase");
+					}
+					Assert.Contains(other, list.Items.Cast<object>());
+					list.SelectedItem = picked;
+					Press(form, "myOKButton");
+				});
+				Assert.Empty(boxes);
+				Assert.True(start.ApedDatabases.ContainsKey(picked));
+				Assert.False(start.ApedDatabases.ContainsKey(other));
+				Assert.Equal("BANKA", DatabaseNode(start, picked).Nodes[0].Nodes[0].Text);
+				start.Close();
+			}
+			using (ApedManagerForm again = new ApedManagerForm())
+				Assert.NotNull(DatabaseNode(again, picked));
+		}
+
+		[Fact]
+		public void DeleteDatabase()
+		{
+			string name = NewName();
+			IDatabase db;
+			new ApedDatabases().CreateNewDatabase("SQL Server", ".", name, "", "", "", out db);
+			DatabaseCollection.Register(name, ".", "", "", name);
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				start.Tree.SelectedNode = DatabaseNode(start, name);
+				ToolStripItem delete = ((ToolStripMenuItem)start.MainMenuStrip.Items[0]).DropDownItems
+					.Cast<ToolStripItem>().First(item => item.Text == "&Delete database");
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => delete.PerformClick(), DialogResult.Yes);
+				Assert.Single(boxes);
+				Assert.Null(DatabaseNode(start, name));
+				Assert.False(start.ApedDatabases.ContainsKey(name));
+				start.Close();
+			}
+			Assert.False(new SqlServerDatabase().Connect(name, ".", "", "", name));
+		}
+
+		[Fact]
+		public void CloneCompoundsIntoADatabank()
+		{
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				SqlServerDatabase source = NewSource(start);
+				IDatabase target;
+				new ApedDatabases().CreateNewDatabase("SQL Server", ".", NewName(), "", "", "", out target);
+				IDatabank bank = ((IDatabankManager)target).AddDatabank("TARGET", null, "target bank");
+				start.RegisterDatabase(target, "");
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					ApedDatabank apedDatabank = new ApedDatabank();
+					apedDatabank.Databank = bank;
+					apedDatabank.Database = target;
+					apedDatabank.Name = bank.Name;
+					ApedCompoundsWizardForm wizard = new ApedCompoundsWizardForm(apedDatabank, target, start.ApedDatabases);
+					wizard.Show();
+					Application.DoEvents();
+					Choose(Field<object>(wizard, "apedCompoundsFirstCtl1"), "radioButtonCloneCompounds");
+					Press(wizard, "buttonNext");
+					object page = Field<object>(wizard, "apedCloneCompoundsCtl1");
+					Focus(page, "comboBoxSourceDatabase");
+					Field<ComboBox>(page, "comboBoxSourceDatabase").SelectedItem = source.Alias;
+					Focus(page, "comboBoxSourceDatabank");
+					Field<ComboBox>(page, "comboBoxSourceDatabank").SelectedItem = "BANKA";
+					FindAndAdd(page, "buttonAddCompounds", "WATER");
+					Press(page, "buttonMoveAll");
+					Press(wizard, "buttonNext");
+					Press(Field<object>(wizard, "apedDatabankPropertiesCtl1"), "buttonMoveAll");
+					Press(wizard, "buttonFinish");
+					ReportAndClose(wizard);
+					Assert.True(wizard.bCompoundsChanged);
+				});
+				Assert.Empty(boxes);
+				Assert.Equal(new double[] { 647.1 }, PureValue(target, "TARGET", "WATER"));
+				start.Close();
+			}
+		}
+	}
+}
