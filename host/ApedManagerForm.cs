@@ -588,6 +588,7 @@ namespace BelneLia.APED.Manager
 				return;
 			ShowView(null);
 			new ApedDatabases().DeleteDatabase(aped.Database);
+			DatabaseCollection.Unregister(aped.Name);
 			myApedDatabases.Remove(aped.Name);
 			myWorkingCompounds.Remove(aped.Name);
 			RefreshTree();

@@ -432,6 +432,7 @@ namespace BelneLia.APED.Controls.Tests
 				start.Close();
 			}
 			Assert.False(new SqlServerDatabase().Connect(name, ".", "", "", name));
+			Assert.DoesNotContain(System.IO.File.ReadAllLines(DatabaseCollection.DefaultConfigurationFile), line => line.StartsWith(name + "\t"));
 		}
 
 		[Fact]

@@ -37,6 +37,22 @@ namespace BelneLia.APED.Controls
 			foreach (string field in fields)
 				if (field == null || field.IndexOfAny(new char[] { '\t', '\r', '\n' }) >= 0)
 					throw new ArgumentException("A registered database needs an alias and a server, without tabs or line breaks.");
+			ArrayList lines = OtherRegistrations(alias);
+			lines.Add(string.Join("\t", fields));
+			File.WriteAllLines(DefaultConfigurationFile, (string[])lines.ToArray(typeof(string)));
+		}
+
+		/// <summary>
+		/// Removes a database from the default configuration file.
+		/// </summary>
+		public static void Unregister(string alias)
+		{
+			File.WriteAllLines(DefaultConfigurationFile, (string[])OtherRegistrations(alias).ToArray(typeof(string)));
+		}
+
+		/// <summary>The lines of the default configuration file that register other aliases.</summary>
+		private static ArrayList OtherRegistrations(string alias)
+		{
 			string file = DefaultConfigurationFile;
 			ArrayList lines = new ArrayList();
 			if (File.Exists(file))
@@ -48,8 +64,7 @@ namespace BelneLia.APED.Controls
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
 			}
-			lines.Add(string.Join("\t", fields));
-			File.WriteAllLines(file, (string[])lines.ToArray(typeof(string)));
+			return lines;
 		}
 
 		/// <summary>
