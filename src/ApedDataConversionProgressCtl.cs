@@ -384,17 +384,16 @@ namespace BelneLia.APED.Controls
         }
 
         /// <summary>
-        /// The work runs on a background thread, so it does not keep the process alive. This try
-        /// only covers starting the thread; errors inside the thread are handled in
+        /// The work is posted to the page's own thread, because it sets the page's and the
+        /// wizard's controls throughout (from another thread that races with their painting).
+        /// This try only covers the posting; errors in the work are handled in
         /// StartProgressThread.
         /// </summary>
         public void StartProgressBar()
         {
-            threadProgress = new Thread(new ThreadStart(ApedThreadProc));
-            threadProgress.IsBackground = true;
             try 
             {
-                threadProgress.Start();
+                BeginInvoke(new ThreadStart(ApedThreadProc));
             }
             catch (GatewayException ex)
             {
@@ -420,6 +419,9 @@ namespace BelneLia.APED.Controls
 
         private void ApedThreadProc()
         {
+            threadProgress = Thread.CurrentThread;
+            // A run starts unaborted; an abort of an earlier progress page leaves the flag set.
+            ApedGlobal.bAbort = false;
             StartProgressThread();
         }
 
@@ -596,7 +598,7 @@ namespace BelneLia.APED.Controls
         }
 
         /// <summary>
-        /// Runs on the worker thread started by StartProgressBar. All databank choices are made in
+        /// Runs as posted by StartProgressBar. All databank choices are made in
         /// a first pass over the keys, because the DIPPR step counts toward the progress total by
         /// the number of chosen databanks, not by the number of files. Nothing happens when no
         /// import files were sent.
