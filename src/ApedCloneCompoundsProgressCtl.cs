@@ -374,7 +374,8 @@ namespace BelneLia.APED.Controls
 
 		private void ApedThreadProc()
 		{
-			StartProgressThread();
+			// the work sets the page's controls, so it runs on the page's own thread
+			Invoke(new ThreadStart(StartProgressThread));
 		}
 
 		// -------------------------------
