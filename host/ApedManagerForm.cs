@@ -292,7 +292,6 @@ namespace BelneLia.APED.Manager
 		{
 			ApedDatabase aped = info.ApedDatabase;
 			IDatabase db = aped == null ? null : aped.Database;
-			ArrayList working = aped == null ? null : (ArrayList)myWorkingCompounds[aped.Name];
 			switch (info.Kind)
 			{
 				case NodeKind.Databases:
@@ -362,24 +361,21 @@ namespace BelneLia.APED.Manager
 				{
 					ApedPureTabCtl view = new ApedPureTabCtl();
 					view.SetDatabase(db, aped);
-					view.SetWorkingCompounds(working);
-					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					view.NewCompoundsAdded += RelayWorkingCompounds(aped, view.SetWorkingCompounds);
 					return view;
 				}
 				case NodeKind.Binary:
 				{
 					ApedBinaryTabCtl view = new ApedBinaryTabCtl();
 					view.SetDatabase(db, aped);
-					view.SetWorkingCompounds(working);
-					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					view.NewCompoundsAdded += RelayWorkingCompounds(aped, view.SetWorkingCompounds);
 					return view;
 				}
 				case NodeKind.Pair:
 				{
 					ApedPairTabCtl view = new ApedPairTabCtl();
 					view.SetDatabase(db, aped);
-					view.SetWorkingCompounds(working);
-					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					view.NewCompoundsAdded += RelayWorkingCompounds(aped, view.SetWorkingCompounds);
 					return view;
 				}
 				case NodeKind.Ternary:
@@ -391,8 +387,7 @@ namespace BelneLia.APED.Manager
 				{
 					ApedReactionsTabCtl view = new ApedReactionsTabCtl();
 					view.SetDatabase(db, aped);
-					view.SetWorkingCompounds(working);
-					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					view.NewCompoundsAdded += RelayWorkingCompounds(aped, view.SetWorkingCompounds);
 					return view;
 				}
 				case NodeKind.PureData:
@@ -400,8 +395,7 @@ namespace BelneLia.APED.Manager
 					ApedPureDataTabCtl view = new ApedPureDataTabCtl();
 					view.SetDatabase(db, aped);
 					view.SetDatabank(info.Databank);
-					view.SetWorkingCompounds(working);
-					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					view.NewCompoundsAdded += RelayWorkingCompounds(aped, view.SetWorkingCompounds);
 					return view;
 				}
 				case NodeKind.BinaryData:
@@ -409,8 +403,7 @@ namespace BelneLia.APED.Manager
 					ApedBinaryDataTabCtl view = new ApedBinaryDataTabCtl();
 					view.SetDatabase(db, aped);
 					view.SetDatabank(info.Databank);
-					view.SetWorkingCompounds(working);
-					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					view.NewCompoundsAdded += RelayWorkingCompounds(aped, view.SetWorkingCompounds);
 					return view;
 				}
 				case NodeKind.PairData:
@@ -418,16 +411,14 @@ namespace BelneLia.APED.Manager
 					ApedPairDataTabCtl view = new ApedPairDataTabCtl();
 					view.SetDatabase(db, aped);
 					view.SetDatabank(info.Databank);
-					view.SetWorkingCompounds(working);
-					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					view.NewCompoundsAdded += RelayWorkingCompounds(aped, view.SetWorkingCompounds);
 					return view;
 				}
 				case NodeKind.ReactionsData:
 				{
 					ApedReactionsDataTabCtl view = new ApedReactionsDataTabCtl();
 					view.SetDatabase(db, aped, info.Databank);
-					view.SetWorkingCompounds(working);
-					view.NewCompoundsAdded += delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); view.SetWorkingCompounds(working); };
+					view.NewCompoundsAdded += RelayWorkingCompounds(aped, view.SetWorkingCompounds);
 					return view;
 				}
 			}
@@ -436,6 +427,17 @@ namespace BelneLia.APED.Manager
 		#endregion
 
 		#region Working compounds
+		/// <summary>
+		/// Gives a tab the working compounds and returns the handler that adds the compounds it
+		/// raises to the list and gives it the list again.
+		/// </summary>
+		private ApedSelectedCompoundsCtlEventHandler RelayWorkingCompounds(ApedDatabase aped, Action<ICollection> setWorkingCompounds)
+		{
+			ArrayList working = (ArrayList)myWorkingCompounds[aped.Name];
+			setWorkingCompounds(working);
+			return delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); setWorkingCompounds(working); };
+		}
+
 		/// <summary>The working compounds of a database, keyed by compound id, as ShowCompounds takes them.</summary>
 		private SortedList WorkingList(ApedDatabase aped)
 		{
