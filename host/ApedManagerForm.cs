@@ -677,7 +677,7 @@ namespace BelneLia.APED.Manager
 		public ApedDatabanksWizardForm DatabanksWizard(ApedDatabase aped)
 		{
 			ApedDatabanksWizardForm wizard = new ApedDatabanksWizardForm(aped.Database, myApedDatabases);
-			wizard.EnableRadioButtons(new ArrayList(new int[] { 0, 1, 2, 3 }));
+			wizard.EnableRadioButtons(new ArrayList(new int[] { 0, 1, 2 }));
 			NodeInfo info = myTree.SelectedNode == null ? null : (NodeInfo)myTree.SelectedNode.Tag;
 			if (info != null && info.Databank != null)
 				wizard.SetDatabankToMergeData(info.Databank);

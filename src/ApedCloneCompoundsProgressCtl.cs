@@ -374,8 +374,7 @@ namespace BelneLia.APED.Controls
 
 		private void ApedThreadProc()
 		{
-			// the work sets the page's controls, so it runs on the page's own thread
-			Invoke(new ThreadStart(StartProgressThread));
+			StartProgressThread();
 		}
 
 		// -------------------------------
@@ -412,7 +411,7 @@ namespace BelneLia.APED.Controls
 					progressBar1.PerformStep();
 				}
 
-				foreach (IApedNewCompound oNewCompound in new ArrayList(mySelectedCompounds.Values))
+				foreach (IApedNewCompound oNewCompound in mySelectedCompounds.Values)
 				{
 					// The parent form is refreshed so the current name is painted before the clone
 					// call runs.
@@ -447,7 +446,7 @@ namespace BelneLia.APED.Controls
 
 						ApedSharedMethods.ProgressStep();
 
-						CloneCompound(GetSourceCompound(oNewCompound), mySourceDatabank, mySourceProperties, myTargetDatabank, ref myDatabase, strName, strAlias, out oFoundCompounds);
+						CloneCompound((ICompound) oNewCompound.Compound, mySourceDatabank, mySourceProperties, myTargetDatabank, ref myDatabase, strName, strAlias, out oFoundCompounds);
 					}
 					catch(GatewayException eG)
 					{
@@ -552,36 +551,7 @@ namespace BelneLia.APED.Controls
 		// ------------------------------------------------------
 		public void CloneCompound(ICompound sourceCompound, IDatabank sourceDatabank, ICollection sourceProperties, IDatabank targetDatabank, ref IDatabase targetDatabase, string targetCompoundName, string targetCompoundAlias, out IFoundCompounds targetCompound)
 		{
-			// The compound (identifiers, global values, structure) is copied when the target lacks
-			// it; then the chosen properties' values in the source databank go to the target
-			// databank. "Identifiers only" copies no databank values.
-			targetCompound = null;
-			if (sourceCompound == null || sourceDatabank == null)
-			{
-				throw new GatewayException("The source compound or databank is not known.");
-			}
-			ApedDataCopier copier = new ApedDataCopier(sourceDatabank.Database, targetDatabase);
-			ICompound compound = copier.CopyCompound(sourceCompound, targetCompoundName, targetCompoundAlias);
-			bool bIdentifiersOnly = myApedDatabase != null && myApedDatabase.bIdentifiers;
-			if (!bIdentifiersOnly && targetDatabank != null && sourceProperties != null)
-			{
-				copier.CopyPureValues(sourceDatabank, sourceCompound, targetDatabank, compound, sourceProperties);
-			}
-			targetCompound = compound as IFoundCompounds;
-		}
-
-		/// <summary>
-		/// The source ICompound of an entry: its Compound, else its SourceCompound, which for an
-		/// entry renamed on the clone page is the original entry.
-		/// </summary>
-		private static ICompound GetSourceCompound(IApedNewCompound newCompound)
-		{
-			object source = newCompound.Compound ?? newCompound.SourceCompound;
-			if (source is IApedNewCompound)
-			{
-				return GetSourceCompound((IApedNewCompound)source);
-			}
-			return source as ICompound;
+			targetCompound = null;				// not used here but required parameter
 		}
 	}
 }

@@ -294,8 +294,7 @@ namespace BelneLia.APED.Controls
 
 		private void ApedThreadProc()
 		{
-			// the work sets the page's controls, so it runs on the page's own thread
-			Invoke(new ThreadStart(StartProgressThread));
+			StartProgressThread();
 		}
 
 		private void StartProgressThread()
@@ -334,11 +333,6 @@ namespace BelneLia.APED.Controls
 		
 					IDatabank targetDatabank = null;
 					IDatabank sourceDatabank = databank.Databank;
-					// A renamed entry holds the original entry, not the databank itself.
-					if (sourceDatabank == null && databank.SourceDatabank is IApedNewDatabank)
-					{
-						sourceDatabank = ((IApedNewDatabank)databank.SourceDatabank).Databank;
-					}
 					string strTargetDatabankName = "";
 					string strTargetDatabankDescription = "";
 					// The target name and description are set only when the databank has a
@@ -464,15 +458,7 @@ namespace BelneLia.APED.Controls
 		/// <param name="targetDatabase"> target database</param>
 		public void CloneDatabank(IDatabank sourceDatabank, ref IDatabase targetDatabase, string targetDatabankName, string targetDatabankDescription, out IDatabank targetDatabank)
 		{
-			// The databank keeps its name and description unless a new name is given; its
-			// compounds, values and reactions are copied through the data layer.
 			targetDatabank = null;
-			if (sourceDatabank == null)
-			{
-				throw new GatewayException("The source databank is not known.");
-			}
-			ApedDataCopier copier = new ApedDataCopier(sourceDatabank.Database, targetDatabase);
-			targetDatabank = copier.CopyDatabank(sourceDatabank, targetDatabankName, targetDatabankDescription);
 		}
 
 		#endregion

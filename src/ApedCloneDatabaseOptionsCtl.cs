@@ -92,6 +92,12 @@ namespace BelneLia.APED.Controls
                 groupBoxSourceDatabases.Text = "Select an option for cloning Database " + myApedSourceDatabase.Name;
             }
 
+            //Not to enable selected databanks and compounds option for the moment since it is not supported yet
+            this.radioButtonSelectedCompounds.Enabled = false;
+            // With these two disabled, the user can only pick Full. The Databanks and Compounds
+            // values arise only if code checks those buttons.
+            this.radioButtonSelectedDatabanks.Enabled = false;
+
             m_initBounds = Bounds;
             m_prevBounds = m_initBounds;
             if (Controls != null && Controls.Count > 0)
@@ -113,6 +119,10 @@ namespace BelneLia.APED.Controls
 			InitializeComponent();
 
             ApedGlobal.bCheck = true;
+
+            //Not to enable selected databanks and compounds option for the moment since it is not supported yet
+            this.radioButtonSelectedCompounds.Enabled = false;
+            this.radioButtonSelectedDatabanks.Enabled = false;
 
             m_initBounds = Bounds;
             m_prevBounds = m_initBounds;

@@ -112,6 +112,7 @@ namespace BelneLia.APED.Controls
 			// 
 			// radioButtonCloneCompounds
 			// 
+			this.radioButtonCloneCompounds.Enabled = false;
 			this.radioButtonCloneCompounds.Location = new System.Drawing.Point(88, 192);
 			this.radioButtonCloneCompounds.Name = "radioButtonCloneCompounds";
 			this.radioButtonCloneCompounds.Size = new System.Drawing.Size(382, 24);

@@ -7,7 +7,7 @@ namespace BelneLia.APED.Controls
 	/// Copies databanks and compounds from a source database into a target database through the
 	/// data layer's managers: compounds with their identifiers, global values and structure, the
 	/// pure, binary and pair values of a databank, its reactions, and the property definitions
-	/// and citations these need. Used by the clone and update progress pages.
+	/// and citations these need. Used by the update progress page.
 	/// </summary>
 	internal class ApedDataCopier
 	{
@@ -56,22 +56,17 @@ namespace BelneLia.APED.Controls
 
 		/// <summary>
 		/// Copies a databank with its compounds, pure, binary and pair values and reactions. The
-		/// target databank is the one of that name (empty: the source name) when it exists,
-		/// otherwise a new one; values already stored there are overwritten.
+		/// target databank is the one of the source's name when it exists, otherwise a new one;
+		/// values already stored there are overwritten.
 		/// </summary>
-		public IDatabank CopyDatabank(IDatabank sourceDatabank, string targetName, string targetDescription)
+		public IDatabank CopyDatabank(IDatabank sourceDatabank)
 		{
-			if (string.IsNullOrEmpty(targetName))
-			{
-				targetName = sourceDatabank.Name;
-				targetDescription = sourceDatabank.Description;
-			}
 			IDatabankCollection targetDatabanks;
 			myTarget.EnumerateDatabanks(out targetDatabanks);
-			IDatabank targetDatabank = targetDatabanks == null ? null : targetDatabanks[targetName];
+			IDatabank targetDatabank = targetDatabanks == null ? null : targetDatabanks[sourceDatabank.Name];
 			if (targetDatabank == null)
 			{
-				targetDatabank = ((IDatabankManager)myTarget).AddDatabank(targetName, null, targetDescription);
+				targetDatabank = ((IDatabankManager)myTarget).AddDatabank(sourceDatabank.Name, null, sourceDatabank.Description);
 			}
 
 			ICollection compounds = null;
@@ -80,8 +75,8 @@ namespace BelneLia.APED.Controls
 			{
 				foreach (ICompound compound in compounds)
 				{
-					ICompound targetCompound = CopyCompound(compound, "", "");
-					CopyPureValues(sourceDatabank, compound, targetDatabank, targetCompound, null);
+					ICompound targetCompound = CopyCompound(compound);
+					CopyPureValues(sourceDatabank, compound, targetDatabank, targetCompound);
 				}
 			}
 			CopyBinaryValues(sourceDatabank, targetDatabank);
@@ -91,15 +86,13 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// The target compound named targetName (empty: the source's NAME). A compound the target
-		/// lacks is created with the source's identifiers (targetAlias, when given, as its ALIAS),
-		/// global values and structure; one it already has is used as it is. A NAME, ALIAS or CAS
-		/// number another target compound holds is left out.
+		/// The target compound of the source's NAME. A compound the target lacks is created with
+		/// the source's identifiers, global values and structure; one it already has is used as it
+		/// is. An ALIAS or CAS number another target compound holds is left out.
 		/// </summary>
-		public ICompound CopyCompound(ICompound source, string targetName, string targetAlias)
+		private ICompound CopyCompound(ICompound source)
 		{
-			string sourceName = SourceName(source);
-			if (string.IsNullOrEmpty(targetName)) targetName = sourceName;
+			string targetName = SourceName(source);
 			ICompound target = null;
 			myTargetCompounds.GetCompound(targetName, myTargetName, ref target);
 			if (target != null)
@@ -112,7 +105,6 @@ namespace BelneLia.APED.Controls
 			mySourceValues.GetAllGlobalPropertyValues(source, 1, out molStructure, out identifierValues, out globalValues);
 			myTargetCompounds.AddCompound(targetName, myTargetName, ref target);
 
-			bool bAlias = false;
 			if (identifierValues != null)
 			{
 				foreach (IIdentifierValue identifierValue in identifierValues)
@@ -120,19 +112,8 @@ namespace BelneLia.APED.Controls
 					string name = identifierValue.Identifier.Name;
 					string[] values = identifierValue.ValueList;
 					if (name == NAME || name == "CompoundIndex" || values == null || values.Length == 0) continue;
-					if (name == ALIAS)
-					{
-						bAlias = true;
-						if (!string.IsNullOrEmpty(targetAlias)) values = new string[] { targetAlias };
-					}
 					AddIdentifierValue(target, identifierValue.Identifier, values);
 				}
-			}
-			if (!bAlias && !string.IsNullOrEmpty(targetAlias))
-			{
-				IIdentifier alias = null;
-				mySourceCompounds.GetIdentifier(ALIAS, ref alias);
-				AddIdentifierValue(target, alias, new string[] { targetAlias });
 			}
 
 			if (globalValues != null)
@@ -153,20 +134,14 @@ namespace BelneLia.APED.Controls
 
 		/// <summary>
 		/// Copies the pure values of a compound in the source databank to the target compound in
-		/// the target databank; properties (IProperty of the source) limits them when not null.
+		/// the target databank.
 		/// </summary>
-		public void CopyPureValues(IDatabank sourceDatabank, ICompound source, IDatabank targetDatabank, ICompound target, ICollection properties)
+		private void CopyPureValues(IDatabank sourceDatabank, ICompound source, IDatabank targetDatabank, ICompound target)
 		{
 			ICollection values = null;
 			mySourceValues.GetAllUnaryPropertyValues(sourceDatabank, SourceName(source), NAME, ref values);
 			if (values == null || values.Count == 0) return;
 
-			Hashtable wanted = null;
-			if (properties != null)
-			{
-				wanted = new Hashtable(StringComparer.OrdinalIgnoreCase);
-				foreach (IProperty property in properties) wanted[property.Name] = property;
-			}
 			ICollection stored = null;
 			myTargetValues.GetAllUnaryPropertyValues(targetDatabank, target.Compound1Name, target.Identifier == null ? NAME : target.Identifier.Name, ref stored);
 			Hashtable existing = new Hashtable(StringComparer.OrdinalIgnoreCase);
@@ -177,7 +152,6 @@ namespace BelneLia.APED.Controls
 
 			foreach (IPropertyValue value in values)
 			{
-				if (wanted != null && !wanted.ContainsKey(value.Property.Name)) continue;
 				IPropertyValue newValue = (IPropertyValue)existing[value.Property.Name];
 				ICitation citation = TargetCitation(value.Citation);
 				if (newValue != null)
@@ -298,7 +272,7 @@ namespace BelneLia.APED.Controls
 		{
 			ICompound source = null;
 			mySourceCompounds.GetCompound(name, mySourceName, ref source);
-			if (source != null) CopyCompound(source, "", "");
+			if (source != null) CopyCompound(source);
 		}
 
 		/// <summary>A pair member: a compound, else a "CATION ANION" row whose two ions are copied.</summary>
@@ -308,7 +282,7 @@ namespace BelneLia.APED.Controls
 			mySourceCompounds.GetCompound(name, mySourceName, ref source);
 			if (source != null)
 			{
-				CopyCompound(source, "", "");
+				CopyCompound(source);
 				return;
 			}
 			string trimmed = (name ?? "").Trim();

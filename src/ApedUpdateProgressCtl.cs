@@ -261,7 +261,7 @@ namespace BelneLia.APED.Controls
 					{
 						((Database)myDatabase).DeleteDatabank(local);
 					}
-					creation.Databank = copier.CopyDatabank(databank, "", "");
+					creation.Databank = copier.CopyDatabank(databank);
 				}
 				catch (ThreadAbortException)
 				{

@@ -146,53 +146,6 @@ namespace BelneLia.APED.Controls.Tests
 			return values == null || values.Count == 0 ? null : (double[])((IPropertyValue)new ArrayList(values)[0]).Value;
 		}
 
-		private static T Child<T>(Control root) where T : Control
-		{
-			foreach (Control control in root.Controls)
-			{
-				T found = control as T ?? Child<T>(control);
-				if (found != null) return found;
-			}
-			return null;
-		}
-
-		/// <summary>
-		/// Clicks the button that opens the find compounds dialog (modal); once it shows, the
-		/// compounds are found by name and added, and the dialog is closed.
-		/// </summary>
-		private static void FindAndAdd(object page, string button, params string[] names)
-		{
-			bool done = false;
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form is TabDialogForm && form.Visible && !done)
-					{
-						done = true;
-						FindCompoundCtl find = Child<FindCompoundCtl>(form);
-						foreach (string name in names)
-						{
-							Field<TextBox>(find, "textBoxSearch").Text = name;
-							Click(find, "buttonFind");
-							for (int i = 0; i < 250 && find.bSearchActive; i++)
-							{
-								Application.DoEvents();
-								System.Threading.Thread.Sleep(20);
-							}
-							foreach (ListViewItem item in Field<ListView>(find, "listViewResults").Items) item.Selected = true;
-							Click(find, "buttonAdd");
-						}
-						form.Close();
-						break;
-					}
-			};
-			timer.Start();
-			try { Click(page, button); }
-			finally { timer.Stop(); timer.Dispose(); }
-			Assert.True(done, "The find dialog did not show.");
-		}
-
 		private static TreeNode DatabaseNode(ApedManagerForm start, string name)
 		{
 			foreach (TreeNode node in start.Tree.Nodes[0].Nodes)
@@ -290,86 +243,34 @@ namespace BelneLia.APED.Controls.Tests
 		}
 
 		[Fact]
-		public void CloneSelectedDatabanks()
+		public void SwitchedOffCloneOptionsStayOff()
 		{
-			string name = NewName();
 			using (ApedManagerForm start = new ApedManagerForm())
 			{
 				start.Show();
 				SqlServerDatabase source = NewSource(start);
-				source.AddDatabank("BANKB", null, "second bank");
-				ApedDatabasesWizardForm wizard = null;
-				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+				ApedDatabase aped = (ApedDatabase)start.ApedDatabases[source.Alias];
+				TestEnvironment.AnswerMessageBoxes(() =>
 				{
-					wizard = StartWizard(start, "radioButtonClone", name);
+					ApedDatabasesWizardForm wizard = StartWizard(start, "radioButtonClone", NewName());
 					PickSource(wizard, source.Alias);
-					Choose(Field<object>(wizard, "apedCloneDatabaseOptionsCtl1"), "radioButtonSelectedDatabanks");
-					Press(wizard, "buttonNext");
-					object page = Field<object>(wizard, "apedCloneDatabanksCtl1");
-					TreeView available = Field<TreeView>(page, "treeViewAvailable");
-					available.SelectedNode = available.Nodes[0].Nodes[0];
-					Press(page, "buttonMove");
-					Press(wizard, "buttonFinish");
-					ReportAndClose(wizard);
+					object options = Field<object>(wizard, "apedCloneDatabaseOptionsCtl1");
+					Assert.True(Field<RadioButton>(options, "radioButtonFullDatabase").Enabled);
+					Assert.False(Field<RadioButton>(options, "radioButtonSelectedDatabanks").Enabled);
+					Assert.False(Field<RadioButton>(options, "radioButtonSelectedCompounds").Enabled);
+					wizard.Close();
+					Form compounds = start.CompoundsWizard(aped);
+					compounds.Show();
+					Application.DoEvents();
+					Assert.False(Field<RadioButton>(Field<object>(compounds, "apedCompoundsFirstCtl1"), "radioButtonCloneCompounds").Enabled);
+					compounds.Close();
+					Form databanks = start.DatabanksWizard(aped);
+					databanks.Show();
+					Application.DoEvents();
+					RadioButton clone = Field<RadioButton>(Field<object>(databanks, "apedDatabanksFirstCtl1"), "radioButtonCloneCompounds");
+					Assert.False(clone.Visible || clone.Enabled);
+					databanks.Close();
 				});
-				Assert.Empty(boxes);
-				Assert.Equal(ApedDatabaseWizardCase.CaseFour, wizard.DatabaseWizardCase);
-				IDatabase target = ((ApedDatabase)start.ApedDatabases[name]).Database;
-				IDatabankCollection banks;
-				target.EnumerateDatabanks(out banks);
-				Assert.Equal(1, banks.Count);
-				Assert.Equal("first bank", banks["BANKA"].Description);
-				Assert.Equal(new double[] { 647.1 }, PureValue(target, "BANKA", "WATER"));
-				Assert.Equal("BANKA", DatabaseNode(start, name).Nodes[0].Nodes[0].Text);
-				start.Close();
-			}
-		}
-
-		[Fact]
-		public void CloneSelectedCompoundsWithTheirValues()
-		{
-			string name = NewName();
-			using (ApedManagerForm start = new ApedManagerForm())
-			{
-				start.Show();
-				SqlServerDatabase source = NewSource(start);
-				IIdentifier nameId = null;
-				ICompound ethanol = null;
-				IProperty tc = null;
-				IPropertyValue value = null;
-				source.CompoundManager.GetIdentifier("NAME", ref nameId);
-				source.CompoundManager.AddCompound("ETHANOL", nameId, ref ethanol);
-				source.GetProperty("TC", out tc);
-				IDatabankCollection sourceBanks;
-				source.EnumerateDatabanks(out sourceBanks);
-				source.AddPropertyValue(sourceBanks["BANKA"], ethanol, tc, new double[] { 514.0 }, null, null, null, null, null, ref value);
-				ApedDatabasesWizardForm wizard = null;
-				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
-				{
-					wizard = StartWizard(start, "radioButtonClone", name);
-					PickSource(wizard, source.Alias);
-					Choose(Field<object>(wizard, "apedCloneDatabaseOptionsCtl1"), "radioButtonSelectedCompounds");
-					Press(wizard, "buttonNext");
-					object page = Field<object>(wizard, "apedCloneCompoundsCtl1");
-					Focus(page, "comboBoxSourceDatabank");
-					Field<ComboBox>(page, "comboBoxSourceDatabank").SelectedItem = "BANKA";
-					FindAndAdd(page, "buttonAddCompounds", "WATER");
-					TreeView available = Field<TreeView>(page, "treeViewAvailable");
-					available.SelectedNode = available.Nodes[0].Nodes[0];
-					Press(page, "buttonMove");
-					Press(wizard, "buttonNext");
-					Press(Field<object>(wizard, "apedDatabankPropertiesCtl1"), "buttonMoveAll");
-					Press(wizard, "buttonFinish");
-					ReportAndClose(wizard);
-				});
-				Assert.Empty(boxes);
-				Assert.Equal(ApedDatabaseWizardCase.CaseFive, wizard.DatabaseWizardCase);
-				IDatabase target = ((ApedDatabase)start.ApedDatabases[name]).Database;
-				Assert.Equal(new double[] { 647.1 }, PureValue(target, "BANKA", "WATER"));
-				ICompound cloned = null;
-				((ISupportsCompounds)target).CompoundManager.GetCompound("ETHANOL", null, ref cloned);
-				Assert.Null(cloned);
-				Assert.Equal("BANKA", DatabaseNode(start, name).Nodes[0].Nodes[0].Text);
 				start.Close();
 			}
 		}
@@ -433,47 +334,6 @@ namespace BelneLia.APED.Controls.Tests
 			}
 			Assert.False(new SqlServerDatabase().Connect(name, ".", "", "", name));
 			Assert.DoesNotContain(System.IO.File.ReadAllLines(DatabaseCollection.DefaultConfigurationFile), line => line.StartsWith(name + "\t"));
-		}
-
-		[Fact]
-		public void CloneCompoundsIntoADatabank()
-		{
-			using (ApedManagerForm start = new ApedManagerForm())
-			{
-				start.Show();
-				SqlServerDatabase source = NewSource(start);
-				IDatabase target;
-				new ApedDatabases().CreateNewDatabase("SQL Server", ".", NewName(), "", "", "", out target);
-				IDatabank bank = ((IDatabankManager)target).AddDatabank("TARGET", null, "target bank");
-				start.RegisterDatabase(target, "");
-				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
-				{
-					ApedDatabank apedDatabank = new ApedDatabank();
-					apedDatabank.Databank = bank;
-					apedDatabank.Database = target;
-					apedDatabank.Name = bank.Name;
-					ApedCompoundsWizardForm wizard = new ApedCompoundsWizardForm(apedDatabank, target, start.ApedDatabases);
-					wizard.Show();
-					Application.DoEvents();
-					Choose(Field<object>(wizard, "apedCompoundsFirstCtl1"), "radioButtonCloneCompounds");
-					Press(wizard, "buttonNext");
-					object page = Field<object>(wizard, "apedCloneCompoundsCtl1");
-					Focus(page, "comboBoxSourceDatabase");
-					Field<ComboBox>(page, "comboBoxSourceDatabase").SelectedItem = source.Alias;
-					Focus(page, "comboBoxSourceDatabank");
-					Field<ComboBox>(page, "comboBoxSourceDatabank").SelectedItem = "BANKA";
-					FindAndAdd(page, "buttonAddCompounds", "WATER");
-					Press(page, "buttonMoveAll");
-					Press(wizard, "buttonNext");
-					Press(Field<object>(wizard, "apedDatabankPropertiesCtl1"), "buttonMoveAll");
-					Press(wizard, "buttonFinish");
-					ReportAndClose(wizard);
-					Assert.True(wizard.bCompoundsChanged);
-				});
-				Assert.Empty(boxes);
-				Assert.Equal(new double[] { 647.1 }, PureValue(target, "TARGET", "WATER"));
-				start.Close();
-			}
 		}
 	}
 }
