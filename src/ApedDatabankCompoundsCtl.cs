@@ -15,7 +15,6 @@ namespace BelneLia.APED.Controls
 	{
 		private System.Windows.Forms.GroupBox groupBoxCompounds;
 		private Stingray.Grid.GridControl gridControl1;
-		private System.Windows.Forms.Button buttonExcel;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -30,7 +29,6 @@ namespace BelneLia.APED.Controls
 
 		/// <summary>The rows shown: name, alias and CAS number.</summary>
 		private ArrayList myRows = new ArrayList();
-		private ApedExcelLink myExcel = new ApedExcelLink();
 
 		private Control.ControlCollection controls;
 		private System.Collections.SortedList controlIndexs;
@@ -72,7 +70,6 @@ namespace BelneLia.APED.Controls
 		{
 			this.groupBoxCompounds = new System.Windows.Forms.GroupBox();
 			this.gridControl1 = new Stingray.Grid.GridControl();
-			this.buttonExcel = new System.Windows.Forms.Button();
 			this.groupBoxCompounds.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.gridControl1)).BeginInit();
 			this.SuspendLayout();
@@ -83,7 +80,6 @@ namespace BelneLia.APED.Controls
 				| System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
 			this.groupBoxCompounds.Controls.Add(this.gridControl1);
-			this.groupBoxCompounds.Controls.Add(this.buttonExcel);
 			this.groupBoxCompounds.Location = new System.Drawing.Point(8, 8);
 			this.groupBoxCompounds.Name = "groupBoxCompounds";
 			this.groupBoxCompounds.Size = new System.Drawing.Size(504, 360);
@@ -116,20 +112,10 @@ namespace BelneLia.APED.Controls
 			this.gridControl1.Param.Selections.EnableSelectShift = true;
 			this.gridControl1.Param.Selections.EnableSelectTable = true;
 			this.gridControl1.RowCount = 30;
-			this.gridControl1.Size = new System.Drawing.Size(488, 304);
+			this.gridControl1.Size = new System.Drawing.Size(488, 336);
 			this.gridControl1.TabIndex = 0;
 			this.gridControl1.GridInitialized += new EventHandler(this.gridControl1_GridInitialized);
 			this.gridControl1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.gridControl1_KeyDown);
-			// 
-			// buttonExcel
-			// 
-			this.buttonExcel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.buttonExcel.Location = new System.Drawing.Point(400, 328);
-			this.buttonExcel.Name = "buttonExcel";
-			this.buttonExcel.Size = new System.Drawing.Size(96, 23);
-			this.buttonExcel.TabIndex = 1;
-			this.buttonExcel.Text = "Send to Excel";
-			this.buttonExcel.Click += new System.EventHandler(this.buttonExcel_Click);
 			// 
 			// ApedDatabankCompoundsCtl
 			// 
@@ -271,16 +257,11 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// Lets go of the spreadsheet program the list was sent to.
+		/// The list is not sent to a spreadsheet, so there is nothing to disconnect; the parent
+		/// calls this when it closes.
 		/// </summary>
 		public void ReleaseExcel()
 		{
-			myExcel.Release();
-		}
-
-		private void buttonExcel_Click(object sender, System.EventArgs e)
-		{
-			myExcel.Show("Compounds", new string[] { "Name", "Alias", "CAS number" }, myRows);
 		}
 
 		#region resize methods

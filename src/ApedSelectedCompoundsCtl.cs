@@ -19,13 +19,11 @@ namespace BelneLia.APED.Controls
 	{
 		private Stingray.Grid.GridControl gridControlSelectedCompounds;
 		private System.Windows.Forms.Button buttonAddCompounds;
-		private System.Windows.Forms.Button buttonExcel;
 		private System.Windows.Forms.Button buttonRemoveChecked;
 		private System.Windows.Forms.Button buttonRemoveAll;
 
 		private SortedList myCompounds;
 		private ApedSelectedCompoundsTabCtl myTabControl;
-		private ApedExcelLink myExcel = new ApedExcelLink();
 
 		/// <summary>
 		/// Required designer variable.
@@ -85,7 +83,6 @@ namespace BelneLia.APED.Controls
 		{
 			this.gridControlSelectedCompounds = new Stingray.Grid.GridControl();
 			this.buttonAddCompounds = new System.Windows.Forms.Button();
-			this.buttonExcel = new System.Windows.Forms.Button();
 			this.buttonRemoveChecked = new System.Windows.Forms.Button();
 			this.buttonRemoveAll = new System.Windows.Forms.Button();
 			((System.ComponentModel.ISupportInitialize)(this.gridControlSelectedCompounds)).BeginInit();
@@ -131,16 +128,6 @@ namespace BelneLia.APED.Controls
 			this.buttonAddCompounds.Text = "Add compounds";
 			this.buttonAddCompounds.Click += new System.EventHandler(this.buttonAddCompounds_Click);
 			// 
-			// buttonExcel
-			// 
-			this.buttonExcel.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-			this.buttonExcel.Location = new System.Drawing.Point(108, 320);
-			this.buttonExcel.Name = "buttonExcel";
-			this.buttonExcel.Size = new System.Drawing.Size(90, 23);
-			this.buttonExcel.TabIndex = 2;
-			this.buttonExcel.Text = "Send to Excel";
-			this.buttonExcel.Click += new System.EventHandler(this.buttonExcel_Click);
-			// 
 			// buttonRemoveChecked
 			// 
 			this.buttonRemoveChecked.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
@@ -166,7 +153,6 @@ namespace BelneLia.APED.Controls
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
 				this.buttonRemoveAll,
 				this.buttonRemoveChecked,
-				this.buttonExcel,
 				this.buttonAddCompounds,
 				this.gridControlSelectedCompounds});
 			this.Name = "ApedSelectedCompoundsCtl";
@@ -279,11 +265,11 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// Lets go of the spreadsheet program the list was sent to.
+		/// The list is not sent to a spreadsheet, so there is nothing to disconnect; the parent
+		/// calls this when it closes.
 		/// </summary>
 		public void ReleaseExcel()
 		{
-			myExcel.Release();
 		}
 
 		private void UpdateShowCompounds()
@@ -368,16 +354,6 @@ namespace BelneLia.APED.Controls
 				ApedGlobal.bDataManager = false;
 				buttonAddCompounds.Enabled = true;
 			}
-		}
-
-		private void buttonExcel_Click(object sender, EventArgs e)
-		{
-			ArrayList rows = new ArrayList();
-			if (myCompounds != null)
-			{
-				foreach (object c in myCompounds.Values) rows.Add(Cells(c));
-			}
-			myExcel.Show("SelectedCompounds", new string[] { "Name", "Alias", "CAS number", "Compound class", "Alternate name" }, rows);
 		}
 
 		private void buttonRemoveChecked_Click(object sender, EventArgs e)

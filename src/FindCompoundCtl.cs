@@ -31,7 +31,6 @@ namespace BelneLia.APED.Controls
 		private System.Windows.Forms.ColumnHeader columnTb;
 		private System.Windows.Forms.Label labelStatus;
 		private System.Windows.Forms.Button buttonAdd;
-		private System.Windows.Forms.Button buttonExcel;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -52,7 +51,6 @@ namespace BelneLia.APED.Controls
 		private Thread mySearchThread;
 		private volatile bool mybStop;
 		private bool mybSearchActive;
-		private ApedExcelLink myExcel = new ApedExcelLink();
 
 		/// <summary>
 		/// Raised by Add with the compounds just added and all added so far (DbankCompound items).
@@ -110,7 +108,6 @@ namespace BelneLia.APED.Controls
 			this.columnTb = new System.Windows.Forms.ColumnHeader();
 			this.labelStatus = new System.Windows.Forms.Label();
 			this.buttonAdd = new System.Windows.Forms.Button();
-			this.buttonExcel = new System.Windows.Forms.Button();
 			this.groupBoxSearch.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -270,19 +267,8 @@ namespace BelneLia.APED.Controls
 			this.buttonAdd.Text = "Add selected compounds";
 			this.buttonAdd.Click += new System.EventHandler(this.buttonAdd_Click);
 			// 
-			// buttonExcel
-			// 
-			this.buttonExcel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-			this.buttonExcel.Location = new System.Drawing.Point(4, 401);
-			this.buttonExcel.Name = "buttonExcel";
-			this.buttonExcel.Size = new System.Drawing.Size(110, 24);
-			this.buttonExcel.TabIndex = 3;
-			this.buttonExcel.Text = "Send to Excel";
-			this.buttonExcel.Click += new System.EventHandler(this.buttonExcel_Click);
-			// 
 			// FindCompoundCtl
 			// 
-			this.Controls.Add(this.buttonExcel);
 			this.Controls.Add(this.buttonAdd);
 			this.Controls.Add(this.labelStatus);
 			this.Controls.Add(this.listViewResults);
@@ -431,11 +417,11 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// Lets go of the spreadsheet program the results were sent to.
+		/// The results are not sent to a spreadsheet, so there is nothing to disconnect; the
+		/// dialog calls this when it closes.
 		/// </summary>
 		public void ReleaseExcel()
 		{
-			myExcel.Release();
 		}
 
 		private void textBoxSearch_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -674,18 +660,6 @@ namespace BelneLia.APED.Controls
 			{
 				CompoundsAdded(this, new FindCompoundChangeEventArgs(myLastAdded, myAllAdded));
 			}
-		}
-
-		private void buttonExcel_Click(object sender, System.EventArgs e)
-		{
-			ArrayList rows = new ArrayList();
-			foreach (ListViewItem item in listViewResults.Items)
-			{
-				IDbankCompound compound = (IDbankCompound)item.Tag;
-				rows.Add(new string[] { compound.AspenName, compound.AspenAlias, compound.CASnumber, Where(compound),
-					Number(compound.MolecularWeight), Number(compound.BoilingPoint) });
-			}
-			myExcel.Show("Compounds", new string[] { "Name", "Alias", "CAS number", "Databank", "MW", "Tb" }, rows);
 		}
 	}
 }
