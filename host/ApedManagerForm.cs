@@ -29,6 +29,36 @@ namespace BelneLia.APED.Manager
 		private TreeView myTree;
 		private Panel myViewPanel;
 		private MenuStrip myMenu;
+		private ToolStripMenuItem myDatabaseMenu;
+		private ToolStripMenuItem myNewDatabaseMenuItem;
+		private ToolStripMenuItem myRegisterDatabasesMenuItem;
+		private ToolStripMenuItem myDeleteDatabaseMenuItem;
+		private ToolStripMenuItem myBackupMenuItem;
+		private ToolStripMenuItem myRestoreMenuItem;
+		private ToolStripMenuItem myUpgradeMenuItem;
+		private ToolStripMenuItem myDownloadMenuItem;
+		private ToolStripMenuItem myUpdateMenuItem;
+		private ToolStripMenuItem myRefreshMenuItem;
+		private ToolStripMenuItem myDatabanksMenu;
+		private ToolStripMenuItem myDatabanksWizardMenuItem;
+		private ToolStripMenuItem myAddDatabankMenuItem;
+		private ToolStripMenuItem myCompoundsMenu;
+		private ToolStripMenuItem myCompoundsWizardMenuItem;
+		private ToolStripMenuItem myDefinitionsMenu;
+		private ToolStripMenuItem myPropertiesManagerMenuItem;
+		private ToolStripMenuItem myIdentifiersManagerMenuItem;
+		private ToolStripMenuItem myChangesMenu;
+		private ToolStripMenuItem myViewChangesMenuItem;
+		private ToolStripMenuItem mySubmitChangesMenuItem;
+		private ToolStripMenuItem myToolsMenu;
+		private ToolStripMenuItem myUserOptionsMenuItem;
+		private ToolStripMenuItem myStringSelectionMenuItem;
+		private ToolStripMenuItem mySimulatorMenu;
+		private ToolStripMenuItem myNISTDataMenuItem;
+		private ToolStripMenuItem myElectrolyteWizardMenuItem;
+		private ToolStripMenuItem myBinaryInteractionMenuItem;
+		private ToolStripMenuItem myFindCompoundsMenuItem;
+		private ToolStripMenuItem mySimulationDatabanksMenuItem;
 		private Control myView;
 		private UserOptionsClass myUserOptions = new UserOptionsClass();
 
@@ -37,6 +67,9 @@ namespace BelneLia.APED.Manager
 
 		/// <summary>The working compound list of each database: alias to ArrayList of ICompound.</summary>
 		private SortedList myWorkingCompounds = new SortedList();
+
+		/// <summary>What the find dialogs gave for the working compounds: ICompound to IDbankCompound.</summary>
+		private Hashtable myFoundCompounds = new Hashtable();
 
 		/// <summary>
 		/// Creates the main window and reads the registered databases.
@@ -56,34 +89,124 @@ namespace BelneLia.APED.Manager
 			this.myTree = new TreeView();
 			this.myViewPanel = new Panel();
 			this.myMenu = new MenuStrip();
+			this.myDatabaseMenu = new ToolStripMenuItem();
+			this.myNewDatabaseMenuItem = new ToolStripMenuItem();
+			this.myRegisterDatabasesMenuItem = new ToolStripMenuItem();
+			this.myDeleteDatabaseMenuItem = new ToolStripMenuItem();
+			this.myBackupMenuItem = new ToolStripMenuItem();
+			this.myRestoreMenuItem = new ToolStripMenuItem();
+			this.myUpgradeMenuItem = new ToolStripMenuItem();
+			this.myDownloadMenuItem = new ToolStripMenuItem();
+			this.myUpdateMenuItem = new ToolStripMenuItem();
+			this.myRefreshMenuItem = new ToolStripMenuItem();
+			this.myDatabanksMenu = new ToolStripMenuItem();
+			this.myDatabanksWizardMenuItem = new ToolStripMenuItem();
+			this.myAddDatabankMenuItem = new ToolStripMenuItem();
+			this.myCompoundsMenu = new ToolStripMenuItem();
+			this.myCompoundsWizardMenuItem = new ToolStripMenuItem();
+			this.myDefinitionsMenu = new ToolStripMenuItem();
+			this.myPropertiesManagerMenuItem = new ToolStripMenuItem();
+			this.myIdentifiersManagerMenuItem = new ToolStripMenuItem();
+			this.myChangesMenu = new ToolStripMenuItem();
+			this.myViewChangesMenuItem = new ToolStripMenuItem();
+			this.mySubmitChangesMenuItem = new ToolStripMenuItem();
+			this.myToolsMenu = new ToolStripMenuItem();
+			this.myUserOptionsMenuItem = new ToolStripMenuItem();
+			this.myStringSelectionMenuItem = new ToolStripMenuItem();
+			this.mySimulatorMenu = new ToolStripMenuItem();
+			this.myNISTDataMenuItem = new ToolStripMenuItem();
+			this.myElectrolyteWizardMenuItem = new ToolStripMenuItem();
+			this.myBinaryInteractionMenuItem = new ToolStripMenuItem();
+			this.myFindCompoundsMenuItem = new ToolStripMenuItem();
+			this.mySimulationDatabanksMenuItem = new ToolStripMenuItem();
 			this.myTree.Dock = DockStyle.Left;
 			this.myTree.Width = 260;
 			this.myTree.HideSelection = false;
 			this.myTree.AfterSelect += new TreeViewEventHandler(this.Tree_AfterSelect);
 			this.myViewPanel.Dock = DockStyle.Fill;
-			AddMenu("&Database", "&New database...", new EventHandler(this.NewDatabase_Click),
-				"&Register databases...", new EventHandler(this.RegisterDatabases_Click),
-				"&Delete database", new EventHandler(this.DeleteDatabase_Click),
-				"&Back up a database...", new EventHandler(this.Backup_Click),
-				"R&estore a database...", new EventHandler(this.Restore_Click),
-				"&Upgrade database...", new EventHandler(this.Upgrade_Click),
-				"Do&wnload a database...", new EventHandler(this.Download_Click),
-				"U&pdate database...", new EventHandler(this.Update_Click),
-				"Re&fresh", new EventHandler(this.Refresh_Click));
-			AddMenu("Data&banks", "&Add, import or clone databanks...", new EventHandler(this.DatabanksWizard_Click),
-				"Add &one databank...", new EventHandler(this.AddDatabank_Click));
-			AddMenu("&Compounds", "&Add or clone compounds...", new EventHandler(this.CompoundsWizard_Click));
-			AddMenu("De&finitions", "&Properties and parameters...", new EventHandler(this.PropertiesManager_Click),
-				"&Identifiers and global properties...", new EventHandler(this.IdentifiersManager_Click));
-			AddMenu("C&hanges", "&View changes...", new EventHandler(this.ViewChanges_Click),
-				"&Submit changes...", new EventHandler(this.SubmitChanges_Click));
-			AddMenu("&Tools", "&User options...", new EventHandler(this.UserOptions_Click),
-				"&String selection...", new EventHandler(this.StringSelection_Click));
-			AddMenu("&Simulator", "&NIST TDE data...", new EventHandler(this.NISTData_Click),
-				"&Electrolyte wizard...", new EventHandler(this.ElectrolyteWizard_Click),
-				"&Binary interaction parameters...", new EventHandler(this.BinaryInteraction_Click),
-				"&Find compounds...", new EventHandler(this.FindCompounds_Click),
-				"&Databanks...", new EventHandler(this.SimulationDatabanks_Click));
+			// myMenu
+			this.myMenu.Items.AddRange(new ToolStripItem[] {
+				this.myDatabaseMenu, this.myDatabanksMenu, this.myCompoundsMenu, this.myDefinitionsMenu,
+				this.myChangesMenu, this.myToolsMenu, this.mySimulatorMenu });
+			// myDatabaseMenu
+			this.myDatabaseMenu.DropDownItems.AddRange(new ToolStripItem[] {
+				this.myNewDatabaseMenuItem, this.myRegisterDatabasesMenuItem,
+				this.myDeleteDatabaseMenuItem, this.myBackupMenuItem, this.myRestoreMenuItem,
+				this.myUpgradeMenuItem, this.myDownloadMenuItem, this.myUpdateMenuItem,
+				this.myRefreshMenuItem });
+			this.myDatabaseMenu.Text = "&Database";
+			this.myNewDatabaseMenuItem.Text = "&New database...";
+			this.myNewDatabaseMenuItem.Click += new EventHandler(this.NewDatabase_Click);
+			this.myRegisterDatabasesMenuItem.Text = "&Register databases...";
+			this.myRegisterDatabasesMenuItem.Click += new EventHandler(this.RegisterDatabases_Click);
+			this.myDeleteDatabaseMenuItem.Text = "&Delete database";
+			this.myDeleteDatabaseMenuItem.Click += new EventHandler(this.DeleteDatabase_Click);
+			this.myBackupMenuItem.Text = "&Back up a database...";
+			this.myBackupMenuItem.Click += new EventHandler(this.Backup_Click);
+			this.myRestoreMenuItem.Text = "R&estore a database...";
+			this.myRestoreMenuItem.Click += new EventHandler(this.Restore_Click);
+			this.myUpgradeMenuItem.Text = "&Upgrade database...";
+			this.myUpgradeMenuItem.Click += new EventHandler(this.Upgrade_Click);
+			this.myDownloadMenuItem.Text = "Do&wnload a database...";
+			this.myDownloadMenuItem.Click += new EventHandler(this.Download_Click);
+			this.myUpdateMenuItem.Text = "U&pdate database...";
+			this.myUpdateMenuItem.Click += new EventHandler(this.Update_Click);
+			this.myRefreshMenuItem.Text = "Re&fresh";
+			this.myRefreshMenuItem.Click += new EventHandler(this.Refresh_Click);
+			// myDatabanksMenu
+			this.myDatabanksMenu.DropDownItems.AddRange(new ToolStripItem[] {
+				this.myDatabanksWizardMenuItem, this.myAddDatabankMenuItem });
+			this.myDatabanksMenu.Text = "Data&banks";
+			this.myDatabanksWizardMenuItem.Text = "&Add, import or clone databanks...";
+			this.myDatabanksWizardMenuItem.Click += new EventHandler(this.DatabanksWizard_Click);
+			this.myAddDatabankMenuItem.Text = "Add &one databank...";
+			this.myAddDatabankMenuItem.Click += new EventHandler(this.AddDatabank_Click);
+			// myCompoundsMenu
+			this.myCompoundsMenu.DropDownItems.AddRange(new ToolStripItem[] {
+				this.myCompoundsWizardMenuItem });
+			this.myCompoundsMenu.Text = "&Compounds";
+			this.myCompoundsWizardMenuItem.Text = "&Add or clone compounds...";
+			this.myCompoundsWizardMenuItem.Click += new EventHandler(this.CompoundsWizard_Click);
+			// myDefinitionsMenu
+			this.myDefinitionsMenu.DropDownItems.AddRange(new ToolStripItem[] {
+				this.myPropertiesManagerMenuItem, this.myIdentifiersManagerMenuItem });
+			this.myDefinitionsMenu.Text = "De&finitions";
+			this.myPropertiesManagerMenuItem.Text = "&Properties and parameters...";
+			this.myPropertiesManagerMenuItem.Click += new EventHandler(this.PropertiesManager_Click);
+			this.myIdentifiersManagerMenuItem.Text = "&Identifiers and global properties...";
+			this.myIdentifiersManagerMenuItem.Click += new EventHandler(this.IdentifiersManager_Click);
+			// myChangesMenu
+			this.myChangesMenu.DropDownItems.AddRange(new ToolStripItem[] {
+				this.myViewChangesMenuItem, this.mySubmitChangesMenuItem });
+			this.myChangesMenu.Text = "C&hanges";
+			this.myViewChangesMenuItem.Text = "&View changes...";
+			this.myViewChangesMenuItem.Click += new EventHandler(this.ViewChanges_Click);
+			this.mySubmitChangesMenuItem.Text = "&Submit changes...";
+			this.mySubmitChangesMenuItem.Click += new EventHandler(this.SubmitChanges_Click);
+			// myToolsMenu
+			this.myToolsMenu.DropDownItems.AddRange(new ToolStripItem[] {
+				this.myUserOptionsMenuItem, this.myStringSelectionMenuItem });
+			this.myToolsMenu.Text = "&Tools";
+			this.myUserOptionsMenuItem.Text = "&User options...";
+			this.myUserOptionsMenuItem.Click += new EventHandler(this.UserOptions_Click);
+			this.myStringSelectionMenuItem.Text = "&String selection...";
+			this.myStringSelectionMenuItem.Click += new EventHandler(this.StringSelection_Click);
+			// mySimulatorMenu
+			this.mySimulatorMenu.DropDownItems.AddRange(new ToolStripItem[] {
+				this.myNISTDataMenuItem, this.myElectrolyteWizardMenuItem,
+				this.myBinaryInteractionMenuItem, this.myFindCompoundsMenuItem,
+				this.mySimulationDatabanksMenuItem });
+			this.mySimulatorMenu.Text = "&Simulator";
+			this.myNISTDataMenuItem.Text = "&NIST TDE data...";
+			this.myNISTDataMenuItem.Click += new EventHandler(this.NISTData_Click);
+			this.myElectrolyteWizardMenuItem.Text = "&Electrolyte wizard...";
+			this.myElectrolyteWizardMenuItem.Click += new EventHandler(this.ElectrolyteWizard_Click);
+			this.myBinaryInteractionMenuItem.Text = "&Binary interaction parameters...";
+			this.myBinaryInteractionMenuItem.Click += new EventHandler(this.BinaryInteraction_Click);
+			this.myFindCompoundsMenuItem.Text = "&Find compounds...";
+			this.myFindCompoundsMenuItem.Click += new EventHandler(this.FindCompounds_Click);
+			this.mySimulationDatabanksMenuItem.Text = "&Databanks...";
+			this.mySimulationDatabanksMenuItem.Click += new EventHandler(this.SimulationDatabanks_Click);
 			this.Controls.Add(this.myViewPanel);
 			this.Controls.Add(this.myTree);
 			this.Controls.Add(this.myMenu);
@@ -93,14 +216,6 @@ namespace BelneLia.APED.Manager
 			this.Height = 750;
 			// the library's pages do not shrink below their designed size
 			this.MinimumSize = new System.Drawing.Size(900, 650);
-		}
-
-		private void AddMenu(string title, params object[] items)
-		{
-			ToolStripMenuItem menu = new ToolStripMenuItem(title);
-			for (int i = 0; i < items.Length; i += 2)
-				menu.DropDownItems.Add((string)items[i], null, (EventHandler)items[i + 1]);
-			this.myMenu.Items.Add(menu);
 		}
 
 		#region Databases
@@ -130,11 +245,12 @@ namespace BelneLia.APED.Manager
 			DatabaseCollection databases = new DatabaseCollection();
 			databases.InitializeFromConfigurationFile(null, "");
 			foreach (IDatabase database in databases)
-				AddDatabase(database, "");
+				AddDatabase(database, databases.RegisteredPassword(database.Alias));
 		}
 
 		/// <summary>
-		/// Keeps the shared state the library's controls expect for one database.
+		/// Keeps the shared state the library's controls expect for one database; its Edit pages
+		/// show only when the login owns the database (DatabaseRole 1).
 		/// </summary>
 		private ApedDatabase AddDatabase(IDatabase database, string password)
 		{
@@ -144,7 +260,11 @@ namespace BelneLia.APED.Manager
 			aped.UserName = database.UserName;
 			aped.Password = password;
 			aped.ServerType = "SQL Server";
-			aped.DatabaseRole = 1;
+			int level = APEDSMOGlobal.LEVEL_PUBLIC, backup = 3, roles = 0;
+			APEDSMOGlobal.GetDatabaseRole(database.DataSource, ((SqlServerDatabase)database).DatabaseName, database.UserName, password,
+				ref level, ref backup, ref roles);
+			if ((roles & 1) != 0)
+				aped.DatabaseRole = 1;
 			aped.Database = database;
 			ApedUtils.GetAllInformation(database, aped);
 			myApedDatabases[database.Alias] = aped;
@@ -438,19 +558,23 @@ namespace BelneLia.APED.Manager
 			return delegate(object s, object compounds) { AddWorkingCompounds(aped, compounds); setWorkingCompounds(working); };
 		}
 
-		/// <summary>The working compounds of a database, keyed by compound id, as ShowCompounds takes them.</summary>
+		/// <summary>
+		/// The working compounds of a database, keyed by compound id, as ShowCompounds takes them:
+		/// what the find dialog gave (with its CAS number) where it gave one.
+		/// </summary>
 		private SortedList WorkingList(ApedDatabase aped)
 		{
 			SortedList list = new SortedList();
 			foreach (ICompound compound in (ArrayList)myWorkingCompounds[aped.Name])
-				list[compound.Id] = compound;
+				list[compound.Id] = myFoundCompounds[compound] ?? compound;
 			return list;
 		}
 
 		/// <summary>
-		/// The views hand on what the find dialog gave them: compounds, or databank compounds.
+		/// The views hand on what the find dialog gave them: compounds, or databank compounds,
+		/// which are kept for the Compounds node.
 		/// </summary>
-		private static ArrayList ToCompounds(object compounds)
+		private ArrayList ToCompounds(object compounds)
 		{
 			ArrayList list = new ArrayList();
 			IEnumerable items = compounds is IDictionary ? ((IDictionary)compounds).Values : compounds as IEnumerable;
@@ -458,7 +582,10 @@ namespace BelneLia.APED.Manager
 				foreach (object item in items)
 				{
 					if (item is IDbankCompound)
+					{
 						list.Add(((IDbankCompound)item).Compound);
+						myFoundCompounds[((IDbankCompound)item).Compound] = item;
+					}
 					else if (item is ICompound)
 						list.Add(item);
 				}
@@ -485,7 +612,10 @@ namespace BelneLia.APED.Manager
 			foreach (ICompound compound in ToCompounds(compounds))
 				for (int i = working.Count - 1; i >= 0; i--)
 					if (((ICompound)working[i]).Id == compound.Id)
+					{
+						myFoundCompounds.Remove(working[i]);
 						working.RemoveAt(i);
+					}
 			ShowCompoundNodes(aped);
 		}
 
@@ -603,17 +733,28 @@ namespace BelneLia.APED.Manager
 
 		private void Restore_Click(object sender, EventArgs e)
 		{
+			RestoreDatabaseWizard().ShowDialog(this);
+		}
+
+		/// <summary>
+		/// The Restore Database wizard; the restored database is registered when it closes after
+		/// a complete restore.
+		/// </summary>
+		public ApedRestoreDatabaseForm RestoreDatabaseWizard()
+		{
 			ApedRestoreDatabaseForm form = new ApedRestoreDatabaseForm(myApedDatabases);
-			form.ShowDialog(this);
-			if (form.bComplete && !form.bAbort)
+			form.FormClosed += delegate
 			{
+				if (!form.bComplete || form.bAbort)
+					return;
 				IApedDatabase restored = form.ApedDatabase;
 				IDatabase database;
 				new ApedDatabases().RegisterDatabase("SQL Server", restored.Name, restored.ServerName, restored.Name,
 					restored.UserName, restored.Password, out database);
 				if (database != null)
 					RegisterDatabase(database, restored.Password);
-			}
+			};
+			return form;
 		}
 
 		private void Upgrade_Click(object sender, EventArgs e)
@@ -628,6 +769,15 @@ namespace BelneLia.APED.Manager
 
 		private void Download_Click(object sender, EventArgs e)
 		{
+			DownloadDatabaseWizard().ShowDialog(this);
+		}
+
+		/// <summary>
+		/// The Download Database wizard: OK creates the local database the wizard then fills, and
+		/// the database is registered when the wizard closes, unless its job was aborted.
+		/// </summary>
+		public ApedDownloadDatabaseForm DownloadDatabaseWizard()
+		{
 			ApedDownloadDatabaseForm form = new ApedDownloadDatabaseForm(myApedDatabases);
 			form.OKClicked += delegate(object s, object list)
 			{
@@ -637,9 +787,12 @@ namespace BelneLia.APED.Manager
 				if (created != null)
 					form.Database = created;
 			};
-			form.ShowDialog(this);
-			if (form.Database != null && !form.bAbort)
-				RegisterDatabase(form.Database, form.ApedDatabase.Password);
+			form.FormClosed += delegate
+			{
+				if (form.Database != null && !form.bAbort)
+					RegisterDatabase(form.Database, form.ApedDatabase.Password);
+			};
+			return form;
 		}
 
 		private void Update_Click(object sender, EventArgs e)

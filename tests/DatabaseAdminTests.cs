@@ -175,10 +175,10 @@ namespace BelneLia.APED.Controls.Tests
 			Assert.Null(Query(live, "SELECT Value FROM DatabaseInfo WHERE Key = 'VendorLicString'"));
 		}
 
-		/// <summary>Fills the restore page: new name, and the file as the Browse dialog returns it.</summary>
-		private static ApedRestoreDatabaseForm OpenRestore(SortedList registered, string name, string file)
+		/// <summary>Opens the start's restore wizard and fills its page: new name, and the file as the Browse dialog returns it.</summary>
+		private static ApedRestoreDatabaseForm OpenRestore(BelneLia.APED.Manager.ApedManagerForm host, string name, string file)
 		{
-			ApedRestoreDatabaseForm form = new ApedRestoreDatabaseForm(registered);
+			ApedRestoreDatabaseForm form = host.RestoreDatabaseWizard();
 			form.Show();
 			ApedRestoreDatabaseCtl page = Get<ApedRestoreDatabaseCtl>(form, "apedRestoreDatabaseCtl1");
 			Get<TextBox>(page, "textBoxName").Text = name;
@@ -197,7 +197,7 @@ namespace BelneLia.APED.Controls.Tests
 			using (BelneLia.APED.Manager.ApedManagerForm host = new BelneLia.APED.Manager.ApedManagerForm())
 			{
 				host.Show();
-				ApedRestoreDatabaseForm form = OpenRestore(host.ApedDatabases, name, file);
+				ApedRestoreDatabaseForm form = OpenRestore(host, name, file);
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
 				{
 					ClickFinish(form);
@@ -205,11 +205,6 @@ namespace BelneLia.APED.Controls.Tests
 				}));
 				Assert.False(form.bAbort);
 				form.Close();
-				IApedDatabase restored = form.ApedDatabase;
-				IDatabase database;
-				new ApedDatabases().RegisterDatabase("SQL Server", restored.Name, restored.ServerName, restored.Name,
-					restored.UserName, restored.Password, out database);
-				host.RegisterDatabase(database, restored.Password);
 				TreeNode node = null;
 				foreach (TreeNode each in host.Tree.Nodes[0].Nodes)
 					if (each.Text == name)
@@ -226,12 +221,13 @@ namespace BelneLia.APED.Controls.Tests
 			CreateDatabase(existing);
 			string file = Path.Combine(GlobalControl.sharedFilePath, name + ".txt");
 			File.WriteAllText(file, "this is no backup");
-			ApedRestoreDatabaseForm form = OpenRestore(new SortedList(), existing, file);
+			using var host = new BelneLia.APED.Manager.ApedManagerForm();
+			ApedRestoreDatabaseForm form = OpenRestore(host, existing, file);
 			Assert.Contains(TestEnvironment.AnswerMessageBoxes(() => ClickFinish(form)), t => t.Contains("already exists in the server"));
 			Assert.Null(form.ApedDatabase);
 			form.Close();
 
-			form = OpenRestore(new SortedList(), name, file);
+			form = OpenRestore(host, name, file);
 			Assert.Contains(TestEnvironment.AnswerMessageBoxes(() =>
 			{
 				ClickFinish(form);
@@ -300,18 +296,10 @@ namespace BelneLia.APED.Controls.Tests
 			return db;
 		}
 
-		/// <summary>Opens the download wizard as the host's Database menu does (OKClicked creates the target).</summary>
-		private static ApedDownloadDatabaseForm OpenDownload(SortedList registered, string server)
+		/// <summary>Opens the start's download wizard (OKClicked creates the target) and names the source server.</summary>
+		private static ApedDownloadDatabaseForm OpenDownload(BelneLia.APED.Manager.ApedManagerForm host, string server)
 		{
-			ApedDownloadDatabaseForm form = new ApedDownloadDatabaseForm(registered);
-			form.OKClicked += delegate(object s, object list)
-			{
-				IApedDatabase a = form.ApedDatabase;
-				IDatabase created;
-				new ApedDatabases().CreateNewDatabase(a.ServerType, a.ServerName, a.Name, a.UserName, a.Password, a.CreatorPwd, out created);
-				if (created != null)
-					form.Database = created;
-			};
+			ApedDownloadDatabaseForm form = host.DownloadDatabaseWizard();
 			form.Show();
 			ApedDownloadSourceDatabaseCtl page = Get<ApedDownloadSourceDatabaseCtl>(form, "apedDownloadSourceDatabaseCtl1");
 			ApedGlobal.bCheck = false;
@@ -324,7 +312,8 @@ namespace BelneLia.APED.Controls.Tests
 		{
 			string server = NewName("SRV"), name = NewName("D");
 			((IDatabankManager)CreateRemoteDatabase(server, name)).AddDatabank("BANK1", null, "first bank");
-			ApedDownloadDatabaseForm form = OpenDownload(new SortedList(), server);
+			using var host = new BelneLia.APED.Manager.ApedManagerForm();
+			ApedDownloadDatabaseForm form = OpenDownload(host, server);
 			ComboBox databases = Get<ComboBox>(Get<Control>(form, "apedDownloadSourceDatabaseCtl1"), "comboBoxDatabase");
 			Button cancel = Get<Button>(form, "buttonCancel");
 			Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
@@ -341,17 +330,16 @@ namespace BelneLia.APED.Controls.Tests
 			Assert.True(form.bDatabaseChanged);
 			Assert.Equal(name, form.Database.Alias);
 			Assert.Equal("BANK1", ((IApedCreation)((ArrayList)form.ApedDatabase.Creations)[0]).Name);
-			IDatabase local = new SqlServerDatabase();
-			Assert.True(local.Connect(name, ".", "", "", name));
 			IDatabankCollection banks;
-			local.EnumerateDatabanks(out banks);
+			((ApedDatabase)host.ApedDatabases[name]).Database.EnumerateDatabanks(out banks);
 			Assert.Equal(1, banks.Count);
 		}
 
 		[Fact]
 		public void DownloadRefusesALocalSourceAndNeverCopiesOverAnExistingLocalDatabase()
 		{
-			ApedDownloadDatabaseForm form = OpenDownload(new SortedList(), ".");
+			using var host = new BelneLia.APED.Manager.ApedManagerForm();
+			ApedDownloadDatabaseForm form = OpenDownload(host, ".");
 			ComboBox databases = Get<ComboBox>(Get<Control>(form, "apedDownloadSourceDatabaseCtl1"), "comboBoxDatabase");
 			Assert.Contains(TestEnvironment.AnswerMessageBoxes(() => { databases.Focus(); Application.DoEvents(); }),
 				t => t.Contains("is a local server. A network server must be selected."));
@@ -361,7 +349,7 @@ namespace BelneLia.APED.Controls.Tests
 			string server = NewName("SRV"), name = NewName("D");
 			((IDatabankManager)CreateRemoteDatabase(server, name)).AddDatabank("BANK1", null, "first bank");
 			CreateDatabase(name);
-			form = OpenDownload(new SortedList(), server);
+			form = OpenDownload(host, server);
 			databases = Get<ComboBox>(Get<Control>(form, "apedDownloadSourceDatabaseCtl1"), "comboBoxDatabase");
 			List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
 			{

@@ -246,7 +246,7 @@ namespace BelneLia.APED.Controls.Tests
 				}));
 				Assert.Equal(new[] { "ETHANOL|C2H5OH|64-17-5|" + db.Alias }, found);
 				GridControl grid = (GridControl)Field(list, "gridControlSelectedCompounds");
-				Assert.Equal(new[] { "|ETHANOL|C2H5OH|||", "|METHANOL|CH3OH|||" }, Rows(grid));
+				Assert.Equal(new[] { "|ETHANOL|C2H5OH|64-17-5||", "|METHANOL|CH3OH|67-56-1||" }, Rows(grid));
 
 				// The Pure node gets the working list the host keeps.
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => form.Tree.SelectedNode = Node(form, db, "Pure")));
@@ -260,7 +260,7 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Equal(2, Rows(grid).Count);
 				grid.get_Cell(1, 1).Style.Value = "1";
 				Click(list, "buttonRemoveChecked");
-				Assert.Equal(new[] { "|METHANOL|CH3OH|||" }, Rows(grid));
+				Assert.Equal(new[] { "|METHANOL|CH3OH|67-56-1||" }, Rows(grid));
 				Click(list, "buttonRemoveAll");
 				Assert.Empty((ArrayList)((SortedList)Field(form, "myWorkingCompounds"))[db.Alias]);
 			}

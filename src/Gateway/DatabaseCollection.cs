@@ -14,6 +14,7 @@ namespace BelneLia.APED.Controls
 	public class DatabaseCollection : IDatabaseCollection
 	{
 		private ArrayList myDatabases = new ArrayList();
+		private Hashtable myPasswords = new Hashtable(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>The default configuration file: $APED_DATABASES, else ~/.aped/databases.cfg.</summary>
 		public static string DefaultConfigurationFile
@@ -90,12 +91,14 @@ namespace BelneLia.APED.Controls
 				string[] fields = line.TrimEnd('\r').Split('\t');
 				if (fields[0].Trim().Length == 0 || fields[0].StartsWith("#") || fields.Length < 2 || Contains(fields[0].Trim())) continue;
 				SqlServerDatabase database = new SqlServerDatabase();
+				string password = fields.Length > 4 ? fields[4] : "";
 				try
 				{
-					if (database.Connect(fields[0].Trim(), fields[1].Trim(), fields.Length > 3 ? fields[3] : "", fields.Length > 4 ? fields[4] : "",
+					if (database.Connect(fields[0].Trim(), fields[1].Trim(), fields.Length > 3 ? fields[3] : "", password,
 						fields.Length > 2 ? fields[2].Trim() : null))
 					{
 						Add(database);
+						myPasswords[database.Alias] = password;
 						continue;
 					}
 				}
@@ -104,6 +107,12 @@ namespace BelneLia.APED.Controls
 				}
 				database.Dispose();
 			}
+		}
+
+		/// <summary>The password a database read from a configuration file connected with ("" for others).</summary>
+		public string RegisteredPassword(string alias)
+		{
+			return (string)myPasswords[alias] ?? "";
 		}
 
 		public void Add(IDatabase database)
