@@ -886,7 +886,15 @@ namespace BelneLia.APED.Manager
 				if (wizard.bCompoundsChanged && aped.NewCompounds != null)
 					foreach (IApedNewCompound added in ((IDictionary)aped.NewCompounds).Values)
 						if (added.Compound != null)
-							AddWorkingCompounds(aped, new ArrayList { added.Compound });
+						{
+							// as the find dialog gives it, so that the Compounds node shows the CAS number
+							DbankCompound compound = new DbankCompound();
+							compound.AspenName = added.Name;
+							compound.AspenAlias = added.Alias;
+							compound.CASnumber = added.CASNum;
+							compound.Compound = (ICompound)added.Compound;
+							AddWorkingCompounds(aped, new ArrayList { compound });
+						}
 				RefreshDatabase(aped);
 				RefreshTree();
 			};
