@@ -897,7 +897,7 @@ namespace BelneLia.APED.Manager
 
 		private void SimulationDatabanks_Click(object sender, EventArgs e)
 		{
-			Simulation.ChooseDatabanks(true);
+			Simulation.ChooseDatabanks();
 		}
 
 		/// <summary>

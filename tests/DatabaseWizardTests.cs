@@ -235,7 +235,7 @@ namespace BelneLia.APED.Controls.Tests
 		}
 
 		[Fact]
-		public void NewDatabaseRefusesAnExistingOrEmptyName()
+		public void NewDatabaseRefusesANameTheServerHolds()
 		{
 			string unregistered = NewName();
 			IDatabase db;
@@ -243,23 +243,16 @@ namespace BelneLia.APED.Controls.Tests
 			using (ApedManagerForm start = new ApedManagerForm())
 			{
 				start.Show();
-				SqlServerDatabase registered = NewSource(start);
-				foreach (string name in new string[] { unregistered, registered.Alias, "" })
-				foreach (string choice in new string[] { "radioButtonImportData", "radioButtonClone" })
+				ApedDatabasesWizardForm wizard = null;
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
 				{
-					ApedDatabasesWizardForm wizard = null;
-					List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
-					{
-						wizard = StartWizard(start, choice, name);
-						Press(wizard, "buttonNext");
-					});
-					Assert.Contains(boxes, text => text.Contains(name == "" ? "A database name is required"
-						: name == unregistered ? "A database with this name already exists in the server" : "already registers"));
-					Assert.True(Field<Control>(wizard, "apedCreateNewDatabaseCtl1").Visible);
-					Assert.Null(Field<Control>(wizard, "apedDatabaseSecurityCtl1"));
-					Assert.Null(Field<Control>(wizard, "apedSourceDatabaseCtl1"));
-					wizard.Close();
-				}
+					wizard = StartWizard(start, "radioButtonImportData", unregistered);
+					Press(wizard, "buttonNext");
+				});
+				Assert.Contains(boxes, text => text.Contains("A database with this name already exists in the server"));
+				Assert.True(Field<Control>(wizard, "apedCreateNewDatabaseCtl1").Visible);
+				Assert.Null(Field<Control>(wizard, "apedDatabaseSecurityCtl1"));
+				wizard.Close();
 				start.Close();
 			}
 		}

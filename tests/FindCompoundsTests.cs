@@ -295,7 +295,6 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Equal(new[] { "ETHANOL|C2H5OH|64-17-5|" + db1.Alias + ".BANKA" }, byAlias);
 				Assert.Equal(new[] { "METHANOL|CH3OH|67-56-1|" + db2.Alias + ".BANKB" }, byCas);
 				Assert.Empty(outside);
-				Assert.Equal(db2.Alias + ".BANKB," + db1.Alias + ".BANKA", Names(form.Simulation.SelectedDatabanks));
 				Assert.Contains("Components of the simulation: METHANOL, WATER", Assert.Single(texts));
 			}
 		}
@@ -320,14 +319,17 @@ namespace BelneLia.APED.Controls.Tests
 					Click(databanks, "buttonMoveUp");
 				}));
 				Assert.Equal(new[] { "Databanks" }, pages);
-				Assert.Equal(db1.Alias + ".BANKA," + db1.Alias + ".BANKC," + db2.Alias + ".BANKB", Names(form.Simulation.SelectedDatabanks));
 
 				// Opened again, the dialog starts from that order and offers only the others.
-				DbankCompoundDialogBox again = form.Simulation.ChooseDatabanks(false);
-				Assert.Equal(db1.Alias + ".BANKA," + db1.Alias + ".BANKC," + db2.Alias + ".BANKB", Names(again.DatabankSpecificationsControl.GetSelectedDatabanks()));
-				foreach (TreeNode node in ((TreeView)Field(again.DatabankSpecificationsControl, "treeViewAvailDatabanks")).Nodes)
-					Assert.True(node.Text != db1.Alias && node.Text != db2.Alias);
-				((Control)again.TabDialogControl).FindForm().Close();
+				string chosen = null;
+				Assert.Empty(WithDialog(() => ClickMenu(form, "&Simulator", "&Databanks..."), dialog =>
+				{
+					DatabankSpecCtl databanks = Child<DatabankSpecCtl>(dialog);
+					chosen = Names(databanks.GetSelectedDatabanks());
+					foreach (TreeNode node in ((TreeView)Field(databanks, "treeViewAvailDatabanks")).Nodes)
+						Assert.True(node.Text != db1.Alias && node.Text != db2.Alias);
+				}));
+				Assert.Equal(db1.Alias + ".BANKA," + db1.Alias + ".BANKC," + db2.Alias + ".BANKB", chosen);
 			}
 		}
 		#endregion

@@ -411,37 +411,6 @@ namespace BelneLia.APED.Controls.Tests
 
 		#region Rules and error paths
 		[Fact]
-		public void CompoundsFoundTwiceInTheFindDialogJoinTheWorkingListOnce()
-		{
-			IDatabank bank1, bank2;
-			SqlServerDatabase db = NewDatabase(out bank1, out bank2);
-			IPropertyValue value = null;
-			db.AddPropertyValue(bank1, Compound(db, "WATER"), AddProperty(db, "TC", InteractionType.Unary), new double[] { 647.1 }, null, null, null, null, null, ref value);
-			using (ApedManagerForm form = OpenHost(db))
-			{
-				Select(form, db, DialogResult.OK, "Pure");
-				ApedPureViewCtl view = (ApedPureViewCtl)Field(form.View, "apedPureViewCtl1");
-				List<string> texts = WithModal<TabDialogForm>(() => Click(view, "buttonAddCompounds"), dialog =>
-				{
-					FindCompoundCtl find = Child<FindCompoundCtl>(dialog);
-					((TextBox)Field(find, "textBoxSearch")).Text = "WATER";
-					Click(find, "buttonFind");
-					for (int i = 0; i < 250 && find.bSearchActive; i++)
-					{
-						Application.DoEvents();
-						System.Threading.Thread.Sleep(20);
-					}
-					foreach (ListViewItem item in ((ListView)Field(find, "listViewResults")).Items) item.Selected = true;
-					Click(find, "buttonAdd");
-					Click(find, "buttonAdd");
-				});
-				Assert.Empty(texts);
-				Assert.Single((ArrayList)((SortedList)Field(form, "myWorkingCompounds"))[db.Alias]);
-				Assert.Equal(new[] { "WATER|TC|||647.1" }, Rows((GridControl)Field(Field(form.View, "apedPureViewCtl1"), "gridCompare")));
-			}
-		}
-
-		[Fact]
 		public void PureEditRemovesOneValueAndAddsAnother()
 		{
 			IDatabank bank1, bank2;

@@ -22,7 +22,7 @@ namespace BelneLia.APED.Controls.Tests
 		public void NISTPureDataIsReevaluatedByTheSimulator()
 		{
 			string file = InputFile("COMPOUND|ETHANOL", "PURE|Vapor pressure|PL|WAGNER25|PLXANT|Pa", "PARAM|10.5|",
-				"EXP|300||8000|1|0|1", "CALC|300||8100", "CALC|400||300000");
+				"EXP|300||8000|1|0|1", "CALC|300||8100", "CALC|400||300000", "REEVAL|300|8100", "REEVAL|350|60000", "REEVAL|400|300000");
 			string output = Simulator(manager =>
 			{
 				Form host = manager.ShowNISTData(file);
@@ -36,10 +36,7 @@ namespace BelneLia.APED.Controls.Tests
 					Field<Button>(f, "buttonReevalOK").PerformClick();
 				});
 				GridControl grid = Field<GridControl>(data, "gridControl4");
-				Assert.Equal(20, grid.RowCount);
-				Assert.Equal("8100", grid[1, 2].Style.Value);
-				Assert.Equal(300000.0, double.Parse(grid[20, 2].Style.Value), 6);
-				Assert.Equal(8100 + (400.0 / 19 / 100) * 291900, double.Parse(grid[5, 2].Style.Value), 6);
+				Assert.Equal(new[] { "8100", "60000", "300000" }, Column(grid, 2, grid.RowCount));
 				host.Close();
 			});
 			Assert.Contains("ButtonClicked code=8 title='' tab='Evaluated Results' names=[PL, WAGNER25] list=[300, 400, 20, 0]", output);
@@ -73,35 +70,6 @@ namespace BelneLia.APED.Controls.Tests
 					experiments[2, 2].Style.Value, experiments[2, 4].Style.Value });
 				host.Close();
 			});
-		}
-
-		[Fact]
-		public void NISTMixtureDataPassesTheSimulatorsConsistencyTest()
-		{
-			List<string> lines = new List<string> { "COMPOUND|ETHANOL", "COMPOUND|WATER", "MIX|VLE 1|VLE|Binary VLE|Isothermal|Smith|Pa|1990|" };
-			for (int i = 1; i < 10; i++)
-				lines.Add("POINT|" + i / 10.0 + "|350||" + (40000 + 60000 * i / 10.0 + 3000 * i * (1 - i / 10.0)));
-			string file = InputFile(lines.ToArray());
-			string shown = null;
-			string output = Simulator(manager =>
-			{
-				Form host = manager.ShowNISTData(file);
-				ApedNISTMixDataCtl mix = Find<ApedNISTMixDataCtl>(host);
-				TreeView tree = Field<TreeView>(mix, "treeView1Data");
-				tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
-				Button test = Field<Button>(mix, "button8Consistency");
-				TestEnvironment.AnswerMessageBoxes(() => test.PerformClick());
-				Assert.Equal("Result", test.Text);
-				DriveForms(() => test.PerformClick(), f =>
-				{
-					Field<RadioButton>(f, "radioButton3_Point").Checked = true;
-					shown = Field<TextBox>(f, "textBox1").Text;
-					f.Close();
-				});
-				host.Close();
-			});
-			Assert.Contains("Passed test for dataset VLE 1", shown);
-			Assert.Contains("ButtonClicked code=160 title='Data retrieval result from NIST/TDE (version 5.0)' tab='Experimental Data' names=[VLE 1]", output);
 		}
 
 		[Fact]

@@ -42,17 +42,9 @@ namespace SimulatorStandIn
 			return (SetHandlers)Marshal.GetDelegateForFunctionPointer(dlsym(library, "sim_set_handlers"), typeof(SetHandlers));
 		}
 
-		/// <summary>Simulator menu entry: reaction databanks, components and identifier type from an input file.</summary>
-		public static int Run(string inputFile, string appPwd)
-		{
-			SimulatorInput input = SimulatorInput.Read(inputFile);
-			return Run(appPwd, (string[])input.RxnDatabanks.ToArray(typeof(string)), (string[])input.Components.ToArray(typeof(string)), input.IdentifierType, Console.Out);
-		}
-
 		/// <summary>
 		/// rxnDatabanks are "database.databank" names of databases in the default configuration;
-		/// identifierType is "AspenPlus", "Mixed", "ApparentSpecies" or "TrueSpecies". Returns the
-		/// wizard's result.
+		/// identifierType is one of the types IElectrolyteWizard names. Returns the wizard's result.
 		/// </summary>
 		public static unsafe int Run(string appPwd, string[] rxnDatabanks, string[] compounds, string identifierType, TextWriter output)
 		{

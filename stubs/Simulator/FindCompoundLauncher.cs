@@ -32,12 +32,6 @@ namespace SimulatorStandIn
 			get { return ArrayList.ReadOnly(myComponents); }
 		}
 
-		/// <summary>The databanks chosen for the simulation, in search order.</summary>
-		public IList SelectedDatabanks
-		{
-			get { return ArrayList.ReadOnly(Registered(mySelected)); }
-		}
-
 		/// <summary>
 		/// Opens the find dialog (modal: returns when it is closed) with the text the user typed in
 		/// the component list.
@@ -49,10 +43,10 @@ namespace SimulatorStandIn
 		}
 
 		/// <summary>
-		/// Opens the dialog on its Databanks page only; each change of the chosen databanks is kept
-		/// as the simulation's search order. Returns the dialog (still open when not modal).
+		/// Opens the dialog (modal) on its Databanks page only; each change of the chosen databanks
+		/// is kept as the simulation's search order.
 		/// </summary>
-		public DbankCompoundDialogBox ChooseDatabanks(bool modal)
+		public void ChooseDatabanks()
 		{
 			DbankCompoundDialogBox dialog = new DbankCompoundDialogBox();
 			dialog.InitializeFromIDatabase(Database);
@@ -67,8 +61,7 @@ namespace SimulatorStandIn
 			{
 				SetSelectedDatabanks(new DatabankCollection((IDatabank[])new ArrayList(databanks.GetSelectedDatabanks()).ToArray(typeof(IDatabank))));
 			};
-			dialog.LaunchDialog(Control_Type.Control_Type_Databanks, modal);
-			return dialog;
+			dialog.LaunchDialog(Control_Type.Control_Type_Databanks, true);
 		}
 
 		/// <summary>The chosen databanks whose database is still registered.</summary>

@@ -1,6 +1,6 @@
 // Stands in for the process simulator (host) that opens the NIST TDE and electrolyte dialogs: the
-// input of the stand-in host, i.e. the compounds, TDE property data and electrolyte settings that
-// the real host would hold.
+// input of the stand-in host, i.e. the compounds, TDE property data, the answers of the TDE engine
+// and the electrolyte settings that the real host would hold.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -24,6 +24,11 @@ namespace SimulatorStandIn
 	///   POINT|x1|T|P|value|uncertainty|status   point of the last MIX; -1 or empty = not measured;
 	///                                      for "Binary VLE" P is the gas mole fraction and value the
 	///                                      total pressure (Pa)
+	///   REEVAL|T|value                     re-evaluated point of the last PURE (answer to Reevaluate)
+	///   FITPOINT|value|x1|T|P              calculated point of the last MIX (answer to a regression)
+	///   FIT|Pmin|Pmax|xmin|xmax|Tmin|Tmax|Aij|Bij|Cij|Dij|Eij|Aji|Bji|Cji|Dji|Eji   regressed parameters
+	///   TEST|quality|Herington|Van Ness|point|infinite dilution   consistency test of the last MIX,
+	///                                      each test a list of numbers separated by spaces
 	///   RXNDATABANK|database.databank, COMPONENT|alias, IDTYPE|identifier type (electrolyte wizard)
 	/// Status 0 = accepted, any other number = rejected.
 	/// </summary>
@@ -38,7 +43,15 @@ namespace SimulatorStandIn
 		public ArrayList MixProperties = new ArrayList();
 		public ArrayList RxnDatabanks = new ArrayList();
 		public ArrayList Components = new ArrayList();
-		public string IdentifierType = "AspenPlus";
+		public string IdentifierType = "Mixed";
+		/// <summary>Per PropName: T and values re-evaluated.</summary>
+		public Hashtable Reevaluations = new Hashtable();
+		/// <summary>Per DesProp: calculated values, x1, T and P.</summary>
+		public Hashtable Fitted = new Hashtable();
+		public ArrayList FitRanges = new ArrayList();
+		public ArrayList FitParameters = new ArrayList();
+		/// <summary>Per DesProp: the quality and the four test result lists.</summary>
+		public Hashtable Tests = new Hashtable();
 
 		/// <summary>Reads an input file; a record it cannot read throws FormatException naming the line.</summary>
 		public static SimulatorInput Read(string path)
@@ -107,6 +120,23 @@ namespace SimulatorStandIn
 							mix.ExpUncT.Add(0.0);
 							mix.ExpUncP.Add(0.0);
 							break;
+						case "REEVAL":
+							ArrayList[] reeval = Lists(input.Reevaluations, pure.PropName, 2);
+							reeval[0].Add(Number(f[1]));
+							reeval[1].Add(Number(f[2]));
+							break;
+						case "FITPOINT":
+							ArrayList[] fitted = Lists(input.Fitted, mix.DesProp, 4);
+							for (int i = 0; i < 4; i++)
+								fitted[i].Add(Missing(f[i + 1]));
+							break;
+						case "FIT":
+							for (int i = 1; i <= 16; i++)
+								(i <= 6 ? input.FitRanges : input.FitParameters).Add(Number(f[i]));
+							break;
+						case "TEST":
+							input.Tests[mix.DesProp] = new object[] { Number(f[1]), NumberList(f[2]), NumberList(f[3]), NumberList(f[4]), NumberList(f[5]) };
+							break;
 						case "RXNDATABANK": input.RxnDatabanks.Add(f[1]); break;
 						case "COMPONENT": input.Components.Add(f[1]); break;
 						case "IDTYPE": input.IdentifierType = f[1]; break;
@@ -147,6 +177,27 @@ namespace SimulatorStandIn
 		internal static double Number(string text)
 		{
 			return double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
+		}
+
+		private static ArrayList NumberList(string text)
+		{
+			ArrayList list = new ArrayList();
+			foreach (string item in text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+				list.Add(Number(item));
+			return list;
+		}
+
+		/// <summary>The lists kept under a key, made on first use.</summary>
+		private static ArrayList[] Lists(Hashtable table, string key, int count)
+		{
+			if (!table.ContainsKey(key))
+			{
+				ArrayList[] lists = new ArrayList[count];
+				for (int i = 0; i < count; i++)
+					lists[i] = new ArrayList();
+				table[key] = lists;
+			}
+			return (ArrayList[])table[key];
 		}
 
 		private static double Missing(string text)
