@@ -436,6 +436,7 @@ namespace BelneLia.APED.Controls
 		event NISTDataButtonClickedEventHandler ButtonClicked;
 		void SetMixCompoundName(string compName, string compName2);
 		void SetNISTMixPropList(ArrayList NISTMixPorpList);
+		void SetTabPages(bool bProperty, bool bParameter);
 		/// <summary>
 		/// Values arrive as untyped ArrayLists; the contract does not enforce element types.
 		/// </summary>

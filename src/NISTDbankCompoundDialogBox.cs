@@ -138,6 +138,15 @@ namespace BelneLia.APED.Controls
 			if (iCpdNum == 2)
 			{
 				ApedNISTMixDataControl.SetNISTMixPropList(NISTMixPropList);
+
+				// Binary parameters are regressed from VLE data sets only (the Regression Console
+				// lists those), so the console and results pages are offered when one is given.
+				bool bVLE = false;
+				foreach (IApedNISTMixPropValue NISTMixProp in NISTMixPropList)
+				{
+					bVLE |= NISTMixProp.PropNameIdx == "Binary VLE";
+				}
+				ApedNISTMixDataControl.SetTabPages(bVLE, bVLE);
 			}
 		}
 

@@ -73,6 +73,42 @@ namespace BelneLia.APED.Controls.Tests
 		}
 
 		[Fact]
+		public void NISTMixtureRegressionResultsComeBackFromTheSimulator()
+		{
+			string file = InputFile("COMPOUND|ETHANOL", "COMPOUND|WATER", "MIX|VLE 1|VLE|Binary VLE|Isothermal|Smith|Pa|1990|",
+				"POINT|0.2|350||52000", "FITPOINT|52100|0.2|350|", "FIT|52000|52000|0.2|0.2|350|350|0.5|0|0|0|0|-0.25|0|0|0|0");
+			Simulator(manager =>
+			{
+				Form host = manager.ShowNISTData(file);
+				ApedNISTMixDataCtl mix = Find<ApedNISTMixDataCtl>(host);
+				TabControl tabs = Field<TabControl>(mix, "tabControl2");
+				List<string> pages = new List<string>();
+				foreach (TabPage page in tabs.TabPages)
+					pages.Add(page.Text);
+				Assert.Equal(new[] { "Experimental Data", "Regression Console", "Regression Results" }, pages);
+				tabs.SelectedTab = Field<TabPage>(mix, "tabPageConsole");
+				Field<ComboBox>(mix, "comboBox1ACModel").SelectedItem = "NRTL";
+				Field<ComboBox>(mix, "comboBox2GasModel").SelectedItem = "Ideal Gas";
+				Field<TabControl>(mix, "tabControl2_datset").SelectedTab = Field<TabPage>(mix, "tabPage1_param");
+				Field<GridControl>(mix, "gridControl4_para")[1, 1].Style.Value = "1";
+				Button start = Field<Button>(mix, "button5Regression");
+				start.PerformClick();
+				for (int i = 0; i < 500 && !start.Enabled; i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(10);
+				}
+				tabs.SelectedTab = Field<TabPage>(mix, "tabPageResults");
+				TreeView results = Field<TreeView>(mix, "treeView2Results");
+				Assert.Equal("VLE 1", results.Nodes[1].Nodes[0].Nodes[0].Nodes[0].Text);
+				results.SelectedNode = results.Nodes[0];
+				GridControl grid = Field<GridControl>(mix, "gridControl2Results");
+				Assert.Equal(new[] { "NRTL with Ideal Gas", "0.5", "-0.25" }, new[] { grid[1, 2].Style.Value, grid[5, 2].Style.Value, grid[5, 3].Style.Value });
+				host.Close();
+			});
+		}
+
+		[Fact]
 		public void ElectrolyteWizardSendsReactionsToTheNativeCallbacks()
 		{
 			IDatabase db = NewDatabase();
