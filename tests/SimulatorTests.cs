@@ -22,7 +22,7 @@ namespace BelneLia.APED.Controls.Tests
 		public void NISTPureDataIsReevaluatedByTheSimulator()
 		{
 			string file = InputFile("COMPOUND|ETHANOL", "PURE|Vapor pressure|PL|WAGNER25|PLXANT|Pa", "PARAM|10.5|",
-				"EXP|300||8000|1|0|1", "CALC|300||8100", "CALC|400||300000");
+				"EXP|300||8000|1|0|1", "CALC|300||8100", "CALC|400||300000", "REEVAL|300|8100", "REEVAL|350|60000", "REEVAL|400|300000");
 			string output = Simulator(manager =>
 			{
 				Form host = manager.ShowNISTData(file);
@@ -36,10 +36,7 @@ namespace BelneLia.APED.Controls.Tests
 					Field<Button>(f, "buttonReevalOK").PerformClick();
 				});
 				GridControl grid = Field<GridControl>(data, "gridControl4");
-				Assert.Equal(20, grid.RowCount);
-				Assert.Equal("8100", grid[1, 2].Style.Value);
-				Assert.Equal(300000.0, double.Parse(grid[20, 2].Style.Value), 6);
-				Assert.Equal(8100 + (400.0 / 19 / 100) * 291900, double.Parse(grid[5, 2].Style.Value), 6);
+				Assert.Equal(new[] { "8100", "60000", "300000" }, Column(grid, 2, grid.RowCount));
 				host.Close();
 			});
 			Assert.Contains("ButtonClicked code=8 title='' tab='Evaluated Results' names=[PL, WAGNER25] list=[300, 400, 20, 0]", output);
@@ -76,32 +73,39 @@ namespace BelneLia.APED.Controls.Tests
 		}
 
 		[Fact]
-		public void NISTMixtureDataPassesTheSimulatorsConsistencyTest()
+		public void NISTMixtureRegressionResultsComeBackFromTheSimulator()
 		{
-			List<string> lines = new List<string> { "COMPOUND|ETHANOL", "COMPOUND|WATER", "MIX|VLE 1|VLE|Binary VLE|Isothermal|Smith|Pa|1990|" };
-			for (int i = 1; i < 10; i++)
-				lines.Add("POINT|" + i / 10.0 + "|350||" + (40000 + 60000 * i / 10.0 + 3000 * i * (1 - i / 10.0)));
-			string file = InputFile(lines.ToArray());
-			string shown = null;
-			string output = Simulator(manager =>
+			string file = InputFile("COMPOUND|ETHANOL", "COMPOUND|WATER", "MIX|VLE 1|VLE|Binary VLE|Isothermal|Smith|Pa|1990|",
+				"POINT|0.2|350||52000", "FITPOINT|52100|0.2|350|", "FIT|52000|52000|0.2|0.2|350|350|0.5|0|0|0|0|-0.25|0|0|0|0");
+			Simulator(manager =>
 			{
 				Form host = manager.ShowNISTData(file);
 				ApedNISTMixDataCtl mix = Find<ApedNISTMixDataCtl>(host);
-				TreeView tree = Field<TreeView>(mix, "treeView1Data");
-				tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0].Nodes[0];
-				Button test = Field<Button>(mix, "button8Consistency");
-				TestEnvironment.AnswerMessageBoxes(() => test.PerformClick());
-				Assert.Equal("Result", test.Text);
-				DriveForms(() => test.PerformClick(), f =>
+				TabControl tabs = Field<TabControl>(mix, "tabControl2");
+				List<string> pages = new List<string>();
+				foreach (TabPage page in tabs.TabPages)
+					pages.Add(page.Text);
+				Assert.Equal(new[] { "Experimental Data", "Regression Console", "Regression Results" }, pages);
+				tabs.SelectedTab = Field<TabPage>(mix, "tabPageConsole");
+				Field<ComboBox>(mix, "comboBox1ACModel").SelectedItem = "NRTL";
+				Field<ComboBox>(mix, "comboBox2GasModel").SelectedItem = "Ideal Gas";
+				Field<TabControl>(mix, "tabControl2_datset").SelectedTab = Field<TabPage>(mix, "tabPage1_param");
+				Field<GridControl>(mix, "gridControl4_para")[1, 1].Style.Value = "1";
+				Button start = Field<Button>(mix, "button5Regression");
+				start.PerformClick();
+				for (int i = 0; i < 500 && !start.Enabled; i++)
 				{
-					Field<RadioButton>(f, "radioButton3_Point").Checked = true;
-					shown = Field<TextBox>(f, "textBox1").Text;
-					f.Close();
-				});
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(10);
+				}
+				tabs.SelectedTab = Field<TabPage>(mix, "tabPageResults");
+				TreeView results = Field<TreeView>(mix, "treeView2Results");
+				Assert.Equal("VLE 1", results.Nodes[1].Nodes[0].Nodes[0].Nodes[0].Text);
+				results.SelectedNode = results.Nodes[0];
+				GridControl grid = Field<GridControl>(mix, "gridControl2Results");
+				Assert.Equal(new[] { "NRTL with Ideal Gas", "0.5", "-0.25" }, new[] { grid[1, 2].Style.Value, grid[5, 2].Style.Value, grid[5, 3].Style.Value });
 				host.Close();
 			});
-			Assert.Contains("Passed test for dataset VLE 1", shown);
-			Assert.Contains("ButtonClicked code=160 title='Data retrieval result from NIST/TDE (version 5.0)' tab='Experimental Data' names=[VLE 1]", output);
 		}
 
 		[Fact]
