@@ -768,8 +768,11 @@ namespace BelneLia.APED.Controls
         }
         private void UpdateCompoundJList()
         {
+            // Mono raises SelectedIndexChanged while an item is removed; the handler waits.
+            mybRepeat = false;
             if (comboBoxCompoundsJ.Items.Contains(mySelectedCompoundI))
                 comboBoxCompoundsJ.Items.Remove(mySelectedCompoundI);
+            mybRepeat = true;
             for (int i = 0; i < myWorkingCompoundList.Count; i++)
             {
                 if (myWorkingCompoundList[i] != mySelectedCompoundI && 
@@ -796,8 +799,11 @@ namespace BelneLia.APED.Controls
         }
         private void UpdateCompoundIList()
         {
+            // Mono raises SelectedIndexChanged while an item is removed; the handler waits.
+            mybRepeat = false;
             if (comboBoxCompoundsI.Items.Contains(mySelectedCompoundJ))
                 comboBoxCompoundsI.Items.Remove(mySelectedCompoundJ);
+            mybRepeat = true;
             for (int i = 0; i < myWorkingCompoundList.Count; i++)
             {
                 if (myWorkingCompoundList[i] != mySelectedCompoundJ &&  

@@ -98,6 +98,22 @@ namespace BelneLia.APED.Controls.Tests
 			return TestEnvironment.AnswerMessageBoxes(() => form.Tree.SelectedNode = node, answer);
 		}
 
+		/// <summary>A database made as Database > New database... makes it, filled from a data file in the importer's format.</summary>
+		private static SqlServerDatabase ImportedDatabase(string data)
+		{
+			string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+			IDatabase db;
+			new ApedDatabases().CreateNewDatabase("SQL Server", ".", name, "", "", "creator", out db);
+			string file = System.IO.Path.Combine(TestEnvironment.Root, name + ".dat");
+			System.IO.File.WriteAllText(file, data);
+			BelneLia.APED.APropDataConvertor.Processor processor = new BelneLia.APED.APropDataConvertor.Processor(file + ".log");
+			Assert.True(processor.CreateDBwriter(db, false));
+			string error = null;
+			processor.ProcessFile(file, ref error);
+			processor.CloseErrorLog();
+			return (SqlServerDatabase)db;
+		}
+
 		/// <summary>What the find dialog hands a view's launcher when compounds are added: DbankCompound items.</summary>
 		private static void AddWorking(object view, SqlServerDatabase db, params string[] names)
 		{
@@ -406,6 +422,35 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Equal("No stored values for the working compounds in BANK2. Use Add Compounds to add compounds.",
 					((Label)Field(Field(form.View, "apedPairDataViewCtl1"), "labelMessage")).Text);
 			}
+		}
+
+		[Fact]
+		public void BinaryEditPairsCompoundsChosenInEitherOrder()
+		{
+			SqlServerDatabase db = ImportedDatabase("DATABANK BANK1\nCOMPOUND WATER\nCOMPOUND ETHANOL\nCOMPOUND METHANOL\nCOMPOUND ACETONE\nCOMPOUND BENZENE\n");
+			AddProperty(db, "NRTL", InteractionType.Binary, "AIJ", "AJI", "CIJ");
+			using (ApedManagerForm form = OpenHost(db))
+			{
+				Select(form, db, DialogResult.OK, "Binary");
+				ApedBinaryTabCtl tab = (ApedBinaryTabCtl)form.View;
+				AddWorking(Field(tab, "apedBinaryViewCtl1"), db, "ACETONE", "BENZENE", "ETHANOL", "METHANOL", "WATER");
+				((TabControl)Field(tab, "tabControlBinary")).SelectedIndex = 1;
+				ApedBinaryEditCtl edit = (ApedBinaryEditCtl)Field(tab, "apedBinaryEditCtl1");
+				((ComboBox)Field(edit, "comboBoxCompoundsJ")).SelectedItem = "WATER";
+				((ComboBox)Field(edit, "comboBoxCompoundsI")).SelectedItem = "ETHANOL";
+				GridControl grid = (GridControl)Field(edit, "gridControl1");
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					Type(grid, 4, 2, "1.5");
+					Click(edit, "buttonAdd");
+					Click(edit, "buttonSave");
+				}));
+				Assert.Empty(Submit(edit, "buttonOK"));
+			}
+			ICollection databanks, compounds1, compounds2, properties, values;
+			db.GetAllBinaryPropertyValues(null, null, null, null, null, out databanks, out compounds1, out compounds2, out properties, true, out values);
+			IPropertyValue stored = (IPropertyValue)Assert.Single(values);
+			Assert.Equal(new object[] { "ETHANOL", "WATER", 1.5 }, new object[] { stored.Compound.Compound1Name, stored.Compound.Compound2Name, ((double[])stored.Value)[1] });
 		}
 		#endregion
 
