@@ -235,10 +235,13 @@ namespace BelneLia.APED
 		}
 
 		/// <summary>
-		/// Equal strings (null counts as ""), or collections with equal elements in the same order.
+		/// Equal strings (null counts as ""), unit rows of one name, or collections with equal
+		/// elements in the same order.
 		/// </summary>
 		private static bool SameValue(object a, object b)
 		{
+			if (a is IUnitRow || b is IUnitRow)
+				return a is IUnitRow && b is IUnitRow && ((IUnitRow)a).UnitRowName == ((IUnitRow)b).UnitRowName;
 			ICollection listA = a as ICollection;
 			ICollection listB = b as ICollection;
 			if (listA == null && listB == null) return (a == null ? "" : a.ToString()) == (b == null ? "" : b.ToString());

@@ -249,6 +249,13 @@ namespace BelneLia.APED.Controls
 						break;
 				}
 
+				// The labels and unit rows go with it, as GetAllPropertyValues hands them on, so
+				// that an edit of the definition compares against and keeps them.
+				if(property.UnitsTypeList != null && property.UnitsTypeList.Length > 0)
+					apedProperty.UnitsTypeList = property.UnitsTypeList;
+				if(property.LabelList != null && property.LabelList.Length > 0)
+					apedProperty.LabelList = property.LabelList;
+
 				// Upsert by name: an existing entry is swapped in place, which keeps the sorted
 				// position.
 				if(!allProps.ContainsKey(apedProperty.Name))

@@ -81,6 +81,28 @@ namespace BelneLia.APED.Controls.Tests
 		}
 
 		[Fact]
+		public void PropertiesManagerStoresAChangedUnitRow()
+		{
+			ApedDatabase aped;
+			using (ApedManagerForm host = NewHost(out aped))
+			{
+				AddDefinitions(host);
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
+					WithDialog<ApedPropertiesAndParametersManagerForm>(() => Menu(host, "Properties and parameters"), form =>
+					{
+						ApedPropertiesAndParametersManagerTabCtl tabs = form.apedPropertiesAndParametersManagerTabCtl1;
+						Control pure = Tab(tabs, "Pure");
+						Field<ComboBox>(pure, "comboBoxExistingProperties").SelectedItem = "MYTC";
+						Field<ComboBox>(pure, "comboBoxUnits").SelectedItem = "PRES";
+						Click(pure, "buttonChange");
+						WithDialog<ApedSubmitForm>(() => Click(tabs, "buttonOK"), submit => Click(submit, "buttonOK"));
+					})));
+				IProperty mytc = Property(aped, "MYTC");
+				Assert.Equal(new object[] { "My critical temperature", "PRES" }, new object[] { mytc.Description, mytc.UnitsTypeList[0].UnitRowName });
+			}
+		}
+
+		[Fact]
 		public void IdentifiersManagerSubmitsIdentifierGlobalPropertyAndCompoundClass()
 		{
 			ApedDatabase aped;
