@@ -907,8 +907,8 @@ namespace BelneLia.APED.Controls
 			this.gridControl1.get_Cell(iRow,this.nNewValueCol).Style.Value = "New Value";
 			// set range read only
 			Stingray.Grid.Style apedStyle    = new Stingray.Grid.Style();
-			// Column 1 becomes a static, centred, greyed check-box column.
-			apedStyle.Control        = Stingray.Grid.ControlType.Static;
+			// Column 1 becomes a centred, greyed check-box column.
+			apedStyle.Control        = Stingray.Grid.ControlType.CheckBox;
 			apedStyle.HorzAlign      = Stingray.Grid.HorizontalAlignment.Center;
 			apedStyle.Interior       = Stingray.Grid.OGBrush.OGSolidBrush(SystemColors.Control);
 			this.gridControl1.SetStyleRange(Stingray.Grid.Range.Cols(1,1),apedStyle);				

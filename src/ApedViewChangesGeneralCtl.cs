@@ -600,10 +600,10 @@ namespace BelneLia.APED.Controls
 			gridControl1.get_Cell(row,nNewValueCol).Style.Value = "New Value";
 
 			Stingray.Grid.Style style = new Stingray.Grid.Style();
-			style.Control = ControlType.Static;
+			style.Control = ControlType.CheckBox;
 			style.HorzAlign = Stingray.Grid.HorizontalAlignment.Center;
 			style.Interior = OGBrush.OGSolidBrush(System.Drawing.SystemColors.Control);
-			// Column 1, the check column, gets a centred static style on the control background
+			// Column 1, the check column, gets centred check boxes on the control background
 			// colour.
 			this.gridControl1.SetStyleRange(Stingray.Grid.Range.Cols(1, 1), style);
 		}

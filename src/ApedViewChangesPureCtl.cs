@@ -29,7 +29,7 @@ namespace BelneLia.APED.Controls
 		private SortedList myTabChangedProperties = null;
 		private int nNextChangeRow = 0;
 		private int mynTitle = 0;
-		private bool mybSelectAll = true;
+		private bool mybSelectAll = false;
 		private bool mybShow = true;
 		private bool mybUnSelectAll = true;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -208,6 +209,53 @@ namespace BelneLia.APED.Controls.Tests
 		}
 
 		[Fact]
+		public void ViewChangesUndoesExactlyTheCheckedRows()
+		{
+			ApedDatabase aped;
+			using (ApedManagerForm host = NewHost(out aped))
+			{
+				host.Tree.SelectedNode = Find(Find(host.Tree.Nodes[0].Nodes, aped.Name).Nodes, "Pure");
+				ICompound water = Water(aped);
+				((IFindCompoundLauncher)Field<Control>(host.View, "apedPureViewCtl1")).CompoundsAdded(new ArrayList { new DbankCompound { AspenName = "WATER", Compound = water, DatabankName = aped.Name } });
+				Field<TabControl>(host.View, "tabControlPure").SelectedIndex = 1;
+				Control edit = Field<Control>(host.View, "apedPureEditCtl1");
+				GridControl grid = Field<GridControl>(edit, "gridControl1");
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					// A pure value typed on the Pure node's Edit tab, then two definitions, all saved.
+					grid[1, 3].Style.Value = "647.1";
+					((MulticastDelegate)typeof(GridControl).GetField("EndEditing", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(grid)).DynamicInvoke(grid, new EndEditingEventArgs(1, 3));
+					Click(edit, "buttonAdd");
+					Click(edit, "buttonSave");
+					WithDialog<ApedPropertiesAndParametersManagerForm>(() => Menu(host, "Properties and parameters"), form =>
+					{
+						ApedPropertiesAndParametersManagerTabCtl tabs = form.apedPropertiesAndParametersManagerTabCtl1;
+						Add(Tab(tabs, "Pure"), "MYTC", "My critical temperature", "Scalar");
+						Add(Tab(tabs, "Pure"), "MYTB", "My boiling temperature", "Scalar");
+						Click(tabs, "buttonSave");
+					});
+					WithDialog<ApedViewChangesForm>(() => Menu(host, "View changes"), view =>
+					{
+						// The Pure tab fills when shown; its row starts unchecked and so stays.
+						Control tabs = view.apedViewChangesTabCtl1;
+						Field<TabControl>(tabs, "tabControlViewChanges").SelectedTab = Field<TabPage>(tabs, "tabPagePure");
+						Field<TabControl>(tabs, "tabControlViewChanges").SelectedTab = Field<TabPage>(tabs, "tabPageGeneral");
+						GridControl general = Field<GridControl>(Field<Control>(tabs, "apedViewChangesGeneralCtl1"), "gridControl1");
+						ClickCell(general, Rows(general).FindIndex(row => row.Contains("|MYTC|")) + 1, 1);
+						Click(view, "buttonUndoSelectedChanges");
+					});
+					WithDialog<ApedSubmitForm>(() => Menu(host, "Submit changes"), submit => Click(submit, "buttonOK"));
+				}, DialogResult.Yes);
+				Assert.Empty(boxes);
+				Assert.Null(Property(aped, "MYTC"));
+				Assert.NotNull(Property(aped, "MYTB"));
+				ICollection values = null;
+				((ISupportsPropertyValues)aped.Database).PropertyValueManager.GetAllUnaryPropertyValues(Databank(aped), "WATER", "NAME", ref values);
+				Assert.Equal(647.1, ((double[])Assert.Single(new List<IPropertyValue>(Cast<IPropertyValue>(values))).Value)[0]);
+			}
+		}
+
+		[Fact]
 		public void SubmitStoresACitationWithItsValue()
 		{
 			ApedDatabase aped;
@@ -406,6 +454,15 @@ namespace BelneLia.APED.Controls.Tests
 				rows.Add(string.Join("|", cells));
 			}
 			return rows;
+		}
+
+		/// <summary>A left click on a cell, as the mouse gives it: down, then up on the same spot.</summary>
+		private static void ClickCell(GridControl grid, int row, int col)
+		{
+			Rectangle cell = (Rectangle)typeof(GridControl).GetMethod("CellRect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { row, col });
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+			foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
+				typeof(GridControl).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { e });
 		}
 
 		/// <summary>Shows the tab of the properties manager and returns its editor.</summary>
