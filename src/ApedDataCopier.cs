@@ -256,8 +256,9 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// The reactions of the databank that involve any compound alias of the source database.
-		/// A reaction of the same name in the target is replaced.
+		/// The reactions of the databank that involve any compound of the source database, its
+		/// species stored as the compound's NAME or ALIAS. A reaction of the same name in the
+		/// target is replaced.
 		/// </summary>
 		private void CopyReactions(IDatabank sourceDatabank, IDatabank targetDatabank)
 		{
@@ -265,16 +266,14 @@ namespace BelneLia.APED.Controls
 			ISupportsReactions target = myTarget as ISupportsReactions;
 			if (source == null || target == null || mySource.DatabaseVersion == 2006) return;
 
-			IIdentifier alias = null;
-			mySourceCompounds.GetIdentifier(ALIAS, ref alias);
 			ICollection all;
-			mySourceCompounds.Find(null, 2, "", null, null, alias, out all);
+			mySourceCompounds.Find(null, 2, "", null, null, mySourceName, out all);
 			ArrayList keys = new ArrayList();
 			foreach (ICompound compound in all) keys.Add(compound.Compound1Name);
 			if (keys.Count == 0) return;
 
 			ICollection reactions = null;
-			source.ReactionManager.GetCompoundsReactions(keys, ALIAS, new ArrayList(new object[] { sourceDatabank.Name }), ref reactions);
+			source.ReactionManager.GetCompoundsReactions(keys, NAME, new ArrayList(new object[] { sourceDatabank.Name }), ref reactions);
 			if (reactions == null) return;
 			foreach (ReactionObject r in reactions)
 			{

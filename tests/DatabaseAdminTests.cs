@@ -387,7 +387,15 @@ namespace BelneLia.APED.Controls.Tests
 		{
 			string server = NewName("SRV"), name = NewName("P");
 			IDatabankManager remote = (IDatabankManager)CreateRemoteDatabase(server, name);
-			remote.AddDatabank("BANK1", null, "newer");
+			// The server's BANK1 comes from a data file with a reaction whose species are compound names.
+			string file = Path.Combine(TestEnvironment.Root, name + ".dat");
+			File.WriteAllText(file, "DATABANK BANK1 newer\nCOMPOUND WATER H2O\nCOMPOUND HYDRONIUM H3O+\nCOMPOUND HYDROXIDE OH-\n"
+				+ "REACTNS ADD H2O-DISS\nDISS\n3\nWATER -2\nHYDRONIUM 1\nHYDROXIDE 1\n*\n");
+			BelneLia.APED.APropDataConvertor.Processor processor = new BelneLia.APED.APropDataConvertor.Processor(file + ".log");
+			Assert.True(processor.CreateDBwriter((IDatabase)remote, false));
+			string error = null;
+			processor.ProcessFile(file, ref error);
+			processor.CloseErrorLog();
 			remote.AddDatabank("BANK2", null, "only on the server");
 			IDatabase db = CreateDatabase(name);
 			((IDatabankManager)db).AddDatabank("BANK0", null, "only here");
@@ -418,6 +426,9 @@ namespace BelneLia.APED.Controls.Tests
 				IDatabankCollection banks;
 				aped.Database.EnumerateDatabanks(out banks);
 				Assert.Equal("newer", banks["BANK1"].Description);
+				ICollection reactions = null;
+				((ISupportsReactions)aped.Database).ReactionManager.GetCompoundsReactions(new ArrayList { "WATER" }, "CompoundName", null, ref reactions);
+				Assert.Equal("H2O-DISS", ((ReactionObject)Assert.Single(reactions)).Name);
 				Assert.NotNull(banks["BANK2"]);
 				Assert.NotNull(banks["BANK0"]);
 				host.Close();
