@@ -541,7 +541,9 @@ namespace BelneLia.APED.Manager
 
 		/// <summary>
 		/// The Create New Database wizard: Finish creates the (empty) database the wizard then fills,
-		/// and the database is registered when the wizard closes, unless its job was aborted.
+		/// and the database is registered when the wizard closes, unless its job was aborted. A
+		/// database left empty (no files imported) first gets the units and definitions an import
+		/// gives it, logged to the wizard's log file.
 		/// </summary>
 		public ApedDatabasesWizardForm NewDatabaseWizard()
 		{
@@ -557,7 +559,11 @@ namespace BelneLia.APED.Manager
 			wizard.FormClosed += delegate
 			{
 				if (wizard.Database != null && !wizard.bAbort)
+				{
+					if (!wizard.ApedDatabase.bProperty)
+						ApedUtils.CreatePropertiesAndUnits(wizard.ApedDatabase, wizard.LogFileName);
 					RegisterDatabase(wizard.Database, wizard.ApedDatabase.Password);
+				}
 			};
 			return wizard;
 		}

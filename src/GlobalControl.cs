@@ -45,10 +45,11 @@ namespace BelneLia.APED.Controls
 		/// <summary>Default folder of dialogs, backups, logs and reports: $APED_SHARED or ~/.aped/shared.</summary>
 		public static string sharedFilePath = GetSharedFilePath();
 		public static string HelpFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "APED.chm");
-		/// <summary>Units file imported before any data into a database without property definitions.</summary>
-		public static string rcunitsFile = Path.Combine(sharedFilePath, "rcunits.dat");
-		/// <summary>Property and parameter definitions file imported after rcunitsFile.</summary>
-		public static string pplcdefsFile = Path.Combine(sharedFilePath, "pplcdefs_engine.dat");
+		/// <summary>Units file imported before any data into a database without property definitions;
+		/// shipped beside the program (src/Dat).</summary>
+		public static string rcunitsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "rcunits.dat");
+		/// <summary>Property and parameter definitions file imported after rcunitsFile; shipped beside the program.</summary>
+		public static string pplcdefsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "pplcdefs_engine.dat");
 
 		// ---- Versions and reserved names ----
 		/// <summary>Version prefix (seven characters) of a new user database; the build number follows it.</summary>

@@ -22,10 +22,6 @@ namespace BelneLia.APED.Controls.Tests
 			TestEnvironment.Ensure();
 			myFolder = Path.Combine(TestEnvironment.Root, Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(myFolder);
-			// The units and definitions a new database gets before any data file.
-			File.WriteAllText(GlobalControl.rcunitsFile, "UNITROW TEMPERATURE K\nUNITROW PRESSURE Pa\n");
-			File.WriteAllText(GlobalControl.pplcdefsFile, "PROPERTY TB UNARY FLOAT 1 TEMPERATURE Normal boiling point\n"
-				+ "PROPERTY PC UNARY FLOAT 1 PRESSURE Critical pressure\n");
 		}
 
 		#region Helpers
@@ -305,10 +301,46 @@ namespace BelneLia.APED.Controls.Tests
 		}
 
 		[Fact]
+		public void NewDatabaseTakesAValuesOnlyFileWithBinaryAndPairValues()
+		{
+			string name = NewName();
+			string data = Write("VALUES.dat", "DATABANK BANK\nReport for TB (SI Units) from BANK in X\nWATER 373.15\n\n"
+				+ "Report for NRTL (SI Units) from BANK in X\n\nCOMPONENT AIJ AJI BIJ BJI CIJ\nWATER ETHANOL 3.5 -0.8 -586 246 0.3\n\n"
+				+ "Report for GMELCC (SI Units) from BANK in X\n\"NA+ CL-\" WATER 8.9 -4.5\n");
+			List<string> report = null;
+			using (ApedManagerForm start = new ApedManagerForm())
+			{
+				start.Show();
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabasesWizardForm>(start, "&Database", "&New database...", wizard =>
+				{
+					object import = NewDatabasePages(wizard, name, false);
+					PickFiles(import, 1, data);
+					report = RunToReport(wizard, import);
+					Press(wizard, "buttonCancel");
+				}));
+				Assert.Empty(boxes);
+				Assert.Equal(new[] { "VALUES.dat Data file Succeeded" }, report);
+				IDatabase db = ((ApedDatabase)start.ApedDatabases[name]).Database;
+				IDatabankCollection banks;
+				db.EnumerateDatabanks(out banks);
+				Assert.Equal(373.15, Value(db, banks["BANK"], "WATER", "TB"));
+				IPropertyValueManager manager = ((ISupportsPropertyValues)db).PropertyValueManager;
+				ICollection databanks, compounds1, compounds2, properties, binary = null, pair = null;
+				manager.GetAllBinaryPropertyValues(null, null, null, null, null, out databanks, out compounds1, out compounds2, out properties, true, out binary);
+				IPropertyValue nrtl = (IPropertyValue)Assert.Single(binary);
+				Assert.Equal(new object[] { "WATER", "ETHANOL", -586.0 }, new object[] { nrtl.Compound.Compound1Name, nrtl.Compound.Compound2Name, ((double[])nrtl.Value)[2] });
+				manager.GetAllPairPropertyValues(null, null, null, null, null, ref databanks, ref compounds1, ref compounds2, ref properties, true, ref pair);
+				IPropertyValue gmelcc = (IPropertyValue)Assert.Single(pair);
+				Assert.Equal(new object[] { "NA+ CL-", "WATER", -4.5 }, new object[] { gmelcc.Compound.Compound1Name, gmelcc.Compound.Compound2Name, ((double[])gmelcc.Value)[1] });
+				start.Close();
+			}
+		}
+
+		[Fact]
 		public void NewDatabaseFromDataTransferScript()
 		{
 			string name = NewName();
-			string script = Write("MOVE.aprdts", "DATABANK SCRIPTED\nReport for PC (SI Units) from SCRIPTED in SOURCE\nWATER 22064000\n");
+			string script = Write("MOVE.aprdts", "DATABANK SCRIPTED\nReport for MW (SI Units) from SCRIPTED in SOURCE\nWATER 18.015\n");
 			List<string> report = null;
 			using (ApedManagerForm start = new ApedManagerForm())
 			{
@@ -327,7 +359,7 @@ namespace BelneLia.APED.Controls.Tests
 				IDatabase db = ((ApedDatabase)start.ApedDatabases[name]).Database;
 				IDatabankCollection banks;
 				db.EnumerateDatabanks(out banks);
-				Assert.Equal(22064000.0, Value(db, banks["SCRIPTED"], "WATER", "PC"));
+				Assert.Equal(18.015, Value(db, banks["SCRIPTED"], "WATER", "MW"));
 				Assert.Contains("Processed " + script + ": 3 item(s) written, 0 error(s).", Log());
 				start.Close();
 			}

@@ -230,6 +230,34 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.True(db.ConfirmCreatorsPwd("secret"));
 				Assert.False(db.ConfirmCreatorsPwd("other"));
 				Assert.Empty(DatabaseNode(start, name).Nodes[0].Nodes);
+
+				// It has the shipped definitions: Definitions > Properties and parameters shows them.
+				start.Tree.SelectedNode = DatabaseNode(start, name);
+				List<string> shown = new List<string>();
+				using (Timer timer = new Timer { Interval = 50 })
+				{
+					timer.Tick += (s, e) =>
+					{
+						foreach (Form form in Application.OpenForms)
+							if (form is ApedPropertiesAndParametersManagerForm && form.Visible)
+							{
+								timer.Stop();
+								ApedPropertiesAndParametersManagerTabCtl tabs = ((ApedPropertiesAndParametersManagerForm)form).apedPropertiesAndParametersManagerTabCtl1;
+								foreach (TabPage page in Field<TabControl>(tabs, "tabControlPropertiesAndParametersManager").TabPages)
+								{
+									Field<TabControl>(tabs, "tabControlPropertiesAndParametersManager").SelectedTab = page;
+									Application.DoEvents();
+									ComboBox existing = Field<ComboBox>(Field<object>(tabs, "apedPropertiesAndParametersManager" + page.Text + "Ctl1"), "comboBoxExistingProperties");
+									shown.Add(page.Text + ":" + string.Join(",", existing.Items.Cast<object>()));
+								}
+								form.Close();
+								return;
+							}
+					};
+					timer.Start();
+					start.MainMenuStrip.Items.Cast<ToolStripMenuItem>().First(m => m.Text == "De&finitions").DropDownItems[0].PerformClick();
+				}
+				Assert.Equal(new[] { "Pure:,CHARGE,MW,TB", "Binary:,HENRY,NRTL", "Pair:,GMELCC" }, shown);
 				start.Close();
 			}
 		}

@@ -38,6 +38,24 @@ namespace BelneLia.APED.Controls.Tests
 			return db;
 		}
 
+		/// <summary>A new database with the shipped units and definitions, then the data file's values, imported as a new database gets them.</summary>
+		private static SqlServerDatabase ImportedDatabase(string data)
+		{
+			string name = "T" + Guid.NewGuid().ToString("N").Substring(0, 12);
+			SqlServerDatabase db = new SqlServerDatabase();
+			db.CreateNew(name, ".", "", "", name, "", "", "creator");
+			string file = System.IO.Path.Combine(TestEnvironment.Root, name + ".dat");
+			System.IO.File.WriteAllText(file, data);
+			ApedUtils.CreatePropertiesAndUnits(new ApedDatabase { Database = db }, file + ".log");
+			BelneLia.APED.APropDataConvertor.Processor processor = new BelneLia.APED.APropDataConvertor.Processor(file + ".log");
+			Assert.True(processor.CreateDBwriter(db, false));
+			string error = null;
+			processor.ProcessFile(file, ref error);
+			processor.CloseErrorLog();
+			Assert.Equal("", error);
+			return db;
+		}
+
 		private static void AddCompound(SqlServerDatabase db, string name, string alias)
 		{
 			IIdentifier nameId = null, aliasId = null;
@@ -308,6 +326,62 @@ namespace BelneLia.APED.Controls.Tests
 			db.GetAllPairPropertyValues(null, null, null, null, null, ref databanks, ref compounds1, ref compounds2, ref properties, true, ref values);
 			IPropertyValue stored = (IPropertyValue)Assert.Single(values);
 			Assert.Equal(new double[] { 8, 0.3 }, (double[])stored.Value);
+		}
+
+		/// <summary>A data file of values only: the definitions are the shipped ones.</summary>
+		private const string ImportedValues = "DATABANK BANK1\nReport for CHARGE (SI Units) from BANK1 in X\nNA+ 1\nCL- -1\n\n"
+			+ "Report for NRTL (SI Units) from BANK1 in X\nETHANOL WATER 1 2 3 4 0.3\n\n"
+			+ "Report for GMELCC (SI Units) from BANK1 in X\n\"NA+ CL-\" WATER 8 0.2\n";
+
+		[Fact]
+		public void ImportedBinaryParameterIsEditedAndSubmitted()
+		{
+			SqlServerDatabase db = ImportedDatabase(ImportedValues);
+			using (ApedManagerForm form = OpenHost(db))
+			{
+				Select(form, db, DialogResult.OK, "Binary");
+				AddWorking(Field(form.View, "apedBinaryViewCtl1"), db, "WATER", "ETHANOL");
+				((TabControl)Field(form.View, "tabControlBinary")).SelectedIndex = 1;
+				ApedBinaryEditCtl edit = (ApedBinaryEditCtl)Field(form.View, "apedBinaryEditCtl1");
+				((ComboBox)Field(edit, "comboBoxPropertys")).SelectedItem = "NRTL";
+				GridControl grid = (GridControl)Field(edit, "gridControl1");
+				Assert.Equal("AJI", grid.get_Cell(4, 1).Style.Value);
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					Type(grid, 4, 2, "2.5");
+					Click(edit, "buttonChange");
+					Click(edit, "buttonSave");
+				}));
+				Assert.Empty(Submit(edit, "buttonOK"));
+			}
+			ICollection databanks, compounds1, compounds2, properties, values;
+			db.GetAllBinaryPropertyValues(null, null, null, null, null, out databanks, out compounds1, out compounds2, out properties, true, out values);
+			Assert.Equal(new double[] { 1, 2.5, 3, 4, 0.3 }, (double[])((IPropertyValue)Assert.Single(values)).Value);
+		}
+
+		[Fact]
+		public void ImportedPairParameterIsEditedAndSubmitted()
+		{
+			SqlServerDatabase db = ImportedDatabase(ImportedValues);
+			using (ApedManagerForm form = OpenHost(db))
+			{
+				Select(form, db, DialogResult.OK, "Pair");
+				AddWorking(Field(form.View, "apedPairViewCtl1"), db, "WATER", "NA+", "CL-");
+				((TabControl)Field(form.View, "tabControlPair")).SelectedIndex = 1;
+				ApedPairEditCtl edit = (ApedPairEditCtl)Field(form.View, "apedPairEditCtl1");
+				GridControl grid = (GridControl)Field(edit, "gridControl1");
+				Assert.Equal("D", grid.get_Cell(4, 1).Style.Value);
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					Type(grid, 4, 2, "0.3");
+					Click(edit, "buttonChange");
+					Click(edit, "buttonSave");
+				}));
+				Assert.Empty(Submit(edit, "buttonOK"));
+			}
+			ICollection databanks = null, compounds1 = null, compounds2 = null, properties = null, values = null;
+			db.GetAllPairPropertyValues(null, null, null, null, null, ref databanks, ref compounds1, ref compounds2, ref properties, true, ref values);
+			Assert.Equal(new double[] { 8, 0.3 }, (double[])((IPropertyValue)Assert.Single(values)).Value);
 		}
 
 		[Fact]

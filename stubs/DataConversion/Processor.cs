@@ -19,12 +19,16 @@ namespace BelneLia.APED.APropDataConvertor
 	///   UNITROW name default-unit       (rcunits.dat)
 	///   PROPERTY name UNARY|GLOBAL|BINARY|PAIR|TERNARY FLOAT|TEXT elements unit-rows|* [description]
 	///                                   (pplcdefs*.dat; unit rows separated by commas, one per element)
+	///   LABELS name label ...           the element labels of a defined property, one per element
+	///   VALUELIST name value ...        the values a global text property takes (e.g. COMPCLASS's classes)
+	///                                   LABELS and VALUELIST leave labels or values already stored
 	///   COMPOUND name [alias [casrn]]
 	///   CITATION name [title [authors [journal [date]]]]
 	///   Report for PROP (SI Units) from DATABANK in DATABASE   values as CreatePropertyReportFile writes
 	///                                   them: an optional "COMPONENT label ..." line, then one row per
-	///                                   compound "name value ..." (binary: "name-i name-j value ..."),
-	///                                   up to a blank line
+	///                                   compound "name value ..." (binary: "name-i name-j value ...";
+	///                                   pair: "member-i member-j value ...", a member being a compound
+	///                                   or an ion pair "CATION ANION"), up to a blank line
 	///   REACTNS ADD name                as CreateReactReportFile writes it: type, species count, one
 	///                                   "species coefficient [flag]" line each, then "*" or a line of
 	///                                   equilibrium constants and a basis line
@@ -35,7 +39,7 @@ namespace BelneLia.APED.APropDataConvertor
 	/// </summary>
 	public class Processor
 	{
-		private static readonly string[] Keywords = { "DATABANK", "UNITROW", "PROPERTY", "COMPOUND", "CITATION", "REPORT", "REACTNS", "STRUCTURE" };
+		private static readonly string[] Keywords = { "DATABANK", "UNITROW", "PROPERTY", "LABELS", "VALUELIST", "COMPOUND", "CITATION", "REPORT", "REACTNS", "STRUCTURE" };
 
 		private string myLogPath;
 		private ReaderLog myLog;
@@ -251,6 +255,12 @@ namespace BelneLia.APED.APropDataConvertor
 				case "PROPERTY":
 					AddProperty(w);
 					return i;
+				case "LABELS":
+					AddLabels(w);
+					return i;
+				case "VALUELIST":
+					AddValueList(w);
+					return i;
 				case "COMPOUND":
 					AddCompound(w);
 					return i;
@@ -340,6 +350,45 @@ namespace BelneLia.APED.APropDataConvertor
 			myWritten++;
 		}
 
+		/// <summary>The property a LABELS or VALUELIST statement names; FormatException when it is not defined.</summary>
+		private IProperty DefinedProperty(List<string> w)
+		{
+			IProperty property;
+			((ISupportsProperties)myDatabase).PropertyManager.GetProperty(Word(w, 1), out property);
+			if (property == null)
+				throw new FormatException(w[0] + " names no defined property: " + Word(w, 1));
+			return property;
+		}
+
+		private void AddLabels(List<string> w)
+		{
+			IProperty property = DefinedProperty(w);
+			if (property.LabelList != null)
+				return;
+			if (w.Count - 2 != Math.Max(1, property.ElementCount))
+				throw new FormatException(property.Name + " takes " + Math.Max(1, property.ElementCount) + " label(s)");
+			((ISupportsProperties)myDatabase).PropertyManager.UpdateProperty(ref property, property.Name, property.Description, property.IsGlobal,
+				property.DataType, property.InteractionType, property.CompoundType, property.ElementCount, property.SymmetryList,
+				w.GetRange(2, w.Count - 2).ToArray(), property.UnitsTypeList);
+			myLog.Detail("Added labels of " + property.Name);
+			myWritten++;
+		}
+
+		private void AddValueList(List<string> w)
+		{
+			IProperty property = DefinedProperty(w);
+			if (!property.IsGlobal || property.DataType != PropertyDataType.Text || w.Count < 3)
+				throw new FormatException("VALUELIST gives values of a global TEXT property");
+			IPropertyManager properties = ((ISupportsProperties)myDatabase).PropertyManager;
+			ICollection stored = null;
+			properties.GetPropertyEnumerations(property.Name, ref stored);
+			if (stored != null)
+				return;
+			properties.UpdatePropertyEnumerations(property, new ArrayList(w.GetRange(2, w.Count - 2)));
+			myLog.Detail("Added the value list of " + property.Name);
+			myWritten++;
+		}
+
 		private void AddCompound(List<string> w)
 		{
 			ICompound compound = Compound(Word(w, 1));
@@ -406,7 +455,7 @@ namespace BelneLia.APED.APropDataConvertor
 				((ISupportsProperties)myDatabase).PropertyManager.GetProperty(m.Groups[1].Value, out property);
 				if (property == null)
 					throw new GatewayException("The property " + m.Groups[1].Value + " is not defined.");
-				if (property.InteractionType != InteractionType.Unary && property.InteractionType != InteractionType.Binary)
+				if (property.InteractionType == InteractionType.Ternary)
 					throw new FormatException("values of " + property.InteractionType + " parameters are not read");
 				databank = property.IsGlobal ? null : myMergeDatabank ?? GetDatabank(m.Groups[2].Value.Trim(), "");
 			}
@@ -447,8 +496,8 @@ namespace BelneLia.APED.APropDataConvertor
 
 		private void WriteValue(IDatabank databank, IProperty property, List<string> w)
 		{
-			bool binary = property.InteractionType == InteractionType.Binary;
-			int first = binary ? 2 : 1;
+			bool binary = property.InteractionType == InteractionType.Binary, pair = property.InteractionType == InteractionType.Pair;
+			int first = binary || pair ? 2 : 1;
 			if (w.Count - first != Math.Max(1, property.ElementCount))
 				throw new FormatException(property.Name + " takes " + Math.Max(1, property.ElementCount) + " value(s) per row");
 			object values;
@@ -463,12 +512,25 @@ namespace BelneLia.APED.APropDataConvertor
 			}
 			IPropertyValueManager manager = ((ISupportsPropertyValues)myDatabase).PropertyValueManager;
 			IPropertyValue value = null;
-			ICompound compound = Compound(w[0]);
-			if (binary)
-				Compound(w[1]);
+			ICompound compound = null;
+			if (pair)
+			{
+				// Each member is a compound or an ion pair "CATION ANION" of two compounds.
+				foreach (string member in new string[] { w[0], w[1] })
+					foreach (string name in member.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+						Compound(name);
+			}
+			else
+			{
+				compound = Compound(w[0]);
+				if (binary)
+					Compound(w[1]);
+			}
 			try
 			{
-				if (binary)
+				if (pair)
+					manager.AddPairPropertyValue(databank, w[0], "", w[1], "", "NAME", property.Name, values, null, null, null, null, null, ref value);
+				else if (binary)
 					manager.AddBinaryPropertyValue(databank, w[0], w[1], "NAME", property.Name, values, null, null, null, null, null, ref value);
 				else
 					manager.AddPropertyValue(databank, compound, property, values, null, null, null, null, null, ref value);
@@ -477,7 +539,9 @@ namespace BelneLia.APED.APropDataConvertor
 			{
 				if (!mybUpdateExisting || !ex.Message.Contains("already"))
 					throw;
-				if (binary)
+				if (pair)
+					manager.UpdatePairPropertyValue(databank, w[0], "", w[1], "", "NAME", property.Name, false, values, null, null, null, null, null, ref value);
+				else if (binary)
 					manager.UpdateBinaryPropertyValue(databank, w[0], w[1], "NAME", property.Name, false, values, null, null, null, null, null, ref value);
 				else
 				{
