@@ -73,6 +73,7 @@ namespace Stingray.Grid
 		private bool myEditing;
 		private int myEditRow, myEditCol;
 		private Control myShownCustom;
+		private string myCustomValue;
 
 		public GridControl()
 		{
@@ -187,6 +188,7 @@ namespace Stingray.Grid
 		internal void WriteCell(int row, int col, StyleData change)
 		{
 			if (row < 0 || col < 0 || row > RowCount || col > ColCount) return;
+			if (row == myCurRow && col == myCurCol) StoreCustom();
 			if (Effective(row, col).ReadOnly == true)
 			{
 				if (change.ReadOnly == null) return;
@@ -223,6 +225,7 @@ namespace Stingray.Grid
 		private void SetLineCount(List<Line> lines, int count, bool rows)
 		{
 			count = Math.Max(0, count);
+			StoreCustom();
 			if (count < lines.Count - 1)
 			{
 				if (myEditing && (rows ? myEditRow : myEditCol) > count) CancelEdit();
@@ -249,6 +252,7 @@ namespace Stingray.Grid
 		{
 			if (count <= 0 || beforeRow < 1 || beforeRow > RowCount + 1) return false;
 			CancelEdit();
+			StoreCustom();
 			for (int i = 0; i < count; i++) myRows.Insert(beforeRow, new Line());
 			ShiftRows(beforeRow, int.MaxValue, count);
 			if (myCurRow >= beforeRow) myCurRow += count;
@@ -264,6 +268,7 @@ namespace Stingray.Grid
 			fromRow = Math.Max(1, fromRow); toRow = Math.Min(RowCount, toRow);
 			if (fromRow > toRow) return false;
 			CancelEdit();
+			StoreCustom();
 			int n = toRow - fromRow + 1;
 			myRows.RemoveRange(fromRow, n);
 			ShiftRows(fromRow, toRow, -n);
@@ -695,6 +700,7 @@ namespace Stingray.Grid
 			if (rc.IsEmpty) return;
 			if (myShownCustom != null && myShownCustom != ctl) HideCustom();
 			myShownCustom = ctl;
+			myCustomValue = s.Value;
 			ctl.Bounds = new Rectangle(rc.X, rc.Y, rc.Width, ctl.Height);
 			ComboBox combo = ctl as ComboBox;
 			if (combo != null)
@@ -707,13 +713,39 @@ namespace Stingray.Grid
 					}
 			}
 			else ctl.Text = s.Value;
+			myCustomValue = CustomValue(ctl);
 			ctl.Visible = true;
 			ctl.BringToFront();
+		}
+
+		private static string CustomValue(Control ctl)
+		{
+			ComboBox combo = ctl as ComboBox;
+			return combo != null ? Convert.ToString(combo.SelectedItem) : ctl.Text;
+		}
+
+		/// <summary>
+		/// Stores the choice made in the shown control into its cell, as the editor stores typed
+		/// text, and raises EndEditing: before the control is hidden and before rows, columns or
+		/// the cell's style change.
+		/// </summary>
+		private void StoreCustom()
+		{
+			if (myShownCustom == null || myCurRow > RowCount || myCurCol > ColCount) return;
+			string value = CustomValue(myShownCustom);
+			if (value == myCustomValue) return;
+			myCustomValue = value;
+			if (value == GetValue(myCurRow, myCurCol)) return;
+			List<Change> batch = new List<Change>();
+			StoreValue(myCurRow, myCurCol, value, batch);
+			PushUndo(batch);
+			EndEditing?.Invoke(this, new EndEditingEventArgs(myCurRow, myCurCol));
 		}
 
 		private void HideCustom()
 		{
 			if (myShownCustom == null) return;
+			StoreCustom();
 			Control ctl = myShownCustom;
 			myShownCustom = null;
 			bool focused = ctl.ContainsFocus;
