@@ -241,7 +241,7 @@ namespace BelneLia.APED.Controls.Tests
 						Field<TabControl>(tabs, "tabControlViewChanges").SelectedTab = Field<TabPage>(tabs, "tabPagePure");
 						Field<TabControl>(tabs, "tabControlViewChanges").SelectedTab = Field<TabPage>(tabs, "tabPageGeneral");
 						GridControl general = Field<GridControl>(Field<Control>(tabs, "apedViewChangesGeneralCtl1"), "gridControl1");
-						ClickCell(general, Rows(general).FindIndex(row => row.Contains("|MYTC|")) + 1, 1);
+						TestEnvironment.ClickCell(general, Rows(general).FindIndex(row => row.Contains("|MYTC|")) + 1, 1);
 						Click(view, "buttonUndoSelectedChanges");
 					});
 					WithDialog<ApedSubmitForm>(() => Menu(host, "Submit changes"), submit => Click(submit, "buttonOK"));
@@ -454,15 +454,6 @@ namespace BelneLia.APED.Controls.Tests
 				rows.Add(string.Join("|", cells));
 			}
 			return rows;
-		}
-
-		/// <summary>A left click on a cell, as the mouse gives it: down, then up on the same spot.</summary>
-		private static void ClickCell(GridControl grid, int row, int col)
-		{
-			Rectangle cell = (Rectangle)typeof(GridControl).GetMethod("CellRect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { row, col });
-			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
-			foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
-				typeof(GridControl).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { e });
 		}
 
 		/// <summary>Shows the tab of the properties manager and returns its editor.</summary>

@@ -55,6 +55,15 @@ namespace BelneLia.APED.Controls.Tests
 			return texts;
 		}
 
+		/// <summary>A left click on a cell, as the mouse gives it: down, then up on the same spot.</summary>
+		public static void ClickCell(Stingray.Grid.GridControl grid, int row, int col)
+		{
+			System.Drawing.Rectangle cell = (System.Drawing.Rectangle)typeof(Stingray.Grid.GridControl).GetMethod("CellRect", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { row, col });
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+			foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
+				typeof(Stingray.Grid.GridControl).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { e });
+		}
+
 		private static IEnumerable<Form> EnumerateForms()
 		{
 			foreach (Form form in Application.OpenForms)
