@@ -199,16 +199,6 @@ namespace BelneLia.APED.Controls.Tests
 			return WithModal<ApedSubmitForm>(() => Click(editControl, button), form => Click(form, "buttonOK"));
 		}
 
-		private static T Child<T>(Control root) where T : Control
-		{
-			foreach (Control control in root.Controls)
-			{
-				T found = control as T ?? Child<T>(control);
-				if (found != null) return found;
-			}
-			return null;
-		}
-
 		private static object[] Items(object owner, string field)
 		{
 			object control = Field(owner, field);
@@ -252,14 +242,15 @@ namespace BelneLia.APED.Controls.Tests
 			Assert.Equal(new double[] { 647.0 }, PureValue(db, bank2, "WATER"));
 		}
 
+		/// <summary>A data file of values only: the definitions are the shipped ones.</summary>
+		private const string ImportedValues = "DATABANK BANK1\nReport for CHARGE (SI Units) from BANK1 in X\nNA+ 1\nCL- -1\n\n"
+			+ "Report for NRTL (SI Units) from BANK1 in X\nETHANOL WATER 1 2 3 4 0.3\n\n"
+			+ "Report for GMELCC (SI Units) from BANK1 in X\n\"NA+ CL-\" WATER 8 0.2\n";
+
 		[Fact]
 		public void BinaryParametersAreEditedAndSubmitted()
 		{
-			IDatabank bank1, bank2;
-			SqlServerDatabase db = NewDatabase(out bank1, out bank2);
-			AddProperty(db, "NRTL", InteractionType.Binary, "AIJ", "AJI", "CIJ");
-			IPropertyValue value = null;
-			db.AddBinaryPropertyValue(bank1, "ETHANOL", "WATER", "NAME", "NRTL", new double[] { 1, 2, 0.3 }, null, null, null, null, null, ref value);
+			SqlServerDatabase db = ImportedDatabase(ImportedValues);
 			using (ApedManagerForm form = OpenHost(db))
 			{
 				Select(form, db, DialogResult.OK, "Binary");
@@ -270,79 +261,6 @@ namespace BelneLia.APED.Controls.Tests
 
 				((TabControl)Field(tab, "tabControlBinary")).SelectedIndex = 1;
 				ApedBinaryEditCtl edit = (ApedBinaryEditCtl)Field(tab, "apedBinaryEditCtl1");
-				GridControl grid = (GridControl)Field(edit, "gridControl1");
-				Assert.Equal("AJI", grid.get_Cell(4, 1).Style.Value);
-				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
-				{
-					Type(grid, 4, 2, "2.5");
-					Click(edit, "buttonChange");
-					Click(edit, "buttonSave");
-				}));
-				Assert.Empty(Submit(edit, "buttonOK"));
-			}
-			ICollection databanks, compounds1, compounds2, properties, values;
-			db.GetAllBinaryPropertyValues(null, null, null, null, null, out databanks, out compounds1, out compounds2, out properties, true, out values);
-			IPropertyValue stored = (IPropertyValue)Assert.Single(values);
-			Assert.Equal(new double[] { 1, 2.5, 0.3 }, (double[])stored.Value);
-		}
-
-		[Fact]
-		public void PairParametersOfACompoundAndAnIonPairAreEditedAndSubmitted()
-		{
-			IDatabank bank1, bank2;
-			SqlServerDatabase db = NewDatabase(out bank1, out bank2);
-			AddCompound(db, "NA+", "NA+");
-			AddCompound(db, "CL-", "CL-");
-			IProperty charge = AddProperty(db, "CHARGE", InteractionType.Unary);
-			AddProperty(db, "GMELCC", InteractionType.Pair, "C", "D");
-			IPropertyValue value = null;
-			db.AddPropertyValue(bank1, Compound(db, "NA+"), charge, new double[] { 1 }, null, null, null, null, null, ref value);
-			db.AddPropertyValue(bank1, Compound(db, "CL-"), charge, new double[] { -1 }, null, null, null, null, null, ref value);
-			db.AddPairPropertyValue(bank1, "NA+", "CL-", "WATER", "", "NAME", "GMELCC", new double[] { 8, 0.2 }, null, null, null, null, null, ref value);
-			using (ApedManagerForm form = OpenHost(db))
-			{
-				Select(form, db, DialogResult.OK, "Pair");
-				ApedPairTabCtl tab = (ApedPairTabCtl)form.View;
-				ApedPairViewCtl view = (ApedPairViewCtl)Field(tab, "apedPairViewCtl1");
-				AddWorking(view, db, "WATER", "NA+", "CL-");
-				Assert.Equal("NA+ CL-|WATER|GMELCC|C||8", Rows((GridControl)Field(view, "gridCompare"))[0]);
-
-				((TabControl)Field(tab, "tabControlPair")).SelectedIndex = 1;
-				ApedPairEditCtl edit = (ApedPairEditCtl)Field(tab, "apedPairEditCtl1");
-				// The ion pair row pairs with the compound, the compound only with the ion pair.
-				Assert.Equal(new object[] { "WATER" }, Items(edit, "comboBoxCompoundsJ"));
-				Assert.Equal(new object[] { "NA+ CL-" }, Items(edit, "comboBoxCompoundsI"));
-				GridControl grid = (GridControl)Field(edit, "gridControl1");
-				Assert.Equal("D", grid.get_Cell(4, 1).Style.Value);
-				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
-				{
-					Type(grid, 4, 2, "0.3");
-					Click(edit, "buttonChange");
-					Click(edit, "buttonSave");
-				}));
-				Assert.Empty(Submit(edit, "buttonOK"));
-			}
-			ICollection databanks = null, compounds1 = null, compounds2 = null, properties = null, values = null;
-			db.GetAllPairPropertyValues(null, null, null, null, null, ref databanks, ref compounds1, ref compounds2, ref properties, true, ref values);
-			IPropertyValue stored = (IPropertyValue)Assert.Single(values);
-			Assert.Equal(new double[] { 8, 0.3 }, (double[])stored.Value);
-		}
-
-		/// <summary>A data file of values only: the definitions are the shipped ones.</summary>
-		private const string ImportedValues = "DATABANK BANK1\nReport for CHARGE (SI Units) from BANK1 in X\nNA+ 1\nCL- -1\n\n"
-			+ "Report for NRTL (SI Units) from BANK1 in X\nETHANOL WATER 1 2 3 4 0.3\n\n"
-			+ "Report for GMELCC (SI Units) from BANK1 in X\n\"NA+ CL-\" WATER 8 0.2\n";
-
-		[Fact]
-		public void ImportedBinaryParameterIsEditedAndSubmitted()
-		{
-			SqlServerDatabase db = ImportedDatabase(ImportedValues);
-			using (ApedManagerForm form = OpenHost(db))
-			{
-				Select(form, db, DialogResult.OK, "Binary");
-				AddWorking(Field(form.View, "apedBinaryViewCtl1"), db, "WATER", "ETHANOL");
-				((TabControl)Field(form.View, "tabControlBinary")).SelectedIndex = 1;
-				ApedBinaryEditCtl edit = (ApedBinaryEditCtl)Field(form.View, "apedBinaryEditCtl1");
 				((ComboBox)Field(edit, "comboBoxPropertys")).SelectedItem = "NRTL";
 				GridControl grid = (GridControl)Field(edit, "gridControl1");
 				Assert.Equal("AJI", grid.get_Cell(4, 1).Style.Value);
@@ -360,15 +278,22 @@ namespace BelneLia.APED.Controls.Tests
 		}
 
 		[Fact]
-		public void ImportedPairParameterIsEditedAndSubmitted()
+		public void PairParametersOfACompoundAndAnIonPairAreEditedAndSubmitted()
 		{
 			SqlServerDatabase db = ImportedDatabase(ImportedValues);
 			using (ApedManagerForm form = OpenHost(db))
 			{
 				Select(form, db, DialogResult.OK, "Pair");
-				AddWorking(Field(form.View, "apedPairViewCtl1"), db, "WATER", "NA+", "CL-");
-				((TabControl)Field(form.View, "tabControlPair")).SelectedIndex = 1;
-				ApedPairEditCtl edit = (ApedPairEditCtl)Field(form.View, "apedPairEditCtl1");
+				ApedPairTabCtl tab = (ApedPairTabCtl)form.View;
+				ApedPairViewCtl view = (ApedPairViewCtl)Field(tab, "apedPairViewCtl1");
+				AddWorking(view, db, "WATER", "NA+", "CL-");
+				Assert.Equal("NA+ CL-|WATER|GMELCC|C||8", Rows((GridControl)Field(view, "gridCompare"))[0]);
+
+				((TabControl)Field(tab, "tabControlPair")).SelectedIndex = 1;
+				ApedPairEditCtl edit = (ApedPairEditCtl)Field(tab, "apedPairEditCtl1");
+				// The ion pair row pairs with the compound, the compound only with the ion pair.
+				Assert.Equal(new object[] { "WATER" }, Items(edit, "comboBoxCompoundsJ"));
+				Assert.Equal(new object[] { "NA+ CL-" }, Items(edit, "comboBoxCompoundsI"));
 				GridControl grid = (GridControl)Field(edit, "gridControl1");
 				Assert.Equal("D", grid.get_Cell(4, 1).Style.Value);
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
