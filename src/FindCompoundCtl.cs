@@ -576,12 +576,25 @@ namespace BelneLia.APED.Controls
 			{
 				values = ((ISupportsPropertyValues)database).PropertyValueManager;
 			}
+			ISupportsPropertyValues globals = database as ISupportsPropertyValues;
 			foreach (ICompound compound in compounds.Values)
 			{
 				IDbankCompound item = new DbankCompound();
 				item.AspenName = compound.Compound1Name;
 				item.AspenAlias = compound.Compound2Name;
 				item.CASnumber = (string)casNumbers[compound.Id] ?? "";
+				if (globals != null)
+				{
+					// The compound class is the first COMPCLASS value.
+					string structure;
+					ICollection identifierValues, globalValues;
+					globals.PropertyValueManager.GetAllGlobalPropertyValues(compound, 1, out structure, out identifierValues, out globalValues);
+					foreach (IPropertyValue value in globalValues)
+					{
+						string[] classes = value.Value as string[];
+						if (value.Property.Name == "COMPCLASS" && classes != null && classes.Length > 0) item.CompoundClass = classes[0];
+					}
+				}
 				item.Compound = compound;
 				item.DatabankInterface = databank;
 				item.DatabankName = databank != null ? databank.Name : database.Alias;
