@@ -2,10 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using BelneLia.APED.Manager;
 using Xunit;
+using static BelneLia.APED.Controls.Tests.TestEnvironment;
 
 namespace BelneLia.APED.Controls.Tests
 {
@@ -38,23 +38,6 @@ namespace BelneLia.APED.Controls.Tests
 			return path;
 		}
 
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new ArgumentException(name);
-		}
-
-		private static void Click(object owner, string button)
-		{
-			Field<Button>(owner, button).PerformClick();
-			Application.DoEvents();
-		}
-
 		/// <summary>Points at a wizard button, moves the focus onto it and clicks it, as a user does.</summary>
 		private static void Press(Form wizard, string button)
 		{
@@ -63,24 +46,6 @@ namespace BelneLia.APED.Controls.Tests
 			Application.DoEvents();
 			Focus(wizard, button);
 			Click(wizard, button);
-		}
-
-		/// <summary>Moves the focus as a user does, so that Leave handlers run.</summary>
-		private static void Focus(object owner, string control)
-		{
-			Field<Control>(owner, control).Focus();
-			Application.DoEvents();
-		}
-
-		private static void WaitFor(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddSeconds(20);
-			while (!condition() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(20);
-			}
-			Assert.True(condition());
 		}
 
 		/// <summary>
@@ -230,7 +195,7 @@ namespace BelneLia.APED.Controls.Tests
 			Focus(import, "listBoxDFMSFiles");
 			Press(wizard, "buttonFinish");
 			Button cancel = Field<Button>(wizard, "buttonCancel");
-			WaitFor(() => cancel.Visible && cancel.Text == "Report");
+			Assert.True(WaitFor(() => cancel.Visible && cancel.Text == "Report"));
 			Press(wizard, "buttonCancel");
 			Assert.Equal("Close", cancel.Text);
 			Stingray.Grid.GridControl grid = Field<Stingray.Grid.GridControl>(Field<object>(wizard, "apedDataConversionReportCtl1"), "gridControl1");

@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static BelneLia.APED.Controls.Tests.TestEnvironment;
 
 namespace BelneLia.APED.Controls.Tests
 {
@@ -36,20 +37,6 @@ namespace BelneLia.APED.Controls.Tests
 		private static void Set(object o, string field, object value)
 		{
 			o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
-		}
-
-		/// <summary>Pumps messages until the condition holds (false after the timeout).</summary>
-		private static bool WaitFor(Func<bool> condition, int seconds = 20)
-		{
-			DateTime end = DateTime.Now.AddSeconds(seconds);
-			while (!condition())
-			{
-				if (DateTime.Now > end)
-					return false;
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(20);
-			}
-			return true;
 		}
 
 		/// <summary>One value of an SQLite file (a database or a backup of one).</summary>

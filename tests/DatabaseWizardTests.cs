@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using BelneLia.APED.Manager;
 using Xunit;
+using static BelneLia.APED.Controls.Tests.TestEnvironment;
 
 namespace BelneLia.APED.Controls.Tests
 {
@@ -25,36 +26,6 @@ namespace BelneLia.APED.Controls.Tests
 			return "W" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpperInvariant();
 		}
 
-		private static T Field<T>(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-				if (field != null)
-					return (T)field.GetValue(owner);
-			}
-			throw new ArgumentException(name);
-		}
-
-		private static void Click(object owner, string button)
-		{
-			Field<Button>(owner, button).PerformClick();
-			Application.DoEvents();
-		}
-
-		/// <summary>Moves the focus as a user does, so that Enter and Leave handlers run.</summary>
-		private static void Focus(object owner, string control)
-		{
-			Field<Control>(owner, control).Focus();
-			Application.DoEvents();
-		}
-
-		private static void Type(object owner, string box, string text)
-		{
-			Focus(owner, box);
-			Field<Control>(owner, box).Text = text;
-		}
-
 		/// <summary>A button as a user presses it with the mouse: pointer in, focus, click.</summary>
 		private static void Press(object owner, string button)
 		{
@@ -70,17 +41,6 @@ namespace BelneLia.APED.Controls.Tests
 			RadioButton button = Field<RadioButton>(page, radio);
 			Assert.True(button.Enabled, radio);
 			button.Checked = true;
-		}
-
-		private static void WaitFor(Func<bool> condition)
-		{
-			DateTime end = DateTime.Now.AddSeconds(20);
-			while (!condition() && DateTime.Now < end)
-			{
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(20);
-			}
-			Assert.True(condition());
 		}
 
 		/// <summary>A registered source database: databank BANKA holding WATER with a TC value.</summary>
@@ -131,7 +91,7 @@ namespace BelneLia.APED.Controls.Tests
 		private static void ReportAndClose(Form wizard)
 		{
 			Button cancel = Field<Button>(wizard, "buttonCancel");
-			WaitFor(() => cancel.Text == "Report");
+			Assert.True(WaitFor(() => cancel.Text == "Report"));
 			Click(wizard, "buttonCancel");
 			Assert.Equal("Close", cancel.Text);
 			Click(wizard, "buttonCancel");

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using BelneLia.APED.Manager;
 using Stingray.Grid;
 using Xunit;
+using static BelneLia.APED.Controls.Tests.TestEnvironment;
 
 namespace BelneLia.APED.Controls.Tests
 {
@@ -442,20 +443,6 @@ namespace BelneLia.APED.Controls.Tests
 			throw new ArgumentException("no tree node " + text);
 		}
 
-		/// <summary>The cells of each row below the headings, joined with '|'.</summary>
-		private static List<string> Rows(GridControl grid)
-		{
-			List<string> rows = new List<string>();
-			for (int row = 1; row <= grid.RowCount; row++)
-			{
-				List<string> cells = new List<string>();
-				for (int col = 1; col <= grid.ColCount; col++)
-					cells.Add(grid[row, col].Style.Value);
-				rows.Add(string.Join("|", cells));
-			}
-			return rows;
-		}
-
 		/// <summary>Shows the tab of the properties manager and returns its editor.</summary>
 		private static Control Tab(ApedPropertiesAndParametersManagerTabCtl tabs, string kind)
 		{
@@ -474,11 +461,6 @@ namespace BelneLia.APED.Controls.Tests
 			Field<TextBox>(editor, "textBoxName").Text = name;
 			Field<TextBox>(editor, "textBoxDescription").Text = description;
 			Field<ComboBox>(editor, "comboBoxType").SelectedItem = type;
-		}
-
-		private static void Click(Control owner, string button)
-		{
-			Field<Button>(owner, button).PerformClick();
 		}
 
 		/// <summary>Clicks the menu item whose text (without '&amp;') starts with the given text.</summary>
@@ -528,11 +510,6 @@ namespace BelneLia.APED.Controls.Tests
 			if (failure != null)
 				throw new Exception(typeof(T).Name + ": " + failure.Message, failure);
 			Assert.True(seen, typeof(T).Name + " did not open");
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
 		}
 	}
 }

@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Windows.Forms;
 using BelneLia.APED.Manager;
 using SimulatorStandIn;
 using Stingray.Grid;
 using Xunit;
+using static BelneLia.APED.Controls.Tests.TestEnvironment;
 
 namespace BelneLia.APED.Controls.Tests
 {
@@ -81,73 +81,6 @@ namespace BelneLia.APED.Controls.Tests
 				foreach (TreeNode child in node.Nodes)
 					if (child.Text == text) { node = child; break; }
 			return node;
-		}
-
-		private static object Field(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (field != null) return field.GetValue(owner);
-			}
-			throw new ArgumentException(name);
-		}
-
-		private static void Click(object owner, string button)
-		{
-			((Button)Field(owner, button)).PerformClick();
-		}
-
-		private static T Child<T>(Control root) where T : Control
-		{
-			foreach (Control control in root.Controls)
-			{
-				T found = control as T ?? Child<T>(control);
-				if (found != null) return found;
-			}
-			return null;
-		}
-
-		private static List<string> Rows(GridControl grid)
-		{
-			List<string> rows = new List<string>();
-			for (int r = 1; r <= grid.RowCount; r++)
-			{
-				string[] cells = new string[grid.ColCount];
-				for (int c = 1; c <= grid.ColCount; c++) cells[c - 1] = grid.get_Cell(r, c).Style.Value;
-				rows.Add(string.Join("|", cells));
-			}
-			return rows;
-		}
-
-		/// <summary>
-		/// Runs action, which opens the find dialog modally: once it shows, drive acts on it, then it
-		/// is closed. Message boxes are answered; their texts are returned.
-		/// </summary>
-		private static List<string> WithDialog(Action action, Action<TabDialogForm> drive)
-		{
-			bool done = false;
-			Exception failure = null;
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form is TabDialogForm && form.Visible && !done)
-					{
-						done = true;
-						try { drive((TabDialogForm)form); }
-						catch (Exception ex) { failure = ex; }
-						if (!form.IsDisposed) form.Close();
-						break;
-					}
-			};
-			timer.Start();
-			List<string> texts;
-			try { texts = TestEnvironment.AnswerMessageBoxes(action); }
-			finally { timer.Stop(); timer.Dispose(); }
-			if (failure != null) throw new Exception("While driving the dialog", failure);
-			Assert.True(done, "The dialog did not show.");
-			return texts;
 		}
 
 		/// <summary>Types text (searched by the given "Search by" entry), finds, and returns the rows "name|alias|cas|where".</summary>
@@ -236,7 +169,7 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => form.Tree.SelectedNode = Node(form, db, "Compounds")));
 				ApedSelectedCompoundsCtl list = ((ApedSelectedCompoundsTabCtl)form.View).apedSelectedCompoundsCtl1;
 				List<string> found = null;
-				Assert.Empty(WithDialog(() => Click(list, "buttonAddCompounds"), dialog =>
+				Assert.Empty(WithModal<TabDialogForm>(() => Click(list, "buttonAddCompounds"), dialog =>
 				{
 					FindCompoundCtl find = Child<FindCompoundCtl>(dialog);
 					found = Find(find, "ETHANOL", 0);
@@ -274,7 +207,7 @@ namespace BelneLia.APED.Controls.Tests
 			using (ApedManagerForm form = OpenHost(db1, db2))
 			{
 				List<string> byName = null, byAlias = null, byCas = null, outside = null;
-				List<string> texts = WithDialog(() => ClickMenu(form, "&Simulator", "&Find compounds..."), dialog =>
+				List<string> texts = WithModal<TabDialogForm>(() => ClickMenu(form, "&Simulator", "&Find compounds..."), dialog =>
 				{
 					TabControl tabs = (TabControl)Field(Child<TabDialogCtl>(dialog), "tabControlDbankComps");
 					tabs.SelectedTab = (TabPage)Field(Child<TabDialogCtl>(dialog), "tabPageDatabanks");
@@ -307,7 +240,7 @@ namespace BelneLia.APED.Controls.Tests
 			using (ApedManagerForm form = OpenHost(db1, db2))
 			{
 				List<string> pages = new List<string>();
-				Assert.Empty(WithDialog(() => ClickMenu(form, "&Simulator", "&Databanks..."), dialog =>
+				Assert.Empty(WithModal<TabDialogForm>(() => ClickMenu(form, "&Simulator", "&Databanks..."), dialog =>
 				{
 					foreach (TabPage page in ((TabControl)Field(Child<TabDialogCtl>(dialog), "tabControlDbankComps")).TabPages) pages.Add(page.Text);
 					DatabankSpecCtl databanks = Child<DatabankSpecCtl>(dialog);
@@ -322,7 +255,7 @@ namespace BelneLia.APED.Controls.Tests
 
 				// Opened again, the dialog starts from that order and offers only the others.
 				string chosen = null;
-				Assert.Empty(WithDialog(() => ClickMenu(form, "&Simulator", "&Databanks..."), dialog =>
+				Assert.Empty(WithModal<TabDialogForm>(() => ClickMenu(form, "&Simulator", "&Databanks..."), dialog =>
 				{
 					DatabankSpecCtl databanks = Child<DatabankSpecCtl>(dialog);
 					chosen = Names(databanks.GetSelectedDatabanks());
@@ -346,7 +279,7 @@ namespace BelneLia.APED.Controls.Tests
 				form.Simulation.SetSelectedDatabanks(new DatabankCollection(new IDatabank[] { all["BANKA"] }));
 				List<string> rows = null;
 				string buttonText = null;
-				List<string> texts = WithDialog(() => form.Simulation.FindCompounds(""), dialog =>
+				List<string> texts = WithModal<TabDialogForm>(() => form.Simulation.FindCompounds(""), dialog =>
 				{
 					FindCompoundCtl find = Child<FindCompoundCtl>(dialog);
 					buttonText = ((Button)Field(find, "buttonAdd")).Text;
@@ -359,7 +292,7 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Empty(form.Simulation.Components);
 
 				// Text the user typed in the component list starts the search box.
-				Assert.Empty(WithDialog(() => form.Simulation.FindCompounds("eth"), dialog =>
+				Assert.Empty(WithModal<TabDialogForm>(() => form.Simulation.FindCompounds("eth"), dialog =>
 				{
 					rows = Find(Child<FindCompoundCtl>(dialog), ((TextBox)Field(Child<FindCompoundCtl>(dialog), "textBoxSearch")).Text, 0);
 				}));

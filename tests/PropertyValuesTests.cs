@@ -7,6 +7,7 @@ using BelneLia.APED.Controls.Reactions;
 using BelneLia.APED.Manager;
 using Stingray.Grid;
 using Xunit;
+using static BelneLia.APED.Controls.Tests.TestEnvironment;
 
 namespace BelneLia.APED.Controls.Tests
 {
@@ -128,21 +129,6 @@ namespace BelneLia.APED.Controls.Tests
 			Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => ((IFindCompoundLauncher)view).CompoundsAdded(found)));
 		}
 
-		private static object Field(object owner, string name)
-		{
-			for (Type type = owner.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-				if (field != null) return field.GetValue(owner);
-			}
-			throw new ArgumentException(name);
-		}
-
-		private static void Click(object owner, string button)
-		{
-			((Button)Field(owner, button)).PerformClick();
-		}
-
 		/// <summary>Raises a grid event the way the grid does after a mouse action or an edit.</summary>
 		private static void Raise(GridControl grid, string eventName, EventArgs args)
 		{
@@ -155,43 +141,6 @@ namespace BelneLia.APED.Controls.Tests
 			Assert.True(grid.get_Cell(row, col).Style.Enabled, "cell " + row + "," + col + " of " + grid.Name + " is not editable");
 			grid.get_Cell(row, col).Style.Value = text;
 			Raise(grid, "EndEditing", new EndEditingEventArgs(row, col));
-		}
-
-		/// <summary>Rows of a grid from row 1, cells of columns 1.. joined by "|".</summary>
-		private static List<string> Rows(GridControl grid)
-		{
-			List<string> rows = new List<string>();
-			for (int r = 1; r <= grid.RowCount; r++)
-			{
-				string[] cells = new string[grid.ColCount];
-				for (int c = 1; c <= grid.ColCount; c++) cells[c - 1] = grid.get_Cell(r, c).Style.Value;
-				rows.Add(string.Join("|", cells));
-			}
-			return rows;
-		}
-
-		/// <summary>
-		/// Runs action, which opens a modal form of type T: once it shows, drive acts on it and it
-		/// is closed. Message boxes are answered; their texts are returned.
-		/// </summary>
-		private static List<string> WithModal<T>(Action action, Action<T> drive) where T : Form
-		{
-			bool done = false;
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) =>
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form is T && form.Visible && !done)
-					{
-						done = true;
-						drive((T)form);
-						if (!form.IsDisposed) form.Close();
-						break;
-					}
-			};
-			timer.Start();
-			try { return TestEnvironment.AnswerMessageBoxes(action); }
-			finally { timer.Stop(); timer.Dispose(); }
 		}
 
 		private static List<string> Submit(object editControl, string button)

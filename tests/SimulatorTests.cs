@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using BelneLia.APED.Manager;
 using Stingray.Grid;
 using Xunit;
+using static BelneLia.APED.Controls.Tests.TestEnvironment;
 
 namespace BelneLia.APED.Controls.Tests
 {
@@ -26,7 +27,7 @@ namespace BelneLia.APED.Controls.Tests
 			string output = Simulator(manager =>
 			{
 				Form host = manager.ShowNISTData(file);
-				ApedNISTDataCtl data = Find<ApedNISTDataCtl>(host);
+				ApedNISTDataCtl data = Child<ApedNISTDataCtl>(host);
 				Field<ListBox>(data, "listBoxProperties").SelectedItem = "Vapor pressure";
 				Field<TabControl>(data, "tabControl1").SelectedTab = Field<TabPage>(data, "tabPageCalculated");
 				DriveForms(() => Field<Button>(data, "buttonReevaluate").PerformClick(), f =>
@@ -51,7 +52,7 @@ namespace BelneLia.APED.Controls.Tests
 			Simulator(manager =>
 			{
 				Form host = manager.ShowNISTData(file);
-				ApedNISTDataCtl data = Find<ApedNISTDataCtl>(host);
+				ApedNISTDataCtl data = Child<ApedNISTDataCtl>(host);
 				ListBox properties = Field<ListBox>(data, "listBoxProperties");
 				TabControl tabs = Field<TabControl>(data, "tabControl1");
 				GridControl parameters = Field<GridControl>(data, "gridControl1"), experiments = Field<GridControl>(data, "gridControl2");
@@ -80,7 +81,7 @@ namespace BelneLia.APED.Controls.Tests
 			Simulator(manager =>
 			{
 				Form host = manager.ShowNISTData(file);
-				ApedNISTMixDataCtl mix = Find<ApedNISTMixDataCtl>(host);
+				ApedNISTMixDataCtl mix = Child<ApedNISTMixDataCtl>(host);
 				TabControl tabs = Field<TabControl>(mix, "tabControl2");
 				List<string> pages = new List<string>();
 				foreach (TabPage page in tabs.TabPages)
@@ -123,8 +124,8 @@ namespace BelneLia.APED.Controls.Tests
 			using (ApedManagerForm manager = new ApedManagerForm())
 				DriveForms(() => result = manager.RunElectrolyteWizard(file), f =>
 				{
-					Field<Button>(Find<ElecWizReactionsViewCtl>(f), "buttonElecWizard").PerformClick();
-					Field<Button>(Find<ElecWizReactionsTabCtl>(f), "okButton").PerformClick();
+					Field<Button>(Child<ElecWizReactionsViewCtl>(f), "buttonElecWizard").PerformClick();
+					Field<Button>(Child<ElecWizReactionsTabCtl>(f), "okButton").PerformClick();
 				});
 			Assert.Equal(new[] { "compound: H3O+", "compound: HCO3-", "compound: CO3--", "henry: CO2",
 				"reaction: STOIC basis=MOLE-GAMMA CO2 + 2 H2O <-> H3O+ + HCO3- lnK: 231.4 -12092 -36.78 0",
@@ -146,12 +147,12 @@ namespace BelneLia.APED.Controls.Tests
 			using (ApedManagerForm manager = new ApedManagerForm())
 				DriveForms(() => result = manager.RunElectrolyteWizard(file), f =>
 				{
-					ElecWizReactionsViewCtl view = Find<ElecWizReactionsViewCtl>(f);
+					ElecWizReactionsViewCtl view = Child<ElecWizReactionsViewCtl>(f);
 					ListBox list = Field<ListBox>(view, "listBoxDatabanks");
 					databanks = new object[list.Items.Count];
 					list.Items.CopyTo(databanks, 0);
 					Field<Button>(view, "buttonElecWizard").PerformClick();
-					Field<Button>(Find<ElecWizReactionsTabCtl>(f), "cancelButton").PerformClick();
+					Field<Button>(Child<ElecWizReactionsTabCtl>(f), "cancelButton").PerformClick();
 				});
 			Assert.Equal(new object[] { db.Alias + ".RXN" }, databanks);
 			Assert.Equal("LaunchElectrolyteWizard returned 0\n", result);
@@ -167,7 +168,7 @@ namespace BelneLia.APED.Controls.Tests
 				manager.Show();
 				manager.Tree.SelectedNode = DatabaseNode(manager, db.Alias).Nodes[0].Nodes[0];
 				Form form = manager.ShowBinaryInteractionParameters();
-				BinaryInteractionCtl view = Find<BinaryInteractionCtl>(form);
+				BinaryInteractionCtl view = Child<BinaryInteractionCtl>(form);
 				GridControl grid = Field<GridControl>(view, "gridBinaryData_");
 				Assert.Equal(2, grid.ColCount);
 				Assert.Equal(new[] { "ETHANOL", "WATER", "1.5", "-2", "0.3" }, Column(grid, 2, 5));
@@ -194,7 +195,7 @@ namespace BelneLia.APED.Controls.Tests
 				manager.Show();
 				manager.Tree.SelectedNode = DatabaseNode(manager, db.Alias).Nodes[0].Nodes[0];
 				Form form = manager.ShowBinaryInteractionParameters();
-				BinaryInteractionCtl view = Find<BinaryInteractionCtl>(form);
+				BinaryInteractionCtl view = Child<BinaryInteractionCtl>(form);
 				GridControl grid = Field<GridControl>(view, "gridBinaryData_");
 				Field<ComboBox>(view, "comboBoxCompoundI_").SelectedItem = "WATER";
 				Assert.Equal(new[] { "WATER", "ETHANOL", "0", "0" }, Column(grid, 2, 4));
@@ -234,7 +235,7 @@ namespace BelneLia.APED.Controls.Tests
 				});
 				Assert.Equal(new object[] { "ALIAS", "CASRN", "NAME" }, offered);
 				Form form = manager.ShowBinaryInteractionParameters();
-				GridControl grid = Field<GridControl>(Find<BinaryInteractionCtl>(form), "gridBinaryData_");
+				GridControl grid = Field<GridControl>(Child<BinaryInteractionCtl>(form), "gridBinaryData_");
 				Assert.Equal(new[] { "C2H6O", "H2O", "1", "2" }, Column(grid, 2, 4));
 				form.Close();
 			}
@@ -285,22 +286,6 @@ namespace BelneLia.APED.Controls.Tests
 			finally { timer.Stop(); timer.Dispose(); }
 			if (failure != null)
 				throw new Exception("Driving a dialog failed", failure);
-		}
-
-		private static T Field<T>(object owner, string name)
-		{
-			return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-		}
-
-		private static T Find<T>(Control parent) where T : Control
-		{
-			foreach (Control c in parent.Controls)
-			{
-				T found = c as T ?? Find<T>(c);
-				if (found != null)
-					return found;
-			}
-			return null;
 		}
 
 		private static ToolStripMenuItem MenuItem(Form form, string menu, string item)

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -9,7 +11,8 @@ namespace BelneLia.APED.Controls.Tests
 {
 	/// <summary>
 	/// Points the settings at temporary folders before any class reads them, and answers the
-	/// message boxes a job raises so that nothing waits for a person.
+	/// message boxes a job raises so that nothing waits for a person; holds the helpers the tests
+	/// share to drive the forms.
 	/// </summary>
 	public static class TestEnvironment
 	{
@@ -62,6 +65,115 @@ namespace BelneLia.APED.Controls.Tests
 			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
 			foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
 				typeof(Stingray.Grid.GridControl).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { e });
+		}
+
+		/// <summary>The field of owner named name, public or not, looked up in its type and then its base types.</summary>
+		public static object Field(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+				if (field != null)
+					return field.GetValue(owner);
+			}
+			throw new ArgumentException(name);
+		}
+
+		/// <summary>The field of owner named name, as a T.</summary>
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)Field(owner, name);
+		}
+
+		/// <summary>Clicks the button in the field of owner and lets the forms handle what follows.</summary>
+		public static void Click(object owner, string button)
+		{
+			Field<Button>(owner, button).PerformClick();
+			Application.DoEvents();
+		}
+
+		/// <summary>Moves the focus as a user does, so that Enter and Leave handlers run.</summary>
+		public static void Focus(object owner, string control)
+		{
+			Field<Control>(owner, control).Focus();
+			Application.DoEvents();
+		}
+
+		/// <summary>Focuses a text box and types into it; the focus moves on later, as a user's does.</summary>
+		public static void Type(object owner, string box, string text)
+		{
+			Focus(owner, box);
+			Field<Control>(owner, box).Text = text;
+		}
+
+		/// <summary>Pumps messages until the condition holds (false after 20 s).</summary>
+		public static bool WaitFor(Func<bool> condition)
+		{
+			DateTime end = DateTime.Now.AddSeconds(20);
+			while (!condition())
+			{
+				if (DateTime.Now > end)
+					return false;
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(20);
+			}
+			return true;
+		}
+
+		/// <summary>The cells of each row below the headings, joined with '|'.</summary>
+		public static List<string> Rows(Stingray.Grid.GridControl grid)
+		{
+			List<string> rows = new List<string>();
+			for (int row = 1; row <= grid.RowCount; row++)
+			{
+				List<string> cells = new List<string>();
+				for (int col = 1; col <= grid.ColCount; col++)
+					cells.Add(grid[row, col].Style.Value);
+				rows.Add(string.Join("|", cells));
+			}
+			return rows;
+		}
+
+		/// <summary>The first control of type T below root, depth first.</summary>
+		public static T Child<T>(Control root) where T : Control
+		{
+			foreach (Control control in root.Controls)
+			{
+				T found = control as T ?? Child<T>(control);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Runs action, which opens a modal form of type T: once it shows, drive acts on it, then it
+		/// is closed. Message boxes are answered; their texts are returned.
+		/// </summary>
+		public static List<string> WithModal<T>(Action action, Action<T> drive) where T : Form
+		{
+			bool done = false;
+			Exception failure = null;
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form is T && form.Visible && !done)
+					{
+						done = true;
+						try { drive((T)form); }
+						catch (Exception ex) { failure = ex; }
+						if (!form.IsDisposed) form.Close();
+						break;
+					}
+			};
+			timer.Start();
+			List<string> texts;
+			try { texts = AnswerMessageBoxes(action); }
+			finally { timer.Stop(); timer.Dispose(); }
+			if (failure != null) throw new Exception("While driving the dialog", failure);
+			Assert.True(done, "The dialog did not show.");
+			return texts;
 		}
 
 		private static IEnumerable<Form> EnumerateForms()
