@@ -164,6 +164,12 @@ namespace BelneLia.APED.Controls.Tests
 		public void CompoundsNodeAddsFoundCompoundsToTheWorkingListAndRemovesThem()
 		{
 			SqlServerDatabase db = NewDatabase("BANK1:WATER/H2O/7732-18-5,ETHANOL/C2H5OH/64-17-5,METHANOL/CH3OH/67-56-1");
+			IProperty compClass = null;
+			IPropertyValue alcohol = null;
+			ICompound ethanol = null;
+			db.AddProperty("COMPCLASS", "compound class", true, PropertyDataType.Text, InteractionType.Unary, CompoundType.Standard, 1, null, null, null, false, ref compClass);
+			db.CompoundManager.GetCompound("ETHANOL", Identifier(db, "NAME"), ref ethanol);
+			db.AddPropertyValue(null, ethanol, compClass, new string[] { "ALCOHOL" }, null, null, null, null, null, ref alcohol);
 			using (ApedManagerForm form = OpenHost(db))
 			{
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => form.Tree.SelectedNode = Node(form, db, "Compounds")));
@@ -179,7 +185,7 @@ namespace BelneLia.APED.Controls.Tests
 				}));
 				Assert.Equal(new[] { "ETHANOL|C2H5OH|64-17-5|" + db.Alias }, found);
 				GridControl grid = (GridControl)Field(list, "gridControlSelectedCompounds");
-				Assert.Equal(new[] { "|ETHANOL|C2H5OH|64-17-5||", "|METHANOL|CH3OH|67-56-1||" }, Rows(grid));
+				Assert.Equal(new[] { "|ETHANOL|C2H5OH|64-17-5|ALCOHOL|", "|METHANOL|CH3OH|67-56-1||" }, Rows(grid));
 
 				// The Pure node gets the working list the host keeps.
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => form.Tree.SelectedNode = Node(form, db, "Pure")));
