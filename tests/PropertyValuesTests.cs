@@ -117,6 +117,15 @@ namespace BelneLia.APED.Controls.Tests
 			return TestEnvironment.AnswerMessageBoxes(() => form.Tree.SelectedNode = node, answer);
 		}
 
+		/// <summary>The Pure node's Edit page, with WATER the working compound.</summary>
+		private static ApedPureEditCtl WaterPureEdit(ApedManagerForm form, SqlServerDatabase db)
+		{
+			Select(form, db, DialogResult.OK, "Pure");
+			AddWorking(Field(form.View, "apedPureViewCtl1"), db, "WATER");
+			((TabControl)Field(form.View, "tabControlPure")).SelectedIndex = 1;
+			return (ApedPureEditCtl)Field(form.View, "apedPureEditCtl1");
+		}
+
 		/// <summary>What the find dialog hands a view's launcher when compounds are added: DbankCompound items.</summary>
 		private static void AddWorking(object view, SqlServerDatabase db, params string[] names)
 		{
@@ -395,11 +404,7 @@ namespace BelneLia.APED.Controls.Tests
 			db.AddPropertyValue(bank1, Compound(db, "WATER"), AddProperty(db, "TC", InteractionType.Unary), new double[] { 647.1 }, null, null, null, null, null, ref value);
 			using (ApedManagerForm form = OpenHost(db))
 			{
-				Select(form, db, DialogResult.OK, "Pure");
-				ApedPureTabCtl tab = (ApedPureTabCtl)form.View;
-				AddWorking(Field(tab, "apedPureViewCtl1"), db, "WATER");
-				((TabControl)Field(tab, "tabControlPure")).SelectedIndex = 1;
-				ApedPureEditCtl edit = (ApedPureEditCtl)Field(tab, "apedPureEditCtl1");
+				ApedPureEditCtl edit = WaterPureEdit(form, db);
 				GridControl grid = (GridControl)Field(edit, "gridControl1");
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
 				{
@@ -426,11 +431,7 @@ namespace BelneLia.APED.Controls.Tests
 			db.AddPropertyValue(bank1, Compound(db, "WATER"), AddProperty(db, "TC", InteractionType.Unary), new double[] { 647.1 }, null, null, null, null, null, ref value);
 			using (ApedManagerForm form = OpenHost(db))
 			{
-				Select(form, db, DialogResult.OK, "Pure");
-				ApedPureTabCtl tab = (ApedPureTabCtl)form.View;
-				AddWorking(Field(tab, "apedPureViewCtl1"), db, "WATER");
-				((TabControl)Field(tab, "tabControlPure")).SelectedIndex = 1;
-				ApedPureEditCtl edit = (ApedPureEditCtl)Field(tab, "apedPureEditCtl1");
+				ApedPureEditCtl edit = WaterPureEdit(form, db);
 				TestEnvironment.AnswerMessageBoxes(() =>
 				{
 					Type((GridControl)Field(edit, "gridControl1"), 1, 3, "650");
@@ -454,11 +455,7 @@ namespace BelneLia.APED.Controls.Tests
 			db.AddPropertyValue(bank1, Compound(db, "WATER"), AddProperty(db, "TC", InteractionType.Unary), new double[] { 647.1 }, null, null, null, null, null, ref value);
 			using (ApedManagerForm form = OpenHost(db))
 			{
-				Select(form, db, DialogResult.OK, "Pure");
-				ApedPureTabCtl tab = (ApedPureTabCtl)form.View;
-				AddWorking(Field(tab, "apedPureViewCtl1"), db, "WATER");
-				((TabControl)Field(tab, "tabControlPure")).SelectedIndex = 1;
-				ApedPureEditCtl edit = (ApedPureEditCtl)Field(tab, "apedPureEditCtl1");
+				ApedPureEditCtl edit = WaterPureEdit(form, db);
 				TestEnvironment.AnswerMessageBoxes(() =>
 				{
 					Type((GridControl)Field(edit, "gridControl1"), 1, 3, "650");
