@@ -580,6 +580,8 @@ namespace Stingray.Grid
 		#region Painting
 		protected override void OnPaint(PaintEventArgs e)
 		{
+			// Mono paints at once when a scroll bar is hidden during layout, before the shown lines are placed.
+			if (myPlacing) { BeginInvoke(new MethodInvoker(Inv)); return; }
 			EnsureLayout();
 			Graphics g = e.Graphics;
 			using (Pen line = new Pen(Color.LightGray), headerLine = new Pen(SystemColors.ControlDark))
