@@ -180,6 +180,25 @@ namespace BelneLia.APED.Controls.Tests
 			return Field<object>(wizard, "apedImportDFMSFilesCtl1");
 		}
 
+		/// <summary>
+		/// Database &gt; New database... importing a data file, to the report and out of the wizard, which
+		/// marks the database changed; returns the message boxes shown.
+		/// </summary>
+		private static List<string> ImportIntoNewDatabase(ApedManagerForm start, string name, string data, out List<string> report)
+		{
+			List<string> rows = null;
+			List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabasesWizardForm>(start, "&Database", "&New database...", wizard =>
+			{
+				object import = NewDatabasePages(wizard, name, false);
+				PickFiles(import, 1, data);
+				rows = RunToReport(wizard, import);
+				Press(wizard, "buttonCancel");
+				Assert.True(wizard.bDatabaseChanged);
+			}));
+			report = rows;
+			return boxes;
+		}
+
 		/// <summary>Databanks &gt; Add, import or clone databanks...: the option, then the import page.</summary>
 		private static object ImportPage(ApedDatabanksWizardForm wizard, bool script)
 		{
@@ -227,18 +246,11 @@ namespace BelneLia.APED.Controls.Tests
 			string name = NewName();
 			string data = Write("LEGACY.inp", "DATABANK MYBANK \"Legacy data\"\nCOMPOUND METHANE CH4 74-82-8\nCOMPOUND ETHANE\n"
 				+ "Report for TB (SI Units) from MYBANK in X\nMETHANE 111.66\nETHANE 184.55\n");
-			List<string> report = null;
+			List<string> report;
 			using (ApedManagerForm start = new ApedManagerForm())
 			{
 				start.Show();
-				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabasesWizardForm>(start, "&Database", "&New database...", wizard =>
-				{
-					object import = NewDatabasePages(wizard, name, false);
-					PickFiles(import, 1, data);
-					report = RunToReport(wizard, import);
-					Press(wizard, "buttonCancel");
-					Assert.True(wizard.bDatabaseChanged);
-				}));
+				List<string> boxes = ImportIntoNewDatabase(start, name, data, out report);
 				Assert.Empty(boxes);
 				Assert.Equal(new[] { "LEGACY.inp Data file Succeeded" }, report);
 				IDatabase db = ((ApedDatabase)start.ApedDatabases[name]).Database;
@@ -266,17 +278,11 @@ namespace BelneLia.APED.Controls.Tests
 			string data = Write("VALUES.dat", "DATABANK BANK\nReport for TB (SI Units) from BANK in X\nWATER 373.15\n\n"
 				+ "Report for NRTL (SI Units) from BANK in X\n\nCOMPONENT AIJ AJI BIJ BJI CIJ\nWATER ETHANOL 3.5 -0.8 -586 246 0.3\n\n"
 				+ "Report for GMELCC (SI Units) from BANK in X\n\"NA+ CL-\" WATER 8.9 -4.5\n");
-			List<string> report = null;
+			List<string> report;
 			using (ApedManagerForm start = new ApedManagerForm())
 			{
 				start.Show();
-				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabasesWizardForm>(start, "&Database", "&New database...", wizard =>
-				{
-					object import = NewDatabasePages(wizard, name, false);
-					PickFiles(import, 1, data);
-					report = RunToReport(wizard, import);
-					Press(wizard, "buttonCancel");
-				}));
+				List<string> boxes = ImportIntoNewDatabase(start, name, data, out report);
 				Assert.Empty(boxes);
 				Assert.Equal(new[] { "VALUES.dat Data file Succeeded" }, report);
 				IDatabase db = ((ApedDatabase)start.ApedDatabases[name]).Database;
@@ -443,14 +449,8 @@ namespace BelneLia.APED.Controls.Tests
 			using (ApedManagerForm start = new ApedManagerForm())
 			{
 				start.Show();
-				List<string> report = null;
-				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabasesWizardForm>(start, "&Database", "&New database...", wizard =>
-				{
-					object import = NewDatabasePages(wizard, name, false);
-					PickFiles(import, 1, data);
-					report = RunToReport(wizard, import);
-					Press(wizard, "buttonCancel");
-				}));
+				List<string> report;
+				List<string> boxes = ImportIntoNewDatabase(start, name, data, out report);
 				Assert.Single(boxes);
 				Assert.StartsWith("APED Error Error(s) are catched in input file(s).", boxes[0]);
 				Assert.Equal(new[] { "ROWS.inp Data file Failed" }, report);
