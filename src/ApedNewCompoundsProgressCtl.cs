@@ -8,7 +8,7 @@ using BelneLia.APED;
 namespace BelneLia.APED.Controls
 {
 	/// <summary>
-	/// Adds new compounds to the database on a background thread, records one creation entry per
+	/// Adds new compounds to the database on the page's own thread, records one creation entry per
 	/// compound and raises ProgressBarSent when it finishes or is aborted.
 	/// </summary>
 	public class ApedNewCompoundsProgressCtl : System.Windows.Forms.UserControl,IApedCompounds
@@ -292,7 +292,11 @@ namespace BelneLia.APED.Controls
             threadProgress.IsBackground = true;
             try
             {
-                threadProgress.Start();
+                // The work is posted to the page's own thread, because it sets the page's and the
+                // wizard's controls throughout (from another thread that races with their
+                // painting). The thread is never started, so StopProgressThread's Abort of it does
+                // nothing.
+                BeginInvoke(new System.Threading.ThreadStart(this.ApedThreadProc));
             }
             catch (GatewayException gtwExc)
             {

@@ -310,9 +310,11 @@ namespace BelneLia.APED.Controls
 
 			try
 			{
-				// Code running in ApedThreadProc executes on the new thread, so these handlers see
-				// only failures of Start itself.
-				this.threadProgress.Start();
+				// The work is posted to the page's own thread, because it sets the page's and the
+				// wizard's controls throughout (from another thread that races with their
+				// painting). These handlers see only failures of the posting. The thread is never
+				// started, so StopProgressThread's Abort of it does nothing.
+				BeginInvoke(new System.Threading.ThreadStart(ApedThreadProc));
 			}
 			catch(GatewayException gEx)
 			{
