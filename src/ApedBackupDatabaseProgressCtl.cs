@@ -10,7 +10,7 @@ using DTS;
 namespace BelneLia.APED.Controls
 {
 	/// <summary>
-	/// Panel that runs a database backup on a worker thread and reports progress from the SMO
+	/// Panel that runs a database backup on its own thread and reports progress from the SMO
 	/// events, the SQL-DMO BackupSink and the DTS package events. It also answers the
 	/// IApedDatabases calls.
 	/// </summary>
@@ -295,8 +295,8 @@ namespace BelneLia.APED.Controls
     #region DataConversion Methods
 
     /// <summary>
-    /// Stores the licence and token options for the worker, resets the bar to 0-100 and starts the
-    /// backup thread. It returns without waiting for the backup to finish.
+    /// Stores the licence and token options for the backup, resets the bar to 0-100 and posts the
+    /// backup. It returns without waiting for the backup to finish.
     /// </summary>
     public void StartProgressBar(string originalDbIdentity,bool accessDataMgr, bool accessAPlus, 
       bool myCompany, string vendorLicStr, bool myShouldChangeTokens)
@@ -325,7 +325,10 @@ namespace BelneLia.APED.Controls
       // A background thread does not keep the process alive if the form closes while a backup is
       // running.
       threadProgress.IsBackground = true;
-      threadProgress.Start();      			
+      // The work is posted to the page's own thread, because it sets the page's and the form's
+      // controls throughout (from another thread that races with their painting). The thread is
+      // never started, so StopProgressThread's Abort of it does nothing.
+      BeginInvoke(new System.Threading.ThreadStart(ApedThreadProc));
 
     }
 

@@ -11,7 +11,7 @@ using BelneLia;
 namespace BelneLia.APED.Controls
 {
     /// <summary>
-    /// Panel that clones a whole source database into the target database on a background thread,
+    /// Panel that clones a whole source database into the target database on its own thread,
     /// shows DTS progress and records the copied databanks as creations. It is also the DTS event
     /// sink for the copy.
     /// </summary>
@@ -333,7 +333,10 @@ namespace BelneLia.APED.Controls
 			threadProgress.IsBackground = true;
 			try
 			{
-				threadProgress.Start();
+				// The work is posted to the page's own thread, because it sets the page's and the
+				// form's controls throughout (from another thread that races with their painting).
+				// The thread is never started, so StopProgressThread's Abort of it does nothing.
+				BeginInvoke(new ThreadStart(ApedThreadProc));
 			}
 			catch (GatewayException gwException)
 			{
@@ -371,7 +374,7 @@ namespace BelneLia.APED.Controls
 			try
 			{
 
-					// Runs on the worker thread and blocks until the DTS copy ends. Progress and
+					// Runs on the page's thread and blocks until the DTS copy ends. Progress and
 					// finish arrive through the DTS.PackageEvents methods below, on this same
 					// thread.
 					CopyCompleteDatabase(DatabaseProviderType.SqlServer, myApedSourceDatabase.ServerName,myApedSourceDatabase.Name,myApedSourceDatabase.UserName,myApedSourceDatabase.Password,myApedDatabase.ServerName,myApedDatabase.Name,myApedDatabase.UserName,myApedDatabase.Password);

@@ -12,8 +12,8 @@ using System.Resources;
 namespace BelneLia.APED.Controls
 {
     /// <summary>
-    /// Wizard page that copies a whole SQL Server database from a server into a local one on a
-    /// worker thread. It shows DTS progress, supports an abort that removes the partial copy, and
+    /// Wizard page that copies a whole SQL Server database from a server into a local one on its
+    /// own thread. It shows DTS progress, supports an abort that removes the partial copy, and
     /// records the copied databanks.
     /// </summary>
     public class ApedDownloadProgressCtl : System.Windows.Forms.UserControl, BelneLia.APED.Controls.IApedDatabases, DTS.PackageEvents, DTS.IDTSStdObject
@@ -383,12 +383,14 @@ namespace BelneLia.APED.Controls
             // As a background thread the copy does not keep the process alive if the application
             // exits.
             threadProgress.IsBackground = true;
-            // Only exceptions raised by Thread.Start itself land in these handlers. Errors inside
-            // the copy surface on the worker thread, through CopyCompleteDatabase and the DTS
-            // callbacks below.
+            // Only exceptions raised by the posting itself land in these handlers. Errors inside
+            // the copy surface through CopyCompleteDatabase and the DTS callbacks below.
             try
             {
-                threadProgress.Start();
+                // The work is posted to the page's own thread, because it sets the page's and the
+                // form's controls throughout (from another thread that races with their painting).
+                // The thread is never started, so StopProgressThread's Abort of it does nothing.
+                BeginInvoke(new ThreadStart(ApedThreadProc));
             }
             catch (GatewayException gex)
             {

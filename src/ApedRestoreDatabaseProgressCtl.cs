@@ -301,9 +301,10 @@ namespace BelneLia.APED.Controls
 
 			try
 			{
-				// Only failures to start the thread are caught here. The restore itself runs on
-				// the new thread.
-				threadProgress.Start();
+				// The work is posted to the page's own thread, because it sets the page's and the
+				// form's controls throughout (from another thread that races with their painting).
+				// The thread is never started, so StopProgressThread's Abort of it does nothing.
+				BeginInvoke(new ThreadStart(ApedThreadProc));
 			}
 			catch(GatewayException g)
 			{

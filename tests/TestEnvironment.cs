@@ -24,6 +24,9 @@ namespace BelneLia.APED.Controls.Tests
 			Environment.SetEnvironmentVariable("APED_DATABASES", Path.Combine(root, "databases.cfg"));
 			Directory.CreateDirectory(Path.Combine(root, "shared"));
 			Root = root;
+			// A job's pages must set controls from the controls' own thread only: from a worker
+			// they race with the painting (Mono then fails in GDI+ or closes every form).
+			Control.CheckForIllegalCrossThreadCalls = true;
 		}
 
 		/// <summary>The temporary folder of this run.</summary>
