@@ -322,9 +322,6 @@ namespace BelneLia.APED.Controls
 
       // Create thread for data conversion progress.
       threadProgress = new System.Threading.Thread( new System.Threading.ThreadStart (ApedThreadProc ) );
-      // A background thread does not keep the process alive if the form closes while a backup is
-      // running.
-      threadProgress.IsBackground = true;
       // The work is posted to the page's own thread, because it sets the page's and the form's
       // controls throughout (from another thread that races with their painting). The thread is
       // never started, so StopProgressThread's Abort of it does nothing.

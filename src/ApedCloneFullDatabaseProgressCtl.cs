@@ -329,8 +329,6 @@ namespace BelneLia.APED.Controls
 			progressBar1.Minimum = 0;
 			progressBar1.Maximum = 100;
 			threadProgress = new Thread(new ThreadStart(ApedThreadProc));
-			// A background thread does not keep the process alive if the form closes mid-copy.
-			threadProgress.IsBackground = true;
 			try
 			{
 				// The work is posted to the page's own thread, because it sets the page's and the

@@ -380,9 +380,6 @@ namespace BelneLia.APED.Controls
             progressBar1.Minimum = 0;
             progressBar1.Maximum = 100;
             threadProgress = new Thread(new ThreadStart(ApedThreadProc));
-            // As a background thread the copy does not keep the process alive if the application
-            // exits.
-            threadProgress.IsBackground = true;
             // Only exceptions raised by the posting itself land in these handlers. Errors inside
             // the copy surface through CopyCompleteDatabase and the DTS callbacks below.
             try

@@ -289,7 +289,6 @@ namespace BelneLia.APED.Controls
         public void StartProgressBar()
         {
             threadProgress = new System.Threading.Thread(new System.Threading.ThreadStart(this.ApedThreadProc));
-            threadProgress.IsBackground = true;
             try
             {
                 // The work is posted to the page's own thread, because it sets the page's and the

@@ -306,7 +306,6 @@ namespace BelneLia.APED.Controls
 		public void StartProgressBar()
 		{
 			this.threadProgress = new System.Threading.Thread(new System.Threading.ThreadStart(ApedThreadProc));
-			this.threadProgress.IsBackground = true;
 
 			try
 			{

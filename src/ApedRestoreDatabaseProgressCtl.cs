@@ -296,8 +296,6 @@ namespace BelneLia.APED.Controls
 			progressBar1.Maximum = 100;
 
 			threadProgress = new Thread(new ThreadStart(ApedThreadProc));
-			// A background thread does not keep the process alive on exit.
-			threadProgress.IsBackground = true;
 
 			try
 			{
