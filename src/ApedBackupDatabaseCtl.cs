@@ -286,6 +286,7 @@ namespace BelneLia.APED.Controls
 			} //end if (isSysAdminH == 2) 
 			else
 			{
+				localMode = 2;			// SQL authentication
 				authRadio1.Checked = true;
 				authRadio1.Enabled = false;
 				authRadio2.Visible = false;
@@ -941,10 +942,11 @@ namespace BelneLia.APED.Controls
 			if (comboBoxDatabase.SelectedItem == null)
 				return;
 
-			// The name is upper-cased so the folder and file checks and later Items.Remove use the
-			// same form as the text shown.
+			// The name is upper-cased so the folder and file checks use the same form as the text
+			// shown.
 			string newDatabaseName = comboBoxDatabase.SelectedItem.ToString().ToUpperInvariant();
 			string projectPath;
+			int selectedIndex = comboBoxDatabase.SelectedIndex;
 
 			if (newDatabaseName != "")
 			{
@@ -959,7 +961,7 @@ namespace BelneLia.APED.Controls
 					String msg = databaseName + " already exists as a local file folder and cannot be used as a backup name. Please rename the local file folder before backup.";
 					MessageBox.Show(msg, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					comboBoxDatabase.Text = "";
-					comboBoxDatabase.Items.Remove(databaseName);
+					RemoveDatabaseAt(selectedIndex);
 					databaseName = "";
 					return;
 				}
@@ -968,7 +970,7 @@ namespace BelneLia.APED.Controls
 					String msg = databaseName + " already exists as a backup file. Please delete the existing file before backup.";
 					MessageBox.Show(msg, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					comboBoxDatabase.Text = "";
-					comboBoxDatabase.Items.Remove(databaseName);
+					RemoveDatabaseAt(selectedIndex);
 					databaseName = "";
 					return;
 				}
@@ -1013,7 +1015,7 @@ namespace BelneLia.APED.Controls
 							errMsg = "The login '" + userName + "' does not have permission to backup " + databaseName + " from the server '" + serverName + "'.";
 							MessageBox.Show(errMsg, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 							comboBoxDatabase.Text = "";
-							comboBoxDatabase.Items.Remove(databaseName);
+							RemoveDatabaseAt(selectedIndex);
 							databaseName = "";
 							if (comboBoxDatabase.Items.Count > 0)
 								comboBoxDatabase.Focus();
@@ -1058,6 +1060,19 @@ namespace BelneLia.APED.Controls
 				pwdLabel.Visible = false;
 				pwdTextBox.Visible = false;
 			}
+		}
+		
+		/// <summary>
+		/// Removes the database at index from the combo and from databaseList, which stay in the
+		/// same order, and closes it.
+		/// </summary>
+		private void RemoveDatabaseAt(int index)
+		{
+			SqlServerDatabase removed = (SqlServerDatabase)databaseList[index];
+			comboBoxDatabase.Items.RemoveAt(index);
+			databaseList.RemoveAt(index);
+			removed.CloseConnection();
+			removed.Dispose();
 		}
 		
 		private void comboBoxDatabase_TextChanged(object sender, System.EventArgs e)
@@ -1171,10 +1186,10 @@ namespace BelneLia.APED.Controls
 					comboBoxDatabase.SelectedText = "";
 					comboBoxDatabase.Text = "";
 					comboBoxDatabase.Focus();
+					return false;
 				}
 
-				// Returns true even when the database is not found on the server; the message and
-				// cleared selection are the only effect.
+				// Returns true only when the database is found on the server.
 				return true;
 			}
 			else 
@@ -1619,10 +1634,11 @@ namespace BelneLia.APED.Controls
 			}
 			this.Cursor = Cursors.Default;
 
-			// A non-empty errMsg stops before the combo is cleared, so the previous database
-			// entries remain.
+			// A non-empty errMsg clears the combo and stops, since the previous database
+			// entries no longer match the list.
 			if (!string.IsNullOrEmpty(errMsg))
 			{
+				comboBoxDatabase.Items.Clear();
 				APEDSMOGlobal.LinkingToServerFailed(errMsg, bUserLocalDB, serverName, true);
 				if (localMode == 2)
 					textBoxUserName.Focus();

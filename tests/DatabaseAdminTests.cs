@@ -106,8 +106,9 @@ namespace BelneLia.APED.Controls.Tests
 		[Fact]
 		public void BackupRefusesAFileThatExists()
 		{
-			string name = NewName("B");
+			string name = NewName("B"), later = name.Substring(0, 8) + "Z";
 			CreateDatabase(name);
+			CreateDatabase(later);
 			File.WriteAllText(Path.Combine(GlobalControl.sharedFilePath, name), "older backup");
 			ApedBackupDatabaseCtl page = null;
 			ApedBackupDatabaseForm form = null;
@@ -115,6 +116,8 @@ namespace BelneLia.APED.Controls.Tests
 				t => t.Contains(name + " already exists as a backup file"));
 			Assert.Equal("", page.BackupFileName);
 			Assert.Null(page.Database);
+			Get<ComboBox>(page, "comboBoxDatabase").SelectedItem = later;
+			Assert.Equal(later, page.Database.Alias);
 			form.Close();
 			Assert.Equal("older backup", File.ReadAllText(Path.Combine(GlobalControl.sharedFilePath, name)));
 		}
