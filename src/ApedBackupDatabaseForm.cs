@@ -25,6 +25,7 @@ namespace BelneLia.APED.Controls
 		private bool   mybComplete;
 		private System.Windows.Forms.Button buttonBack;
 		private bool   mybAbort;
+		private bool   myUseSecurity;
 		private string  myBackupFileName = "";
 
 		public ApedBackupDatabaseForm()
@@ -247,6 +248,7 @@ namespace BelneLia.APED.Controls
 				// is shown.
 				if ( myApedDatabase != null && myBackupFileName != "")
 				{
+					myUseSecurity = apedBackupSecurityCtl1 != null && apedBackupSecurityCtl1.Visible;
 					HideBackupDatabaseCtl();
 					HideBackupSecurityCtl();
 					ShowBackupDatabaseProgressCtl(apedBackupDatabaseCtl1.OriginalDatabaseId);
@@ -466,9 +468,9 @@ namespace BelneLia.APED.Controls
             apedBackupDatabaseProgressCtl1.ResizeAllControls( groupBoxFrame.Width, groupBoxFrame.Height );
 			apedBackupDatabaseProgressCtl1.Show();
 			
-			// This branches on whether the security panel was ever created, not on whether it is
-			// visible now, so its settings still apply after Back.
-			if (apedBackupSecurityCtl1 != null)
+			// This branches on whether the security panel was showing when Finish was clicked, so
+			// its settings do not apply after Back.
+			if (apedBackupSecurityCtl1 != null && myUseSecurity)
 			{
 				bool   bAccessDataManager = apedBackupSecurityCtl1.AccessDataManager;
 				bool   bAccessAspenPlus = apedBackupSecurityCtl1.AccessAspenPlus;

@@ -163,6 +163,19 @@ namespace BelneLia.APED.Controls.Tests
 			string live = SqlServerStandIn.ApedServerHost.DatabaseFile(".", name);
 			Assert.Null(Query(live, "SELECT Value FROM DatabaseInfo WHERE Key = 'AccessDataManager'"));
 			Assert.Null(Query(live, "SELECT Value FROM DatabaseInfo WHERE Key = 'VendorLicString'"));
+			File.Delete(file);
+			using (ApedBackupDatabaseForm form = OpenBackup(name, out page))
+			{
+				Get<CheckBox>(page, "securityCheckBox").Checked = true;
+				Get<TextBox>(page, "pwdTextBox").Text = "creator";
+				ClickFinish(form);
+				Get<CheckBox>(Get<ApedBackupSecurityCtl>(form, "apedBackupSecurityCtl1"), "checkBoxDataMgr").Checked = true;
+				Get<Button>(form, "buttonBack").PerformClick();
+				Get<CheckBox>(page, "securityCheckBox").Checked = false;		// security turned off again
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => { ClickFinish(form); Assert.True(WaitFor(() => Get<bool>(form, "mybComplete") || form.bAbort)); }));
+				form.Close();
+			}
+			Assert.Null(Query(file, "SELECT Value FROM DatabaseInfo WHERE Key = 'AccessDataManager'"));
 		}
 
 		/// <summary>Opens the start's restore wizard and fills its page: new name, and the file as the Browse dialog returns it.</summary>
