@@ -382,8 +382,11 @@ namespace BelneLia.APED.Controls
         }
         else
         { 
-          BackupDatabase( DatabaseProviderType.SQLServer, myApedDatabase.ServerName, myApedDatabase.Name, myApedDatabase.UserName, 
-            myApedDatabase.Password, myBackupFileName );
+          if ( !BackupDatabase( DatabaseProviderType.SQLServer, myApedDatabase.ServerName, myApedDatabase.Name, myApedDatabase.UserName, 
+            myApedDatabase.Password, myBackupFileName ) )
+          {
+            OnError();
+          }
         }
 
         // Tokens are reset only after the backup call returns. The backup file keeps the tokens
@@ -447,11 +450,10 @@ namespace BelneLia.APED.Controls
         return;
       }
 
-      // The database name is the file-name part of the backup path, extension included. For
-      // example, "C:\Backups\Chem.bak" gives "Chem.bak".
-      string dbName = System.IO.Path.GetFileName(backupFile);
+      // The database to back up is the selected database.
+      string dbName = myApedDatabase.Name;
 
-      // If the database named after the file is not accessible, the backup is not attempted.
+      // If the selected database is not accessible, the backup is not attempted.
       bool backup_success = APEDSMOGlobal.IsDBAccessible( myServer, dbName ) ;
       
       if ( backup_success == false )

@@ -101,6 +101,15 @@ namespace BelneLia.APED.Controls.Tests
 			}
 			Assert.Equal("BANK1", Query(file, "SELECT Name FROM Databank"));
 			Assert.Null(Query(file, "SELECT Value FROM DatabaseInfo WHERE Key = 'AccessDataManager'"));
+			File.Delete(file);
+			using (ApedBackupDatabaseForm form = OpenBackup(name, out page))
+			{
+				Set(page, "backupFileName", file + ".bak");		// a file chosen with Browse
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => { ClickFinish(form); Assert.True(WaitFor(() => Get<bool>(form, "mybComplete") || form.bAbort)); }));
+				Assert.False(form.bAbort);
+				form.Close();
+			}
+			Assert.Equal("BANK1", Query(file + ".bak", "SELECT Name FROM Databank"));
 		}
 
 		[Fact]
