@@ -541,7 +541,7 @@ namespace BelneLia.APED.Controls
                 // Ctrl+V never pastes directly. The clipboard text is parked in
                 // GlobalControl.ClipboardData and the system clipboard is cleared. The right-click
                 // handler puts the text back before the Paste item runs OnPaste.
-                if (Clipboard.GetDataObject().GetDataPresent
+                if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent
                         (DataFormats.UnicodeText))
                     GlobalControl.ClipboardData =
                         Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
@@ -927,10 +927,10 @@ namespace BelneLia.APED.Controls
             {
                 UpdatePropertyList();
                 mybProperties = false;
-                if (mySelectedProperty == "")
+                if (mySelectedProperty == "" && myCompoundEditedParameters.Count > 0)
                 {
-                    // The first parameter name in sort order is picked. An empty list makes
-                    // GetKey(0) throw ArgumentOutOfRangeException.
+                    // The first parameter name in sort order is picked. An empty list leaves
+                    // nothing selected.
                     mySelectedProperty = myCompoundEditedParameters.GetKey(0).ToString();
                     UpdatePropertyComboBox();
                 }
@@ -1144,7 +1144,9 @@ namespace BelneLia.APED.Controls
         private void ShowView()
         {
             // Clears the description box and the per-property lookup tables before drawing. A name
-            // missing from the list leaves the grid as ClearUpViewGrid left it.
+            // missing from the list leaves the grid as ClearUpViewGrid left it. mybEnd is false
+            // meanwhile, so blanking the box is not taken for a typed note.
+            mybEnd = false;
             groupBoxDescription.Text = "";
             textBoxDescription.Lines = arrEmptyStrArray;
             textBoxDescription.Enabled = false;
@@ -1159,6 +1161,7 @@ namespace BelneLia.APED.Controls
                 myApedGUIProperty = (ApedGUIProperty)myCompoundEditedParameters[mySelectedProperty];
             if (myApedGUIProperty != null)
                 DealWithProperty(myApedGUIProperty);
+            mybEnd = true;
             gridControl1.Refresh();
             TabControl.Refresh();
             Refresh();
@@ -2843,8 +2846,8 @@ namespace BelneLia.APED.Controls
             {
                 if (myChangedProperties.Count > 0)
                 {
-                    // Each pending change is undone on its cached GUI property. An Add loses its
-                    // new values, bPress is cleared, and the state returns to NoChange. The grid
+                    // Each pending change is undone on its cached GUI property. Its new values
+                    // are dropped, bPress is cleared, and the state returns to NoChange. The grid
                     // is redrawn when that parameter is on screen.
                     for (int i = 0; i < myChangedProperties.Count; i++)
                     {
@@ -2862,7 +2865,7 @@ namespace BelneLia.APED.Controls
                             {
                                 ApedGUIProperty myApedGUIProperty = (ApedGUIProperty)sortedList[propName];
                                 IApedPropertyValue apedPV = myApedGUIProperty.ApedPropertyValue;
-                                if (myApedGUIProperty.ChangeType == ApedChangeType.Add)
+                                if (myApedGUIProperty.ChangeType != ApedChangeType.NoChange)
                                 {
                                     apedPV.Value = null;
                                 }
@@ -2929,7 +2932,7 @@ namespace BelneLia.APED.Controls
                                 {
                                     ApedGUIProperty myApedGUIProperty = (ApedGUIProperty)sortedList[propName];
                                     IApedPropertyValue apedPV = myApedGUIProperty.ApedPropertyValue;
-                                    if (myApedGUIProperty.ChangeType == ApedChangeType.Add)
+                                    if (myApedGUIProperty.ChangeType != ApedChangeType.NoChange)
                                     {
                                         apedPV.Value = null;
                                     }

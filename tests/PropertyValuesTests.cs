@@ -222,6 +222,8 @@ namespace BelneLia.APED.Controls.Tests
 				((ComboBox)Field(edit, "comboBoxPropertys")).SelectedItem = "NRTL";
 				GridControl grid = (GridControl)Field(edit, "gridControl1");
 				Assert.Equal("AJI", grid.get_Cell(4, 1).Style.Value);
+				// A change cancelled first leaves nothing behind for the next edit.
+				TestEnvironment.AnswerMessageBoxes(() => { Type(grid, 3, 2, "9"); Click(edit, "buttonChange"); Click(edit, "buttonCancel"); }, DialogResult.Yes);
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
 				{
 					Type(grid, 4, 2, "2.5");
