@@ -314,7 +314,7 @@ namespace BelneLia.APED.Controls
         {
             if (ValidateInput())
             {
-                // The trimmed name is stored, while ValidateInput checked the untrimmed text.
+                // The trimmed name is stored.
                 myNewDatabank.Name = textBoxNewName.Text.Trim();
                 this.Close();
             }
@@ -350,7 +350,7 @@ namespace BelneLia.APED.Controls
                 return false;
             }
 
-            else if (myDatabankList != null && myDatabankList.ContainsKey(textBoxNewName.Text))
+            else if (myDatabankList != null && myDatabankList.ContainsKey(textBoxNewName.Text.Trim()))
             {
                 string message = "A databank with this name already exists in Target Database " + myApedDatabase.Name;
                 MessageBox.Show(message, "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -358,7 +358,7 @@ namespace BelneLia.APED.Controls
                 return false;
             }
 
-            else if (myNewDatabList != null && myNewDatabList.ContainsKey(textBoxNewName.Text))
+            else if (myNewDatabList != null && myNewDatabList.ContainsKey(textBoxNewName.Text.Trim()))
             {
                 string message = "A target databank with this name already exists";
                 MessageBox.Show(message, "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
