@@ -768,7 +768,6 @@ namespace BelneLia.APED.Controls
 			{
 				textBoxJournal.Enabled = false;
 				textBoxVolume.Enabled = false;
-				textBoxTitle.Enabled = false;
 				myBook = textBoxBook.Text.Trim();
 			}
 			else
@@ -923,7 +922,8 @@ namespace BelneLia.APED.Controls
 					}
 
 					// Checks run in this order: some field is filled, a name is given, and the
-					// name is not already attached.
+					// name is neither attached nor in the database. The typed name is read here,
+					// since comboBoxName_TextChanged takes it only while the mouse is over the box.
 					if (comboBoxName.Text.Trim() == "")
 					{
 						MessageBox.Show("A unique name is required",
@@ -933,7 +933,9 @@ namespace BelneLia.APED.Controls
 						return;
 					}
 
-					if (comboBoxName.Items.Contains(myName))
+					myName = comboBoxName.Text.Trim();
+
+					if (comboBoxName.Items.Contains(myName) || (myAllCitations != null && myAllCitations.ContainsKey(myName)))
 					{
 						MessageBox.Show("A citation with this name already exists",
 							"APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1595,6 +1597,7 @@ namespace BelneLia.APED.Controls
 					IApedCitation apedCitation = (IApedCitation)myApedCitations[myKey];
 					ICitation citation = apedCitation.Citation;
 
+					buttonChange.Text = "Change";
 					switch (apedCitation.bCitation)
 					{
 						case ApedChangeType.Add:

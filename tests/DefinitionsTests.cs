@@ -274,6 +274,12 @@ namespace BelneLia.APED.Controls.Tests
 					Field<TextBox>(ctl, "textBoxAuthor").Text = "J. Smith";
 					Field<TextBox>(ctl, "textBoxJournal").Text = "J. Chem. Data";
 					Click(ctl, "buttonAdd");
+					// A name typed while the mouse is elsewhere is taken as well.
+					typeof(Control).GetMethod("OnMouseLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { EventArgs.Empty });
+					name.Text = "JONES1999";
+					Field<TextBox>(ctl, "textBoxBook").Text = "Steam tables";
+					Click(ctl, "buttonAdd");
+					Assert.Equal(new object[] { "JONES1999", "SMITH2001" }, new ArrayList(name.Items).ToArray());
 					Click(form, "buttonOK");
 				}
 				IDatabank bank = Databank(aped);
