@@ -607,7 +607,7 @@ namespace BelneLia.APED.Controls
 		{
 			if(ApedGlobal.bCheck)
 			{
-				if (myApedDatabase.SourceDatabase == null && mySourceDatabase != null)
+				if (mySourceDatabase != null)
 				{
 					myApedDatabase.SourceDatabase = mySourceDatabase;
 				}
@@ -722,6 +722,7 @@ namespace BelneLia.APED.Controls
 
 		private void buttonMove_Click(object sender, System.EventArgs e)
 		{
+			mySelectedCompound = treeViewAvailable.SelectedNode.Tag as IApedNewCompound;
 
 			UpdateBothCompounds1();
 			this.UpdateAvailableCompounds();
@@ -796,6 +797,8 @@ namespace BelneLia.APED.Controls
 
 		private void buttonReturn_Click(object sender, System.EventArgs e)
 		{
+			mySelectedCompound = treeViewSelected.SelectedNode.Tag as IApedNewCompound;
+
 			UpdateBothCompounds2();
 			this.UpdateAvailableCompounds();  
 			this.UpdateTargetCompounds();  
@@ -843,7 +846,7 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
-		/// Check to see if any one of the selected condidates inside available compounds
+		/// Check to see if any one of the selected condidates inside source compounds
 		/// has the same name as the ones in the target databank.  If yes, then return true.
 		/// Return false if none of the compounds have the same name.		
 		/// </summary>
@@ -854,7 +857,7 @@ namespace BelneLia.APED.Controls
 			bool flag = false;		// default
 			if (this.myCompoundNames != null && this.myCompoundNames.Count > 0)
 			{
-				foreach(IApedNewCompound aCompound in this.myAvailableCompounds)
+				foreach(IApedNewCompound aCompound in this.mySourceCompounds)
 				{
 					if (this.myCompoundNames.Contains(aCompound.Name))
 					{
@@ -871,7 +874,7 @@ namespace BelneLia.APED.Controls
 			bool flag = false;		// default
 			if (this.myCompoundAlias != null && this.myCompoundAlias.Count > 0)
 			{
-				foreach(IApedNewCompound aCompound in this.myAvailableCompounds)
+				foreach(IApedNewCompound aCompound in this.mySourceCompounds)
 				{
 					if (this.myCompoundAlias.Contains(aCompound.Alias))
 					{
@@ -1043,7 +1046,7 @@ namespace BelneLia.APED.Controls
 
 		/// <summary>
 		/// Type 0 means an alias clash, 1 a name clash and 2 both. Each dialog returns the renamed
-		/// compound through its out parameter, or null.
+		/// compound through its out parameter, or null when it is cancelled.
 		/// </summary>
 		private void GetNewCompound(int type, out IApedNewCompound newCompound)
 		{
@@ -1052,24 +1055,26 @@ namespace BelneLia.APED.Controls
 			{
 				ApedChangeCompoundAliasForm dlg2 = new ApedChangeCompoundAliasForm(mySourceDatabank, mySelectedCompound, myApedDatabase, myTargetDatabank, myTargetCompounds1, myCompoundAlias, out newCompound);
 				DialogResult result = dlg2.ShowDialog();
+				if (result != DialogResult.OK) newCompound = null;
 			}
 			
 			if (type == 1)  // name conflict
 			{
 				ApedChangeCompoundNameForm dlg1 = new ApedChangeCompoundNameForm(mySourceDatabank, mySelectedCompound, myApedDatabase, myTargetDatabank, myTargetCompounds1, myCompoundNames, out newCompound);
 				DialogResult result = dlg1.ShowDialog();
+				if (result != DialogResult.OK) newCompound = null;
 				return;
 			}
 			if (type == 2)  // both conflicts
 			{
 				ApedChangeCompoundNameAliasForm dlg = new ApedChangeCompoundNameAliasForm(mySourceDatabank, mySelectedCompound, myApedDatabase, myTargetDatabank, myTargetCompounds1, myCompoundNames, myCompoundAlias, out newCompound);
 				DialogResult result = dlg.ShowDialog();
+				if (result != DialogResult.OK) newCompound = null;
 			}
 		}
 		/// <summary>
 		/// Moves the selected compound from available to target. A name clash, an alias clash or
-		/// both each open their own rename dialog. If the dialog yields no compound, nothing is
-		/// added to the target, but the original is still dropped from the available list.
+		/// both each open their own rename dialog. If the dialog is cancelled, nothing moves.
 		/// </summary>
 		private void UpdateBothCompounds1()
 		{
@@ -1111,6 +1116,10 @@ namespace BelneLia.APED.Controls
 				myTargetCompounds1.Add(newCompound.Name, newCompound);
 				SetTargetCompounds();
 			}
+			else if (bFlag || bFlag0)
+			{
+				return;
+			}
 			//remove old compound
 			if (myAvailableCompounds1.ContainsKey(mySelectedCompound.Name))
 			{
@@ -1125,7 +1134,7 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void UpdateBothCompounds2()//from selected to available, add back exact same name but different alias as before
 		{
-			if (mySelectedCompound.SourceCompound != null)
+			if (mySelectedCompound.SourceCompound is IApedNewCompound)
 			{
 				IApedNewCompound aNewCompound = (IApedNewCompound) mySelectedCompound.SourceCompound;
 				if (!myAvailableCompounds1.ContainsKey(aNewCompound.Name))
