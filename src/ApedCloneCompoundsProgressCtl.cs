@@ -377,6 +377,15 @@ namespace BelneLia.APED.Controls
 			StartProgressThread();
 		}
 
+		// Runs the given code on the thread that owns the control.
+		private void RunOnUiThread(MethodInvoker action)
+		{
+			if (this.InvokeRequired)
+				this.Invoke(action);
+			else
+				action();
+		}
+
 		// -------------------------------
 		// Start the process bar function.
 		// -------------------------------
@@ -387,6 +396,8 @@ namespace BelneLia.APED.Controls
 
 			if (mySelectedCompounds != null && mySelectedCompounds.Count > 0)
 			{
+				RunOnUiThread(delegate
+				{
 				progressBar1.Visible = true;
 
 				// The bar runs from 1 to the number of compounds and moves one step per compound.
@@ -397,6 +408,7 @@ namespace BelneLia.APED.Controls
 				
 				progressBar1.Value = 1;
 				progressBar1.Step = 1;
+				});
 				
 				// Adjust the maximum value of the progress bar in case only one compound has been selected
 				
@@ -404,19 +416,22 @@ namespace BelneLia.APED.Controls
 				{
 					// With one compound Minimum equals Maximum. Maximum becomes 2 and one step is
 					// taken first, giving Value 2.
-					progressBar1.Maximum += 1;
+					RunOnUiThread(delegate { progressBar1.Maximum += 1; });
 
 					ApedSharedMethods.ProgressStep();
 
-					progressBar1.PerformStep();
+					RunOnUiThread(delegate { progressBar1.PerformStep(); });
 				}
 
 				foreach (IApedNewCompound oNewCompound in mySelectedCompounds.Values)
 				{
 					// The parent form is refreshed so the current name is painted before the clone
 					// call runs.
-					textBoxCurrentFile.Text = oNewCompound.Name;
-					this.ParentForm.Refresh();
+					RunOnUiThread(delegate
+					{
+						textBoxCurrentFile.Text = oNewCompound.Name;
+						this.ParentForm.Refresh();
+					});
 
 					// Determine the creation request for this compound.
 
@@ -494,7 +509,7 @@ namespace BelneLia.APED.Controls
 						myCreations.Add(creation);
 					}
 
-					progressBar1.PerformStep();
+					RunOnUiThread(delegate { progressBar1.PerformStep(); });
 				}
 
 				mybProgress = true;
@@ -504,10 +519,13 @@ namespace BelneLia.APED.Controls
 			{
 				str = @"Cloning selected compounds is completed.";
 				
-				textBoxCurrentFile.Text = str;
-				this.ParentForm.Refresh(); 
+				RunOnUiThread(delegate
+				{
+					textBoxCurrentFile.Text = str;
+					this.ParentForm.Refresh(); 
 
-				OnProgressBarSent();
+					OnProgressBarSent();
+				});
 			}
 		}
 
