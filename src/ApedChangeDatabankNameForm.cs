@@ -316,6 +316,7 @@ namespace BelneLia.APED.Controls
             {
                 // The trimmed name is stored.
                 myNewDatabank.Name = textBoxNewName.Text.Trim();
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
         }
@@ -325,6 +326,7 @@ namespace BelneLia.APED.Controls
             // Overwrite keeps the source name and raises the flag, without running ValidateInput.
             myNewDatabank.Name = mySourceDatabank.Name;
             myNewDatabank.bOverwritten = true;
+            this.DialogResult = DialogResult.OK;
             this.Close();
         }
         #region private void ValidateInput()

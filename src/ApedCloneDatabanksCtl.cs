@@ -451,9 +451,9 @@ namespace BelneLia.APED.Controls
 			// constructor sets it to true.
 			if (ApedGlobal.bCheck)
 			{
-				// An existing SourceDatabase on the target is kept. The one picked here is only
-				// filled in when none was set.
-				if (myApedDatabase.SourceDatabase == null  && mySourceDatabase != null)
+				// The source picked here is written to the target, so a later re-show reapplies
+				// the current choice.
+				if (mySourceDatabase != null)
 				{
 					myApedDatabase.SourceDatabase = mySourceDatabase;
 				}
@@ -489,12 +489,15 @@ namespace BelneLia.APED.Controls
 		#region comboBoxSourceDatabase_SelectedIndexChanged
 		private void comboBoxSourceDatabase_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// The combo is filled from myApedDatabases only when that list was given. The selected
-			// text is used directly as its key, so a selection change needs both the list and a
-			// matching key.
+			// The combo is filled from myApedDatabases when that list was given, else with the
+			// single alias of myDatabase. The selected text is used directly as the list's key.
 			string SelectedItem = comboBoxSourceDatabase.SelectedItem.ToString();
-			IApedDatabase apedDatabase = (IApedDatabase)myApedDatabases[SelectedItem];
-			IDatabase database = apedDatabase.Database;
+			IDatabase database = myDatabase;
+			if (myApedDatabases != null)
+			{
+				IApedDatabase apedDatabase = (IApedDatabase)myApedDatabases[SelectedItem];
+				database = apedDatabase.Database;
+			}
 			// Picking the current source again keeps the current selection.
 			if (mySourceDatabase != null && database.Alias == mySourceDatabase.Alias)
 			{
@@ -518,9 +521,9 @@ namespace BelneLia.APED.Controls
 				// Button states are computed before mySelectedDatabank changes. They only read the
 				// tree selection, so the order has no effect on them.
 				SetButtonStates();
-				// mySelectedDatabank is shared by both trees, so the most recent selection in
-				// either tree decides what > and < act on. The root node's Tag is a database, so
-				// selecting the root sets this to null.
+				// mySelectedDatabank is shared by both trees; > and < take it again from their own
+				// tree when clicked. The root node's Tag is a database, so selecting the root sets
+				// this to null.
 				mySelectedDatabank = treeViewAvailable.SelectedNode.Tag as IApedNewDatabank;
 			}
 		}
@@ -553,7 +556,7 @@ namespace BelneLia.APED.Controls
 			// already chosen here are not checked.
 			if (myTargetDatabankList != null && myTargetDatabankList.Count > 0)
 			{
-				foreach (IApedNewDatabank iNewDatabank in myAvailableDatabanks)
+				foreach (IApedNewDatabank iNewDatabank in mySourceDatabanks)
 				{
 					if (myTargetDatabankList.ContainsKey(iNewDatabank.Name))
 					{
@@ -579,7 +582,7 @@ namespace BelneLia.APED.Controls
 			SetNewDatabankList();
 			if (myNewDatabankList != null && myNewDatabankList.Count > 0)
 			{
-				if (myTargetDatabankList.ContainsKey(newDatabank.Name))
+				if (myNewDatabankList.ContainsKey(newDatabank.Name))
 				{
 					return true;
 				}
@@ -774,17 +777,22 @@ namespace BelneLia.APED.Controls
 		#region UpdateBothDatabanks1
 		private void UpdateBothDatabanks1()
 		{
-			// mySelectedDatabank must be a databank node from Available. A null value makes the
-			// name lookup throw.
+			// mySelectedDatabank is taken from the Available selection, which > requires to be a
+			// databank node.
+			mySelectedDatabank = treeViewAvailable.SelectedNode.Tag as IApedNewDatabank;
 			bool SameName = IsAnyDatabankWithSameName(mySelectedDatabank);
 			IApedNewDatabank newDatabank = null;
 					
 			if (SameName == true)
 			{
-				// The form sets newDatabank through its out parameter. It stays null if nothing is
-				// produced, and only a non-null result is added below.
+				// The form sets newDatabank through its out parameter. Closing it without Change or
+				// Overwritten returns Cancel, and the databank then stays in Available.
 				ApedChangeDatabankNameForm apedChangeDatabankNameForm = new ApedChangeDatabankNameForm(1, mySelectedDatabank, myApedDatabase, myTargetDatabankList, myNewDatabankList, out newDatabank);
 				System.Windows.Forms.DialogResult result = apedChangeDatabankNameForm.ShowDialog();
+				if (result == System.Windows.Forms.DialogResult.Cancel)
+				{
+					return;
+				}
 			}
 			else
 			{
@@ -795,8 +803,7 @@ namespace BelneLia.APED.Controls
 				myTargetDatabanks.Add(newDatabank);
 			}
 			// The original leaves Available whether it was moved unchanged or a renamed copy was
-			// made. If the rename dialog yields nothing, the databank is in neither list until
-			// Return All.
+			// made.
 			if (myAvailableDatabanks.Contains(mySelectedDatabank))
 			{
 				myAvailableDatabanks.Remove(mySelectedDatabank);
@@ -811,6 +818,7 @@ namespace BelneLia.APED.Controls
 			// A renamed copy points back to the entry it came from. That entry goes back to
 			// Available, not the copy, so it can be chosen again under its own name. The cast
 			// needs SourceDatabank to hold an IApedNewDatabank.
+			mySelectedDatabank = treeViewSelected.SelectedNode.Tag as IApedNewDatabank;
 			if (mySelectedDatabank.SourceDatabank != null)
 			{
 				IApedNewDatabank sourceDatabank;
