@@ -64,7 +64,10 @@ namespace BelneLia.APED.Controls
 				}
 				// The title uses the source database alias in upper case (invariant culture), so
 				// the alias does not vary with the user's locale.
-				groupBoxDataConversion.Text = "Cloning selected databanks from Database " + myApedDatabase.SourceDatabase.Alias.ToUpperInvariant() + " in progress ";
+				if (mySourceDatabase != null)
+				{
+					groupBoxDataConversion.Text = "Cloning selected databanks from Database " + mySourceDatabase.Alias.ToUpperInvariant() + " in progress ";
+				}
 			}
 		}
 
@@ -297,6 +300,18 @@ namespace BelneLia.APED.Controls
 			StartProgressThread();
 		}
 
+		private void RunOnUi(MethodInvoker action)
+		{
+			if (this.InvokeRequired)
+			{
+				this.Invoke(action);
+			}
+			else
+			{
+				action();
+			}
+		}
+
 		private void StartProgressThread()
 		{
 			// With a null or empty selection nothing is cloned, and the completion event is raised
@@ -304,6 +319,8 @@ namespace BelneLia.APED.Controls
 			if (mySelectedDatabanks != null && mySelectedDatabanks.Count > 0)
 			{
 				myClonedDatabanks.Clear();
+				RunOnUi(delegate
+				{
 				progressBar1.Visible = true;
 				// The bar runs from 1 to the databank count and steps once per databank. With 3
 				// databanks it starts at 1 and reaches 3 after two steps; the third step stays at
@@ -321,11 +338,15 @@ namespace BelneLia.APED.Controls
 					ApedSharedMethods.ProgressStep();
 					progressBar1.PerformStep();
 				}
+				});
 
 				foreach (IApedNewDatabank databank in mySelectedDatabanks)
 				{
-					textBoxCurrentFile.Text = databank.Name;
-					this.ParentForm.Refresh();
+					RunOnUi(delegate
+					{
+						textBoxCurrentFile.Text = databank.Name;
+						this.ParentForm.Refresh();
+					});
 					IApedCreation creation = new ApedCreation();
 					creation.Name = databank.Name;
 					creation.Type = ApedCreationType.Databank;
@@ -389,21 +410,24 @@ namespace BelneLia.APED.Controls
 						myCreations.Add(creation);
 					}
 				
-					progressBar1.PerformStep();
+					RunOnUi(delegate { progressBar1.PerformStep(); });
 				}
 
 				// Once set, mybProgress stays true for later runs of this control.
 				mybProgress = true;
-				mySelectedDatabanks = myClonedDatabanks;
+				mySelectedDatabanks = new ArrayList(myClonedDatabanks);
 			}
 			
 
 			if (mybProgress)
 			{
 				string strMessage = "Cloning selected databanks is completed.";
-				textBoxCurrentFile.Text = strMessage;
-				this.ParentForm.Refresh();
-				OnProgressBarSent();
+				RunOnUi(delegate
+				{
+					textBoxCurrentFile.Text = strMessage;
+					this.ParentForm.Refresh();
+					OnProgressBarSent();
+				});
 			}
 		}
 
