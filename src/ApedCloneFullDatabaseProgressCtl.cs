@@ -375,7 +375,12 @@ namespace BelneLia.APED.Controls
 					// Runs on the page's thread and blocks until the DTS copy ends. Progress and
 					// finish arrive through the DTS.PackageEvents methods below, on this same
 					// thread.
-					CopyCompleteDatabase(DatabaseProviderType.SqlServer, myApedSourceDatabase.ServerName,myApedSourceDatabase.Name,myApedSourceDatabase.UserName,myApedSourceDatabase.Password,myApedDatabase.ServerName,myApedDatabase.Name,myApedDatabase.UserName,myApedDatabase.Password);
+					if (!CopyCompleteDatabase(DatabaseProviderType.SqlServer, myApedSourceDatabase.ServerName,myApedSourceDatabase.Name,myApedSourceDatabase.UserName,myApedSourceDatabase.Password,myApedDatabase.ServerName,myApedDatabase.Name,myApedDatabase.UserName,myApedDatabase.Password) && !mybProgress)
+					{
+						// The copy failed before the finish event: listeners learn it did not
+						// finish.
+						OnProgressBarSent();
+					}
 				
 			}
 			catch(System.Threading.ThreadAbortException threadAbortException)
