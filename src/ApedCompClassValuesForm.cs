@@ -72,8 +72,8 @@ namespace BelneLia.APED.Controls
 
                 if (apedProperty.NewValues != null)
                 {
-                    // The cast keeps the property's own list object, so edits go into that list.
-                    this.myNewCompClasses = (ArrayList)apedProperty.NewValues;
+                    // Edits go into a copy, so the property's own list changes only on OK.
+                    this.myNewCompClasses = new ArrayList((ArrayList)apedProperty.NewValues);
 
                     this.ReSetCompClasses();
                 }
@@ -205,6 +205,22 @@ namespace BelneLia.APED.Controls
         {
             if (this.listBoxClasses.SelectedItem != null)
             {
+                if (!this.ValidateInput())
+                {
+                    return;
+                }
+                if ((this.myDefaultCompClasses != null) && this.myDefaultCompClasses.Contains(this.textBoxClass.Text.Trim()))
+                {
+                    MessageBox.Show("This compound class already exists", "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    this.textBoxClass.Focus();
+                    return;
+                }
+                if (this.myNewCompClasses.Contains(this.textBoxClass.Text.Trim()))
+                {
+                    MessageBox.Show("This compound class is already added", "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    this.textBoxClass.Focus();
+                    return;
+                }
                 this.listBoxClasses.SelectedItem = this.textBoxClass.Text.Trim();
                 this.RemoveFromNewCompClasses(this.listBoxClasses.SelectedItem.ToString());
                 this.AddToNewCompClasses(this.textBoxClass.Text.Trim());

@@ -1305,8 +1305,8 @@ namespace BelneLia.APED.Controls
 
         private void ShowGlobalPropertyForm(IApedProperty apedProperty)
         {
-            // The dialog edits the property's value lists in place. Afterwards, any new values
-            // mark the property as changed, and none returns it to NoChange.
+            // The dialog writes the edited value list back to the property only on OK. Afterwards,
+            // any new values mark the property as changed, and none returns it to NoChange.
             ApedCompClassValuesForm tempForm = new ApedCompClassValuesForm(apedProperty);
             if (tempForm != null)
             {

@@ -353,6 +353,13 @@ namespace BelneLia.APED.Controls.Tests
 						Click(classes, "buttonAdd");
 						Click(classes, "buttonOK");
 					});
+					// Cancel drops what was added in the dialog.
+					WithDialog<ApedCompClassValuesForm>(() => Click(ids, "buttonChange"), classes =>
+					{
+						Field<TextBox>(classes, "textBoxClass").Text = "KETONE";
+						Click(classes, "buttonAdd");
+						Click(classes, "buttonCancel");
+					});
 					WithDialog<ApedSubmitForm>(() => Click(ids, "buttonOK"), submit => Click(submit, "buttonOK"));
 				}));
 		}
