@@ -408,7 +408,7 @@ namespace BelneLia.APED.Controls
 				if (e.Control && (e.KeyCode == Keys.V))
 				{
 					//keep the pasted text in the global clipboard data
-					if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+					if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 					{
 						GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 					}
@@ -436,7 +436,7 @@ namespace BelneLia.APED.Controls
 				if (e.Control && (e.KeyCode == Keys.V))
 				{
 					//keep the pasted text in the global clipboard data
-					if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+					if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 					{
 						GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 					}
@@ -1457,11 +1457,11 @@ namespace BelneLia.APED.Controls
 			thisProp.ApedPropertyValue = pvalue;
 			myEditGlobalProperties[thisProp.PropName] = thisProp;
 
-			// This reflects only the last edited property; the flag tells IsAnyPendingChanges
-			// whether to rebuild the change list.
+			// Any edit, including one back to NoChange, sets the flag that tells
+			// IsAnyPendingChanges to rebuild the change list.
 			if (thisProp.ChangeType == ApedChangeType.NoChange)
 			{
-				mybChange = false;
+				mybChange = true;
 			}
 			else
 			{
@@ -1793,6 +1793,8 @@ namespace BelneLia.APED.Controls
 					state.Clear();
 					names = names1;
 					state = state1;
+					thisProp.TextListNames = names;
+					thisProp.TextListColors = state;
 				}
 				// The group shrinks by one row, so later groups start one row higher.
 				thisProp.RowUpdate--;
@@ -2522,6 +2524,10 @@ namespace BelneLia.APED.Controls
 						{
 							DealWithMolStructure(thisProp);
 						}
+						else if (thisProp.ApedProperty.DataType == ApedDataType.TextList)
+						{
+							DealWithTextListProperty(thisProp);
+						}
 						else
 						{
 							DealWithTextProperty(thisProp);
@@ -2755,9 +2761,9 @@ namespace BelneLia.APED.Controls
 							IApedPropertyValue pvalue = thisProp.ApedPropertyValue;
 							if (pvalue.bIdentifier || pvalue.bGlobal || (propChangeName == moleStruct))
 							{
-								// Undoing an add also clears the entered value, because there is
-								// no original to fall back on.
-								if (thisProp.ChangeType == ApedChangeType.Add)
+								// Undoing clears the entered value, so the property holds only its
+								// original again.
+								if (thisProp.ChangeType != ApedChangeType.NoChange)
 								{
 									pvalue.Value = null;
 								}
@@ -2820,7 +2826,7 @@ namespace BelneLia.APED.Controls
 						IApedPropertyValue pvalue = thisProp.ApedPropertyValue;
 						if (pvalue.bIdentifier || pvalue.bGlobal || (propChangeName == moleStruct))
 						{
-							if (thisProp.ChangeType == ApedChangeType.Add)
+							if (thisProp.ChangeType != ApedChangeType.NoChange)
 							{
 								pvalue.Value = null;
 							}
