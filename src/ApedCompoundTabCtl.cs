@@ -187,11 +187,11 @@ namespace BelneLia.APED.Controls
 			// builders below read them.
 			myCompound = compound.Compound;
 			int selIndex = tabControlCompound.SelectedIndex;
-			// The edit cache is dropped only while the edit tab is showing, so ShowTabPage
+			// The edit cache is dropped on every compound change, so ShowTabPage
 			// rebuilds it for the new compound; the view cache is rebuilt only if it is null or
 			// myApedDatabase.bGlobalValues is set. A null compound throws here, before any state
 			// changes.
-			if (selIndex == (int)TAB_CON.eEdit && myEditGlobalPropertyValues != null)
+			if (myEditGlobalPropertyValues != null)
 			{
 				//Each time you select a different compound you want edit tab to be refreshed
 				//so that the values show doesn't show previous compound global prop values.
