@@ -375,7 +375,7 @@ namespace BelneLia.APED.Controls
             }
             if (e.Control && e.KeyCode == Keys.V)
             {
-                if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+                if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
                 {
                     GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
                 }
@@ -401,7 +401,7 @@ namespace BelneLia.APED.Controls
             }
             if (e.Control && e.KeyCode == Keys.V)
             {
-                if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+                if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
                 {
                     GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
                 }
@@ -445,12 +445,18 @@ namespace BelneLia.APED.Controls
         public void ShowGlobalPropertyValues(SortedList allGlobalPropertyValues)
         {
             // Only the list grid's row map is reset, because its row layout depends on how many
-            // names each property has. Text grid rows stay keyed by name and are overwritten in
-            // place.
+            // names each property has. Text grid rows stay keyed by name; their old text is
+            // blanked first, so a property the new compound lacks shows no stale value.
             if ( hashTextListPropertyOffsets.Count > 0 )
             {
+                gridControlTextListProperties.HideRows(nFirstNonHeaderRowProperty, gridControlTextListProperties.RowCount, false);
                 hashTextListPropertyOffsets.Clear();
                 nNextRowTextListProperty = nFirstNonHeaderRowProperty;
+            }
+            foreach (int oldRow in hashTextPropertyOffsets.Values)
+            {
+                gridControlTextProperties[oldRow, nTextPropertyNameCol].Style.Value = "";
+                gridControlTextProperties[oldRow, nTextPropertyValCol].Style.Value = "";
             }
                 
             myViewGlobalPropertyValues = allGlobalPropertyValues;
