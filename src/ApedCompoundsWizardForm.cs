@@ -101,18 +101,21 @@ namespace BelneLia.APED.Controls
 			}
 			// This clears every selection field on the shared database object so a new run starts
 			// empty. The step controls receive this same object and read and write these fields.
-			// It relies on the alias lookup above having set myApedDatabase.
-			myApedDatabase.SourceDatabase = null;
-			myApedDatabase.SourceDatabank = null;
-			myApedDatabase.AllDatabankNames = null;
-			myApedDatabase.NewDatabanks = null;
-			myApedDatabase.NewCompounds = null;
-			myApedDatabase.SelectedDatabanks = null;
-			myApedDatabase.SelectedCompounds = null;
-			myApedDatabase.SelectedProperties = null;
-			myApedDatabase.TargetDatabankName = "";
-			myApedDatabase.TargetDatabank = null;
-			myApedDatabase.Creations = null;
+			// It runs only when the alias lookup above has set myApedDatabase.
+			if (myApedDatabase != null)
+			{
+				myApedDatabase.SourceDatabase = null;
+				myApedDatabase.SourceDatabank = null;
+				myApedDatabase.AllDatabankNames = null;
+				myApedDatabase.NewDatabanks = null;
+				myApedDatabase.NewCompounds = null;
+				myApedDatabase.SelectedDatabanks = null;
+				myApedDatabase.SelectedCompounds = null;
+				myApedDatabase.SelectedProperties = null;
+				myApedDatabase.TargetDatabankName = "";
+				myApedDatabase.TargetDatabank = null;
+				myApedDatabase.Creations = null;
+			}
 
 			// The bounds are captured after InitializeComponent so they reflect the designer
 			// layout.
@@ -156,17 +159,20 @@ namespace BelneLia.APED.Controls
 					myOriginalDatabanks = databanks.Count;
 				}
 			}
-			myApedDatabase.SourceDatabase = null;
-			myApedDatabase.SourceDatabank = null;
-			myApedDatabase.AllDatabankNames = null;
-			myApedDatabase.NewDatabanks = null;
-			myApedDatabase.NewCompounds = null;
-			myApedDatabase.SelectedDatabanks = null;
-			myApedDatabase.SelectedCompounds = null;
-			myApedDatabase.SelectedProperties = null;
-			myApedDatabase.TargetDatabankName = "";
-			myApedDatabase.TargetDatabank = null;
-			myApedDatabase.Creations = null;
+			if (myApedDatabase != null)
+			{
+				myApedDatabase.SourceDatabase = null;
+				myApedDatabase.SourceDatabank = null;
+				myApedDatabase.AllDatabankNames = null;
+				myApedDatabase.NewDatabanks = null;
+				myApedDatabase.NewCompounds = null;
+				myApedDatabase.SelectedDatabanks = null;
+				myApedDatabase.SelectedCompounds = null;
+				myApedDatabase.SelectedProperties = null;
+				myApedDatabase.TargetDatabankName = "";
+				myApedDatabase.TargetDatabank = null;
+				myApedDatabase.Creations = null;
+			}
 
 			this.m_initBounds = this.Bounds;
 			this.m_prevBounds = this.m_initBounds;
@@ -400,6 +406,10 @@ namespace BelneLia.APED.Controls
 			//Next
 			//Move to the next step of the wizard according to the selection in the
 			//first step of the wizard.
+			if (myNewCompoundsWizardType == ApedNewCompoundsWizardType.Unknown)
+			{
+				return;
+			}
 			myNext += 1;
 			mybBack = false;
 			mybNext = true;
