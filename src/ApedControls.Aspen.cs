@@ -40,7 +40,7 @@ namespace BelneLia.APED.Controls
         private System.Collections.SortedList myChangedPairParameterValues = new System.Collections.SortedList();
         /// <summary>
         /// Starts as an empty list so the tab logic can read Count before any reactions are
-        /// supplied. SetDatabase replaces it only when the database has reactions.
+        /// supplied. SetDatabase replaces it on every call.
         /// </summary>
         private System.Collections.SortedList myChangedReactions = new System.Collections.SortedList();
 
@@ -264,8 +264,8 @@ namespace BelneLia.APED.Controls
 
         #region Public Methods
         /// <summary>
-        /// Call this once the database holds its pending changes. The group lists are only ever
-        /// added to here and are never cleared. The tabs are then added or removed to match the
+        /// Call this once the database holds its pending changes. The group lists are cleared and
+        /// refilled here on every call. The tabs are then added or removed to match the
         /// groups that have entries.
         /// </summary>
         public void SetDatabase(IDatabase database, IApedDatabase apedDatabase)
@@ -279,10 +279,20 @@ namespace BelneLia.APED.Controls
             // All changed Reactions
             if (myApedDatabase.AllChangedReactions != null && ((System.Collections.SortedList)myApedDatabase.AllChangedReactions).Count > 0)
             {
-                // An empty or null reaction list leaves the current list in place, so the
-                // Reactions tab goes away only if that list is empty.
+                // An empty or null reaction list is replaced by a new empty list, so the
+                // Reactions tab goes away.
                 myChangedReactions = (System.Collections.SortedList)myApedDatabase.AllChangedReactions;
             }
+            else
+            {
+                myChangedReactions = new System.Collections.SortedList();
+            }
+
+            myChangedGeneralProperties.Clear();
+            myChangedPurePropertyValues.Clear();
+            myChangedBinaryParameterValues.Clear();
+            myChangedTernaryParameterValues.Clear();
+            myChangedPairParameterValues.Clear();
 
             // All changed Properties
             if (myApedDatabase.AllChangedProperties != null && ((System.Collections.SortedList)myApedDatabase.AllChangedProperties).Count > 0)
