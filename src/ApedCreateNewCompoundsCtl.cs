@@ -113,10 +113,10 @@ namespace BelneLia.APED.Controls
                         myApedDatabase.Name.ToUpperInvariant();
                 }
             }
-            // This runs outside the null check on apedDatabase, so a null database throws
-            // NullReferenceException here. When it does exist, any list left from an earlier visit
+            // This runs outside the null check on apedDatabase, so it tests for a null database
+            // itself. When it does exist, any list left from an earlier visit
             // is cleared, so the Leave handler will attach the list built on this panel.
-            if (myApedDatabase.NewCompounds != null)
+            if (myApedDatabase != null && myApedDatabase.NewCompounds != null)
             {
                 myApedDatabase.NewCompounds = null;
             }
