@@ -557,6 +557,7 @@ namespace BelneLia.APED.Controls
 		    this.textBoxName.Size = new System.Drawing.Size( 343, 20 );
 		    this.textBoxName.TabIndex = 4;
 		    this.textBoxName.TextChanged += new System.EventHandler( this.textBoxName_TextChanged );
+		    this.textBoxName.Enter += new System.EventHandler( this.textBoxName_Enter );
 		    this.textBoxName.KeyDown += new System.Windows.Forms.KeyEventHandler( this.textBoxName_KeyDown );
 		    this.textBoxName.Leave += new System.EventHandler( this.textBoxName_Leave );
 		    this.labelName.Location = new System.Drawing.Point( 27, 208 );
@@ -1953,7 +1954,7 @@ namespace BelneLia.APED.Controls
 
 		private bool ValidateWithDMO()
 		{
-			if (!ValidateUser(databaseType, serverName, userName, userPassword))
+			if (!string.IsNullOrEmpty(ValidateWithDMO(serverName, userName, userPassword, string.Empty)))
 			{
 				if (localMode == 2)
 				{
