@@ -266,7 +266,7 @@ namespace BelneLia.APED.Controls
       // emptied whether or not text was found.
       if (e.Control && e.KeyCode == System.Windows.Forms.Keys.V)  // paste from clipboard
       {
-        if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+        if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
         {
           GlobalControl.ClipboardData = (string)(Clipboard.GetDataObject().GetData(DataFormats.UnicodeText));
 				}
@@ -322,7 +322,7 @@ namespace BelneLia.APED.Controls
     /// </summary>
     private void ShowCreations()
     {
-      ArrayList aList = (ArrayList)myApedDatabase.Creations;
+      ArrayList aList = (myApedDatabase == null) ? null : (ArrayList)myApedDatabase.Creations;
       if (aList != null)
       {
         gridControl1.RowCount = aList.Count;
