@@ -77,8 +77,10 @@ namespace BelneLia.APED.Controls
 				myApedDatabase.SelectedProperties = myTargetProperties;
 			}
 			
-			groupBoxAvailable.Text = "Source Database " + mySourceDatabase.Alias;
-			groupBoxSelected.Text = "Target Database " + myApedDatabase.Name;
+			if (mySourceDatabase != null)
+				groupBoxAvailable.Text = "Source Database " + mySourceDatabase.Alias;
+			if (myApedDatabase != null)
+				groupBoxSelected.Text = "Target Database " + myApedDatabase.Name;
 
 			label1.Visible = false;
 			label1.Enabled = false;
@@ -538,29 +540,35 @@ namespace BelneLia.APED.Controls
 	
 		private void UpdateBothDatabanks1()
 		{
-		
-			if (myAvailableProperties.Contains(mySelectedProperty))
+			IProperty selectedProperty = treeViewAvailable.SelectedNode.Tag as IProperty;
+			if (selectedProperty == null)
+				return;
+
+			if (myAvailableProperties.Contains(selectedProperty))
 			{
-				myAvailableProperties.Remove(mySelectedProperty);
+				myAvailableProperties.Remove(selectedProperty);
 			}
 			
-			if (!myTargetProperties.Contains(mySelectedProperty))
+			if (!myTargetProperties.Contains(selectedProperty))
 			{
-				myTargetProperties.Add(mySelectedProperty);
+				myTargetProperties.Add(selectedProperty);
 			}
 		}
 
 		private void UpdateBothDatabanks2()
 		{
+			IProperty selectedProperty = treeViewSelected.SelectedNode.Tag as IProperty;
+			if (selectedProperty == null)
+				return;
 
-			if (!myAvailableProperties.Contains(mySelectedProperty))
+			if (!myAvailableProperties.Contains(selectedProperty))
 			{
-				myAvailableProperties.Add(mySelectedProperty);
+				myAvailableProperties.Add(selectedProperty);
 			}
 			
-			if (myTargetProperties.Contains(mySelectedProperty))
+			if (myTargetProperties.Contains(selectedProperty))
 			{
-				myTargetProperties.Remove(mySelectedProperty);
+				myTargetProperties.Remove(selectedProperty);
 			}
 		}
 		private void SetupShowSourceDatabases()
