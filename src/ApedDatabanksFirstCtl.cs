@@ -289,9 +289,10 @@ namespace BelneLia.APED.Controls
 				if( (int)RadioButtonsToEnableList[i] == 3 ) radioButtonCloneCompounds.Enabled = true;
 			}
 
-			// Import is preferred; if it is not permitted the script-import button is checked even
-			// when it is itself disabled.
+			// Import is preferred; if it is not permitted the script-import button is checked, unless
+			// it is disabled and the manual option is enabled, in which case that one is checked.
 			if( radioButtonImportData.Enabled ) radioButtonImportData.Checked = true;
+			else if( !radioButtonCloneDatabanks.Enabled && radioButtonNewDatabanks.Enabled ) radioButtonNewDatabanks.Checked = true;
 			else radioButtonCloneDatabanks.Checked = true;
 		}
 	}
