@@ -158,19 +158,22 @@ namespace BelneLia.APED.Controls
 					}					
 				}
 				// Clear the selection state carried on the aped database object so every page
-				// starts empty. This runs whenever apedDatabases is non-empty and requires that
-				// one entry matched the alias.
-				myApedDatabase.SourceDatabase = null;				
-				myApedDatabase.SourceDatabank = null;				
-				myApedDatabase.AllDatabankNames = null;				
-				myApedDatabase.NewDatabanks = null;				
-				myApedDatabase.NewCompounds = null;				
-				myApedDatabase.SelectedDatabanks = null;				
-				myApedDatabase.SelectedCompounds = null;				
-				myApedDatabase.SelectedProperties = null;				
-				myApedDatabase.TargetDatabankName = CCommon.EmptyString;				
-				myApedDatabase.TargetDatabank = null;	
-				myApedDatabase.Creations = null;	
+				// starts empty. This runs whenever apedDatabases is non-empty and one entry matched
+				// the alias.
+				if (myApedDatabase != null)
+				{
+					myApedDatabase.SourceDatabase = null;				
+					myApedDatabase.SourceDatabank = null;				
+					myApedDatabase.AllDatabankNames = null;				
+					myApedDatabase.NewDatabanks = null;				
+					myApedDatabase.NewCompounds = null;				
+					myApedDatabase.SelectedDatabanks = null;				
+					myApedDatabase.SelectedCompounds = null;				
+					myApedDatabase.SelectedProperties = null;				
+					myApedDatabase.TargetDatabankName = CCommon.EmptyString;				
+					myApedDatabase.TargetDatabank = null;	
+					myApedDatabase.Creations = null;	
+				}
 			}
 			
 			// Record the designed bounds and the layout of each direct child (the four buttons and
@@ -384,6 +387,10 @@ namespace BelneLia.APED.Controls
 
 		private void buttonNext_Click(object sender, System.EventArgs e)
 		{
+			if (myNewDatabanksWizardType == ApedNewDatabanksWizardType.Unknown)
+			{
+				return;
+			}
 			myNext++;
 			mybBack = false;
 			mybNext = true;
@@ -603,6 +610,7 @@ namespace BelneLia.APED.Controls
 				{
 					if (mybLogFile)
 					{
+						buttonCancel.Visible = true;
 						buttonCancel.Text = "Log file";
 					}
 					else
@@ -1467,8 +1475,8 @@ namespace BelneLia.APED.Controls
 		private void ShowCloneCompoundsCtl()
 		{
 			buttonBack.Enabled = true;
-			buttonNext.Enabled = false;
-			buttonFinish.Enabled = true;
+			buttonNext.Enabled = !mybIdentifiers;
+			buttonFinish.Enabled = mybIdentifiers;
 
 			if (apedCloneCompoundsCtl1 == null)
 			{
