@@ -30,9 +30,9 @@ namespace BelneLia.APED.Controls
 
                 if ((nameList != null) && (nameList.Count > 0))
                 {
-                    // This NameList is read from index 0, while ValidateServerName reads its list
+                    // This NameList is read from 1 to Count, as ValidateServerName reads its list
                     // from 1 to Count.
-                    for (int i = 0; i < nameList.Count; i++)
+                    for (int i = 1; i <= nameList.Count; i++)
                     {
                         h.Add(nameList.Item(i).ToString());
                     }
@@ -114,7 +114,7 @@ namespace BelneLia.APED.Controls
 
 					nameList = sqlDmo.ListAvailableSQLServers();
 
-					// This listing is read from 1 to Count inclusive, unlike the 0-based loop in
+					// This listing is read from 1 to Count inclusive, like the loop in
 					// GetLocalServerNames.
 					for (int i = 1 ; i <= nameList.Count ; i++)
 					{
