@@ -447,12 +447,13 @@ namespace BelneLia.APED.Controls
 			}
 			if(comboBoxDatabase.Items.Count>0)
 			{
-                // The previous position is reused only when the caller asks again for the name
+                // The previous name is looked up again only when the caller asks again for the name
                 // that was last selected; otherwise the first entry is chosen. An empty list
                 // leaves nothing selected and the fields unchanged.
                 if (!string.IsNullOrEmpty(selectedDatabase) && myName == selectedDatabase)
                 {
-                    comboBoxDatabase.SelectedIndex = myIndex;
+                    int index = comboBoxDatabase.Items.IndexOf(selectedDatabase);
+                    comboBoxDatabase.SelectedIndex = index >= 0 ? index : 0;
                 }
                 else
                 {
@@ -533,6 +534,8 @@ namespace BelneLia.APED.Controls
 					SortedList apenVersions=GlobalControl.APVersions;
 					textBoxVersion.Text = apenVersions[version].ToString();
 					textBoxVersion.Enabled=false;
+					labelVersion.Visible=true;
+					textBoxVersion.Visible=true;
 				}
 				else
 				{
@@ -606,6 +609,19 @@ namespace BelneLia.APED.Controls
                     nTernaryParameters = ((ICollection)apedDatabase.TernaryParameters).Count;
                 }
                
+				labelpp.Visible = true;
+				labelProperties.Text = "Pure Properties:";
+				labelProperties.Visible = true;
+				textBoxProperties.Visible = true;
+				labelParameters.Text = "Binary Parameters:";
+				labelParameters.Visible = true;
+				textBoxParameters.Visible = true;
+				labelPairParameters.Text = "Pair Parameters:";
+				labelPairParameters.Visible = true;
+				textBoxPairParameters.Visible = true;
+				labelTernaryParameters.Text = "Ternary Parameters:";
+				labelTernaryParameters.Visible = true;
+				textBoxTernaryParameters.Visible = true;
 				// The four definition counts (pure, binary, pair, ternary) are packed upward into
 				// the rows in that order. Each row whose count is nonzero takes the next free row
 				// and has its label renamed to match, and the rows left over are hidden. Example:
@@ -793,6 +809,12 @@ namespace BelneLia.APED.Controls
                             {
                                 labelProperties.Text="Ternary Parameters";
                                 textBoxProperties.Text=nTernaryParameters.ToString();
+                                labelParameters.Visible = false;
+                                textBoxParameters.Visible = false;
+                                labelPairParameters.Visible = false;
+                                textBoxPairParameters.Visible = false;
+                                labelTernaryParameters.Visible = false;
+                                textBoxTernaryParameters.Visible = false;
                             }
                             else
                             {

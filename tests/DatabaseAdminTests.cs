@@ -447,7 +447,12 @@ namespace BelneLia.APED.Controls.Tests
 			ICompound water = null;
 			compounds.GetIdentifier("NAME", ref nameIdentifier);
 			compounds.AddCompound("WATER", nameIdentifier, ref water);
+			IProperty tc = null;
+			((SqlServerDatabase)db).AddProperty("TC", "critical temperature", false, PropertyDataType.Float, InteractionType.Unary, CompoundType.Standard, 1, null, null, null, false, ref tc);
 			DatabaseCollection.Register(name, ".", "", "", name);
+			string empty = NewName("V");
+			CreateDatabase(empty);
+			DatabaseCollection.Register(empty, ".", "", "", empty);
 			ApedDatabase aped;
 			using (BelneLia.APED.Manager.ApedManagerForm host = OpenHost(name, out aped))
 			{
@@ -466,7 +471,11 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Equal("2", Get<TextBox>(Assert.IsType<ApedDatabanksCtl>(host.View), "textBoxDatabanks").Text);
 				host.Tree.SelectedNode = node.Parent;
 				ApedDatabasesCtl all = Assert.IsType<ApedDatabasesCtl>(host.View);
+				// a database without definitions first: its hidden rows come back for the next one
+				Get<ComboBox>(all, "comboBoxDatabase").SelectedItem = empty;
 				Get<ComboBox>(all, "comboBoxDatabase").SelectedItem = name;
+				Assert.True(Get<TextBox>(all, "textBoxProperties").Visible);
+				Assert.Equal("1", Get<TextBox>(all, "textBoxProperties").Text);
 				Assert.Equal("edited on the database node", Get<TextBox>(all, "textBoxDescription").Text);
 				Assert.Equal("1", Get<TextBox>(all, "textBoxCompounds").Text);
 				host.Close();
