@@ -639,11 +639,11 @@ namespace BelneLia.APED.Controls
 
         /// <summary>
         /// Names are upper-cased before comparing, because both the snap-in keys and the local
-        /// database names are compared in upper case. SelectedItem is assumed to be non-null here.
+        /// database names are compared in upper case. A null SelectedItem is treated as no choice.
         /// </summary>
         private void comboBoxDatabase_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            string name = this.comboBoxDatabase.SelectedItem.ToString().ToUpperInvariant();
+            string name = this.comboBoxDatabase.SelectedItem == null ? "" : this.comboBoxDatabase.SelectedItem.ToString().ToUpperInvariant();
             if (name != "")
             {
                 // Registration in the snap-in is checked first. The local-server check after it
