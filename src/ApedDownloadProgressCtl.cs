@@ -424,7 +424,11 @@ namespace BelneLia.APED.Controls
         {
             try
             {
-                CopyCompleteDatabase(DatabaseProviderType.SqlServer, myApedSourceDatabase.ServerName, myApedSourceDatabase.Name, myApedSourceDatabase.UserName, myApedSourceDatabase.Password, myApedDatabase.ServerName, myApedDatabase.Name, myApedDatabase.UserName, myApedDatabase.Password);
+                if (!CopyCompleteDatabase(DatabaseProviderType.SqlServer, myApedSourceDatabase.ServerName, myApedSourceDatabase.Name, myApedSourceDatabase.UserName, myApedSourceDatabase.Password, myApedDatabase.ServerName, myApedDatabase.Name, myApedDatabase.UserName, myApedDatabase.Password) && !mybProgress)
+                {
+                    // The copy failed before any finish event: listeners learn it did not finish.
+                    OnProgressBarSent();
+                }
             }
             catch (ThreadAbortException threadAbortException)
             {
