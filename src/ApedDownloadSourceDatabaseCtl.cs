@@ -157,6 +157,7 @@ namespace BelneLia.APED.Controls
 			if(ApedApplication.GetSQLAuthPreference() == 2)
 			{
 				authRadio1.Checked = true;
+				authRadio2_CheckedChanged(authRadio2, EventArgs.Empty);
 			}else{
 				
 				authRadio2.Checked = true;
@@ -215,6 +216,7 @@ namespace BelneLia.APED.Controls
 			if(ApedApplication.GetSQLAuthPreference() == 2)
 			{
 				authRadio1.Checked = true;
+				authRadio2_CheckedChanged(authRadio2, EventArgs.Empty);
 			}else{
 				
 				authRadio2.Checked = true;
@@ -484,7 +486,7 @@ namespace BelneLia.APED.Controls
 			if (ApedGlobal.bCheck)
 			{
 				// Once listing the databases has failed, leaving the panel only warns and returns
-				// until a later step sets mybLinking again; nothing shown here resets it.
+				// until the database list is filled again.
 				if(!mybLinking)
 				{
 					string message = "The linking to the databases from the server, " + serverName +
@@ -829,6 +831,7 @@ namespace BelneLia.APED.Controls
 				               userName,
 				               userPassword);
 				ArrayList databaseList = null;
+				mybLinking = true;
 				try
 				{
 					GetDatabaseList(out databaseList);
