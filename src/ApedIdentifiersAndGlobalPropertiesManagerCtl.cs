@@ -931,7 +931,8 @@ namespace BelneLia.APED.Controls
                     buttonChange.Enabled = true;
                     comboBoxElements.Enabled = true;
                 }
-                else
+                else if (textBoxStatus.Text == "System" ||
+                    apedProperty.bProperty == ApedChangeType.Remove)
                 {
                     buttonChange.Enabled = false;
                     comboBoxElements.Enabled = false;
@@ -1809,6 +1810,8 @@ namespace BelneLia.APED.Controls
 				SortedList un = new SortedList();
 				foreach (IApedProperty apedProperty in myGlobalProperties.Values)
 				{
+					if (apedProperty.bProperty == ApedChangeType.Add)
+						continue;
 					if (apedProperty.bProperty != ApedChangeType.NoChange)
 					{
                         apedProperty.bProperty = ApedChangeType.NoChange;
@@ -1876,21 +1879,26 @@ namespace BelneLia.APED.Controls
                                 switch (fieldName)
                                 {
                                     case "Name":
+                                        apedProperty.Name = tProperty.Name;
                                         apedProperty.bName = ApedChangeType.NoChange;
                                         break;
                                     case "Description":
+                                        apedProperty.Description = tProperty.Description;
                                         apedProperty.bDescription = ApedChangeType.NoChange;
                                         break;
                                 }
                             }
                             else
                             {
+                                IProperty gProperty = (IProperty)apedProperty.Property;
                                 switch (fieldName)
                                 {
                                     case "Name":
+                                        apedProperty.Name = gProperty.Name;
                                         apedProperty.bName = ApedChangeType.NoChange;
                                         break;
                                     case "Description":
+                                        apedProperty.Description = gProperty.Description;
                                         apedProperty.bDescription = ApedChangeType.NoChange;
                                         break;
                                     case "Value":

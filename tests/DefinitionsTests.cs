@@ -141,6 +141,7 @@ namespace BelneLia.APED.Controls.Tests
 						Field<ComboBox>(ids, "comboBoxExistingProperties").SelectedItem = "FAMILY";
 						Assert.Equal("Multiple values", Field<ComboBox>(ids, "comboBoxElements").Text);
 						Field<ComboBox>(ids, "comboBoxExistingProperties").SelectedItem = "FORMULA";
+						Assert.True(Field<Button>(ids, "buttonChange").Enabled);
 						Click(ids, "buttonRemove");
 						WithDialog<ApedSubmitForm>(() => Click(ids, "buttonOK"), submit => Click(submit, "buttonOK"));
 					}), DialogResult.Yes);
