@@ -1129,6 +1129,14 @@ namespace BelneLia.APED.Controls
 		{
 			// The list box order is the order the user arranged, so each group keeps that order. A
 			// file lands only in the first kind list that contains it.
+			mySelectedInp_DatFiles.Clear();
+			mySelectedDatFiles.Clear();
+			mySelectedLstFiles.Clear();
+			mySelectedDIPPRFiles.Clear();
+			mySelectedMolStructFiles.Clear();
+			mySelectedNistFiles.Clear();
+			mySelectedDtsFiles.Clear();
+			myPackedDataFiles.Clear();
 			for (int i = 0; i < listBoxDFMSFiles.Items.Count; i++)
             {
 				if (importInp_DatFiles.Contains(listBoxDFMSFiles.Items[i])) {
@@ -1155,8 +1163,8 @@ namespace BelneLia.APED.Controls
             // present.
             if (mySelectedInp_DatFiles.Count > 0) {
 				// SortedList.Add throws ArgumentException on a key already present, so this relies
-				// on myPackedDataFiles and the mySelected lists being empty on entry. CleanAll is
-				// what empties them.
+				// on myPackedDataFiles and the mySelected lists being empty here. They are emptied
+				// at the top of this method.
 				myPackedDataFiles.Add("inp_datFiles", mySelectedInp_DatFiles);
 			}
 			if (mySelectedLstFiles.Count > 0) {

@@ -390,6 +390,9 @@ namespace BelneLia.APED.Controls.Tests
 				{
 					object import = ImportPage(wizard, true);
 					PickFiles(import, 1, script);
+					// The focus leaves the page once before Finish (as Tab does); each time the page packs its files again.
+					Focus(import, "listBoxDFMSFiles");
+					Focus(wizard, "buttonFinish");
 					report = RunToReport(wizard, import);
 					Press(wizard, "buttonCancel");
 					changed = wizard.bDatabanksChanged;
