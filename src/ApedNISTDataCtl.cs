@@ -1424,6 +1424,7 @@ namespace BelneLia.APED.Controls
 
                     SetGridColumnWidth1(ref gridControl1);
                     ShowSingleProperty(propValue.DesProp);
+                    mybGo = true;
 
                     for (int rows = 1; rows <= gridControl1.RowCount; rows++)
                     {
@@ -1488,9 +1489,9 @@ namespace BelneLia.APED.Controls
                     }
                     break;
                 case "Evaluated Results":
-                    buttonReevaluate.Enabled = true;
+                    buttonReevaluate.Enabled = (propValue.PropVariables > 1);
                     buttonSave.Enabled = false;
-                    // Results can always be re-evaluated. They can be plotted only when there is a
+                    // Results can be re-evaluated and plotted only when there is a
                     // temperature column.
                     buttonPlot.Enabled = (propValue.PropVariables > 1);
 
