@@ -750,8 +750,12 @@ namespace BelneLia.APED.Controls
 		private void checkBox1_unc_CheckedChanged(object sender, System.EventArgs e)
 		{
 			string sPropName = "";
-			// This assumes a node is selected. The grid is redrawn so the uncertainty columns
-			// appear or disappear.
+			// Nothing is redrawn until a node is selected and data is loaded. The grid is redrawn
+			// so the uncertainty columns appear or disappear.
+			if (this.treeView1Data.SelectedNode == null || myMixPropSortedList == null)
+			{
+				return;
+			}
 			sPropName = this.treeView1Data.SelectedNode.Text.ToString();
 			if (sPropName != "")
 			{
@@ -871,7 +875,7 @@ namespace BelneLia.APED.Controls
 							IsIsobaric = true;
 						}
 
-						if (!IsOthers && propMixValue.PhaseVarIdx == "Others")
+						if (!IsOthers && propMixValue.PhaseVarIdx != "Isothermal" && propMixValue.PhaseVarIdx != "Isobaric")
 						{
 							propItemNodeIso02 = new TreeNode("Others");
 							propNameNode.Nodes.Add(propItemNodeIso02);
@@ -919,7 +923,7 @@ namespace BelneLia.APED.Controls
 							propNode = new TreeNode(propMixValue.DesProp);
 							propItemNodeIso01.Nodes.Add(propNode);
 						}
-						if (propMixValue.PhaseVarIdx == "Others")
+						if (propMixValue.PhaseVarIdx != "Isothermal" && propMixValue.PhaseVarIdx != "Isobaric")
 						{
 							if (!IsOthers)
 							{
@@ -3255,6 +3259,12 @@ namespace BelneLia.APED.Controls
 			ArrayList numBinLiqGasPnt = new ArrayList();
 
 			numNISTBinMixProp = this.treeView1Data.Nodes[0].GetNodeCount(false);
+
+			// Returning to the data tab restores the selection state from the data tree.
+			if (this.tabControl2.SelectedTab == tabPageMixData && this.treeView1Data.SelectedNode != null && myMixPropSortedList != null)
+			{
+				ShowSelectMixProperties();
+			}
 
 			if (this.tabControl2.SelectedTab.Text == "Regression Console")
 			{
