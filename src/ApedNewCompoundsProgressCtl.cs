@@ -326,7 +326,17 @@ namespace BelneLia.APED.Controls
         }
         private void ApedThreadProc()
         {
-            StartProgressThread();
+            try
+            {
+                StartProgressThread();
+            }
+            catch (Exception err)
+            {
+                if (!err.Message.Contains("Cannot access a disposed object"))
+                {
+                    System.Windows.Forms.MessageBox.Show(err.Message, "Aped", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
         }
         private void StartProgressThread()
         {
