@@ -30,7 +30,7 @@ namespace BelneLia.APED.Controls
 		
 		private System.Collections.ArrayList	myAllDatabankNames    = new System.Collections.ArrayList();
 		private System.Collections.ArrayList	mySelectedDataTypes   = new System.Collections.ArrayList();
-		private System.Collections.SortedList	myNewDatabanks;
+		private System.Collections.SortedList	myNewDatabanks = new SortedList();
 	
 		private	bool		mybSelect			  = true;
 		private	bool		mybCheck = true;
@@ -592,6 +592,8 @@ namespace BelneLia.APED.Controls
 
 		private void listBoxDBList_SelectedIndexChanged(object sender, EventArgs e)
 		{
+			if(this.listBoxDBList.SelectedItem == null)
+				return;
 			string stritem = this.listBoxDBList.SelectedItem.ToString();
 			if(stritem != "")
 			{
