@@ -257,10 +257,13 @@ namespace BelneLia.APED.Controls
 				
 				// Need to 'add' in'calculated' pairs for 
 				SortedList newWorkingICompounds = null;
+				mybElectrolyte = false;
 				GetNewCompoundsForPairParameters(myWorkingICompounds, out newWorkingICompounds);
 
 				if (newWorkingICompounds != null && newWorkingICompounds.Count > 0 && mybElectrolyte)
 					myPairEditWorkingICompounds = newWorkingICompounds;
+				else
+					myPairEditWorkingICompounds = null;
 				
 				SetupPropertyValues();
 			}
