@@ -241,7 +241,7 @@ namespace BelneLia.APED.Controls
 			// system clipboard is then emptied.
 			if (e.Control && (e.KeyCode == Keys.V))
 			{
-				if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+				if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 				}
@@ -453,6 +453,18 @@ namespace BelneLia.APED.Controls
 		private void ShowAllProperties(SortedList binaryParameters)
 		{
 			SetupColumnIndex();
+			// Values and hidden rows left from an earlier fill are cleared first.
+			if (gridControl1.RowCount >= 1)
+			{
+				gridControl1.HideRows(1, gridControl1.RowCount, false);
+				for (int r = 1; r <= gridControl1.RowCount; r++)
+				{
+					for (int c = 1; c <= gridControl1.ColCount; c++)
+					{
+						gridControl1[r, c].Style.Value = "";
+					}
+				}
+			}
 			// Element counts are rebuilt on every call because the click handler uses them to hide
 			// or show exactly the rows written here.
 			hashPropertyElements.Clear();
