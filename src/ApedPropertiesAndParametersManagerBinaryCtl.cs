@@ -416,7 +416,7 @@ namespace BelneLia.APED.Controls
 				e.Handled = true;
 				if(e.Control && e.KeyCode == System.Windows.Forms.Keys.V)
 				{
-					if(System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
+					if(System.Windows.Forms.Clipboard.GetDataObject() != null && System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
 					{
 						GlobalControl.ClipboardData = (System.String) System.Windows.Forms.Clipboard.GetDataObject().GetData (System.Windows.Forms.DataFormats.UnicodeText);
 					}
@@ -510,6 +510,7 @@ namespace BelneLia.APED.Controls
             }
 
             //Find changed properties for that particular database
+            myAllChangedProperties = null;
             if (myApedDatabase.AllChangedProperties != null)
             {
                 myAllChangedProperties = (SortedList)myApedDatabase.AllChangedProperties;
@@ -2311,6 +2312,11 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		public void CreateAndSaveApedPropertyChange()
 		{	
+			if(myChangedProperties.Count > 0)
+			{
+				RemoveChangedProperties();
+				myChangedProperties.Clear();
+			}
 			if(myBinaryParameters.Count > 0) 
 			{			
 				if(myChangedProperties.Count > 0) 
@@ -2542,9 +2548,11 @@ namespace BelneLia.APED.Controls
                                 switch (groupType)
                                 {
                                     case "Name":
+                                        aIApedProperty.Name = aIProperty.Name;
                                         aIApedProperty.bName = ApedChangeType.Add;
                                         break;
                                     case "Description":
+                                        aIApedProperty.Description = aIProperty.Description;
                                         aIApedProperty.bDescription = ApedChangeType.Add;
                                         break;
                                     case "Label":
