@@ -384,7 +384,7 @@ namespace BelneLia.APED.Controls
 				e.Handled=true;
 				if(e.Control && e.KeyCode == Keys.V)
 				{
-					if(Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+					if(Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 					{
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 					}
@@ -2065,12 +2065,12 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		public void CreateAndSaveApedPropertyChange()
 		{
+			if(this.myChangedProperties.Count > 0)
+			{
+				this.RemoveChangedProperties();
+			}
 			if(this.myPairParameters.Count > 0)
 			{
-				if(this.myChangedProperties.Count > 0)
-				{
-					this.RemoveChangedProperties();
-				}
 				for(int i=0; i<this.myPairParameters.Count; i++)
 				{
 					IApedProperty addProperty = (IApedProperty)this.myPairParameters.GetByIndex(i);
@@ -2278,9 +2278,11 @@ namespace BelneLia.APED.Controls
 									switch(field)
 									{
 										case "Name":
+											apedProperty.Name = p.Name;
 											apedProperty.bName = ApedChangeType.Add;
 											break;
 										case "Description":
+											apedProperty.Description = p.Description;
 											apedProperty.bDescription = ApedChangeType.Add;
 											break;
 										case "Label":
