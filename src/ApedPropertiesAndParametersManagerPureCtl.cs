@@ -430,7 +430,7 @@ namespace BelneLia.APED.Controls
 			e.Handled = true;
 			if(e.Control && e.KeyCode == Keys.V)
 			{
-				if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+				if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 				
@@ -1585,6 +1585,12 @@ namespace BelneLia.APED.Controls
 							apedNewProperty.UnitsTypeList = newUnitRows;
 						}
 					}
+					else
+					{
+						IUnitRow[] temp = new UnitRowObject[1];
+						temp[0] = (IUnitRow)myPropertyUnitRows[myPropUnitsName];
+						apedNewProperty.UnitsTypeList = temp;
+					}
 				}
 				else
 				{
@@ -1937,12 +1943,13 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		public void CreateAndSaveApedPropertyChange()
 		{
+			if (myChangedProperties.Count > 0)
+			{
+                RemoveChangedProperties();
+			}
+
 			if (myUnaryProperties.Count > 0)
 			{	
-				if (myChangedProperties.Count > 0)
-				{
-                    RemoveChangedProperties();
-				}
 
 				for (int i = 0; i < myUnaryProperties.Count; i++)
 				{
@@ -2180,10 +2187,12 @@ namespace BelneLia.APED.Controls
 									switch (field)
 									{
 										case "Name":
+											changedProperty.Name = originalProperty.Name;
 											changedProperty.bName = ApedChangeType.NoChange;
 											break;
 									
 										case "Description":
+											changedProperty.Description = originalProperty.Description;
 											changedProperty.bDescription = ApedChangeType.NoChange;
 											break;
 										
