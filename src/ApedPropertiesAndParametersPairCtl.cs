@@ -226,7 +226,7 @@ namespace BelneLia.APED.Controls
 				{
 					// Clipboard text is kept in GlobalControl.ClipboardData before the clipboard
 					// is emptied, so it is not lost.
-					if (System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
+					if (System.Windows.Forms.Clipboard.GetDataObject() != null && System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
 						GlobalControl.ClipboardData = System.Windows.Forms.Clipboard.GetDataObject().GetData(System.Windows.Forms.DataFormats.UnicodeText);
 
 					System.Windows.Forms.Clipboard.Clear(); // prevent the crash from clipboard pasting
@@ -410,6 +410,11 @@ namespace BelneLia.APED.Controls
 			// The counts are rebuilt for each display, so names from an earlier list do not
 			// linger.
 			hashPropertyElements.Clear();
+
+			// Rows from an earlier display are shown again and removed, so no old values or hidden rows remain.
+			if (gridControl1.RowCount > 0)
+				gridControl1.HideRows(1, gridControl1.RowCount, false);
+			gridControl1.RowCount = 0;
 
 			// newly insert a property row
 			int row = 1;
