@@ -429,7 +429,7 @@ namespace BelneLia.APED.Controls
 			}
 
 			TabPage tabPage = tabControl1.SelectedTab;
-			string page = tabPage.Text;
+			string page = tabPage != null ? tabPage.Text : null;
 
 			ShowIndexPage(page);
 		}
@@ -441,6 +441,7 @@ namespace BelneLia.APED.Controls
 		private void tabControl1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			int index = tabControl1.SelectedIndex;
+			if (index < 0) return;
 			TabPage tabPage = tabControl1.TabPages[index];
 			string page = tabPage.Text;
 

@@ -172,6 +172,9 @@ namespace BelneLia.APED.Controls.Tests
 				string binary = string.Join("\n", Rows(Field<GridControl>(Field<Control>(view, "apedPropertiesAndParametersBinaryCtl1"), "gridControl1")));
 				Assert.Contains("NRTL", binary);
 				Assert.Contains("MYNRTL", binary);
+				// A database without definitions shows no page.
+				view.SetTabPages(false, false, false, false);
+				Assert.Empty(Field<TabControl>(view, "tabControl1").TabPages);
 			}
 		}
 
