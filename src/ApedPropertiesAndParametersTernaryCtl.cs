@@ -223,7 +223,7 @@ namespace BelneLia.APED.Controls
       {
         // Ctrl+V moves clipboard text into GlobalControl.ClipboardData and then clears the system
         // clipboard, so the grid itself never pastes.
-        if(Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText)==true)      
+        if(Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText)==true)      
         {
           GlobalControl.ClipboardData=Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
         }
@@ -421,6 +421,11 @@ namespace BelneLia.APED.Controls
     {
       SetupColumnIndex();
       hashPropertyElements.Clear();
+      if(gridControl1.RowCount > 0)
+      {
+        gridControl1.HideRows(1, gridControl1.RowCount, false);
+      }
+      gridControl1.RowCount = 0;
       // address is the next free main row. A multi-label property uses labels.Length + 1 rows, so
       // with 3 labels, main row 1 is followed by sub-rows 2 to 4 and the next property starts at
       // row 5.
