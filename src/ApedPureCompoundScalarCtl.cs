@@ -76,6 +76,12 @@ namespace BelneLia.APED.Controls
                 index++;
             }
         } 
+
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            SaveOrigBounds();
+        }
 			
         void OnResize(object sender, EventArgs e)
         {
