@@ -592,7 +592,7 @@ namespace BelneLia.APED.Controls
                 {
                     // Only Unicode text is kept. Any other clipboard content is dropped by the
                     // Clear below.
-                    System.Windows.Forms.DataFormats.Format myFormat = Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText) ? DataFormats.GetFormat(DataFormats.UnicodeText) : null;
+                    System.Windows.Forms.DataFormats.Format myFormat = Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText) ? DataFormats.GetFormat(DataFormats.UnicodeText) : null;
                     if (myFormat != null)
                     {
                         GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
@@ -1226,10 +1226,10 @@ namespace BelneLia.APED.Controls
 		{
 			// mybEnd is false while the view is rebuilt. This makes the TextChanged and EndEditing
 			// handlers ignore the program's own writes to the description box and the grid.
+			mybEnd = false;
 			groupBoxDescription.Text = "";
 			textBoxDescription.Lines = arrEmptyStrArray;
 			textBoxDescription.Enabled = false;
-			mybEnd = false;
 			textBoxDescription.BackColor = System.Drawing.SystemColors.Control;
 
 			// "All existing properties" lists the properties that have a stored value, and "All
@@ -3299,10 +3299,14 @@ namespace BelneLia.APED.Controls
 
 					if (myHashPropertyCitations.ContainsKey(propName))
 					{
-						if (apedPropertyValue.bCitation == ApedChangeType.NoChange || apedPropertyValue.bCitation == ApedChangeType.Remove)
+						if (apedPropertyValue.bCitation == ApedChangeType.NoChange)
 						{
 							ArrayList iCitations = (ArrayList)myHashPropertyCitations[propName];
 							ShowICitationList(propName, iCitations);
+						}
+						else if (apedPropertyValue.bCitation == ApedChangeType.Remove)
+						{
+							ShowICitation(propName, (ICitation)myHashPropertyCitations[propName]);
 						}
 						else
 						{
@@ -3398,10 +3402,14 @@ namespace BelneLia.APED.Controls
 						}
 						if (myHashPropertyCitations.ContainsKey(strPropName))
 						{
-							if (apedPropertyValue.bCitation == ApedChangeType.NoChange || apedPropertyValue.bCitation == ApedChangeType.Remove)
+							if (apedPropertyValue.bCitation == ApedChangeType.NoChange)
 							{
 								ArrayList iCitations = (ArrayList)myHashPropertyCitations[strPropName];
 								ShowICitationList(strPropName, iCitations);
+							}
+							else if (apedPropertyValue.bCitation == ApedChangeType.Remove)
+							{
+								ShowICitation(strPropName, (ICitation)myHashPropertyCitations[strPropName]);
 							}
 							else
 							{
@@ -3586,6 +3594,25 @@ namespace BelneLia.APED.Controls
 		}
 
         /// <summary>
+        /// Returns the last grid row used by the properties laid out by the last Show* pass.
+        /// </summary>
+        private int GetLaidOutRowCount()
+        {
+            int nLastRow = mynTitile + 1;
+            foreach (DictionaryEntry entry in myHashPropertyOffsets)
+            {
+                int nOffset = (int)entry.Value;
+                int nElements = myHashPropertyElements.ContainsKey(entry.Key) ? (int)myHashPropertyElements[entry.Key] : 1;
+                int nEndRow = (nElements > 1) ? nOffset + nElements : nOffset;
+                if (nEndRow > nLastRow)
+                {
+                    nLastRow = nEndRow;
+                }
+            }
+            return nLastRow;
+        }
+
+        /// <summary>
         /// Finds the vector that owns the current cell with the same heading walk as
         /// EditVectorProperty, then reads back every element of that vector.
         /// </summary>
@@ -3673,40 +3700,41 @@ namespace BelneLia.APED.Controls
             // get new count of rows
             int nRowCounts = gridControl1.RowCount;
             int nColCounts = gridControl1.ColCount;
-            // Rows past the end of the owning property, added by a paste that ran over, are
+            // Rows past the last laid-out property, added by a paste that ran over, are
             // removed. Columns past nLastCol are removed too.
-            if (nRowCounts > nCount)
+            int nLaidOutRows = GetLaidOutRowCount();
+            if (nRowCounts > nLaidOutRows)
             {
-                gridControl1.RowCount = nCount; // get rid of extra rows
+                gridControl1.RowCount = nLaidOutRows; // get rid of extra rows
             }
             if (nColCounts > nLastCol)
             {
                 gridControl1.ColCount = nLastCol; // sometimes the user hit on some extra columns so get rid of them anyway will be updated
             }
             // to clear the cells box of Stingray.Grid
-            Range range = Range.Cells(2, nPropertyUnitsCol, gridControl1.RowCount, nLastCol); // clear all extra columns
+            Range range = Range.Cells(nPropOffset + 1, nPropertyUnitsCol, nCount, nLastCol); // clear all extra columns
             // Pasted text in element rows from the units column onwards is discarded, since
             // element rows use only the description and value columns.
             gridControl1.ClearCells(range);
 
             // work on the user edited values
             double[] dblTempEdValues = new double[dblEdittedValue.Length];
-            // Element k is read from grid row k + 2. This holds when the vector's heading is row
-            // 1, as in the single-property view. An empty or unparsable cell keeps the element's
-            // previous pending value.
-            for (int nRow2 = 2; nRow2 <= gridControl1.RowCount; nRow2++)
+            // Element k is read from grid row nPropOffset + 1 + k, the rows under the vector's
+            // heading. An empty or unparsable cell keeps the element's previous pending value.
+            for (int nRow2 = nPropOffset + 1; nRow2 <= nCount; nRow2++)
             {
+                int nElem = nRow2 - nPropOffset - 1;
                 string strValue = gridControl1[nRow2, nCol].Style.Value;
                 if (string.IsNullOrEmpty(strValue))
                 {
-                    dblTempEdValues[nRow2 - 2] = dblEdittedValue[nRow2 - 2];
-                    if (dblEdittedValue[nRow2 - 2] == DMISS)
+                    dblTempEdValues[nElem] = dblEdittedValue[nElem];
+                    if (dblEdittedValue[nElem] == DMISS)
                     {
                         gridControl1[nRow2, nCol].Style.Value = "";
                     }
                     else
                     {
-                        gridControl1[nRow2, nCol].Style.Value = dblEdittedValue[nRow2 - 2].ToString();
+                        gridControl1[nRow2, nCol].Style.Value = dblEdittedValue[nElem].ToString();
                     }
                 }
                 else
@@ -3715,42 +3743,43 @@ namespace BelneLia.APED.Controls
                     try
                     {
                         dblValue = System.Convert.ToDouble(strValue);
-                        dblTempEdValues[nRow2 - 2] = dblValue;
+                        dblTempEdValues[nElem] = dblValue;
                     }
                     catch (System.OverflowException)
                     {
-                        dblTempEdValues[nRow2 - 2] = dblEdittedValue[nRow2 - 2];
-                        if (dblEdittedValue[nRow2 - 2] == DMISS)
+                        dblTempEdValues[nElem] = dblEdittedValue[nElem];
+                        if (dblEdittedValue[nElem] == DMISS)
                         {
                             gridControl1[nRow2, nCol].Style.Value = "";
                         }
                         else
                         {
-                            gridControl1[nRow2, nCol].Style.Value = dblEdittedValue[nRow2 - 2].ToString();
+                            gridControl1[nRow2, nCol].Style.Value = dblEdittedValue[nElem].ToString();
                         }
                     }
                     catch (System.FormatException)
                     {
-                        dblTempEdValues[nRow2 - 2] = dblEdittedValue[nRow2 - 2];
-                        if (dblEdittedValue[nRow2 - 2] == DMISS)
+                        dblTempEdValues[nElem] = dblEdittedValue[nElem];
+                        if (dblEdittedValue[nElem] == DMISS)
                         {
                             gridControl1[nRow2, nCol].Style.Value = "";
                         }
                         else
                         {
-                            gridControl1[nRow2, nCol].Style.Value = dblEdittedValue[nRow2 - 2].ToString();
+                            gridControl1[nRow2, nCol].Style.Value = dblEdittedValue[nElem].ToString();
                         }
                     }
                 }
             }
 
             // here is to go to display value on grid or change text color
-            for (int n = 2; n <= gridControl1.RowCount; n++)
+            for (int n = nPropOffset + 1; n <= nCount; n++)
             {
-                dblEdittedValue[n - 2] = dblTempEdValues[n - 2];
-                if (dblTempEdValues[n - 2] != DMISS) // not empty
+                int nElem = n - nPropOffset - 1;
+                dblEdittedValue[nElem] = dblTempEdValues[nElem];
+                if (dblTempEdValues[nElem] != DMISS) // not empty
                 {
-                    if (dblOriginalValue != null && dblTempEdValues[n - 2] == dblOriginalValue[n-2])
+                    if (dblOriginalValue != null && dblTempEdValues[nElem] == dblOriginalValue[nElem])
                     {
                         gridControl1[n, nCol].Style.TextColor = System.Drawing.SystemColors.ControlText;
                     }
@@ -3765,7 +3794,7 @@ namespace BelneLia.APED.Controls
                     // array.
                     gridControl1[n, nCol].Style.Value = "";
 
-                    if (dblOriginalValue != null && dblOriginalValue[n-2] == DMISS)
+                    if (dblOriginalValue != null && dblOriginalValue[nElem] == DMISS)
                     {
                         gridControl1[n, nCol].Style.TextColor = System.Drawing.SystemColors.ControlText;
                     }
@@ -3875,21 +3904,11 @@ namespace BelneLia.APED.Controls
             // get new count of rows
             int nRowCounts = gridControl1.RowCount;
             int nColCounts = gridControl1.ColCount;
-            // For a scalar the grid is cut to one data row. For a vector it is cut to the heading
-            // plus its elements.
-            if (guiProp.RowUpdate == 1)
+            // The grid is cut back to the rows of the properties laid out by the last Show* pass.
+            int nLaidOutRows = GetLaidOutRowCount();
+            if (nRowCounts > nLaidOutRows)
             {
-                if (nRowCounts > guiProp.RowUpdate)
-                {
-                    gridControl1.RowCount = guiProp.RowUpdate; // get rid of extra rows that might be caused by vector property
-                }
-            }
-            else
-            {
-                if (nRowCounts > guiProp.RowUpdate + 1)
-                {
-                    gridControl1.RowCount = guiProp.RowUpdate + 1; // get rid of extra rows that might be caused by vector property
-                }
+                gridControl1.RowCount = nLaidOutRows; // get rid of extra rows that might be caused by vector property
             }
 
             if (nColCounts > nLastCol)
@@ -3900,21 +3919,21 @@ namespace BelneLia.APED.Controls
             Range range = null;
             // Clears pasted text in the heading's citation, note and history cells, and in element
             // rows from the units column onwards.
-            if (gridControl1.RowCount > 1)
+            if (guiProp.RowUpdate > 1)
             {
-                range = Range.Cells(1, nPropertyCitationCol, 1, nLastCol);
+                range = Range.Cells(nRow, nPropertyCitationCol, nRow, nLastCol);
                 gridControl1.ClearCells(range);
-                range = Range.Cells(2, nPropertyUnitsCol, gridControl1.RowCount, nLastCol);
+                range = Range.Cells(nRow + 1, nPropertyUnitsCol, nRow + guiProp.RowUpdate, nLastCol);
                 gridControl1.ClearCells(range);
             }
             else
             {
                 if (nCol == nPropertyValCol)
                 {
-                    range = Range.Cell(1, nPropertyUnitsCol);
+                    range = Range.Cell(nRow, nPropertyUnitsCol);
                     gridControl1.ClearCells(range);
                 }
-                range = Range.Cells(1, nPropertyCitationCol, gridControl1.RowCount, nLastCol);
+                range = Range.Cells(nRow, nPropertyCitationCol, nRow, nLastCol);
                 gridControl1.ClearCells(range);
             }
 
