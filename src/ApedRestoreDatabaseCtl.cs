@@ -799,14 +799,15 @@ namespace BelneLia.APED.Controls
         {
             if (this.textBoxName.Text.Trim() != "")
             {
-                // While typing, an over-long name shows a message and leaves the previously stored
-                // databaseName unchanged. Only names of nine characters or fewer are copied.
+                // While typing, an over-long name shows a message and clears the stored
+                // databaseName. Only names of nine characters or fewer are copied.
                 if (this.textBoxName.Text.Trim().Length <= 9)
                 {
                     this.databaseName = this.textBoxName.Text.Trim().ToUpperInvariant();
                 }
                 else
                 {
+                    this.databaseName = "";
                     string message = "Database name cannot exceed nine characters.";
                     MessageBox.Show(message, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     this.textBoxName.Focus();
@@ -849,6 +850,7 @@ namespace BelneLia.APED.Controls
                 // and "PROPERTIES" (10) is rejected.
                 if (this.textBoxName.Text.Trim().Length > 9)
                 {
+                    this.databaseName = "";
                     message = "Database name cannot exceed nine characters.";
                     MessageBox.Show(message, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     this.textBoxName.Focus();
@@ -1156,6 +1158,10 @@ namespace BelneLia.APED.Controls
         /// </summary>
         private bool IsInSnapIn(string databaseName)
         {
+            if (myApedDatabases == null)
+            {
+                return false;
+            }
             if (!this.bSnapIn)
             {
                 this.bSnapIn = true;
@@ -1708,6 +1714,7 @@ namespace BelneLia.APED.Controls
             }
             else
             {
+                this.localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;
                 this.authRadio1.Checked = true;
                 this.authRadio1.Enabled = false;
                 this.authRadio2.Visible = false;

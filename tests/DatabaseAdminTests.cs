@@ -238,6 +238,17 @@ namespace BelneLia.APED.Controls.Tests
 			Assert.Contains(TestEnvironment.AnswerMessageBoxes(() => ClickFinish(form)), t => t.Contains("already exists in the server"));
 			Assert.Null(form.ApedDatabase);
 			form.Close();
+			Assert.Contains(TestEnvironment.AnswerMessageBoxes(() =>
+			{
+				form = OpenRestore(host, name, file);
+				ApedRestoreDatabaseCtl page = Get<ApedRestoreDatabaseCtl>(form, "apedRestoreDatabaseCtl1");
+				Get<TextBox>(page, "textBoxName").Text = name + "1";		// a tenth character typed
+				ApedGlobal.bCheck = false;
+				Focus(page, "buttonBrowse");
+				ClickFinish(form);
+			}), t => t.Contains("cannot exceed nine characters"));
+			Assert.Null(form.ApedDatabase);
+			form.Close();
 
 			form = OpenRestore(host, name, file);
 			Assert.Contains(TestEnvironment.AnswerMessageBoxes(() =>
