@@ -344,8 +344,9 @@ namespace BelneLia.APED.Controls
 				}
 				else
 				{
-					RestoreDatabase(DatabaseProviderType.SQLServer, myApedDatabase.ServerName, myApedDatabase.Name, 
-																myApedDatabase.UserName, myApedDatabase.Password,  myRestoreFileName);
+					if (!RestoreDatabase(DatabaseProviderType.SQLServer, myApedDatabase.ServerName, myApedDatabase.Name, 
+																myApedDatabase.UserName, myApedDatabase.Password,  myRestoreFileName))
+						OnError();
 				}
 			}
 			catch (ThreadAbortException tae)
