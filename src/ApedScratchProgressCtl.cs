@@ -204,8 +204,8 @@ namespace BelneLia.APED.Controls
 				System.Collections.ICollection databanks;
 				System.Collections.ArrayList myDataArr = new ArrayList();
 				// The unit and definition files are always converted before the chosen files.
-				myDataArr.Add(@"E:\apedNew\Source\Gui\Dat\rcunits.dat");
-				myDataArr.Add(@"E:\apedNew\Source\Gui\Dat\pplcdefs_engine.dat");
+				myDataArr.Add(GlobalControl.rcunitsFile);
+				myDataArr.Add(GlobalControl.pplcdefsFile);
 				for (int i = 1 ; i <= myDataFiles.Count; i++)
 				{
 					string curDataFile = myDataFiles[i-1].ToString();
