@@ -1029,6 +1029,7 @@ namespace BelneLia.APED.Controls
                 System.Collections.ArrayList databaseList = null;
                 string providerType = string.Empty;
                 int serverType = -1;
+                mybLinking = true;
 				try
 				{
 					if (GlobalControl.bSMO)
@@ -1481,14 +1482,14 @@ namespace BelneLia.APED.Controls
 			try
 			{
 				SQLDMO.SQLServer2 sqlserver = new SQLServer2Class();
-				// Entries are read from index 0 here, unlike the 1-based loop in
+				// Entries are read from index 1 here, as in the 1-based loop in
 				// ValidateServerName, and any failure leaves localServerNames null instead of an
 				// empty list.
 				SQLDMO.NameList serversList = sqlserver.ListInstalledInstances("(local)");
 				System.Collections.ArrayList serverNames = new ArrayList();
 				if (serversList != null && serversList.Count > 0)
 				{
-					for (int i = 0; i < serversList.Count; i++)
+					for (int i = 1; i <= serversList.Count; i++)
 					{
 						serverNames.Add(serversList.Item(i).ToString());
 					}
