@@ -164,7 +164,7 @@ namespace BelneLia.APED.Controls
 			{
 				// On Ctrl+V, Unicode text is moved into GlobalControl.ClipboardData and the system
 				// clipboard is cleared, so the grid never gets the paste.
-				if(System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
+				if(System.Windows.Forms.Clipboard.GetDataObject() != null && System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = System.Windows.Forms.Clipboard.GetDataObject().GetData(System.Windows.Forms.DataFormats.UnicodeText);
 				}
@@ -264,9 +264,10 @@ namespace BelneLia.APED.Controls
 
 			gridControl1.Cell[nNextChangeRow, nNameCol].Style.Value =
 				apedPropertyChange.PropertyName;
-			// Marks the name with a child-row count of 1; the multi-value branches below overwrite
-			// it with the array length.
-			this.hashPropertyElements[apedPropertyChange.PropertyName] = 1;
+			// Marks the name with a child-row count of 1 unless it already has one; the multi-value
+			// branches below overwrite it with the array length.
+			if (!this.hashPropertyElements.ContainsKey(apedPropertyChange.PropertyName))
+				this.hashPropertyElements[apedPropertyChange.PropertyName] = 1;
 
 			string strField = "";
 			switch (field)
