@@ -868,10 +868,10 @@ namespace BelneLia.APED.Controls
 				try
 				{
 					// Delete runs first so the add does not meet an existing structure. If the add
-					// then throws, the compound is left without a structure. Both calls use NAME
-					// whatever the compound's identifier is.
-					myMolDataManager.DeleteStructureByName(compoundName, "NAME", 1);
-					myMolDataManager.AddStructureByName(compoundName, "NAME", newMole, 1);
+					// then throws, the compound is left without a structure. Both calls use the
+					// compound's own identifier.
+					myMolDataManager.DeleteStructureByName(compoundName, myIdentifier.Name, 1);
+					myMolDataManager.AddStructureByName(compoundName, myIdentifier.Name, newMole, 1);
 				}
 				catch (GatewayException ex)
 				{
