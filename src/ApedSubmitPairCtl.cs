@@ -181,7 +181,7 @@ namespace BelneLia.APED.Controls
 			// clipboard is then cleared, so the grid has nothing to paste.
 			if (((e.Control) && (e.KeyCode == Keys.V)) == true)
 			{
-				if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+				if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 				}
@@ -299,10 +299,13 @@ namespace BelneLia.APED.Controls
 			// For Name column
 			// Value is parameter name for some data
 			gridControl1.get_Cell(nNextChangeRow, nNameCol).Style.Value = apedPropertyChange.PropertyName;
-			// This count is keyed by property name alone, so a later change with the same name
-			// replaces it. The click handlers expand or collapse exactly this many rows under a
-			// "+" or "-" cell.
-			hashPropertyElements[apedPropertyChange.PropertyName] = 1;//记录组数据个数
+			// This count is keyed by property name alone; the default of 1 is only stored when no
+			// count exists yet for that name. The click handlers expand or collapse exactly this
+			// many rows under a "+" or "-" cell.
+			if (!hashPropertyElements.ContainsKey(apedPropertyChange.PropertyName))
+			{
+				hashPropertyElements[apedPropertyChange.PropertyName] = 1;//记录组数据个数
+			}
 
 			// For Field column
 			// Value is a attribute for apedPropertyChange
