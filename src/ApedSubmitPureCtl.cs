@@ -37,8 +37,8 @@ namespace BelneLia.APED.Controls
         /// "Field", "Old Value", and "New Value".
         ///
         private int mynTitle = 0;
-        /// A hash table to store number of rows for each property.  Property
-        /// Name is the key.  The number of rows is the item content.  The
+        /// A hash table to store number of rows for each property.  The
+        /// summary row number is the key.  The number of rows is the item content.  The
         /// number of rows = Max (number of old elements, number of new elements)
         ///
         private Hashtable myHashPropertyElements = new Hashtable();
@@ -55,7 +55,7 @@ namespace BelneLia.APED.Controls
         ///
         private Hashtable myHashPropertyOldHistory = new Hashtable();
         /// A hash table to store old structure for "CONVPARM PRDEF".
-        /// "STRUCTURE" is the key.  Structure is the item content.
+        /// The change's row number is the key.  Structure is the item content.
         ///
         private Hashtable myHashPropertyOldStructure = new Hashtable();
         /// A hash table to store new citation for each property.  Property
@@ -71,7 +71,7 @@ namespace BelneLia.APED.Controls
         ///
         private Hashtable myHashPropertyNewHistory = new Hashtable();
         /// A hash table to store new structure for "CONVPARM PRDEF".
-        /// "STRUCTURE" is the key.  Structure is the item content.
+        /// The change's row number is the key.  Structure is the item content.
         ///
         private Hashtable myHashPropertyNewStructure = new Hashtable();
         private const string sCategoryCol = "Category";
@@ -227,7 +227,7 @@ namespace BelneLia.APED.Controls
                     // Pasted Unicode text goes into GlobalControl.ClipboardData instead of the
                     // grid. The system clipboard is then cleared, whether or not any text was
                     // found.
-                    if(Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+                    if(Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
                     {
                         GlobalControl.ClipboardData = Clipboard.GetDataObject().
                                                           GetData(DataFormats.UnicodeText);
@@ -294,7 +294,7 @@ namespace BelneLia.APED.Controls
         ShowChangedProperties(SortedList tabChangedProperties)
         {
             // Resetting the row counter and RowCount rebuilds the grid from scratch. The hash
-            // tables are not cleared here, so older entries stay until the same property name
+            // tables are not cleared here, so older entries stay until the same row
             // overwrites them.
             nNextChangeRow = 0;
             gridControl1.RowCount = 0;  // Remove all rows in the grid
@@ -454,12 +454,11 @@ namespace BelneLia.APED.Controls
                         else if(oldValue.GetType() == typeof(System.String))  // Application string
                         {
                             // Structure strings are too long for a cell. The cell shows "..." and
-                            // the full string is kept under the key "STRUCTURE", so only one old
-                            // structure is held at a time.
+                            // the full string is kept under the row number of the change.
                             if(sPropName == "STRUCTURE")
                             {
                                 gridControl1.Cell[iRow, nOldValueCol].Style.Value = "...";
-                                myHashPropertyOldStructure[sPropName] = oldValue.ToString();
+                                myHashPropertyOldStructure[iRow] = oldValue.ToString();
                             }
                             else
                             {
@@ -540,7 +539,7 @@ namespace BelneLia.APED.Controls
                         if(sPropName == "STRUCTURE")
                         {
                             gridControl1.Cell[iRow, nNewValueCol].Style.Value = "...";
-                            myHashPropertyNewStructure[sPropName] = newValue.ToString();
+                            myHashPropertyNewStructure[iRow] = newValue.ToString();
                         }
                         else
                         {
@@ -605,8 +604,8 @@ namespace BelneLia.APED.Controls
                 // collapse show or hide exactly that many rows.
                 nNextChangeRow = nNextChangeRow + iSmallerValue;
 
-                // Save properyf name and its rows to hash table
-                myHashPropertyElements[sPropName] = iSmallerValue;
+                // Save summary row and its rows to hash table
+                myHashPropertyElements[iRow] = iSmallerValue;
 
                 // Hide multiple elements for each property name
                 gridControl1.HideRows(iRow+1, iRow+iSmallerValue,true);
@@ -1009,11 +1008,11 @@ namespace BelneLia.APED.Controls
                             // empty cell means that side has no structure.
                             if(gridControl1.Cell[e.Row, nOldValueCol].Style.Value != "")
                             {
-                                if(myHashPropertyOldStructure.ContainsKey(propName))
+                                if(myHashPropertyOldStructure.ContainsKey(e.Row))
                                 {
                                     groupBoxDescription.Text = "Old structure for " + compName + " as a compressed string";
                                     string[] myStructureArray = new string[1];
-                                    myStructureArray[0] = myHashPropertyOldStructure[propName].ToString();
+                                    myStructureArray[0] = myHashPropertyOldStructure[e.Row].ToString();
                                     textBoxDescription.Lines = myStructureArray;
                                 }
                             }
@@ -1022,11 +1021,11 @@ namespace BelneLia.APED.Controls
                         {
                             if(gridControl1.Cell[e.Row, nNewValueCol].Style.Value != "")
                             {
-                                if(myHashPropertyNewStructure.ContainsKey(propName))
+                                if(myHashPropertyNewStructure.ContainsKey(e.Row))
                                 {
                                     groupBoxDescription.Text = "New structure for " + compName + " as a compressed string";
                                     string[] myStructureArray = new string[1];
-                                    myStructureArray[0] = myHashPropertyNewStructure[propName].ToString();
+                                    myStructureArray[0] = myHashPropertyNewStructure[e.Row].ToString();
                                     textBoxDescription.Lines = myStructureArray;
                                 }
                             }
@@ -1037,9 +1036,9 @@ namespace BelneLia.APED.Controls
                     else if(gridControl1.Cell[e.Row, e.Col].Style.Value == "+"
                         || gridControl1.Cell[e.Row, e.Col].Style.Value == "-")
                     {
-                        // The row count comes from AddPendingChange under the same property name.
+                        // The row count comes from AddPendingChange under the same row number.
                         // A "+" or "-" only exists on rows that stored this count.
-                        int iRows = (int)myHashPropertyElements[propName];
+                        int iRows = (int)myHashPropertyElements[e.Row];
                         if(gridControl1.Cell[e.Row, e.Col].Style.Value == "+")
                         {
                             gridControl1.Cell[e.Row, e.Col].Style.Value = "-";
@@ -1192,9 +1191,9 @@ namespace BelneLia.APED.Controls
                 for (int i=1; i<=gridControl1.RowCount; i++)
                 {
                     string propName = gridControl1.Cell[i, nNameCol].Style.Value.ToString();
-                    if(propName != "" && myHashPropertyElements.ContainsKey(propName))
+                    if(propName != "" && myHashPropertyElements.ContainsKey(i))
                     {
-                        int iRows = (int)myHashPropertyElements[propName];
+                        int iRows = (int)myHashPropertyElements[i];
                         // The scan starts at column 3 and finds the markers in the value columns
                         // wherever they have been moved.
                         for(int j=3; j<=gridControl1.ColCount; j++)
@@ -1213,9 +1212,9 @@ namespace BelneLia.APED.Controls
                 for (int i=1; i<=gridControl1.RowCount; i++)
                 {
                     string propName = gridControl1.Cell[i, nNameCol].Style.Value.ToString();
-                    if(propName != "" && myHashPropertyElements.ContainsKey(propName))
+                    if(propName != "" && myHashPropertyElements.ContainsKey(i))
                     {
-                        int iRows = (int)myHashPropertyElements[propName];
+                        int iRows = (int)myHashPropertyElements[i];
                         for(int j=3; j<=gridControl1.ColCount; j++)
                         {
                             if (gridControl1.Cell[i, j].Style.Value == "-")
