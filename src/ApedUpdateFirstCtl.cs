@@ -803,8 +803,8 @@ namespace BelneLia.APED.Controls
 		#region Private methods
 		/// <summary>
 		/// This checks the cached fields in order: type, server, login and password. The first gap
-		/// found gets focus and a message. Under Windows sign-in, the disabled login fields still
-		/// have to hold a value to pass.
+		/// found gets focus and a message. Under Windows sign-in, the login and password are not
+		/// required.
 		/// </summary>
 		private bool ValidateInput1()
 		{
@@ -823,14 +823,14 @@ namespace BelneLia.APED.Controls
 				return false;
 			}
 
-			if(userName == "")
+			if(!authRadio2.Checked && userName == "")
 			{
 				MessageBox.Show("The login name is required",
 					"APED",MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				textBoxUserName.Focus();
 				return false;
 			}
-			if(userPassword == "")
+			if(!authRadio2.Checked && userPassword == "")
 			{
 				MessageBox.Show("The password is required",
 					"APED",MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -883,14 +883,14 @@ namespace BelneLia.APED.Controls
 				return false;
 			}
 
-			if(textBoxUserName.Text.Trim() == "")
+			if(!authRadio2.Checked && textBoxUserName.Text.Trim() == "")
 			{
 				MessageBox.Show("The login name is required",
 					"APED",MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				textBoxUserName.Focus();
 				return false;
 			}
-			if(textBoxPassword.Text.Trim() == "")
+			if(!authRadio2.Checked && textBoxPassword.Text.Trim() == "")
 			{
 				MessageBox.Show("The password is required",
 					"APED",MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
