@@ -500,7 +500,7 @@ namespace BelneLia.APED.Controls
                         // nothing to match on the server.
                         if (databaseName == "")
                         {
-                            string messageStr = "The linking to the source database, " + myDatabase.Alias.ToUpperInvariant() + ", from the server, " +
+                            string messageStr = "The linking to the source database, " + (myDatabase != null ? myDatabase.Alias.ToUpperInvariant() : databaseName) + ", from the server, " +
                                 serverName + ", fails.";
                             MessageBox.Show(messageStr, "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                             textBoxUserName.Focus();
@@ -523,7 +523,7 @@ namespace BelneLia.APED.Controls
                                 aSource.ServerType = databaseType;
                                 aSource.Database = sourceDatabase;
 
-                                myApedDatabase.ApedSourceDatabase = aSource;
+                                if (myApedDatabase != null) myApedDatabase.ApedSourceDatabase = aSource;
                             }
                         }
                     }
