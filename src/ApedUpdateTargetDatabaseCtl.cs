@@ -358,6 +358,7 @@ namespace BelneLia.APED.Controls
             this.textBoxServerName.Name = "textBoxServerName";
             this.textBoxServerName.Size = new System.Drawing.Size(321, 20);
             this.textBoxServerName.TabIndex = 10;
+            this.textBoxServerName.TextChanged += new System.EventHandler(this.textBoxServerName_TextChanged);
             // 
             // comboBoxDatabaseType
             // 
@@ -636,6 +637,11 @@ namespace BelneLia.APED.Controls
 		{
 		}
 		#endregion
+
+		private void textBoxServerName_TextChanged(object sender, System.EventArgs e)
+		{
+			serverName = textBoxServerName.Text.Trim().ToUpperInvariant();
+		}
 		#endregion
 
 
@@ -973,6 +979,8 @@ namespace BelneLia.APED.Controls
                 labelPassword.Enabled = false;
                 textBoxUserName.Enabled = false;
                 textBoxPassword.Enabled = false;
+                textBoxUserName.Text = "";
+                textBoxPassword.Text = "";
             }
             else
             {
