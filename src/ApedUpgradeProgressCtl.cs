@@ -149,6 +149,7 @@ namespace BelneLia.APED.Controls
             }
             catch
             {
+                throw;
             }
         }
 

@@ -287,6 +287,17 @@ namespace BelneLia.APED.Controls.Tests
 			ApedDatabase aped;
 			using (BelneLia.APED.Manager.ApedManagerForm host = OpenHost(name, out aped))
 			{
+				ApedUpgradeDatabaseForm failed = new ApedUpgradeDatabaseForm(aped.Database, aped);
+				failed.Show();
+				Get<TextBox>(Get<ApedUpgradeDatabaseCtl>(failed, "apedUpgradeDatabaseCtl1"), "textBoxUserName").Text = "upgrader1";
+				Get<TextBox>(Get<ApedUpgradeDatabaseCtl>(failed, "apedUpgradeDatabaseCtl1"), "textBoxPassword").Text = "wrong";
+				Assert.Contains(TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					ClickFinish(failed);
+					Assert.True(WaitFor(() => !Get<System.ComponentModel.BackgroundWorker>(Get<object>(failed, "apedUpgradeProgressCtl1"), "backgroundWorker1").IsBusy));
+				}), t => t.Contains("Login failed"));
+				Assert.Equal("Cancel", Get<Button>(failed, "buttonCancel").Text);
+				failed.Close();
 				ApedUpgradeDatabaseForm form = new ApedUpgradeDatabaseForm(aped.Database, aped);
 				form.Show();
 				ApedUpgradeDatabaseCtl page = Get<ApedUpgradeDatabaseCtl>(form, "apedUpgradeDatabaseCtl1");
