@@ -196,8 +196,8 @@ namespace BelneLia.APED.Controls
 			{
 				// clipboard contents
 				IDataObject data = Clipboard.GetDataObject();
-				// GetDataObject can return null, in which case this call throws.
-				if (data.GetDataPresent(DataFormats.UnicodeText))
+				// GetDataObject can return null, in which case nothing is kept.
+				if (data != null && data.GetDataPresent(DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = data.GetData(DataFormats.UnicodeText);
 				}
@@ -342,11 +342,10 @@ namespace BelneLia.APED.Controls
 
 			// parameter name
 			this.gridControl1.get_Cell(nNextChangeRow, nNameCol).Style.Value = apedPropertyChange.PropertyName;
-			// The property name maps to its child-row count, defaulting to 1. The expand/collapse
+			// The change row maps to its child-row count, defaulting to 1. The expand/collapse
 			// handlers read this to know how many rows to show or hide. Because the key is the
-			// name alone, rows of the same property share one entry, and the last one written
-			// wins.
-			this.hashPropertyElements[apedPropertyChange.PropertyName]= 1;
+			// row number, each change row keeps its own entry.
+			this.hashPropertyElements[nNewDatRow]= 1;
 
 			// field
 			string strField = "";
@@ -403,7 +402,7 @@ namespace BelneLia.APED.Controls
 						{
 							nArraySize = arrayofValues.Length;
 							this.gridControl1.RowCount = nNewDatRow + nArraySize;
-							this.hashPropertyElements[apedPropertyChange.PropertyName] = nArraySize;
+							this.hashPropertyElements[nNewDatRow] = nArraySize;
 							this.gridControl1.get_Cell(nNewDatRow, nOldValueCol).Style.Value = "+";
 							for (int i = 0; i < arrayofValues.Length; i++)
 							{
@@ -433,7 +432,7 @@ namespace BelneLia.APED.Controls
 						{
 							nArraySize = arrayofValues.Length;
 							this.gridControl1.RowCount = nNewDatRow + nArraySize;
-							this.hashPropertyElements[apedPropertyChange.PropertyName] = nArraySize;
+							this.hashPropertyElements[nNewDatRow] = nArraySize;
 							this.gridControl1.get_Cell(nNewDatRow, nOldValueCol).Style.Value = "+";
 							for (int i = 0; i < arrayofValues.Length; i++)
 							{
@@ -497,7 +496,7 @@ namespace BelneLia.APED.Controls
 							{
 								nArraySize = arrayofValues.Length;
 								this.gridControl1.RowCount = nNewDatRow + nArraySize;
-								this.hashPropertyElements[apedPropertyChange.PropertyName] = nArraySize;
+								this.hashPropertyElements[nNewDatRow] = nArraySize;
 							}
 							this.gridControl1.get_Cell(nNewDatRow, nNewValueCol).Style.Value = "+";
 							for (int i = 0; i < arrayofValues.Length; i++)
@@ -525,7 +524,7 @@ namespace BelneLia.APED.Controls
 							{
 								nArraySize = arrayofValues.Length;
 								this.gridControl1.RowCount = nNewDatRow + nArraySize;
-								this.hashPropertyElements[apedPropertyChange.PropertyName] = nArraySize;
+								this.hashPropertyElements[nNewDatRow] = nArraySize;
 							}
 							this.gridControl1.get_Cell(nNewDatRow, nNewValueCol).Style.Value = "+";
 							for (int i = 0; i < arrayofValues.Length; i++)
@@ -783,7 +782,7 @@ namespace BelneLia.APED.Controls
 		/// <summary>
 		/// For every undo entry flagged bAdd, also collects the unticked rows with the same
 		/// property name. Only rows whose check cell is exactly "" are matched. Entries go into the
-		/// list passed in, and SortedList.Add throws on a key already there.
+		/// list passed in; a row already there is stored once.
 		/// </summary>
 		public void OnAddUncheckedBinaryParameters(SortedList undoChangedPropertiesAndParameters,
 			SortedList undoSelectedBinaryParametersChanges)
@@ -823,7 +822,7 @@ namespace BelneLia.APED.Controls
 									{
 										undoSelectedBinaryParametersChanges = new SortedList();
 									}
-									undoSelectedBinaryParametersChanges.Add(strkey, apedUndoField);
+									undoSelectedBinaryParametersChanges[strkey] = apedUndoField;
 								}
 							}
 						}
@@ -1010,8 +1009,8 @@ namespace BelneLia.APED.Controls
 				// Expand element/array or Colapse element/array
 				if ((this.gridControl1.get_Cell(e.Row,e.Col).Style.Value == "+"))
 				{
-					// The row count comes from hashPropertyElements, keyed by property name.
-					int bodycount = (int)this.hashPropertyElements[name];
+					// The row count comes from hashPropertyElements, keyed by change row.
+					int bodycount = (int)this.hashPropertyElements[e.Row];
 					// Expand element/array
 					this.gridControl1.get_Cell(e.Row,e.Col).Style.Value = "-";
 					// expand with values
@@ -1033,7 +1032,7 @@ namespace BelneLia.APED.Controls
 				}
 				else if ((this.gridControl1.get_Cell(e.Row,e.Col).Style.Value == "-"))
 				{
-					int bodycount = (int)this.hashPropertyElements[name];
+					int bodycount = (int)this.hashPropertyElements[e.Row];
 					// Colapse element/array
 					this.gridControl1.get_Cell(e.Row,e.Col).Style.Value = "+";
 					// Colapse with values
@@ -1072,7 +1071,7 @@ namespace BelneLia.APED.Controls
 					string name = this.gridControl1.get_Cell(iRow,this.nNameCol).Style.Value.ToString();
 					if (name != "")
 					{
-						int bodycount = (int)this.hashPropertyElements[name];
+						int bodycount = (int)this.hashPropertyElements[iRow];
 						for (int iCol = 3; iCol <= this.gridControl1.ColCount ; iCol++)
 						{
 							if (this.gridControl1.get_Cell(iRow,iCol).Style.Value == "+")
@@ -1094,7 +1093,7 @@ namespace BelneLia.APED.Controls
 					string name = this.gridControl1.get_Cell(iRow,this.nNameCol).Style.Value.ToString();
 					if (name != "")
 					{
-						int bodycount = (int)this.hashPropertyElements[name];
+						int bodycount = (int)this.hashPropertyElements[iRow];
 						for (int iCol = 3; iCol <= this.gridControl1.ColCount; iCol++)
 						{
 							if (this.gridControl1.get_Cell(iRow,iCol).Style.Value == "-")
