@@ -185,7 +185,7 @@ namespace BelneLia.APED.Controls
             // system clipboard, so the grid has nothing to paste.
             if (e.Control && e.KeyCode == Keys.V)
             {
-                if (System.Windows.Forms.Clipboard.GetDataObject()
+                if (System.Windows.Forms.Clipboard.GetDataObject() != null && System.Windows.Forms.Clipboard.GetDataObject()
                     .GetDataPresent(DataFormats.UnicodeText))
                 {
                     GlobalControl.ClipboardData = System.Windows.Forms.Clipboard.GetDataObject()
@@ -255,6 +255,7 @@ namespace BelneLia.APED.Controls
         {
             nNextChangeRow=0;
             gridControl1.RowCount = 0;
+            hashPropertyElements.Clear();
 
             myTabChangedProperties = tabChangedProperties;
             ShowChangedPropertiesInGrid(myTabChangedProperties);
@@ -333,7 +334,10 @@ namespace BelneLia.APED.Controls
             gridControl1.get_Cell(nNextChangeRow,nNameCol).Style.Value=apedPropertyChange.PropertyName;
             // Every named row gets an entry here, 1 by default, because the click handlers cast
             // this entry to int for any row showing "+" or "-".
-            hashPropertyElements[apedPropertyChange.PropertyName] = 1;
+            if (!hashPropertyElements.ContainsKey(apedPropertyChange.PropertyName))
+            {
+                hashPropertyElements[apedPropertyChange.PropertyName] = 1;
+            }
             //Property field
             string fieldName = "";
             switch (field)
@@ -809,7 +813,10 @@ namespace BelneLia.APED.Controls
                                     {
                                         undoSelectedPairParametersChanges = new SortedList();
                                     }
-                                    undoSelectedPairParametersChanges.Add(key,newApedUndoField);
+                                    if (!undoSelectedPairParametersChanges.ContainsKey(key))
+                                    {
+                                        undoSelectedPairParametersChanges.Add(key,newApedUndoField);
+                                    }
                                 }
                             }
                         }
