@@ -218,7 +218,7 @@ namespace BelneLia.APED.Controls
 			{
 				// On Ctrl+V the clipboard text is moved into GlobalControl.ClipboardData and the
 				// system clipboard is cleared, so the grid itself never receives the paste.
-				if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+				if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 
 				Clipboard.Clear();
@@ -484,7 +484,7 @@ namespace BelneLia.APED.Controls
 							if (name == "STRUCTURE")
 							{
 								gridControl1[rowToChange, nOldValueCol].Style.Value = "...";
-								myHashPropertyOldStructure[name] = oldValue.ToString();
+								myHashPropertyOldStructure[rowToChange] = oldValue.ToString();
 							}//if name
 							else
 								gridControl1[rowToChange, nOldValueCol].Style.Value = oldValue.ToString();
@@ -557,7 +557,7 @@ namespace BelneLia.APED.Controls
 							if (name == "STRUCTURE")
 							{
 								gridControl1[rowToChange, nNewValueCol].Style.Value = "...";
-								myHashPropertyNewStructure[name] = newValue.ToString();
+								myHashPropertyNewStructure[rowToChange] = newValue.ToString();
 							}//if name
 							else
 								gridControl1[rowToChange, nNewValueCol].Style.Value = newValue.ToString();
@@ -608,7 +608,7 @@ namespace BelneLia.APED.Controls
 				// Skipping the element rows keeps the next pending change from writing over them,
 				// since AddPendingChange puts each change on nNextChangeRow + 1.
 				nNextChangeRow = nNextChangeRow + n;
-				myHashPropertyElements[name] = n;
+				myHashPropertyElements[rowToChange] = n;
 
 				// The element rows start hidden, and the "+" marker shows they can be expanded; a
 				// left click on "+" or "-" toggles them and a right click toggles every array in
@@ -1022,7 +1022,7 @@ namespace BelneLia.APED.Controls
 									//define the undoSelectedUnaryPropertyChanges
 									if (undoSelectedUnaryPropertyChanges == null)
 										undoSelectedUnaryPropertyChanges = new SortedList();
-									undoSelectedUnaryPropertyChanges.Add(undokey, changeUndoField);
+									undoSelectedUnaryPropertyChanges[undokey] = changeUndoField;
 								}//if changeKey
 							}//if ==?
 						}//if == ""
@@ -1074,7 +1074,7 @@ namespace BelneLia.APED.Controls
 									//define the undoSelectedUnaryPropertyChanges
 									if (undoSelectedUnaryPropertyChanges == null)
 										undoSelectedUnaryPropertyChanges = new SortedList();
-									undoSelectedUnaryPropertyChanges.Add(undokey, changeUndoField);
+									undoSelectedUnaryPropertyChanges[undokey] = changeUndoField;
 								}//if changeKey
 							}//if ==?
 						}//if == ""
@@ -1262,28 +1262,26 @@ namespace BelneLia.APED.Controls
 				}
 				else
 				{
-					// Structure strings are kept in one hashtable slot per side under the name
-					// "STRUCTURE", so only the most recently shown structure change can be
-					// displayed.
+					// Structure strings are kept per side, keyed by the grid row of the change.
 					if (propertyName == "STRUCTURE")
 					{
 						string foundCompound = gridControl1[e.Row, nCompoundCol].Style.Value.ToString();
 						if (e.Col == nOldValueCol)
 						{
 							if (gridControl1[e.Row, nOldValueCol].Style.Value != "")
-								if (myHashPropertyOldStructure.ContainsKey(propertyName))
+								if (myHashPropertyOldStructure.ContainsKey(e.Row))
 								{
 									groupBoxDescription.Text = "Old structure for " + foundCompound + " as a compressed string";
-									textBoxDescription.Lines = new string[] { myHashPropertyOldStructure[propertyName].ToString() };
+									textBoxDescription.Lines = new string[] { myHashPropertyOldStructure[e.Row].ToString() };
 								}//if
 						}//if col == nOldValueCol
 						else if (e.Col == nNewValueCol)
 						{
 							if (gridControl1[e.Row, nNewValueCol].Style.Value != "")
-								if (myHashPropertyNewStructure.ContainsKey(propertyName))
+								if (myHashPropertyNewStructure.ContainsKey(e.Row))
 								{
 									groupBoxDescription.Text = "New structure for " + foundCompound + " as a compressed string";
-									textBoxDescription.Lines = new string[] { myHashPropertyNewStructure[propertyName].ToString() };
+									textBoxDescription.Lines = new string[] { myHashPropertyNewStructure[e.Row].ToString() };
 								}//if
 						}//if col == nNewValueCol
 						
@@ -1295,11 +1293,9 @@ namespace BelneLia.APED.Controls
 					if (gridControl1[e.Row, e.Col].Style.Value == "+" ||
 						gridControl1[e.Row, e.Col].Style.Value == "-") 
 					{
-						// The element count comes from myHashPropertyElements, keyed by property
-						// name only, so two array rows with the same property name share the count
-						// written last by AddPendingChange; the cast throws if the name was never
-						// stored there.
-						int nElement = (int)myHashPropertyElements[propertyName];
+						// The element count comes from myHashPropertyElements, keyed by the grid
+						// row of the change; the cast throws if the row was never stored there.
+						int nElement = (int)myHashPropertyElements[e.Row];
 
 						if (gridControl1[e.Row, e.Col].Style.Value == "+")
 						{
@@ -1423,10 +1419,10 @@ namespace BelneLia.APED.Controls
 				{
 					//get property name
 					string propertyName = gridControl1[row, nNameCol].Style.Value.ToString();
-					if (propertyName != "" && myHashPropertyElements.ContainsKey(propertyName))
+					if (propertyName != "" && myHashPropertyElements.ContainsKey(row))
 					{
 						//from hashtable, get the nElement 
-						int nElement = (int)myHashPropertyElements[propertyName];
+						int nElement = (int)myHashPropertyElements[row];
 						
 						//change all the '+' to '-' and expand
 						for (int col = 3; col <= gridControl1.ColCount; col++)
@@ -1447,9 +1443,9 @@ namespace BelneLia.APED.Controls
 					//get property name
 					string propertyName = gridControl1[row, nNameCol].Style.Value.ToString();
 					//from hashtable, get the nElement 
-					if (propertyName != "" && myHashPropertyElements.ContainsKey(propertyName))
+					if (propertyName != "" && myHashPropertyElements.ContainsKey(row))
 					{
-						int nElement = (int)myHashPropertyElements[propertyName];
+						int nElement = (int)myHashPropertyElements[row];
 						
 						//change all the '-' to '+' and compress
 						for (int col = 3; col <= gridControl1.ColCount; col++)
