@@ -993,8 +993,8 @@ namespace BelneLia.APED.Controls
                             {
                                 AddRxnConstantLineToGrid(chageType, oldRxnEqn, newRxnEqn, dbankName);
                                 int newRow = this.gridControl1.RowCount;
-                                this.gridControl1[newRow, 5].Style.Value = numeratorString + symbol + " = " + oldEqConstList[i].ToString();
-                                this.gridControl1[newRow, 6].Style.Value = numeratorString + symbol + " = " + newEqConstList[i].ToString();
+                                this.gridControl1[newRow, 5].Style.Value = numeratorString + symbol + (oldEqConstList != null && oldEqConstList.Count > i ? " = " + oldEqConstList[i].ToString() : " =  - ");
+                                this.gridControl1[newRow, 6].Style.Value = numeratorString + symbol + (newEqConstList != null && newEqConstList.Count > i ? " = " + newEqConstList[i].ToString() : " =  - ");
                             }
                         }
                     }
@@ -1010,7 +1010,7 @@ namespace BelneLia.APED.Controls
                             // side.
                             if (oldRxn.Type.ToLowerInvariant().CompareTo("kinetic") == 0)
                             {
-                                if (oldEqConstList.Count > i && oldEqConstList[i] != null)
+                                if (oldEqConstList != null && oldEqConstList.Count > i && oldEqConstList[i] != null)
                                 {
                                     this.gridControl1[newRow, 5].Style.Value = exponentialString + expression + " = " + oldEqConstList[i].ToString();
                                 }
@@ -1018,7 +1018,7 @@ namespace BelneLia.APED.Controls
                                 {
                                     this.gridControl1[newRow, 5].Style.Value = exponentialString + expression + " =  - ";
                                 }
-                                if (newEqConstList.Count > i && newEqConstList[i] != null)
+                                if (newEqConstList != null && newEqConstList.Count > i && newEqConstList[i] != null)
                                 {
                                     this.gridControl1[newRow, 6].Style.Value = exponentialString + expression + " = " + newEqConstList[i].ToString();
                                 }
@@ -1030,7 +1030,7 @@ namespace BelneLia.APED.Controls
                             }
                             else
                             {
-                                if (oldEqConstList.Count > i && oldEqConstList[i] != null)
+                                if (oldEqConstList != null && oldEqConstList.Count > i && oldEqConstList[i] != null)
                                 {
                                     this.gridControl1[newRow, 5].Style.Value = numeratorString + symbol + " = " + oldEqConstList[i].ToString();
                                 }
@@ -1038,7 +1038,7 @@ namespace BelneLia.APED.Controls
                                 {
                                     this.gridControl1[newRow, 5].Style.Value = numeratorString + symbol + " =  - ";
                                 }
-                                if (newEqConstList.Count > i && newEqConstList[i] != null)
+                                if (newEqConstList != null && newEqConstList.Count > i && newEqConstList[i] != null)
                                 {
                                     this.gridControl1[newRow, 6].Style.Value = numeratorString + symbol + " = " + newEqConstList[i].ToString();
                                 }
