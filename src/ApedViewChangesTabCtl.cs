@@ -651,7 +651,7 @@ namespace BelneLia.APED.Controls
 		}
 		/// <summary>
 		/// Rebuilds the per-category lists from the database's change list and shows or hides each
-		/// tab depending on whether it has entries. When the change list is null or empty, the
+		/// tab depending on whether it has entries. When the change list is null, the
 		/// category lists and tabs are left as they were, and only the reaction tab is
 		/// re-evaluated.
 		/// </summary>
@@ -659,7 +659,7 @@ namespace BelneLia.APED.Controls
 		{
 			// This assumes myApedDatabase is set, so SetDatabase must be called before
 			// ShowChanges.
-			if((myApedDatabase.AllChangedProperties != null)&&(((System.Collections.SortedList)myApedDatabase.AllChangedProperties).Count > 0))
+			if(myApedDatabase.AllChangedProperties != null)
 			{
 				myChangedGeneralProperties.Clear();
 				myChangedPurePropertyValues.Clear();
@@ -673,7 +673,7 @@ namespace BelneLia.APED.Controls
 				// The master list is held by reference, not copied, so removals made in
 				// RemoveSelectedChanges on the database's list are seen here on the next rebuild.
 				myAllChangedProperties = (System.Collections.SortedList)(myApedDatabase.AllChangedProperties);
-				myChangedReactionsValues = (System.Collections.SortedList)(myApedDatabase.AllChangedReactions);
+				myChangedReactionsValues = (myApedDatabase.AllChangedReactions != null) ? (System.Collections.SortedList)((System.Collections.SortedList)myApedDatabase.AllChangedReactions).Clone() : null;
 				for(int i=0; i<myAllChangedProperties.Count; i++)
 				{
 					string key = myAllChangedProperties.GetKey(i).ToString();
@@ -866,9 +866,9 @@ namespace BelneLia.APED.Controls
 			{
 				tabControlViewChanges.TabPages.Remove(tabPageReactions);
 			}
-			// This requires a selected tab and an ApedViewChangesForm parent. With no pages left,
-			// SelectedTab is null and this line throws.
-			if(tabControlViewChanges.SelectedTab.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture).CompareTo("reactions") == 0 )
+			// This requires an ApedViewChangesForm parent. With no pages left, there is no
+			// selected tab and all buttons are made visible.
+			if((tabControlViewChanges.TabPages.Count > 0)&&(tabControlViewChanges.SelectedTab.Text.ToLower(System.Globalization.CultureInfo.InvariantCulture).CompareTo("reactions") == 0 ))
 			{ 
 				((ApedViewChangesForm)this.ParentForm).MakeUnwantedButtonsInvisible();
 			}
@@ -1055,10 +1055,15 @@ namespace BelneLia.APED.Controls
 				
 				// The order matters: the General tab must be handled before Pure, Binary, Ternary
 				// and Pair, because those cases merge in the general undo lists built here. Tabs
-				// are visited in TabPages order, and ShowChanges re-adds pages at the end, so a
-				// General page added later than the others may be processed last, and its merges
-				// are then skipped.
-				foreach(TabPage tabPage in collection)
+				// are visited in TabPages order, except that the General page is moved to the
+				// front, because ShowChanges re-adds pages at the end.
+				ArrayList orderedPages = new ArrayList(collection);
+				if(orderedPages.Contains(tabPageGeneral))
+				{
+					orderedPages.Remove(tabPageGeneral);
+					orderedPages.Insert(0, tabPageGeneral);
+				}
+				foreach(TabPage tabPage in orderedPages)
 				{
 					SortedList valueUndoList;
 					int ivalue;

@@ -203,6 +203,9 @@ namespace BelneLia.APED.Controls.Tests
 					WithDialog<ApedViewChangesForm>(() => Menu(host, "View changes"), view => reviewed = string.Join("\n",
 						Rows(Field<GridControl>(Field<Control>(view.apedViewChangesTabCtl1, "apedViewChangesGeneralCtl1"), "gridControl1"))));
 					WithDialog<ApedSubmitForm>(() => Menu(host, "Submit changes"), submit => Click(submit, "buttonOK"));
+					// With nothing left pending, View changes opens on no tabs.
+					WithDialog<ApedViewChangesForm>(() => Menu(host, "View changes"), view =>
+						Assert.Empty(Field<TabControl>(view.apedViewChangesTabCtl1, "tabControlViewChanges").TabPages));
 				}, DialogResult.Yes);
 				Assert.Empty(boxes);
 				Assert.Contains("MYTB", reviewed);
