@@ -192,7 +192,7 @@ namespace BelneLia.APED.Controls
 			{
 				// Only Unicode text is copied into GlobalControl.ClipboardData; any other format
 				// leaves that value unchanged.
-				if(Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText) == true)
+				if(Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText) == true)
 				{
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 				}
@@ -396,9 +396,17 @@ namespace BelneLia.APED.Controls
 
 		}
 
+		/// <summary>
+		/// Check-box clicks are reported from mouse-up, after the grid has toggled the cell, so
+		/// OnCheckBoxClicked sees the new value.
+		/// </summary>
 		private void gridControl1_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-
+			Cell cell = gridControl1.CurrentCell;
+			if (cell != null && cell.Row > 0 && cell.Col == nCheckCol)
+			{
+				OnCheckBoxClicked();
+			}
 		}
 
 		private void gridControl1_Click(object sender, System.EventArgs e)
