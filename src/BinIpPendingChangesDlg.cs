@@ -218,7 +218,7 @@ namespace BelneLia.APED.Controls
 				// GlobalControl.ClipboardData and the clipboard is emptied.
 				if (e.Control && e.KeyCode == Keys.V)
 				{
-					if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+					if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 					{
 						GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 					}
@@ -318,7 +318,7 @@ namespace BelneLia.APED.Controls
 
 			// Get string of old values and replace all instances of 1e35 in the original val list with 0.
 			string strOldVals;
-			if (objPending.OrigIPValObj == null)
+			if (objPending.OrigIPValObj == null || objPending.OrigIPValObj.Parameters == null)
 				gridChanges_[nNextChangeRow_, 7].Style.Value = "0";
 			else
 			{
@@ -537,7 +537,7 @@ namespace BelneLia.APED.Controls
 		{
 			if (arrNewVals_ == null)
 			{
-				if (iOrigIPValObj_ != null)
+				if (iOrigIPValObj_ != null && iOrigIPValObj_.Parameters != null)
 				{
 					dVal = iOrigIPValObj_.Parameters[nParamNum];
 					bIsUpdated = false;
@@ -552,7 +552,7 @@ namespace BelneLia.APED.Controls
 			}
 
 			// With no original, any stored value counts as updated.
-			if (iOrigIPValObj_ == null)
+			if (iOrigIPValObj_ == null || iOrigIPValObj_.Parameters == null)
 			{
 				dVal = arrNewVals_[nParamNum];
 				bIsUpdated = true;
