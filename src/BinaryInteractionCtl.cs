@@ -295,7 +295,7 @@ namespace BelneLia.APED.Controls
                 // cells.
                 if (e.Control && e.KeyCode == System.Windows.Forms.Keys.V)
                 {
-                    if (System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
+                    if (System.Windows.Forms.Clipboard.GetDataObject() != null && System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
                     {
                         GlobalControl.ClipboardData = System.Windows.Forms.Clipboard.GetDataObject().GetData(System.Windows.Forms.DataFormats.UnicodeText);
                     }
@@ -534,7 +534,7 @@ namespace BelneLia.APED.Controls
                     }
                     else
                     {
-                        PopulateCol(nCol, comboBoxCompoundJ_.SelectedItem.ToString(), strI);
+                        PopulateCol(nCol, strI, comboBoxCompoundJ_.SelectedItem.ToString());
                         nCol++;
                     }
                 }
@@ -974,11 +974,11 @@ namespace BelneLia.APED.Controls
                 if (rectCurrent.Bottom > rectOrig.Bottom)
                     nHgtDiff = rectCurrent.Bottom - rectOrig.Bottom;
 
-                if (nWdtDiff > 0)
+                if ((nWdtDiff > 0) || (nHgtDiff > 0))
                 {
                     int nCurrentWidthCenter = rectCurrent.Width / 2;
                     int nOrigWidthCenter = rectOrig.Width / 2;
-                    int nWdtOffset = nCurrentWidthCenter - nOrigWidthCenter;
+                    int nWdtOffset = (nWdtDiff > 0) ? nCurrentWidthCenter - nOrigWidthCenter : 0;
 
                     buttonSubmitChanges_.SetBounds(this.rectButtonSubmitOrigBounds_.Left + nWdtOffset,
                                                     this.rectButtonSubmitOrigBounds_.Top + nHgtDiff,

@@ -172,6 +172,8 @@ namespace BelneLia.APED.Controls.Tests
 				GridControl grid = Field<GridControl>(view, "gridBinaryData_");
 				Assert.Equal(2, grid.ColCount);
 				Assert.Equal(new[] { "ETHANOL", "WATER", "1.5", "-2", "0.3" }, Column(grid, 2, 5));
+				Field<ComboBox>(view, "comboBoxCompoundJ_").SelectedItem = "WATER";
+				Assert.Equal(new[] { "ETHANOL", "WATER", "1.5", "-2", "0.3" }, Column(grid, 2, 5));
 
 				Edit(view, grid, 4, 2, "-2.5");
 				Assert.True(view.HasPendingChanges);
