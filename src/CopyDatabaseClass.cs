@@ -98,16 +98,22 @@ namespace BelneLia.APED.Controls
 					// receives events while the package runs.
 					Guid guidPackageEventsInterface = new Guid("10020605-EB1C-11CF-AE6E-00AA004A34D5");
 					pConnectionPointContainer.FindConnectionPoint(ref guidPackageEventsInterface, out pConnectionPoint);
-					int iConnectionPointCookie;
+					int iConnectionPointCookie = 0;
 					// Advise before Execute so events raised during execution reach the sink. The
 					// cookie is needed to unadvise afterwards.
-					pConnectionPoint.Advise(PES, out iConnectionPointCookie);
+					if (PES != null)
+					{
+						pConnectionPoint.Advise(PES, out iConnectionPointCookie);
+					}
 
 					//execute the package
 					ContentPackage.Execute();
 
 					//unadvise
-					pConnectionPoint.Unadvise(iConnectionPointCookie);
+					if (PES != null)
+					{
+						pConnectionPoint.Unadvise(iConnectionPointCookie);
+					}
 
 					// check if any error occurred during the process
 					if (TraceError(ContentPackage))
