@@ -41,9 +41,9 @@ namespace BelneLia.APED.Controls
 		}
 
         /// <summary>
-        /// No file is created or opened if no entry has a non-null Value. Every entry, including
-        /// the ones skipped here, must still have a Compound, because the name-width pass reads all
-        /// of them.
+        /// No file is created or opened if no entry has a non-null Value. Every non-null entry,
+        /// including the ones skipped here, must still have a Compound, because the name-width pass
+        /// reads all of them.
         /// </summary>
         private void WritePropertyReport()
         {
@@ -81,6 +81,7 @@ namespace BelneLia.APED.Controls
                         // row's values line up under the header labels.
                         foreach (IPropertyValue ePVs in myPropertyValues)
                         {
+                            if (ePVs == null) continue;
                             ICompound myCompoundObject = ePVs.Compound;
                             if (myCompoundObject.Compound1Name.Length > maxCompoundNameLength)
                             {
