@@ -817,7 +817,8 @@ namespace BelneLia.APED.Controls
 				IDatabank databank = item.Tag as IDatabank;
 				// Deselected databanks are appended to the available collection. In the rebuilt
 				// tree they appear after databanks already listed under the same database.
-				streamsOfDBanks_.Add(databank);
+				if (streamsOfDBanks_ != null)
+					streamsOfDBanks_.Add(databank);
 			}
 				
 			// Refresh the list boxes from the lists
