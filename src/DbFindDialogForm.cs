@@ -122,6 +122,10 @@ namespace BelneLia.APED.Controls
 		/// never closed.
 		/// </summary>
 		private DbankFindTabDialogCloseEventArgs.Close_Type m_CloseType = DbankFindTabDialogCloseEventArgs.Close_Type.Close_Type_Cancel;
+		/// <summary>
+		/// True while ClosedTabDialog is raised, when the host closes the form.
+		/// </summary>
+		private bool m_bClosing = false;
 		private System.Collections.SortedList m_Controls = new System.Collections.SortedList();
 
 		/// <summary>
@@ -376,6 +380,8 @@ namespace BelneLia.APED.Controls
 		private void tabControlDbankComps_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			int iTabIndex = tabControlDbankComps.SelectedIndex;
+			if (iTabIndex < 0)
+				return;
 			TabPage tabPageDbanks = tabControlDbankComps.TabPages[iTabIndex];
 			string strTabText = tabPageDbanks.Text;
 
@@ -399,6 +405,9 @@ namespace BelneLia.APED.Controls
 
 		public void OnClosing()
 		{
+			// The form closing after OK or Cancel has had its close routine already.
+			if (m_bClosing)
+				return;
 			OnCloseTabDialog(DbankFindTabDialogCloseEventArgs.Close_Type.Close_Type_Cancel);
 		}
 
@@ -437,7 +446,15 @@ namespace BelneLia.APED.Controls
 
 				eventArgs = new DbankFindTabDialogCloseEventArgs(closeType);
 
-				ClosedTabDialog( this, eventArgs );
+				m_bClosing = true;
+				try
+				{
+					ClosedTabDialog( this, eventArgs );
+				}
+				finally
+				{
+					m_bClosing = false;
+				}
 			}
 
 			// The current selection goes to databankSpecs.OnDatabanksChanged only when this
@@ -939,6 +956,7 @@ namespace BelneLia.APED.Controls
 
 		private void TabDialogForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			OnClosing(sender, e);
 		}
 
 		private void TabDialogForm_MouseClick(object sender, MouseEventArgs e)
