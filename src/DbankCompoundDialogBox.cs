@@ -151,7 +151,7 @@ namespace BelneLia.APED.Controls
             // databank and its database.
             if (!IFCL.CanShowDatabanksTab())
             {
-                if (null == SelectedDatabanks)
+                if (null == SelectedDatabanks || null == aList || aList.Count == 0)
                 {
                     if (this.FindCompoundLauncher.Database != null)
                     {
@@ -164,9 +164,8 @@ namespace BelneLia.APED.Controls
                 }
                 else
                 {
-                    // This takes the first entry of the list read back from the databank control.
-                    // It relies on that list being non-null and non-empty whenever the launcher
-                    // returned selected databanks.
+                    // This takes the first entry of the list read back from the databank control,
+                    // which is reached only when that list is non-null and non-empty.
                     IDatabank usedDatabank = (IDatabank)aList[0];
                     IDatabase used = usedDatabank.Database;
                     if (!isHysys)
@@ -357,7 +356,7 @@ namespace BelneLia.APED.Controls
             // and UpdateDialog is not called afterwards.
             if (!IFCL.CanShowDatabanksTab())
             {
-                if (null == SelectedDatabanks)
+                if (null == SelectedDatabanks || null == aList || aList.Count == 0)
                 {
                     if (this.FindCompoundLauncher.Database != null)
                     {
