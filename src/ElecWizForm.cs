@@ -218,14 +218,16 @@ namespace BelneLia.APED.Controls {
         }
 
         /// <summary>
-        /// ProcessData runs only when OK has set the static flag. Cancel clears it, but closing the
-        /// window any other way keeps whatever value the last dialog left, since nothing here
-        /// resets it.
+        /// ProcessData runs only when OK has set the static flag. Cancel clears it, and it is also
+        /// cleared here once read, so closing the window any other way pushes nothing.
         /// </summary>
         private void ElecWizForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             if (GlobalControl.bElecWizardData)
+            {
+                GlobalControl.bElecWizardData = false;
                 ProcessData();
+            }
             this.Close();
         }
 

@@ -120,13 +120,21 @@ namespace BelneLia.APED.Controls.Tests
 			AddReaction(bank, "HCO3-1", "STOIC", new[] { "HCO3-", "H2O", "H3O+", "CO3--" }, new[] { -1.0, -1, 1, 1 }, new[] { 216.05, -12431, -35.48, 0 });
 			AddReaction(bank, "NH3-1", "STOIC", new[] { "NH3", "H2O", "NH4+", "OH-" }, new[] { -1.0, -1, 1, 1 }, new[] { -1.26, -3335.7, 1.497, -0.037 });
 			string file = InputFile("RXNDATABANK|" + db.Alias + ".RXN", "COMPONENT|CO2", "COMPONENT|H2O", "IDTYPE|ALIAS");
-			string result = null;
+			string result = null, closed = null;
 			using (ApedManagerForm manager = new ApedManagerForm())
+			{
 				DriveForms(() => result = manager.RunElectrolyteWizard(file), f =>
 				{
 					Field<Button>(Child<ElecWizReactionsViewCtl>(f), "buttonElecWizard").PerformClick();
 					Field<Button>(Child<ElecWizReactionsTabCtl>(f), "okButton").PerformClick();
 				});
+				DriveForms(() => closed = manager.RunElectrolyteWizard(file), f =>
+				{
+					Field<Button>(Child<ElecWizReactionsViewCtl>(f), "buttonElecWizard").PerformClick();
+					f.Close();
+				});
+			}
+			Assert.Equal("LaunchElectrolyteWizard returned 0\n", closed);
 			Assert.Equal(new[] { "compound: H3O+", "compound: HCO3-", "compound: CO3--", "henry: CO2",
 				"reaction: STOIC basis=MOLE-GAMMA CO2 + 2 H2O <-> H3O+ + HCO3- lnK: 231.4 -12092 -36.78 0",
 				"reaction: STOIC basis=MOLE-GAMMA HCO3- + H2O <-> H3O+ + CO3-- lnK: 216.05 -12431 -35.48 0",
