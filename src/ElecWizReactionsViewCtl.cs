@@ -772,8 +772,11 @@ namespace BelneLia.APED.Controls
         private void listBoxDatabanks_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             string csz_id = (string)listBoxDatabanks.SelectedItem;
+            if (csz_id == null)
+                return;
             IDatabank dBank = (IDatabank)myWorkingIDatabanks[csz_id];
-            TabControl.SetDatabase(dBank.Database);
+            if (dBank != null)
+                TabControl.SetDatabase(dBank.Database);
         }
 
         private void hScrollBar1_Scroll(object sender, ScrollEventArgs e)
