@@ -128,6 +128,7 @@ namespace BelneLia.APED.Controls
 					IDatabase db = myDatabaseCollection[namesArr[0]];
 					if(db==null) {sourceRxnDatabanks++;continue;}
 					IDatabankCollection dbankCollection = (IDatabankCollection)db_dbank_HT[db];
+					if(dbankCollection == null) continue;
 					IDatabank dbank = FindDatabank(namesArr[1],dbankCollection);
 					// An unknown databank is skipped without a message.
 					if(dbank == null) continue;
