@@ -182,6 +182,8 @@ namespace BelneLia.APED.Controls
             }
 
             //Set initial size
+            m_width = this.Bounds.Width;
+            m_height = this.Bounds.Height;
             this.SetBounds(this.Bounds.Left, this.Bounds.Top, m_width, m_height, System.Windows.Forms.BoundsSpecified.Size);
 
             ResizeAllControls(ClientSize.Width, ClientSize.Height);
