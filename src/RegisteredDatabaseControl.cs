@@ -201,6 +201,7 @@ namespace BelneLia.APED.Controls
                 }                
             }
             else {               
+                localMode = 2;
                 authRadio1.Checked = true;
                 blnPasswordChanged = false;
                 authRadio1.Enabled = false;
@@ -1565,9 +1566,12 @@ namespace BelneLia.APED.Controls
              comboBoxServerName.Enabled = false;
              textBoxUserName.Enabled = false;
            
-             // Setting this text raises TextChanged, which stores the placeholder as userPassword
-             // and sets PasswordChanged.
+             // Setting this text would raise TextChanged, which stores the placeholder as
+             // userPassword, sets PasswordChanged and clears the database list, so the handler is
+             // detached meanwhile.
+             textBoxPassword.TextChanged -= new System.EventHandler(this.textBoxPassword_TextChanged);
              textBoxPassword.Text = "**********";
+             textBoxPassword.TextChanged += new System.EventHandler(this.textBoxPassword_TextChanged);
              textBoxPassword.Enabled = false;
              comboBoxDatabase.Enabled = false;
 
