@@ -384,7 +384,7 @@ namespace BelneLia.APED.Controls
             {
                 this.comboBoxTemp1.SelectedIndex = 0;
             }
-            index = ApedGlobal.GetTempUnitIndex(Params.PUnit);
+            index = ApedGlobal.GetPressUnitIndex(Params.PUnit);
             if (index >= 0)
             {
                 this.comboBoxPress1.SelectedIndex = index;
@@ -732,7 +732,7 @@ namespace BelneLia.APED.Controls
             }
             // Both combos take the same index because comboBoxPress1 and comboBoxHenry list the
             // same six units in the same order. For example, index 2 is bar in each.
-            index = ApedGlobal.GetTempUnitIndex(Params.PUnit);
+            index = ApedGlobal.GetPressUnitIndex(Params.PUnit);
             if (index >= 0)
             {
                 // When myType is "HENRY", this assignment also raises the pressure handler, which

@@ -504,6 +504,7 @@ namespace BelneLia.APED.Controls.Tests
 			info.ParamType = IpHelpInfoType.IpHelpInfoTypeVLE;
 			info.Temp_Limits.Lower = 300;
 			info.Temp_Limits.Upper = 350;
+			info.PUnit = "bar";
 			db.SundryDataManager.UpdateItem(info);
 			using (ApedManagerForm form = OpenHost(db))
 			{
@@ -514,8 +515,9 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Equal("Regression Info", grid.get_Cell(6, 1).Style.Value);
 				string shown = null;
 				Assert.Empty(WithModal<RegressionInputForm>(() => Raise(grid, "LButtonClickedRowCol", new LButtonClickedRowColEventArgs(6, 2, System.Drawing.Point.Empty)),
-					regression => shown = regression.Text + " " + ((TextBox)Field(regression, "textBoxTempFrom")).Text + "-" + ((TextBox)Field(regression, "textBoxTempTo")).Text));
-				Assert.Equal("VLE Regression information: NRTL - ETHANOL, WATER 300-350", shown);
+					regression => shown = regression.Text + " " + ((TextBox)Field(regression, "textBoxTempFrom")).Text + "-" + ((TextBox)Field(regression, "textBoxTempTo")).Text
+						+ " " + ((ComboBox)Field(regression, "comboBoxPress1")).SelectedItem));
+				Assert.Equal("VLE Regression information: NRTL - ETHANOL, WATER 300-350 Pressure, bar", shown);
 			}
 		}
 
