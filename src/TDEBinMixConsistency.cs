@@ -129,6 +129,12 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void ShowHeringtonTest()
 		{
+			if (myt1Herington == null)
+			{
+				textBox1.Text += "Test results are not available.";
+				button1_plotConsistency.Enabled = false;
+				return;
+			}
 			double definedQ = (double)myt1Herington[0];
 			double positiveArea = (double)myt1Herington[1];
 			double negativeArea = (double)myt1Herington[2];
@@ -216,6 +222,12 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void ShowVanNessTest()
 		{
+			if (myt2VanNess == null)
+			{
+				textBox1.Text += "Test results are not available.";
+				button1_plotConsistency.Enabled = false;
+				return;
+			}
 			double definedQ = (double)myt2VanNess[0];
 			double a1 = (double)myt2VanNess[1];
 			double a2 = (double)myt2VanNess[2];
@@ -300,6 +312,12 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void ShowPointTest()
 		{
+			if (myt3Point == null)
+			{
+				textBox1.Text += "Test results are not available.";
+				button1_plotConsistency.Enabled = false;
+				return;
+			}
 			double definedQ = ((double)myt3Point[0]);
 			double d = ((double)myt3Point[1]);
 
@@ -366,6 +384,12 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void ShowInfiniteTest()
 		{
+			if (myt4Infinite == null)
+			{
+				textBox1.Text += "Test results are not available.";
+				button1_plotConsistency.Enabled = false;
+				return;
+			}
 			double definedQ = ((double)myt4Infinite[0]);
 			double g1 = ((double)myt4Infinite[1]);
 			double g2 = ((double)myt4Infinite[2]);
@@ -450,8 +474,8 @@ namespace BelneLia.APED.Controls
 		{
 			textBox1.Clear();
 			ShowHeringtonTest();
-			// Set after the text is shown, so if the list cannot be read the code keeps the
-			// previous test's value.
+			// Set after the text is shown, so if the list is too short to be read the code keeps
+			// the previous test's value.
 			myConstTestIndex = 171;
 		}
 
