@@ -20,9 +20,9 @@ namespace BelneLia.APED.Controls
         private double myTempIncrt;
         private string myPropName;
         /// <summary>
-        /// Set to true only by Cancel and to false only at the end of the OK handler.
+        /// Starts true, so closing the window counts as Cancel; set to false only at the end of the OK handler.
         /// </summary>
-        private bool myCancel;
+        private bool myCancel = true;
 
         private System.Windows.Forms.TextBox textBoxTlower;
         private System.Windows.Forms.TextBox textBoxTupper;
@@ -87,8 +87,8 @@ namespace BelneLia.APED.Controls
         /// <param name="TempIncrt">Temperature increments for evaluation</param>
         public void GetUserInput(ref double TempLower, ref double TempUpper, ref int TempPoint, ref double TempIncrt)
         {
-            // Check GetCancelStatus first; after Cancel these are still the constructor values,
-            // except where a radio-button handler has zeroed the increment or the point count.
+            // Check GetCancelStatus first; after Cancel these are the constructor values or values
+            // parsed by a rejected OK, and a radio-button handler may have zeroed the increment or the point count.
             TempLower = myTempLower;
             TempUpper = myTempUpper;
             TempPoint = myTempPoint;
@@ -122,12 +122,14 @@ namespace BelneLia.APED.Controls
                     System.Windows.Forms.MessageBox.Show(this, "Please only enter number in Lower limit: "+myMessage);
                                                           
                     textBoxTlower.Focus();
+                    return;
                 }
             }
             else
             {
                 System.Windows.Forms.MessageBox.Show(this, "Please enter number in Lower limit");
                 textBoxTlower.Focus();
+                return;
             }
 
             string myText2 = textBoxTupper.Text.Trim();
@@ -142,12 +144,14 @@ namespace BelneLia.APED.Controls
                     string myMessage = ex.Message;
                     System.Windows.Forms.MessageBox.Show(this, "Please only enter number in Upper limit: "+myMessage);
                     textBoxTupper.Focus();
+                    return;
                 }
             }
             else
             {
                 System.Windows.Forms.MessageBox.Show(this, "Please enter number in Upper limit");
                 textBoxTupper.Focus();
+                return;
             }
 
             // The mode is read from which input is enabled; the unused mode keeps the 0 its
@@ -173,6 +177,7 @@ namespace BelneLia.APED.Controls
                         {
                             System.Windows.Forms.MessageBox.Show(this, "Please enter positive number in Increments:");
                             textBoxIncrements.Focus();
+                            return;
                         }
                     }
                     catch (Exception ex)
@@ -180,12 +185,14 @@ namespace BelneLia.APED.Controls
                         string myMessage = ex.Message;
                         System.Windows.Forms.MessageBox.Show(this, "Please only enter number in Increments: "+myMessage);
                         textBoxIncrements.Focus();
+                        return;
                     }
                 }
                 else
                 {
                     System.Windows.Forms.MessageBox.Show(this, "Please enter number in Increments:");
                     textBoxIncrements.Focus();
+                    return;
                 }
             }
 
@@ -202,11 +209,13 @@ namespace BelneLia.APED.Controls
                 {
                     textBoxTlower.Focus();
                 }
+                return;
             }
             if (myTempUpper <= myTempLower)
             {
                 System.Windows.Forms.MessageBox.Show(this, "WARNING: Temperature upper limit is smaller than lower limit");
                 textBoxTupper.Focus();
+                return;
             }
             // In points mode myTempIncrt is 0, so this check reports only a range of zero or less.
             // With 300 to 400, a step of 100 is reported and 99.9 is not.
@@ -215,6 +224,7 @@ namespace BelneLia.APED.Controls
             {
                 System.Windows.Forms.MessageBox.Show(this, "WARNING: Temperature increment is larger than temperature range");
                 textBoxIncrements.Focus();
+                return;
             }
 
             myCancel = false;

@@ -30,6 +30,7 @@ namespace BelneLia.APED.Controls.Tests
 				ApedNISTDataCtl data = Child<ApedNISTDataCtl>(host);
 				Field<ListBox>(data, "listBoxProperties").SelectedItem = "Vapor pressure";
 				Field<TabControl>(data, "tabControl1").SelectedTab = Field<TabPage>(data, "tabPageCalculated");
+				DriveForms(() => Field<Button>(data, "buttonReevaluate").PerformClick(), f => f.Close());
 				DriveForms(() => Field<Button>(data, "buttonReevaluate").PerformClick(), f =>
 				{
 					Field<TextBox>(f, "textBoxTlower").Text = "300";
@@ -41,6 +42,7 @@ namespace BelneLia.APED.Controls.Tests
 				host.Close();
 			});
 			Assert.Contains("ButtonClicked code=8 title='' tab='Evaluated Results' names=[PL, WAGNER25] list=[300, 400, 20, 0]", output);
+			Assert.Equal(output.IndexOf("ButtonClicked code=8 "), output.LastIndexOf("ButtonClicked code=8 "));
 			Assert.Contains("ButtonClicked code=5 ", output);
 		}
 
