@@ -251,6 +251,7 @@ namespace BelneLia.APED.Controls
             if (ApedApplication.GetSQLAuthPreference() == 2)
             {                                       
                 authRadio1.Checked = true;                
+                authRadio2_CheckedChanged(authRadio2, EventArgs.Empty);
             }
             else
             {                
