@@ -233,6 +233,7 @@ namespace BelneLia.APED.Controls
 			if (ValidateInputName())
 			{
 				myNewCompound.Name = textBoxNewName.Text.Trim();
+				DialogResult = DialogResult.OK;
 				Close();
 			}
 		}
