@@ -269,6 +269,7 @@ namespace BelneLia.APED.Controls
 			if (ValidateInputAlias())
 			{
 				myNewCompound.Alias = textBoxNewAlias.Text.Trim();
+				DialogResult = DialogResult.OK;
 				Close();
 			}
 		}
