@@ -343,6 +343,7 @@ namespace BelneLia.APED.Controls
 			}
 			myNewCompound.Alias = textBoxNewAlias.Text.Trim();
 		
+			DialogResult = DialogResult.OK;
 			Close();
 		}
 
@@ -356,6 +357,7 @@ namespace BelneLia.APED.Controls
 			myNewCompound.Alias = mySourceCompound.Alias;
 			myNewCompound.bOverwritten = true;
 
+			DialogResult = DialogResult.OK;
 			Close();
 		}
 
