@@ -612,7 +612,7 @@ namespace BelneLia.APED.Controls
 				// empties the system clipboard. The right-click handler puts it back before
 				// enabling Paste.
 				IDataObject iDataObject = Clipboard.GetDataObject();
-				if (iDataObject.GetDataPresent(DataFormats.UnicodeText))
+				if (iDataObject != null && iDataObject.GetDataPresent(DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = iDataObject.GetData(DataFormats.UnicodeText);
 				}
@@ -3198,7 +3198,7 @@ namespace BelneLia.APED.Controls
 			{
 				if (myChangedProperties.Count > 0)
 				{
-					// Each recorded change is reset in the cache. Added values are discarded,
+					// Each recorded change is reset in the cache. Its new values are discarded,
 					// bPress is cleared and the change types go back to NoChange, so a later flush
 					// cannot recreate the record.
 					for (int i = 0; i < myChangedProperties.Count; i++)
@@ -3221,7 +3221,7 @@ namespace BelneLia.APED.Controls
 								ApedGUIProperty thisProp = (ApedGUIProperty)dictApedPropertyPair[strPropertyName];
 								IApedPropertyValue thisApedPropertyValue = thisProp.ApedPropertyValue;
 
-								if (thisProp.ChangeType == ApedChangeType.Add)
+								if (thisProp.ChangeType != ApedChangeType.NoChange)
 								{
 									thisApedPropertyValue.Value = null;
 								} // end if
@@ -3315,7 +3315,7 @@ namespace BelneLia.APED.Controls
 									ApedGUIProperty thisProp = (ApedGUIProperty)dictApedPropertyPair[oldpropertyName];
 									IApedPropertyValue thisApedPropertyValue = thisProp.ApedPropertyValue;
 
-									if (thisProp.ChangeType == ApedChangeType.Add)
+									if (thisProp.ChangeType != ApedChangeType.NoChange)
 									{
 										thisApedPropertyValue.Value = null;
 									} // end if
