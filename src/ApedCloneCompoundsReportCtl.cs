@@ -199,7 +199,7 @@ namespace BelneLia.APED.Controls
 			{
 				// Unicode text is moved into GlobalControl.ClipboardData. The system clipboard is
 				// cleared even when it held no Unicode text.
-				if(System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
+				if(System.Windows.Forms.Clipboard.GetDataObject() != null && System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = System.Windows.Forms.Clipboard.GetDataObject().GetData(System.Windows.Forms.DataFormats.UnicodeText); 
 				}
