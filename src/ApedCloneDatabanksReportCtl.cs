@@ -184,7 +184,7 @@ namespace BelneLia.APED.Controls
 			{
 				// On Ctrl+V, Unicode text is moved into GlobalControl.ClipboardData, and the
 				// system clipboard is then cleared.
-				if( Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+				if( Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 
 				Clipboard.Clear();
