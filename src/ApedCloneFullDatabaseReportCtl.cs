@@ -247,7 +247,7 @@ namespace BelneLia.APED.Controls
                 // clipboard is then emptied even when it held no such text.
                 if (e.Control && e.KeyCode == Keys.V)
                 {
-                    if (Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText) == true)
+                    if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText) == true)
                     {
                         GlobalControl.ClipboardData = (string)Clipboard.GetDataObject().GetData(System.Windows.Forms.DataFormats.UnicodeText);
                     }
