@@ -288,7 +288,7 @@ namespace BelneLia.APED.Controls
 					// Only Unicode text is captured into GlobalControl.ClipboardData. The system
 					// clipboard is cleared afterwards in every case, so the grid's own paste finds
 					// nothing there.
-					if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText) == true)
+					if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText) == true)
 						GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 					Clipboard.Clear();
 				}
