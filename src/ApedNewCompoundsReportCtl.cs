@@ -255,7 +255,7 @@ namespace BelneLia.APED.Controls
                 e.Handled = true;
                 if (e.Control && e.KeyCode == Keys.V)
                 {
-                    if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+                    if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
                     {
                         GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
                     }
