@@ -239,7 +239,7 @@ namespace BelneLia.APED.Controls
 			{
 				// Moves Unicode text into GlobalControl.ClipboardData. The system clipboard is
 				// then emptied even when it held no text.
-				if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+				if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = (string)Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 				}
