@@ -171,7 +171,7 @@ namespace BelneLia.APED.Controls
                 // GlobalControl.ClipboardData and the system clipboard is then cleared.
                 if (e.Control && e.KeyCode == System.Windows.Forms.Keys.V)
                 {
-                    if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+                    if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
                         GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
                     Clipboard.Clear();
                 }
