@@ -210,7 +210,7 @@ namespace BelneLia.APED.Controls
 				{
 					// GetDataObject can return null when the clipboard is empty, and this call
 					// would then throw.
-					if( Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+					if( Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 					{	 
 						// Pasted text is stored in GlobalControl and then removed from the
 						// clipboard, so it never reaches the grid.
