@@ -150,7 +150,7 @@ namespace BelneLia.APED.Controls
 				// Pasted Unicode text is kept in GlobalControl.ClipboardData, and the system
 				// clipboard is then cleared either way, so the text can only be pasted through
 				// that store.
-				if(Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+				if(Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 				}
