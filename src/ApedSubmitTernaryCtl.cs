@@ -174,7 +174,7 @@ namespace BelneLia.APED.Controls
             {
                 // Ctrl-V is already marked handled, so the grid never pastes. Only Unicode text is
                 // kept in GlobalControl.ClipboardData.
-                if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+                if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
                 {
                     GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
                 }
