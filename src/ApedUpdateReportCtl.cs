@@ -258,7 +258,7 @@ namespace BelneLia.APED.Controls
 			{
 				// Only Unicode text is kept. The clipboard is cleared afterwards in every case, so
 				// nothing is ever pasted into the grid.
-				if(Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
+				if(Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(System.Windows.Forms.DataFormats.UnicodeText))
 				{
 					BelneLia.APED.Controls.GlobalControl.ClipboardData= (string)Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 				}
