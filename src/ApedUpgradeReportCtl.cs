@@ -181,7 +181,7 @@ namespace BelneLia.APED.Controls
 				{
 					// Ctrl+V never pastes into the grid. Any Unicode text is moved into
 					// GlobalControl.ClipboardData and the system clipboard is emptied.
-					if(Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+					if(Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 						GlobalControl.ClipboardData=Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 					Clipboard.Clear();
 				}
