@@ -156,7 +156,7 @@ namespace BelneLia.APED.Controls
 			// system clipboard, even when it held no text, so the grid has nothing to paste.
 			if (e.Control && e.KeyCode == Keys.V)
 			{
-				if (Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
+				if (Clipboard.GetDataObject() != null && Clipboard.GetDataObject().GetDataPresent(DataFormats.UnicodeText))
 				{
 					GlobalControl.ClipboardData = Clipboard.GetDataObject().GetData(DataFormats.UnicodeText);
 				}					
