@@ -366,6 +366,11 @@ namespace BelneLia.APED.Controls
             SetupColumnIndex();
             hashPropertyElements.Clear();
 
+            // Rows from an earlier display are shown again and removed, so no old values or hidden rows remain.
+            if (gridControl1.RowCount > 0)
+                gridControl1.HideRows(1, gridControl1.RowCount, false);
+            gridControl1.RowCount = 0;
+
             // There is a blank row at the start
             int nRow = 1;
             // Each property takes one head row. When it has more than one label, it also takes one
