@@ -394,6 +394,7 @@ namespace BelneLia.APED.Controls
 
 			// Get the index of the selected tab.
 			int tabIndex = tabControlPropertiesAndParametersManager.SelectedIndex;
+			if (tabIndex < 0) return;
 
 			// Retrieve the selected tab.
 			TabPage selectedTab = tabControlPropertiesAndParametersManager.TabPages[tabIndex];
