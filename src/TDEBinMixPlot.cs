@@ -11,9 +11,9 @@ namespace BelneLia.APED.Controls
 	public class TDEBinMixPlot : Form
 	{
 		/// <summary>
-		/// Set only by Cancel. Closing the window any other way reports false.
+		/// Starts true, so closing the window counts as Cancel; set to false only by OK.
 		/// </summary>
-		private bool myCancel;
+		private bool myCancel = true;
 		/// <summary>
 		/// Plot code 111–117 for radio buttons 1–7, or 0 when none is checked at OK.
 		/// </summary>
@@ -156,6 +156,7 @@ namespace BelneLia.APED.Controls
 			else
 				mySelectPlotType = 0;
 
+			myCancel = false;
 			Close();
 		}
 
