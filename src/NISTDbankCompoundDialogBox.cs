@@ -210,7 +210,7 @@ namespace BelneLia.APED.Controls
 			{
 				// If no selected databanks come back, the title names only the database, and only
 				// when there is one.
-				if (databanks == null)
+				if (databanks == null || databankObjects == null || databankObjects.Count == 0)
 				{
 					//correct name in TabDialog title when accessed from APropsGUI
 					if (FindCompoundLauncher.Database != null)
@@ -221,8 +221,8 @@ namespace BelneLia.APED.Controls
 				}
 				else
 				{
-					// Here the spec control must report at least one selected databank, because
-					// only the first one is used for the title.
+					// Reached only when the spec control reports at least one selected databank;
+					// the first one is used for the title.
 					IDatabank dbank = (IDatabank)(databankObjects[0]);
 					IDatabase db = dbank.Database;
 					m_dlgBoxTab.Text = m_dlgBoxTab.Text + " from " + dbank.Name + " in " + db.Alias;
