@@ -1017,7 +1017,7 @@ namespace BelneLia.APED.Controls
                                         MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                 }
-                catch (Exception ex)                       // issue #35233-18620
+                catch (Exception ex)
                 {
                     // Errors about a disposed object are swallowed without a message. In every
                     // error case col stays null, and the list is cached with no stored values.
@@ -1249,7 +1249,7 @@ namespace BelneLia.APED.Controls
             //
             if (e.Col == nPropertyValCol)
             {
-                if (!ApedGlobal.bEdit)               // #31233-16920
+                if (!ApedGlobal.bEdit)
                     ApedGlobal.bEdit = true;
                 IApedProperty apedProp = (IApedProperty)myEditedParameters[mySelectedProperty];
                 IProperty prop = (IProperty)apedProp.Property;
@@ -1696,7 +1696,7 @@ namespace BelneLia.APED.Controls
                         if (myPropValue == null && (int)myApedPropertyValue.bValue == (int)ApedChangeType.NoChange ||
                             myPropValue != null && myApedPropertyValue.bValue == ApedChangeType.Remove)
                             return;
-                        if (!ApedGlobal.bEdit)               // #31233-16920
+                        if (!ApedGlobal.bEdit)
                             ApedGlobal.bEdit = true;
                         if (myHashPropertyRegressionInfo.Contains(propertyName))
                         {
@@ -1710,7 +1710,7 @@ namespace BelneLia.APED.Controls
                         if (myPropValue == null && (int)myApedPropertyValue.bValue == (int)ApedChangeType.NoChange ||
                             myPropValue != null && myApedPropertyValue.bValue == ApedChangeType.Remove)
                             return;
-                        if (!ApedGlobal.bEdit)               // #31233-16920
+                        if (!ApedGlobal.bEdit)
                             ApedGlobal.bEdit = true;
                         SortedList myList = new SortedList();
                         if (myHashPropertyCitations.ContainsKey(propertyName))
@@ -1738,7 +1738,7 @@ namespace BelneLia.APED.Controls
                         if (myPropValue == null && (int)myApedPropertyValue.bValue == (int)ApedChangeType.NoChange ||
                             myPropValue != null && myApedPropertyValue.bValue == ApedChangeType.Remove)
                             return;
-                        if (!ApedGlobal.bEdit)               // #31233-16920
+                        if (!ApedGlobal.bEdit)
                             ApedGlobal.bEdit = true;
                         bool focus = false;
                         if (myHashPropertyNotes.ContainsKey(propertyName))
@@ -3009,7 +3009,7 @@ namespace BelneLia.APED.Controls
             Cell c = gridControl1.CurrentCell;
             int nRow = c.Row;
             int nCol = c.Col;
-            if (!ApedGlobal.bEdit)                   // #31233-16920
+            if (!ApedGlobal.bEdit)
                 ApedGlobal.bEdit = true;
             //
             CheckProperty();
@@ -3165,7 +3165,7 @@ namespace BelneLia.APED.Controls
                 else
                 {
                     gridControl1.get_Cell(i, nCol).Style.Value = RMISS;
-                    //Bugzilla Bug 4326 added the following lines to set text color correctly if value is deleted
+                    //set text color correctly if value is deleted
                     if (origVal != null && origVal[i - bias] == DMISS)
                         gridControl1.get_Cell(i, nCol).Style.TextColor = System.Drawing.SystemColors.ControlText;
                     else

@@ -720,7 +720,6 @@ namespace BelneLia.APED.Controls
             buttonAddSelectedComps.Enabled = false;
         }
 
-        //#3117
         //used by elecWizardButton_Click
         //This function will decide if the "rn" reaction is added depending on
         //To be a valid reaction, the reaction should contain
