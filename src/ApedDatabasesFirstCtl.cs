@@ -224,7 +224,7 @@ namespace BelneLia.APED.Controls
 		{
 			if (RadioButtonClicked != null)
 			{
-				RadioButtonClicked(this, (object)myNewDatabaseWizardType);
+				RadioButtonClicked(this, myNewDatabaseWizardType);
 			}
 		}
 

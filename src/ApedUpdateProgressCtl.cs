@@ -308,7 +308,7 @@ namespace BelneLia.APED.Controls
 			}
 			if (ProgressBarSent != null)
 			{
-				ProgressBarSent(this, (object)mybProgress);
+				ProgressBarSent(this, mybProgress);
 			}
 		}
 
