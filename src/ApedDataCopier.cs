@@ -238,7 +238,7 @@ namespace BelneLia.APED.Controls
 		{
 			ISupportsReactions source = mySource as ISupportsReactions;
 			ISupportsReactions target = myTarget as ISupportsReactions;
-			if (source == null || target == null || mySource.DatabaseVersion == 2006) return;
+			if (source == null || target == null || mySource.DatabaseVersion == APRDBAdapterGlobal.APV20_NONE) return;
 
 			ICollection all;
 			mySourceCompounds.Find(null, 2, "", null, null, mySourceName, out all);

@@ -692,7 +692,7 @@ namespace BelneLia.APED.Controls.Reactions
 		private void FillSpecies(ReactionObject reaction)
 		{
 			int count = reaction != null && reaction.Synonyms != null ? reaction.Synonyms.Count : 0;
-			gridSpecies.ClearCells(Range.Cells(1, 1, gridSpecies.RowCount, 3));
+			gridSpecies.ClearCells(Range.Cells(1, SPECIES_COL, gridSpecies.RowCount, EXPONENT_COL));
 			gridSpecies.RowCount = count + 1;
 			for (int i = 0; i < count; i++)
 			{
@@ -700,7 +700,7 @@ namespace BelneLia.APED.Controls.Reactions
 				SetCell(gridSpecies, i + 1, COEFFICIENT_COL, reaction.Coefficients != null && i < reaction.Coefficients.Count ? Text(reaction.Coefficients[i]) : "");
 				SetCell(gridSpecies, i + 1, EXPONENT_COL, reaction.Exponents != null && i < reaction.Exponents.Count ? Text(reaction.Exponents[i]) : "");
 			}
-			for (int c = 1; c <= 3; c++) SetCell(gridSpecies, count + 1, c, "");
+			for (int c = SPECIES_COL; c <= EXPONENT_COL; c++) SetCell(gridSpecies, count + 1, c, "");
 			gridSpecies.Refresh();
 		}
 
@@ -736,9 +736,9 @@ namespace BelneLia.APED.Controls.Reactions
 			Style editable = new Style();
 			editable.Enabled = true;
 			editable.Interior = OGBrush.OGSolidBrush(Color.White);
-			gridSpecies.SetStyleRange(Range.Cols(1, 3), editable);
-			gridSpecies.SetColWidth(1, 1, 160);
-			gridSpecies.SetColWidth(2, 3, 100);
+			gridSpecies.SetStyleRange(Range.Cols(SPECIES_COL, EXPONENT_COL), editable);
+			gridSpecies.SetColWidth(SPECIES_COL, SPECIES_COL, 160);
+			gridSpecies.SetColWidth(COEFFICIENT_COL, EXPONENT_COL, 100);
 		}
 
 		private void gridConstants_GridInitialized(object sender, System.EventArgs e)
@@ -795,7 +795,7 @@ namespace BelneLia.APED.Controls.Reactions
 			if (grid == gridSpecies && e.Row == gridSpecies.RowCount && text.Length > 0)
 			{
 				gridSpecies.RowCount = e.Row + 1;
-				for (int c = 1; c <= 3; c++) SetCell(gridSpecies, e.Row + 1, c, "");
+				for (int c = SPECIES_COL; c <= EXPONENT_COL; c++) SetCell(gridSpecies, e.Row + 1, c, "");
 			}
 		}
 
@@ -806,7 +806,7 @@ namespace BelneLia.APED.Controls.Reactions
 			int row = gridSpecies.RowCount;
 			SetCell(gridSpecies, row, SPECIES_COL, species);
 			gridSpecies.RowCount = row + 1;
-			for (int c = 1; c <= 3; c++) SetCell(gridSpecies, row + 1, c, "");
+			for (int c = SPECIES_COL; c <= EXPONENT_COL; c++) SetCell(gridSpecies, row + 1, c, "");
 			gridSpecies.Refresh();
 			mybDirty = true;
 		}

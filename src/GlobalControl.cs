@@ -20,7 +20,7 @@ namespace BelneLia.APED.Controls
 		/// whose field 5 divided by 1,000,000 is the major version.</summary>
 		public static SortedList listOfSQLInstances = new SortedList();
 		/// <summary>1 = Windows authentication, 2 = SQL authentication.</summary>
-		public static int authenticationMode = 1;
+		public static int authenticationMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
 		/// <summary>2 offers both authentication modes; any other value only SQL authentication.</summary>
 		public static int isSysAdminH = 2;
 		/// <summary>The Windows login of the user running the program.</summary>
@@ -55,7 +55,7 @@ namespace BelneLia.APED.Controls
 		/// <summary>Version prefix (seven characters) of a new user database; the build number follows it.</summary>
 		public static string UserVersion = "38.0.0.";
 		/// <summary>Highest schema release that the update wizard accepts as a source.</summary>
-		public static int MINDBVERSION = 38;
+		public static int MINDBVERSION = ApedGlobal.phase1SchemaVersion;
 		/// <summary>Schema release number to the version text shown for a database.</summary>
 		public static SortedList APVersions = GetAPVersions();
 		/// <summary>Names of the system databases; reserved for custom databases.</summary>
@@ -127,7 +127,7 @@ namespace BelneLia.APED.Controls
 		private static SortedList GetAPVersions()
 		{
 			SortedList versions = new SortedList();
-			for (int v = 20; v <= 38; v++)
+			for (int v = 20; v <= ApedGlobal.APED_DB_SCHEMA_MAX_RELEASE_NUMBER; v++)
 			{
 				versions.Add(v, v.ToString() + (v == 20 ? ".0.4" : v == 21 ? ".0.5" : v == 23 ? ".0.2" : ".0.0"));
 			}
