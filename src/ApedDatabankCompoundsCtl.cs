@@ -292,19 +292,19 @@ namespace BelneLia.APED.Controls
 			controlTops = new double[controls.Count];
 			controlHeights = new double[controls.Count];
 			controlBottoms = new double[controls.Count];
-			int ww = Bounds.Width;
-			int wh = Bounds.Height;
+			int clientWidth = Bounds.Width;
+			int clientHeight = Bounds.Height;
 			int i = 0;
 			foreach (Control control in controls)
 			{
 				controlIndexs.Add(control.TabIndex, i);
 				controlBounds.Add(control.TabIndex, control.Bounds);
-				controlLefts[i] = (double)(control.Left) / ww;
-				controlWidths[i] = (double)(control.Width) / ww;
-				controlRights[i] = (double)(ww - control.Left - control.Width) / ww;
-				controlTops[i] = (double)(control.Top) / wh;
-				controlHeights[i] = (double)(control.Height) / wh;
-				controlBottoms[i] = (double)(wh - control.Top - control.Height) / wh;
+				controlLefts[i] = (double)(control.Left) / clientWidth;
+				controlWidths[i] = (double)(control.Width) / clientWidth;
+				controlRights[i] = (double)(clientWidth - control.Left - control.Width) / clientWidth;
+				controlTops[i] = (double)(control.Top) / clientHeight;
+				controlHeights[i] = (double)(control.Height) / clientHeight;
+				controlBottoms[i] = (double)(clientHeight - control.Top - control.Height) / clientHeight;
 				i += 1;
 			}
 		}
