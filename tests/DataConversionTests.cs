@@ -10,7 +10,7 @@ using static BelneLia.APED.Controls.Tests.TestEnvironment;
 namespace BelneLia.APED.Controls.Tests
 {
 	/// <summary>
-	/// Jobs 2, 3, 16 and 17: legacy data files and data transfer scripts imported from the start's
+	/// Legacy data files and data transfer scripts imported from the start's
 	/// menus into a new or an existing database.
 	/// </summary>
 	public class DataConversionTests

@@ -11,7 +11,7 @@ using static BelneLia.APED.Controls.Tests.TestEnvironment;
 namespace BelneLia.APED.Controls.Tests
 {
 	/// <summary>
-	/// Jobs 19, 22, 33 and 34: a databank's view, the working compound list of the Compounds node,
+	/// A databank's view, the working compound list of the Compounds node,
 	/// and the simulator's find dialog and databank choice over the registered databases.
 	/// </summary>
 	public class FindCompoundsTests
@@ -133,7 +133,7 @@ namespace BelneLia.APED.Controls.Tests
 		}
 		#endregion
 
-		#region Jobs
+		#region Main paths
 		[Fact]
 		public void DatabankNodeShowsCountsAndCompoundsAndSubmitsItsDescription()
 		{

@@ -12,7 +12,7 @@ using static BelneLia.APED.Controls.Tests.TestEnvironment;
 namespace BelneLia.APED.Controls.Tests
 {
 	/// <summary>
-	/// Jobs 26-30 and 32: pure, binary, pair and reaction data of a database, viewed and edited
+	/// Pure, binary, pair and reaction data of a database, viewed and edited
 	/// through the tab controls the start shows for its Pure, Binary, Pair, Reactions and databank
 	/// data nodes, and submitted to the database.
 	/// </summary>
@@ -165,7 +165,7 @@ namespace BelneLia.APED.Controls.Tests
 		}
 		#endregion
 
-		#region Jobs
+		#region Main paths
 		[Fact]
 		public void PureValuesAreComparedAcrossDatabanksAndAnEditedValueIsSubmitted()
 		{

@@ -11,7 +11,7 @@ using static BelneLia.APED.Controls.Tests.TestEnvironment;
 
 namespace BelneLia.APED.Controls.Tests
 {
-	/// <summary>Jobs 35-39: the dialogs the process simulator opens, run from the start's Simulator and Tools menus.</summary>
+	/// <summary>The dialogs the process simulator opens, run from the start's Simulator and Tools menus.</summary>
 	public class SimulatorTests
 	{
 		public SimulatorTests()
