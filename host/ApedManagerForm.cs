@@ -500,8 +500,7 @@ namespace BelneLia.APED.Manager
 				}
 				case NodeKind.Ternary:
 				{
-					ApedTernaryTabCtl view = new ApedTernaryTabCtl();
-					return view;
+					return new ApedTernaryTabCtl();
 				}
 				case NodeKind.Reactions:
 				{

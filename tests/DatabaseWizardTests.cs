@@ -82,8 +82,7 @@ namespace BelneLia.APED.Controls.Tests
 			Press(wizard, "buttonNext");
 			object page = Field<object>(wizard, "apedSourceDatabaseCtl1");
 			Focus(page, "comboBoxDatabase");
-			ComboBox list = Field<ComboBox>(page, "comboBoxDatabase");
-			list.SelectedItem = source;
+			Field<ComboBox>(page, "comboBoxDatabase").SelectedItem = source;
 			Press(wizard, "buttonNext");
 		}
 

@@ -253,8 +253,7 @@ namespace BelneLia.APED.Controls.Tests
 					Choose(databanks, db1, "BANKA");
 					Choose(databanks, db2, "BANKB");
 					Choose(databanks, db1, "BANKC");
-					ListView selected = (ListView)Field(databanks, "listViewSelected");
-					selected.Items[2].Selected = true;
+					((ListView)Field(databanks, "listViewSelected")).Items[2].Selected = true;
 					Click(databanks, "buttonMoveUp");
 				}));
 				Assert.Equal(new[] { "Databanks" }, pages);

@@ -923,8 +923,7 @@ namespace Stingray.Grid
 			int r, c;
 			if (e.Button == MouseButtons.Left && HitTest(e.Location, out r, out c))
 			{
-				LButtonDblClkRowColEventArgs a = new LButtonDblClkRowColEventArgs(r, c, e.Location);
-				LButtonDblClkRowCol?.Invoke(this, a);
+				LButtonDblClkRowCol?.Invoke(this, new LButtonDblClkRowColEventArgs(r, c, e.Location));
 				if (r == myCurRow && c == myCurCol) BeginEdit(null);
 			}
 			base.OnMouseDoubleClick(e);
