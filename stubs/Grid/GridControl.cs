@@ -17,8 +17,8 @@ namespace Stingray.Grid
 	/// </summary>
 	public class GridControl : Panel, ISupportInitialize
 	{
-		public const int CT_CHECKBOX = 52516;
-		public const int HORZALIGN_CENTER = 1;
+		public const int CT_CHECKBOX = (int)ControlType.CheckBox;
+		public const int HORZALIGN_CENTER = (int)HorizontalAlignment.Center;
 
 		private class Line { internal StyleData Style; internal int Size = -1; internal bool Hidden; }
 		private struct Change { internal int Row, Col; internal string Old, New; }
