@@ -317,7 +317,7 @@ namespace BelneLia.APED.Controls
             nameList.Add(gatewayICompound.Compound1Name);
             // SortedList.Add throws on a duplicate key, so two working compounds with the same
             // Compound1Name would abort this setup.
-            compounds.Add((string)gatewayICompound.Compound1Name, (ICompound)gatewayICompound);
+            compounds.Add(gatewayICompound.Compound1Name, gatewayICompound);
           }
           apedBinaryEditCtl1.SetCompounds(nameList, compounds);  // resource
           apedBinaryEditCtl1.bSetup = true;
@@ -489,19 +489,19 @@ namespace BelneLia.APED.Controls
           idNames.Add(identCompound.Compound1Name);
           // Duplicate Compound1Name or property names would throw from SortedList.Add. Names are
           // expected to be unique within each returned collection.
-          identifiers.Add((string)identCompound.Compound1Name, (ICompound)identCompound);
+          identifiers.Add(identCompound.Compound1Name, identCompound);
         }
         foreach (ICompound compound in propertyValueCompounds)
         {
           valNames.Add(compound.Compound1Name);
-          valueCompounds.Add((string)compound.Compound1Name, (ICompound)compound);
+          valueCompounds.Add(compound.Compound1Name, compound);
         }
         if (databanks != null && databanks.Count > 0)
         {
           foreach (IDatabank databank in databanks)
           {
             dbNames.Add(databank.Name);
-            dbanks.Add((string)databank.Name, (IDatabank)databank);
+            dbanks.Add(databank.Name, databank);
           }
         }
         if (properties != null && properties.Count > 0)
@@ -509,7 +509,7 @@ namespace BelneLia.APED.Controls
           foreach (IProperty property in properties)
           {
             propNames.Add(property.Name);
-            proper.Add((string)property.Name, (IProperty)property);
+            proper.Add(property.Name, property);
           }
         }
         

@@ -664,7 +664,7 @@ namespace BelneLia.APED.Controls
           // NameList is indexed from 1 up to and including Count.
           for (int i = 1 ; i <= nl.Count ; ++i)
           {
-            string s = ((string) nl.Item(i));
+            string s = nl.Item(i);
 
             if (s != null && s.ToUpperInvariant().CompareTo(serverName.ToUpperInvariant()) == 0)
             {
@@ -830,8 +830,8 @@ namespace BelneLia.APED.Controls
 
           Restore restore = new RestoreClass();
           restore.Devices = restore.Files;
-          restore.Files = (string) restoreFromFileName;
-          restore.Database = (string) databaseName;
+          restore.Files = restoreFromFileName;
+          restore.Database = databaseName;
           // An existing database with the same name is overwritten by the restore.
           restore.ReplaceDatabase = true;
           restore.SQLRestore( mySQLServer );

@@ -2515,7 +2515,7 @@ namespace BelneLia.APED.Controls
                 apedPV.bValue == ApedChangeType.Change ||
                 apedPV.bValue == ApedChangeType.Remove)
             {
-                thisProp.ChangeType = (ApedChangeType)apedPV.bValue;
+                thisProp.ChangeType = apedPV.bValue;
                 apedPV.bPropertyValue = apedPV.bValue;
                 return;
             }

@@ -497,7 +497,7 @@ namespace BelneLia.APED.Controls
 					{
 						oNewCompound.TargetCompound = oFoundCompounds;
 
-						int iIndex = (int) mySelectedCompounds.IndexOfKey(oNewCompound.Name);
+						int iIndex = mySelectedCompounds.IndexOfKey(oNewCompound.Name);
 
 						mySelectedCompounds.SetByIndex(iIndex, oNewCompound);
 					}

@@ -843,7 +843,7 @@ namespace BelneLia.APED.Controls
 			{
 				if (ivalue.ValueList != null)
 				{
-					bvalues = (string [])ivalue.ValueList;
+					bvalues = ivalue.ValueList;
 				}
 			}
 			if (pvalue != null)
@@ -1329,7 +1329,7 @@ namespace BelneLia.APED.Controls
 				}
 				if (ivalue != null)
 				{
-					valueOrig = ((string [])ivalue.ValueList)[0];
+					valueOrig = ivalue.ValueList[0];
 				}
 			}
 			if (thisProp.bGlobal)
@@ -1681,7 +1681,7 @@ namespace BelneLia.APED.Controls
 					ivalue = (IIdentifierValue)thisProp.PropertyValue;
 					if (ivalue.ValueList != null)
 					{
-						valueOrig = (string [])ivalue.ValueList;
+						valueOrig = ivalue.ValueList;
 					}
 				}
 			}
@@ -1993,7 +1993,7 @@ namespace BelneLia.APED.Controls
 						ivalue = (IIdentifierValue)thisProp.PropertyValue;
 						if (ivalue.ValueList != null)
 						{
-							valueOrig = (string [])ivalue.ValueList;
+							valueOrig = ivalue.ValueList;
 						}
 					}
 				}

@@ -37,7 +37,7 @@ namespace BelneLia.APED.Controls
 			{
 				foreach (IChildControl c in m_Controls.Values)
 				{
-					Control ctl = (Control) c.Child;
+					Control ctl = c.Child;
 					// Each stored X, Y, W and H is multiplied by the client width or height and
 					// truncated to whole pixels.
 					int newX = (int) (c.X * width);

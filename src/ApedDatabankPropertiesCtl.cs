@@ -99,7 +99,7 @@ namespace BelneLia.APED.Controls
 			myAvailableProperties.Clear();
 
 			mySourceDatabank = databank;
-			mySourceDatabase = (IDatabase)mySourceDatabank.Database;
+			mySourceDatabase = mySourceDatabank.Database;
 			ICollection properties;
 			IPropertyManager propertyManager = null;
 			ISupportsProperties iSupportsProperties = mySourceDatabase as ISupportsProperties;

@@ -110,7 +110,7 @@ namespace BelneLia.APED.Controls
 			{
 				foreach (IChildControl setting in m_Controls.Values)
 				{
-					Control ctrl = setting.Child as Control;
+					Control ctrl = setting.Child;
 					int newLeft = (int)(setting.X * width);
 					int newTop = (int)(setting.Y * height);
 					int newWidth = (int)(setting.W * width);

@@ -268,7 +268,7 @@ namespace BelneLia.APED.Controls
 					if (this.myApedProperty.DataType == ApedDataType.TextList)
 					{
 						int iRow = 0;
-						string[] strValues = (string[])identifierValue.ValueList;
+						string[] strValues = identifierValue.ValueList;
 						// An empty list still gets one blank row so the grid shows a line to type
 						// into; iRow stays 0 so ElementCount is not overwritten.
 						if (strValues.Length == 0)

@@ -1102,7 +1102,7 @@ namespace BelneLia.APED.Controls
         {
             for (int i = 0; i < mySelectedImportDataFiles.Count; i++)
             {
-                object item = mySelectedImportDataFiles[i] as object;
+                object item = mySelectedImportDataFiles[i];
                 if (listBoxDFMSFiles.Items.Contains(item))
                 {
                     // Only the list box entry goes away. Packing walks the list box, so a removed

@@ -3198,7 +3198,7 @@ namespace BelneLia.APED.Controls
 					SetGridColumnWidthSum(ref this.gridControl1Data);
 					break;
 				case 10:
-					this.gridControl1Data.Height = (int)(tabPageMixData.Height - 2 * this.button1PlotData.Height);
+					this.gridControl1Data.Height = tabPageMixData.Height - 2 * this.button1PlotData.Height;
 					break;
 				default:
 					SetGridColumnWidth(ref this.gridControl1Data);

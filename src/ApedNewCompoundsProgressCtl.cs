@@ -400,7 +400,7 @@ namespace BelneLia.APED.Controls
                     }
                     if (compound != null)
                     {
-                        newCompound.Compound = (ICompound)compound;
+                        newCompound.Compound = compound;
                     }
                     // A creation is recorded whether or not adding succeeded, so the report lists
                     // failures too.

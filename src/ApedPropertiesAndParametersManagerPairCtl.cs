@@ -2317,7 +2317,7 @@ namespace BelneLia.APED.Controls
 					IApedPropertyChange change = (IApedPropertyChange)this.myAllChangedProperties.GetByIndex(i);
 					if(change.Type == ApedPropertyChangeType.Value)
 					{
-						if(name == (string)change.PropertyName)
+						if(name == change.PropertyName)
 						{
 							return(true);
 						}

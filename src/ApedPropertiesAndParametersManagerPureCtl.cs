@@ -720,7 +720,7 @@ namespace BelneLia.APED.Controls
 						else
 						{
 							if (property.UnitsTypeList != null)
-								unitRows = (IUnitRow[])property.UnitsTypeList;
+								unitRows = property.UnitsTypeList;
 						}
 						
 						if (unitRows != null)

@@ -469,7 +469,7 @@ namespace BelneLia.APED.Controls
 				// display only the def_uom of the first unit type.
 				if (iProperty.UnitsTypeList != null && iProperty.UnitsTypeList.Length > 0) 
 				{
-					IUnitRow[] values = (IUnitRow[])iProperty.UnitsTypeList;
+					IUnitRow[] values = iProperty.UnitsTypeList;
 					// Only the first unit type's default unit is shown.
 					string sUOM = values[0].DefaultUOM;
 				

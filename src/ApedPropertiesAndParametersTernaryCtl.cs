@@ -469,7 +469,7 @@ namespace BelneLia.APED.Controls
         }
         if(property.UnitsTypeList !=null && property.UnitsTypeList.Length !=0)
         {
-          IUnitRow[] units =(IUnitRow[])property.UnitsTypeList;
+          IUnitRow[] units =property.UnitsTypeList;
           string  strUnit =units[0].DefaultUOM;
           gridControl1[mAddress, nUnits].Style.Value=strUnit; 
         }

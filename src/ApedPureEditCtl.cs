@@ -4972,7 +4972,7 @@ namespace BelneLia.APED.Controls
                             string strPropKey = guiProp.PropName + strKey;
                             IApedPropertyValue apedPropertyValue = guiProp.ApedPropertyValue;
                             ICompound iCompound = (ICompound)apedPropertyValue.Compounds;
-                            IDatabank iDatabank = (IDatabank)apedPropertyValue.Databank;
+                            IDatabank iDatabank = apedPropertyValue.Databank;
                             IApedPropertyChange apedPropertyChange = new ApedPropertyChange();
                             apedPropertyChange.Key = strPropKey;
                             apedPropertyChange.PropertyName = guiProp.PropName;

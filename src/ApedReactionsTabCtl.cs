@@ -447,7 +447,7 @@ namespace BelneLia.APED.Controls
 
                         foreach (ReactionObject rObj in ReactionList)
                         {
-                            ArrayList synony = (ArrayList)rObj.Synonyms;
+                            ArrayList synony = rObj.Synonyms;
                             // Only synonyms that match a working compound name are listed, each
                             // once, so the compound list shows only selected compounds that take
                             // part in a returned reaction.

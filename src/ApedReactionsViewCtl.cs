@@ -730,7 +730,7 @@ namespace BelneLia.APED.Controls
 				{
 					// The "All" entry has no compound behind it, so clicking it leaves the tooltip
 					// unchanged.
-					object itemSelected = (object) listBoxCompounds.Items[currentIndex];
+					object itemSelected = listBoxCompounds.Items[currentIndex];
 					if (itemSelected != null)
 					{
 						string selectedString = itemSelected.ToString();

@@ -780,7 +780,7 @@ namespace BelneLia.APED.Controls
 				myIdentifierValue = (IIdentifierValue)apedPropertyValue.PropertyValue;
 				// The old values are read before the update, because UpdateIdentifierValue takes
 				// the object by ref and OldValue must hold the value before the change.
-				string[] identifierValues = (string[])myIdentifierValue.ValueList;
+				string[] identifierValues = myIdentifierValue.ValueList;
 				myIdentifier = myIdentifierValue.Identifier;
 				string[] strArray = (string[])apedPropertyValue.Value;
 				bool bSuccess = true;

@@ -595,7 +595,7 @@ namespace BelneLia.APED.Controls
 								this.gridControl1[p,2].Style.Value=newRxnEqn;
 							this.gridControl1[p,3].Style.Value=dbankName;
 							this.gridControl1[p,4].Style.Value="Exponent";
-							this.gridControl1[p,5].Style.Value=(string) " ";
+							this.gridControl1[p,5].Style.Value=" ";
 							this.gridControl1[p,6].Style.Value=exponentName + " = " + (newcnt!=DMISS ? newcnt.ToString() : "");
 						}
 					}

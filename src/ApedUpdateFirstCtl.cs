@@ -1198,7 +1198,7 @@ namespace BelneLia.APED.Controls
 					// inclusive.
 					for(int i=1;i<=nameList.Count;i++)
 					{
-						string item = (string)nameList.Item(i);
+						string item = nameList.Item(i);
 						if(item != null)
 						{
 							if(item.ToUpperInvariant().CompareTo(serverName.ToUpperInvariant()) == 0)

@@ -688,7 +688,7 @@ namespace BelneLia.APED.Controls
 					else if(aChange.Type == ApedPropertyChangeType.Value)
 					{
 						IApedPropertyValue apedPropertyValue = (IApedPropertyValue)aChange.Value;
-						IApedProperty apedProperty = (IApedProperty)apedPropertyValue.ApedProperty;
+						IApedProperty apedProperty = apedPropertyValue.ApedProperty;
 						// Identifier values, global values and STRUCTURE always belong on the Pure
 						// tab, whatever their interaction type.
 						if((apedPropertyValue.bIdentifier)||(apedPropertyValue.bGlobal)||(name=="STRUCTURE"))

@@ -914,14 +914,14 @@ namespace BelneLia.APED.Controls {
                     if ((double)positiveCoeffs[i] == 1)
                         rightEq = rightEq + (string) positiveAliases[i];
                     else
-                        rightEq = rightEq + (string)positiveCoeffs[i].ToString() + " " + (string)positiveAliases[i];
+                        rightEq = rightEq + positiveCoeffs[i].ToString() + " " + (string)positiveAliases[i];
                 }
                 else
                 {
                     if ((double)positiveCoeffs[i] == 1)
                         rightEq = rightEq + (string)positiveAliases[i] + "  +  ";
                     else
-                        rightEq = rightEq + (string)positiveCoeffs[i].ToString() + " " + (string)positiveAliases[i] + "  +  ";
+                        rightEq = rightEq + positiveCoeffs[i].ToString() + " " + (string)positiveAliases[i] + "  +  ";
                 }
             }
 

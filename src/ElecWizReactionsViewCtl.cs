@@ -1122,13 +1122,13 @@ namespace BelneLia.APED.Controls
                                 }
                             }
                             if (String.IsNullOrEmpty(strCost) == false)
-                                gridControl1.get_Cell(row + 1, 5).Style.Value = (string)("ln(Keq) = " + strCost);
+                                gridControl1.get_Cell(row + 1, 5).Style.Value = "ln(Keq) = " + strCost;
                         }
                     }
                     else
-                        gridControl1.get_Cell(row + 1, 5).Style.Value = (string)("r = k(T/To)^n * e^{(-E/R)(1/T - 1/To)} where k = " +
+                        gridControl1.get_Cell(row + 1, 5).Style.Value = "r = k(T/To)^n * e^{(-E/R)(1/T - 1/To)} where k = " +
                             ((double)EqCosts[0]).ToString() + " n = " + ((double)EqCosts[1]).ToString() + " E = "
-                            + ((double)EqCosts[2]).ToString() + " To = " + ((double)EqCosts[3]).ToString());
+                            + ((double)EqCosts[2]).ToString() + " To = " + ((double)EqCosts[3]).ToString();
                     row++;
                 }
             }

@@ -202,8 +202,8 @@ namespace BelneLia.APED.Controls
 			#endregion
 			#region Caller section
 
-				ElecWizForm wiz = new ElecWizForm((Hashtable)DB_DBank_HT,
-					(Hashtable)compFoundHash,sIdentifierType,(IntPtr)callbackFnPtr,
+				ElecWizForm wiz = new ElecWizForm(DB_DBank_HT,
+					compFoundHash,sIdentifierType,(IntPtr)callbackFnPtr,
 					(IntPtr)rxnDetailsFnPtr,(IntPtr)henryCompFnPtr);
 					// Modal, so the call does not return until the user closes the wizard.
 					wiz.ShowDialog();
