@@ -213,7 +213,7 @@ namespace BelneLia.APED.Controls
 		private void SetControlWithLocalDB()
 		{
 			// LocalDB always uses Windows authentication, so both radio buttons are disabled.
-			localMode = 1;		// Windows authentication
+			localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;		// Windows authentication
 			LOCAL_SERVER = GlobalControl.localSQLShareName;  //Connect to LocalDB
 			comboBoxServerName.Text = LOCAL_SERVER;
 			comboBoxServerName.Enabled = false;
@@ -267,7 +267,7 @@ namespace BelneLia.APED.Controls
 				authRadio2.Visible = true;
 
 				// according to the authentication mode, set the radio button.
-				if (localMode == 2)  // sql authentication.
+				if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)  // sql authentication.
 				{
 					authRadio1.Checked = true;
 					textBoxUserName.Focus();
@@ -286,7 +286,7 @@ namespace BelneLia.APED.Controls
 			} //end if (isSysAdminH == 2) 
 			else
 			{
-				localMode = 2;			// SQL authentication
+				localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;			// SQL authentication
 				authRadio1.Checked = true;
 				authRadio1.Enabled = false;
 				authRadio2.Visible = false;
@@ -298,7 +298,7 @@ namespace BelneLia.APED.Controls
 
 		public void SetAuthentication()
 		{
-			if (localMode == 2)  // sql authentication.
+			if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)  // sql authentication.
 			{
 				authRadio1.Checked = true;
 				textBoxUserName.Focus();
@@ -623,7 +623,7 @@ namespace BelneLia.APED.Controls
 					serverName = comboBoxServerName.Text;
 				}
 
-				if (localMode == 2)
+				if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 				{
 					textBoxUserName.Focus();
 				}
@@ -912,7 +912,7 @@ namespace BelneLia.APED.Controls
 			// init1 is static and shared by every instance; it is bumped once per constructor, so
 			// the first Enter after construction in Windows mode only moves focus away instead of
 			// connecting to the server.
-			if (init1 <= 1 && localMode == 1)  // this only happens at the beginning.
+			if (init1 <= 1 && localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)  // this only happens at the beginning.
 			{
 				init1++;
 				labelDatabase.Focus();
@@ -984,7 +984,7 @@ namespace BelneLia.APED.Controls
 					int result = 3;
 					int rolesbitmap = 0;
 					string errMsg = string.Empty;
-					if (localMode == 1)
+					if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)
 					{
 						errMsg = APEDSMOGlobal.CheckLogin(serverName, GlobalControl.currentLogin, ref rc);
 						// rc above 1 means the current Windows login may not back up; the control
@@ -1286,7 +1286,7 @@ namespace BelneLia.APED.Controls
 		{
 			// In Windows authentication the login name is cleared so the link test does not send a
 			// leftover SQL login.
-			if (localMode == 1 )
+			if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN )
 			{
 				if (userName != string.Empty)
 					userName = string.Empty;
@@ -1294,7 +1294,7 @@ namespace BelneLia.APED.Controls
 			if (ValidateUser(databaseType, serverName, userName, userPassword) == false)
 			{
 
-				if (localMode == 2 )
+				if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL )
 				{
 					string msg = "Linking to the server " + serverName + " failed. Check your input for Login Name, Password, and Server. The failure might be also caused by not running in SQL Server Authentication Mode.";
 					MessageBox.Show(msg, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1322,7 +1322,7 @@ namespace BelneLia.APED.Controls
 
 		private bool ValidateUser()
 		{
-			if (localMode == 2 )
+			if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL )
 			{
 				if (userName == "")
 				{
@@ -1369,7 +1369,7 @@ namespace BelneLia.APED.Controls
 
 		public bool ValidateUser3(string userName, string userPassword)
 		{
-			if (userName == "" && localMode == 2)
+			if (userName == "" && localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 			{
 				string msg = "The login name is required";
 				MessageBox.Show(msg, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1377,7 +1377,7 @@ namespace BelneLia.APED.Controls
 				return false;
 			}
 
-			if (userPassword == "" && localMode == 2 )
+			if (userPassword == "" && localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL )
 			{
 				string msg = "The password is required";
 				MessageBox.Show(msg, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1546,7 +1546,7 @@ namespace BelneLia.APED.Controls
 				if (authRadio2.Checked == true)
 				{
 					GlobalControl.bLocalDBSQL = false;
-					localMode = 1;			// Windows authentication
+					localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;			// Windows authentication
 					
 					textBoxUserName.Text = string.Empty;
 					textBoxPassword.Text = string.Empty;
@@ -1559,7 +1559,7 @@ namespace BelneLia.APED.Controls
 				else	// SQL authentication
 				{
 					GlobalControl.bLocalDBSQL = true;
-					localMode = 2;			// SQL authentication
+					localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;			// SQL authentication
 					textBoxUserName.Enabled = true;
 					textBoxPassword.Enabled = true;
 					textBoxUserName.Focus();
@@ -1578,7 +1578,7 @@ namespace BelneLia.APED.Controls
 				if (checkBoxLocalDBServer.Checked == true)
 				{
 					bUserLocalDB = true;
-					localMode = 1;
+					localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
 					labelSQLInstance.Visible = false;
 					SetControlWithLocalDB();
 				}
@@ -1640,7 +1640,7 @@ namespace BelneLia.APED.Controls
 			{
 				comboBoxDatabase.Items.Clear();
 				APEDSMOGlobal.LinkingToServerFailed(errMsg, bUserLocalDB, serverName, true);
-				if (localMode == 2)
+				if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 					textBoxUserName.Focus();
 				return;
 			}
@@ -1680,7 +1680,7 @@ namespace BelneLia.APED.Controls
 					serverName = "";
 					labelDatabase.Focus();
 				}
-				else if (localMode == 1)
+				else if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)
 				{
 					string msgErr = "No properties database is available in Server " + serverName.ToUpperInvariant() + ". You may not have permission to access databases using Windows authentication.";
 					MessageBox.Show(msgErr, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -1764,7 +1764,7 @@ namespace BelneLia.APED.Controls
 								MessageBox.Show(msgErr, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 								// In Windows authentication the server name is also cleared so
 								// Load resets it when the control is shown again.
-								if (localMode == 1)
+								if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)
 								{
 									databaseName = "";
 									comboBoxDatabase.Text = "";

@@ -320,7 +320,7 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void SetControlWithLocalDB()
 		{
-			localMode = 1;
+			localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
 			LOCAL_SERVER = GlobalControl.localSQLShareName;
 			if (comboBoxServerName.Items != null && comboBoxServerName.Items.Count > 0)
 			{
@@ -646,7 +646,7 @@ namespace BelneLia.APED.Controls
 			}
 
 			// localMode 1 also covers LocalDB, which always uses Windows login.
-			if(localMode==1)//Windows
+			if(localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)//Windows
 			{
 				textBoxName.Focus();
 			}
@@ -1031,7 +1031,7 @@ namespace BelneLia.APED.Controls
 			ApedGlobal.bCheck=true;
 			if (ValidateInput2())
 			{
-				if (localMode==1)
+				if (localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)
 				{
 					if(userName!=string.Empty)
 					{
@@ -1049,7 +1049,7 @@ namespace BelneLia.APED.Controls
 					}
 					else
 					{
-						if(localMode==2)
+						if(localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 						{
 							string strTemp="Linking to the server " + serverName + " failed. Check your input for Login Name, Password, and Server. The failure might be also caused by not running in SQL Server Authentication Mode.";
 							MessageBox.Show(strTemp, "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -1328,13 +1328,13 @@ namespace BelneLia.APED.Controls
 				return false;
 			}
 
-			if (textBoxUserName.Text.Trim()=="" && localMode==2)	
+			if (textBoxUserName.Text.Trim()=="" && localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)	
 			{
 				MessageBox.Show("The login name is required", "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				textBoxUserName.Focus();
 				return false;
 			}
-			if (textBoxPassword.Text.Trim()=="" && localMode==2)
+			if (textBoxPassword.Text.Trim()=="" && localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 			{
 				MessageBox.Show("The password is required", "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				textBoxPassword.Focus();
@@ -1345,13 +1345,13 @@ namespace BelneLia.APED.Controls
 
 		public bool ValidateUser3(string userName, string userPassword)
 		{
-			if (userName=="" && localMode==2)	
+			if (userName=="" && localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)	
 			{
 				MessageBox.Show("The login name is required", "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				textBoxUserName.Focus();
 				return false;
 			}
-			if (userPassword=="" && localMode==2)
+			if (userPassword=="" && localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 			{
 				MessageBox.Show("The password is required", "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				textBoxPassword.Focus();
@@ -1472,7 +1472,7 @@ namespace BelneLia.APED.Controls
 			string result=string.Empty;
 
 			// For Windows login the user name is cleared, so no login name is sent.
-			if(localMode==1)
+			if(localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)
 			{
 				if(userName!=string.Empty)
 				{
@@ -1542,7 +1542,7 @@ namespace BelneLia.APED.Controls
 
 		public bool ValidateUser(string databaseType, string serverName, string userName, string userPassword)
 		{
-			if (localMode==1)		
+			if (localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)		
 			{
 				if(userName!=string.Empty)
 				{
@@ -1780,7 +1780,7 @@ namespace BelneLia.APED.Controls
 				}
 				else
 				{
-					if (localMode == 2)
+					if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 					{
 						strTemp = "Linking to the server " + serverName + " failed. Check your input for Login Name, Password, and Server. The failure might be also caused by not running in SQL Server Authentication Mode.";
 					}
@@ -1819,7 +1819,7 @@ namespace BelneLia.APED.Controls
 				{
                     APEDSMOGlobal.LinkingToServerFailed(strTemp, bUserLocalDB, serverName, false);
 				
-					if (localMode==2)
+					if (localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 					{
 						textBoxUserName.Focus();
 					}
@@ -1835,7 +1835,7 @@ namespace BelneLia.APED.Controls
 					// message for this same failure. ValidateLinkAndServer sets it back to true.
 					myMessageRepeat=false;
 
-					if (localMode==2)
+					if (localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 					{
 						textBoxUserName.Focus();
 					}
@@ -1906,7 +1906,7 @@ namespace BelneLia.APED.Controls
 				{
 					APEDSMOGlobal.LinkingToServerFailed(strTemp, bUserLocalDB, serverName, true);
 				
-					if (localMode==2)
+					if (localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 					{
 						textBoxUserName.Focus();
 					}
@@ -1919,7 +1919,7 @@ namespace BelneLia.APED.Controls
 					MessageBox.Show(strTemp, "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					myMessageRepeat=false;
 
-					if (localMode==2)
+					if (localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 					{
 						textBoxUserName.Focus();
 					}
@@ -1941,7 +1941,7 @@ namespace BelneLia.APED.Controls
 					APEDSMOGlobal.LinkingToServerFailed(strTemp, bUserLocalDB, serverName, true);
 					authRadio1.Checked = true;
 
-					if (localMode==2)
+					if (localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 					{
 						textBoxUserName.Focus();
 					}
@@ -1956,7 +1956,7 @@ namespace BelneLia.APED.Controls
 		{
 			if (!string.IsNullOrEmpty(ValidateWithDMO(serverName, userName, userPassword, string.Empty)))
 			{
-				if (localMode == 2)
+				if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 				{
 					string strTemp = "Linking to the server " + serverName + " failed. Check your input for Login Name, Password, and Server. The failure might be also caused by not running in SQL Server Authentication Mode.";
 					MessageBox.Show(strTemp, "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -2000,10 +2000,10 @@ namespace BelneLia.APED.Controls
 				if (authRadio2.Checked)
 				{
 					GlobalControl.bLocalDBSQL = false;
-					localMode = 1;
+					localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
 
 					bool bServerPinged = false;
-                 	if (localMode==1)
+                 	if (localMode==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)
 					{
 						if(userName!=string.Empty)
 						{
@@ -2035,7 +2035,7 @@ namespace BelneLia.APED.Controls
 				else
 				{
 					GlobalControl.bLocalDBSQL = true;
-					localMode = 2;
+					localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;
 					textBoxUserName.Enabled = true;
 					textBoxPassword.Enabled = true;
 					textBoxUserName.Focus();
@@ -2064,7 +2064,7 @@ namespace BelneLia.APED.Controls
 				if(checkBoxLocalDBServer.Checked)
 				{
 					bUserLocalDB = true;
-					localMode = 1;
+					localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
 					labelSQLInstance.Visible = false;
 					SetControlWithLocalDB();
 				}
@@ -2121,7 +2121,7 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		public void SetAuthentication()
 		{			
-			if(localMode == 2 && !bUserLocalDB)
+			if(localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL && !bUserLocalDB)
 			{
 				authRadio1.Checked = true;
 				textBoxUserName.Text = string.Empty;

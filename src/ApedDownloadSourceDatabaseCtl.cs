@@ -154,7 +154,7 @@ namespace BelneLia.APED.Controls
 			// An authentication preference of 2 selects SQL login; any other value selects
 			// Windows. Setting Checked raises authRadio2_CheckedChanged, which updates
 			// GlobalControl.authenticationMode.
-			if(ApedApplication.GetSQLAuthPreference() == 2)
+			if(ApedApplication.GetSQLAuthPreference() == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 			{
 				authRadio1.Checked = true;
 				authRadio2_CheckedChanged(authRadio2, EventArgs.Empty);
@@ -213,7 +213,7 @@ namespace BelneLia.APED.Controls
 				}
 			}//end of if
 			
-			if(ApedApplication.GetSQLAuthPreference() == 2)
+			if(ApedApplication.GetSQLAuthPreference() == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 			{
 				authRadio1.Checked = true;
 				authRadio2_CheckedChanged(authRadio2, EventArgs.Empty);
@@ -1540,7 +1540,7 @@ namespace BelneLia.APED.Controls
 				labelPassword.Enabled = false;
 				textBoxUserName.Enabled = false;
 				textBoxPassword.Enabled = false;		
-				GlobalControl.authenticationMode = 1;
+				GlobalControl.authenticationMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
 			}
 			else
 			{
@@ -1548,7 +1548,7 @@ namespace BelneLia.APED.Controls
 				labelPassword.Enabled = true;
 				textBoxUserName.Enabled = true;
 				textBoxPassword.Enabled = true;						
-				GlobalControl.authenticationMode = 2;
+				GlobalControl.authenticationMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;
 			}
         }
 	}//end of class

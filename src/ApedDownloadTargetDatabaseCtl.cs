@@ -248,7 +248,7 @@ namespace BelneLia.APED.Controls
             // A stored preference of 2 selects SQL authentication; any other value selects
             // Windows. Setting Checked raises authRadio2_CheckedChanged, which also updates
             // GlobalControl.authenticationMode.
-            if (ApedApplication.GetSQLAuthPreference() == 2)
+            if (ApedApplication.GetSQLAuthPreference() == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {                                       
                 authRadio1.Checked = true;                
                 authRadio2_CheckedChanged(authRadio2, EventArgs.Empty);
@@ -1099,7 +1099,7 @@ namespace BelneLia.APED.Controls
 				labelPassword.Enabled=false;
 				textBoxUserName.Enabled=false;
 				textBoxPassword.Enabled=false;
-				GlobalControl.authenticationMode = 1; // WINDOWS authentication
+				GlobalControl.authenticationMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN; // WINDOWS authentication
 			}
 			else
 			{
@@ -1107,7 +1107,7 @@ namespace BelneLia.APED.Controls
 				labelPassword.Enabled=true;
 				textBoxUserName.Enabled=true;
 				textBoxPassword.Enabled=true;
-				GlobalControl.authenticationMode = 2; // SQL authentication
+				GlobalControl.authenticationMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL; // SQL authentication
 			}
 		}
 	}

@@ -366,7 +366,7 @@ namespace BelneLia.APED.Controls
         {
             // Mode 2 means SQL sign-in; any other value is treated as Windows sign-in and clears
             // the stored credentials.
-            if (GlobalControl.authenticationMode == 2)
+            if (GlobalControl.authenticationMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {
                 authRadio1.Checked = true;
                 this.textBoxUserName.Focus();
@@ -657,7 +657,7 @@ namespace BelneLia.APED.Controls
                     this.serverName = this.comboBoxServerName.Text;
                 }
 
-                if (GlobalControl.authenticationMode == 2)
+                if (GlobalControl.authenticationMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                 {
                     this.textBoxUserName.Focus();
                 }
@@ -669,7 +669,7 @@ namespace BelneLia.APED.Controls
 
             // Mode 1 is Windows sign-in and needs no credentials, so focus skips to the database;
             // any other value puts focus on the login name.
-            if (GlobalControl.authenticationMode == 1)
+            if (GlobalControl.authenticationMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)
             {
                 labelDatabase.Focus();
             }
@@ -1878,7 +1878,7 @@ namespace BelneLia.APED.Controls
                 init1++;
                 if (authRadio2.Checked == true)
                 {
-                    GlobalControl.authenticationMode = 1;
+                    GlobalControl.authenticationMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
                     this.textBoxUserName.Text = string.Empty;
                     this.textBoxPassword.Text = string.Empty;
                     this.textBoxUserName.Enabled = false;
@@ -1890,7 +1890,7 @@ namespace BelneLia.APED.Controls
                 }
                 else
                 {
-                    GlobalControl.authenticationMode = 2;
+                    GlobalControl.authenticationMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;
                     this.textBoxUserName.Enabled = true;
                     this.textBoxPassword.Enabled = true;
                     this.textBoxUserName.Focus();

@@ -115,7 +115,7 @@ namespace BelneLia.APED.Controls
 			textBoxUserName.Focus();
 			// A preference of 2 selects SQL sign-in. Any other value selects Windows, and that
 			// choice disables the login fields through authRadio2_CheckedChanged.
-			if (ApedApplication.GetSQLAuthPreference()==2)
+			if (ApedApplication.GetSQLAuthPreference()==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 			{
 				this.authRadio1.Checked=true;
 			}
@@ -146,7 +146,7 @@ namespace BelneLia.APED.Controls
 	
 			ApedGlobal.bCheck = true;
 			textBoxUserName.Focus();
-			if (ApedApplication.GetSQLAuthPreference()==2)
+			if (ApedApplication.GetSQLAuthPreference()==(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
 			{
 				this.authRadio1.Checked=true;
 			}
@@ -1388,7 +1388,7 @@ namespace BelneLia.APED.Controls
 				this.textBoxPassword.Enabled=false;
 				// Windows sign-in sets authenticationMode to 1 and SQL sign-in sets it to 2. This
 				// value is global and reaches beyond this page.
-				GlobalControl.authenticationMode=1;
+				GlobalControl.authenticationMode=(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
 			}
 			else
 			{
@@ -1396,7 +1396,7 @@ namespace BelneLia.APED.Controls
 				this.labelPassword.Enabled=true;
 				this.textBoxUserName.Enabled=true;
 				this.textBoxPassword.Enabled=true;
-				GlobalControl.authenticationMode=2;
+				GlobalControl.authenticationMode=(int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;
 			}
 		}
 	}

@@ -148,7 +148,7 @@ namespace BelneLia.APED.Controls
             }
             // A stored preference of 2 selects SQL authentication (authRadio1); any other value
             // selects Windows (authRadio2).
-            if (ApedApplication.GetSQLAuthPreference() == 2)
+            if (ApedApplication.GetSQLAuthPreference() == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                 authRadio1.Checked = true;
             else
                 authRadio2.Checked = true;
@@ -202,7 +202,7 @@ namespace BelneLia.APED.Controls
                     }
                 }
             }
-            if (ApedApplication.GetSQLAuthPreference() == 2)
+            if (ApedApplication.GetSQLAuthPreference() == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                 authRadio1.Checked = true;
             else
                 authRadio2.Checked = true;

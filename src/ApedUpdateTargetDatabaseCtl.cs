@@ -218,7 +218,7 @@ namespace BelneLia.APED.Controls
             }
 
             // By default, use the SQL authentication preference
-            if (ApedApplication.GetSQLAuthPreference() == 2)
+            if (ApedApplication.GetSQLAuthPreference() == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {
                 this.authRadio1.Checked = true;
             }

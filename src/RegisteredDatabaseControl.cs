@@ -129,7 +129,7 @@ namespace BelneLia.APED.Controls
         /// </summary>
         void SetControlWithLocalDB()
         {           
-            localMode = 1;
+            localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
             checkBoxCloud.Visible = false;
             LOCAL_SERVER = GlobalControl.localSQLShareName;
             comboBoxServerName.Text = LOCAL_SERVER;
@@ -182,7 +182,7 @@ namespace BelneLia.APED.Controls
                 authRadio1.Enabled = true;
                 authRadio2.Enabled = true;
                 authRadio2.Visible = true;
-                if (localMode == 2)
+                if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                 {
                     blnPasswordChanged = false;
                     authRadio1.Checked = true;
@@ -201,7 +201,7 @@ namespace BelneLia.APED.Controls
                 }                
             }
             else {               
-                localMode = 2;
+                localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;
                 authRadio1.Checked = true;
                 blnPasswordChanged = false;
                 authRadio1.Enabled = false;
@@ -216,7 +216,7 @@ namespace BelneLia.APED.Controls
         /// </summary>
         public void SetAuthentication()
         {
-            if (localMode == 2)
+            if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {
                 authRadio1.Checked = true;
                 textBoxUserName.Focus();
@@ -494,7 +494,7 @@ namespace BelneLia.APED.Controls
                 {
                     comboBoxServerName.Text = GlobalControl.serverName;
                     serverName = comboBoxServerName.Text;
-                    if (localMode == 2)
+                    if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                     {
                         // In edit mode the login name is already known, so only the password needs
                         // entering.
@@ -525,7 +525,7 @@ namespace BelneLia.APED.Controls
         /// </summary>
         public void SetFocus1()
         {          
-            if (localMode == 2)
+            if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {
                 if (mybEdit)
                     textBoxPassword.Focus();
@@ -537,7 +537,7 @@ namespace BelneLia.APED.Controls
         {
             // Tab is taken over for SQL logins so that focus moves to the login name instead of
             // following the designer tab order.
-            if (localMode == 2 && e.KeyCode == Keys.Tab)
+            if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL && e.KeyCode == Keys.Tab)
             {
                 e.Handled = true;
                 textBoxUserName.Focus();
@@ -651,7 +651,7 @@ namespace BelneLia.APED.Controls
         /// </summary>
         private void ResetFocus()
         {
-            if (localMode == 2)
+            if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {
                 comboBoxServerName.TabIndex = 0;
                 textBoxUserName.TabIndex = 1;
@@ -973,7 +973,7 @@ namespace BelneLia.APED.Controls
                     serverName = "";
                 }
 
-                if (localMode == 2 && !textBoxUserName.Focused)
+                if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL && !textBoxUserName.Focused)
                     textBoxUserName.Focus();
 
             }
@@ -1058,7 +1058,7 @@ namespace BelneLia.APED.Controls
             // only count up init1 and move focus away, so no connection is made before the user
             // acts. Example: after construction init1 is 1, so the first entry raises it to 2 and
             // returns, and the next entry loads the list.
-            if (init1 <= 1 && localMode == 1)
+            if (init1 <= 1 && localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN)
             {
                 init1++;
                 lblDatabase.Focus();
@@ -1074,7 +1074,7 @@ namespace BelneLia.APED.Controls
                 {
                     // With Windows authentication any leftover login name is dropped, so the
                     // listing connects with integrated security.
-                    if (localMode == 1 && userName != string.Empty)
+                    if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN && userName != string.Empty)
                         userName = string.Empty;
                     if (GlobalControl.bSMO)
                         RegisteredDBListWithSMO();
@@ -1128,7 +1128,7 @@ namespace BelneLia.APED.Controls
                 comboBoxServerName.Focus();
                 return false;
             }
-            if (userName == "" && localMode == 2)
+            if (userName == "" && localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {
                 MessageBox.Show("The login name is required", "APED", MessageBoxButtons.OK,
                     MessageBoxIcon.Exclamation);
@@ -1138,7 +1138,7 @@ namespace BelneLia.APED.Controls
 
             if (userPassword == "" || userPassword == null)
             {
-                if (localMode == 2)
+                if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                 {
                     MessageBox.Show("The password is required", "APED", MessageBoxButtons.OK,
                         MessageBoxIcon.Exclamation);
@@ -1190,7 +1190,7 @@ namespace BelneLia.APED.Controls
                 comboBoxServerName.Focus();
                 return false;
             }
-            if (textBoxUserName.Text.Trim() == "" && localMode == 2)
+            if (textBoxUserName.Text.Trim() == "" && localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {
                 MessageBox.Show("The login name is required", "APED", MessageBoxButtons.OK,
                     MessageBoxIcon.Exclamation);
@@ -1198,7 +1198,7 @@ namespace BelneLia.APED.Controls
                 return false;
             }
 
-            if (textBoxPassword.Text.Trim() == "" && localMode == 2)
+            if (textBoxPassword.Text.Trim() == "" && localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
             {
                 MessageBox.Show("The password is required", "APED", MessageBoxButtons.OK,
                     MessageBoxIcon.Exclamation);
@@ -1209,7 +1209,7 @@ namespace BelneLia.APED.Controls
         }
         private bool ValidateLinkAndServer()
         {
-            if (localMode == 1 && userName != string.Empty)
+            if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN && userName != string.Empty)
                 userName = string.Empty;
             bool bFailed = ValidateUser(databaseType, serverName, userName, userPassword);
             // When the first check fails, the check is repeated once after a 10-second wait, which
@@ -1224,7 +1224,7 @@ namespace BelneLia.APED.Controls
             }
             if (!bFailed)
             {
-                if (localMode == 2)
+                if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                 {
                     if (mybEdit)
                     {
@@ -1799,7 +1799,7 @@ namespace BelneLia.APED.Controls
 
         public void SetFocus()
         {
-            if (localMode == 2 && comboBoxServerName.Focused)
+            if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL && comboBoxServerName.Focused)
                 textBoxUserName.Focus();
         }
         public System.Collections.SortedList IDatabaseList
@@ -2044,7 +2044,7 @@ namespace BelneLia.APED.Controls
                     checkBoxCloud.Checked = false;
                 }
                 GlobalControl.bLocalDBSQL = false;
-                localMode = 1;
+                localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;
                 textBoxUserName.Text = String.Empty;
                 textBoxPassword.Text = String.Empty;
                 textBoxUserName.Enabled = false;
@@ -2058,7 +2058,7 @@ namespace BelneLia.APED.Controls
             else
             {
                 GlobalControl.bLocalDBSQL = true;
-                localMode = 2;
+                localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL;
                 textBoxUserName.Enabled = true;
                 textBoxPassword.Enabled = true;
                 comboBoxDatabase.Items.Clear();
@@ -2098,7 +2098,7 @@ namespace BelneLia.APED.Controls
             if (checkBoxLocalDBServer.Checked)
             {
                 bUserLocalDB = true;
-                localMode = 1;                
+                localMode = (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_WIN;                
                 labelSQLInstance.Visible = false;
                 SetControlWithLocalDB();
             }
@@ -2183,14 +2183,14 @@ namespace BelneLia.APED.Controls
                 else
                 {
                     APEDSMOGlobal.LinkingToServerFailed(strErrorMsg, bUserLocalDB, serverName, true, localMode);
-                    if (localMode == 2)
+                    if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                         textBoxUserName.Focus();
                     else
                     {
                         // For Windows authentication a connection failure switches the panel to
                         // SQL authentication.
                         authRadio1.Checked = true;
-                        if (localMode == 2)
+                        if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                             textBoxUserName.Focus();
                     }
                 }
@@ -2306,7 +2306,7 @@ namespace BelneLia.APED.Controls
                 }
                 else
                 {
-                    if (localMode == 2)
+                    if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                     {
                         string strMsg = "Linking to the server " + serverName + " failed. Check your input for Login Name, Password, and Server. The failure might be also caused by not running in SQL Server Authentication Mode.";
                         MessageBox.Show(strMsg, "APED", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -2584,7 +2584,7 @@ namespace BelneLia.APED.Controls
                     lblDatabase.Focus();
                 else
                 {
-                    if (localMode == 2)
+                    if (localMode == (int)APED_AUTHENTICATION_MODE.AUTHENT_LOCAL_SQL)
                         textBoxUserName.Focus();
                     else
                         lblDatabase.Focus();
