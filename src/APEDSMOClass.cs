@@ -109,7 +109,7 @@ namespace BelneLia.APED.Controls
                             }
                             else
                             {
-                                if (version1 <= 38)
+                                if (version1 <= ApedGlobal.APED_DB_SCHEMA_MAX_RELEASE_NUMBER)
                                 {
                                     if (bLoadAll)
                                     {

@@ -1418,7 +1418,7 @@ namespace BelneLia.APED.Controls
 							{
 								// Only databases whose Version is 38 or lower are listed; a
 								// Version of 0 is also accepted and added.
-								int res = ver.CompareTo(38);
+								int res = ver.CompareTo(ApedGlobal.APED_DB_SCHEMA_MAX_RELEASE_NUMBER);
 								if (res == -1 || res == 0)
 								{						
 									databaseList.Add(sqlDatabase);

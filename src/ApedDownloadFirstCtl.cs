@@ -928,7 +928,7 @@ namespace BelneLia.APED.Controls
                             int version = sourceDb.Version;
                             if (version != 0)
                             {
-                                int k = version.CompareTo(38);
+                                int k = version.CompareTo(ApedGlobal.APED_DB_SCHEMA_MAX_RELEASE_NUMBER);
                                 if (k == -1 || k == 0)
                                 {
                                     databaseList.Add(tempdatabaseName);			

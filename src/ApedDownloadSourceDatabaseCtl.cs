@@ -1142,7 +1142,7 @@ namespace BelneLia.APED.Controls
 								// Databases reporting a version above 38 are left out of the list;
 								// a version of 0 is treated as unknown and the database is kept.
 								// For example, versions 12 and 38 are listed, 39 is not.
-								int result = databaseVersion.CompareTo(38);
+								int result = databaseVersion.CompareTo(ApedGlobal.APED_DB_SCHEMA_MAX_RELEASE_NUMBER);
 								if (result == -1 || result == 0)
 								{
 									databaseList.Add(databaseName);
