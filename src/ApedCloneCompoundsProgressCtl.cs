@@ -377,15 +377,6 @@ namespace BelneLia.APED.Controls
 			StartProgressThread();
 		}
 
-		// Runs the given code on the thread that owns the control.
-		private void RunOnUiThread(MethodInvoker action)
-		{
-			if (this.InvokeRequired)
-				this.Invoke(action);
-			else
-				action();
-		}
-
 		// -------------------------------
 		// Start the process bar function.
 		// -------------------------------
@@ -396,7 +387,7 @@ namespace BelneLia.APED.Controls
 
 			if (mySelectedCompounds != null && mySelectedCompounds.Count > 0)
 			{
-				RunOnUiThread(delegate
+				ApedSharedMethods.OnUi(this, delegate
 				{
 				progressBar1.Visible = true;
 
@@ -416,18 +407,18 @@ namespace BelneLia.APED.Controls
 				{
 					// With one compound Minimum equals Maximum. Maximum becomes 2 and one step is
 					// taken first, giving Value 2.
-					RunOnUiThread(delegate { progressBar1.Maximum += 1; });
+					ApedSharedMethods.OnUi(this, delegate { progressBar1.Maximum += 1; });
 
 					ApedSharedMethods.ProgressStep();
 
-					RunOnUiThread(delegate { progressBar1.PerformStep(); });
+					ApedSharedMethods.OnUi(this, delegate { progressBar1.PerformStep(); });
 				}
 
 				foreach (IApedNewCompound oNewCompound in mySelectedCompounds.Values)
 				{
 					// The parent form is refreshed so the current name is painted before the clone
 					// call runs.
-					RunOnUiThread(delegate
+					ApedSharedMethods.OnUi(this, delegate
 					{
 						textBoxCurrentFile.Text = oNewCompound.Name;
 						this.ParentForm.Refresh();
@@ -509,7 +500,7 @@ namespace BelneLia.APED.Controls
 						myCreations.Add(creation);
 					}
 
-					RunOnUiThread(delegate { progressBar1.PerformStep(); });
+					ApedSharedMethods.OnUi(this, delegate { progressBar1.PerformStep(); });
 				}
 
 				mybProgress = true;
@@ -519,7 +510,7 @@ namespace BelneLia.APED.Controls
 			{
 				str = @"Cloning selected compounds is completed.";
 				
-				RunOnUiThread(delegate
+				ApedSharedMethods.OnUi(this, delegate
 				{
 					textBoxCurrentFile.Text = str;
 					this.ParentForm.Refresh(); 

@@ -300,18 +300,6 @@ namespace BelneLia.APED.Controls
 			StartProgressThread();
 		}
 
-		private void RunOnUi(MethodInvoker action)
-		{
-			if (this.InvokeRequired)
-			{
-				this.Invoke(action);
-			}
-			else
-			{
-				action();
-			}
-		}
-
 		private void StartProgressThread()
 		{
 			// With a null or empty selection nothing is cloned, and the completion event is raised
@@ -319,7 +307,7 @@ namespace BelneLia.APED.Controls
 			if (mySelectedDatabanks != null && mySelectedDatabanks.Count > 0)
 			{
 				myClonedDatabanks.Clear();
-				RunOnUi(delegate
+				ApedSharedMethods.OnUi(this, delegate
 				{
 				progressBar1.Visible = true;
 				// The bar runs from 1 to the databank count and steps once per databank. With 3
@@ -342,7 +330,7 @@ namespace BelneLia.APED.Controls
 
 				foreach (IApedNewDatabank databank in mySelectedDatabanks)
 				{
-					RunOnUi(delegate
+					ApedSharedMethods.OnUi(this, delegate
 					{
 						textBoxCurrentFile.Text = databank.Name;
 						this.ParentForm.Refresh();
@@ -410,7 +398,7 @@ namespace BelneLia.APED.Controls
 						myCreations.Add(creation);
 					}
 				
-					RunOnUi(delegate { progressBar1.PerformStep(); });
+					ApedSharedMethods.OnUi(this, delegate { progressBar1.PerformStep(); });
 				}
 
 				// Once set, mybProgress stays true for later runs of this control.
@@ -422,7 +410,7 @@ namespace BelneLia.APED.Controls
 			if (mybProgress)
 			{
 				string strMessage = "Cloning selected databanks is completed.";
-				RunOnUi(delegate
+				ApedSharedMethods.OnUi(this, delegate
 				{
 					textBoxCurrentFile.Text = strMessage;
 					this.ParentForm.Refresh();

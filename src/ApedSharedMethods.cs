@@ -363,6 +363,19 @@ namespace BelneLia.APED
 				System.Threading.Thread.Sleep(20);
 		}
 
+		/// <summary>Runs an action on the thread that owns the control.</summary>
+		public static void OnUi(Control control, MethodInvoker action)
+		{
+			if (control.InvokeRequired)
+			{
+				control.Invoke(action);
+			}
+			else
+			{
+				action();
+			}
+		}
+
 		#endregion
 
 		#region Name checks

@@ -218,7 +218,7 @@ namespace BelneLia.APED.Controls
 				ShowError(ex);
 			}
 			mybProgress = true;
-			OnUi(delegate
+			ApedSharedMethods.OnUi(this, delegate
 			{
 				textBoxCurrentFile.Text = "Updating the database is completed.";
 				OnProgressBarSent();
@@ -247,7 +247,7 @@ namespace BelneLia.APED.Controls
 			foreach (IDatabank databank in sourceDatabanks)
 			{
 				string name = databank.Name;
-				OnUi(delegate { textBoxCurrentFile.Text = name; });
+				ApedSharedMethods.OnUi(this, delegate { textBoxCurrentFile.Text = name; });
 				IApedCreation creation = new ApedCreation();
 				creation.Name = name;
 				creation.Type = ApedCreationType.Databank;
@@ -276,7 +276,7 @@ namespace BelneLia.APED.Controls
 				myCreations.Add(creation);
 				done++;
 				int percent = done * 100 / sourceDatabanks.Count;
-				OnUi(delegate { progressBar1.Value = percent; });
+				ApedSharedMethods.OnUi(this, delegate { progressBar1.Value = percent; });
 			}
 		}
 
@@ -312,19 +312,6 @@ namespace BelneLia.APED.Controls
 			}
 		}
 
-		/// <summary>Runs an action on the page's own thread.</summary>
-		private void OnUi(MethodInvoker action)
-		{
-			if (this.InvokeRequired)
-			{
-				this.Invoke(action);
-			}
-			else
-			{
-				action();
-			}
-		}
-
 		private void ShowError(Exception ex)
 		{
 			string message = ex.Message;
@@ -334,7 +321,7 @@ namespace BelneLia.APED.Controls
 			}
 			if (message != "" && !message.Contains("Cannot access a disposed object"))
 			{
-				OnUi(delegate { MessageBox.Show(message, "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning); });
+				ApedSharedMethods.OnUi(this, delegate { MessageBox.Show(message, "APED", MessageBoxButtons.OK, MessageBoxIcon.Warning); });
 			}
 		}
 	}
