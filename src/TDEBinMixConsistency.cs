@@ -124,17 +124,25 @@ namespace BelneLia.APED.Controls
 		}
 
 		/// <summary>
+		/// With no results for the chosen test, says so and turns the plot button off.
+		/// </summary>
+		private bool ShowNoResults(ArrayList results)
+		{
+			if (results != null)
+				return false;
+			textBox1.Text += "Test results are not available.";
+			button1_plotConsistency.Enabled = false;
+			return true;
+		}
+
+		/// <summary>
 		/// Expects six doubles in this order: status, area A, area B, D, J, A*. Each element must
 		/// be a boxed double, because the unboxing cast throws on any other type, int included.
 		/// </summary>
 		private void ShowHeringtonTest()
 		{
-			if (myt1Herington == null)
-			{
-				textBox1.Text += "Test results are not available.";
-				button1_plotConsistency.Enabled = false;
+			if (ShowNoResults(myt1Herington))
 				return;
-			}
 			double definedQ = (double)myt1Herington[0];
 			double positiveArea = (double)myt1Herington[1];
 			double negativeArea = (double)myt1Herington[2];
@@ -222,12 +230,8 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void ShowVanNessTest()
 		{
-			if (myt2VanNess == null)
-			{
-				textBox1.Text += "Test results are not available.";
-				button1_plotConsistency.Enabled = false;
+			if (ShowNoResults(myt2VanNess))
 				return;
-			}
 			double definedQ = (double)myt2VanNess[0];
 			double a1 = (double)myt2VanNess[1];
 			double a2 = (double)myt2VanNess[2];
@@ -312,12 +316,8 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void ShowPointTest()
 		{
-			if (myt3Point == null)
-			{
-				textBox1.Text += "Test results are not available.";
-				button1_plotConsistency.Enabled = false;
+			if (ShowNoResults(myt3Point))
 				return;
-			}
 			double definedQ = ((double)myt3Point[0]);
 			double d = ((double)myt3Point[1]);
 
@@ -384,12 +384,8 @@ namespace BelneLia.APED.Controls
 		/// </summary>
 		private void ShowInfiniteTest()
 		{
-			if (myt4Infinite == null)
-			{
-				textBox1.Text += "Test results are not available.";
-				button1_plotConsistency.Enabled = false;
+			if (ShowNoResults(myt4Infinite))
 				return;
-			}
 			double definedQ = ((double)myt4Infinite[0]);
 			double g1 = ((double)myt4Infinite[1]);
 			double g2 = ((double)myt4Infinite[2]);
