@@ -686,14 +686,11 @@ namespace BelneLia.APED.Controls
             {
                 mybLocalDB = true;
             }
-            // myApedDatabanks is only assigned when the shared list had to be loaded. If the
-            // shared list already exists, ApedDatabanks stays at its earlier value, which may be
-            // null.
             if (myApedDatabase.ApedDatabanks == null)
             {
                 ApedSharedMethods.GetAllDatabanks(myApedDatabase);
-                myApedDatabanks = (ArrayList)myApedDatabase.ApedDatabanks;
             }
+            myApedDatabanks = (ArrayList)myApedDatabase.ApedDatabanks;
 
             // Each manager is taken from the database only once. A later SetDatabase call with a
             // different database keeps the first managers.

@@ -178,7 +178,11 @@ namespace BelneLia.APED.Controls.Tests
 			using (ApedManagerForm form = OpenHost(db))
 			{
 				Assert.Empty(Select(form, db, DialogResult.OK, "Pure"));
+				// A second Pure page finds the databanks already loaded and still offers them.
+				Assert.Empty(Select(form, db, DialogResult.OK, "Binary"));
+				Assert.Empty(Select(form, db, DialogResult.OK, "Pure"));
 				ApedPureTabCtl tab = (ApedPureTabCtl)form.View;
+				Assert.Equal(2, tab.ApedDatabanks.Count);
 				ApedPureViewCtl view = (ApedPureViewCtl)Field(tab, "apedPureViewCtl1");
 				AddWorking(view, db, "WATER");
 				Assert.Equal(new[] { "WATER|TC|||647.1|647" }, Rows((GridControl)Field(view, "gridCompare")));
