@@ -284,16 +284,16 @@ namespace BelneLia.APED.Controls
 								apedProperty.OldValues = allOldValues;
 							}
 						}
+					}
 
-						if(!allGlobalProps.ContainsKey(apedProperty.Name))
-						{
-							allGlobalProps.Add(apedProperty.Name, apedProperty);
-						}
-						else
-						{
-							int index = allGlobalProps.IndexOfKey(apedProperty.Name);
-							allGlobalProps.SetByIndex(index, apedProperty);
-						}
+					if(!allGlobalProps.ContainsKey(apedProperty.Name))
+					{
+						allGlobalProps.Add(apedProperty.Name, apedProperty);
+					}
+					else
+					{
+						int index = allGlobalProps.IndexOfKey(apedProperty.Name);
+						allGlobalProps.SetByIndex(index, apedProperty);
 					}
 				}
 				else

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BelneLia.APED.Manager;
@@ -152,6 +153,21 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Null(formula);
 				Assert.Null(taken);
 				Assert.NotNull(Property(aped, "FAMILY"));
+			}
+		}
+
+		[Fact]
+		public void IdentifiersManagerListsTheGlobalPropertiesOfA2006Database()
+		{
+			ApedDatabase aped;
+			using (ApedManagerForm host = NewHost(out aped))
+			{
+				typeof(SqlServerDatabase).GetMethod("SetInfo", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(aped.Database, new object[] { "DatabaseVersion", "2006" });
+				WithDialog<ApedIdentifiersAndGlobalPropertiesManagerForm>(() => Menu(host, "Identifiers and global properties"), form =>
+				{
+					Assert.Contains("COMPCLASS", Field<ComboBox>(form.apedIdentifiersAndGlobalPropertiesManagerCtl1, "comboBoxExistingProperties").Items.Cast<object>());
+					form.Close();
+				});
 			}
 		}
 
