@@ -82,9 +82,8 @@ namespace BelneLia.APED.Controls
 
         /// <summary>
         /// A type of 1 or 2 picks the note text, and any other value keeps the designer text.
-        /// Unlike the other constructor, this one leaves Overwritten visible and sets no
-        /// description. It also keeps the list of new databank names for the last check in
-        /// ValidateInput.
+        /// Unlike the other constructor, this one sets no description. It also keeps the list of
+        /// new databank names for the last check in ValidateInput.
         /// </summary>
         public ApedChangeDatabankNameForm(int type, IApedNewDatabank sourceDatabank, IApedDatabase apedDatabase, SortedList databankList, SortedList newDatabankList, out IApedNewDatabank newDatabank)
         {
@@ -105,7 +104,10 @@ namespace BelneLia.APED.Controls
                 this.labelNote.Text = "A target databank with the same name already exists in Database " + myApedDatabase.Name + ". Please enter a different name.";
 
             if (mySourceDatabank.Databank.Database.Alias == myApedDatabase.Name)
+            {
                 groupBox1.Text = "Clone a databank within the same database";
+                buttonOverWrite.Visible = false;
+            }
             else
                 groupBox1.Text = "Clone a databank from a source database";
 
