@@ -414,7 +414,7 @@ namespace BelneLia.APED.Controls
 					ApedSharedMethods.OnUi(this, delegate { progressBar1.PerformStep(); });
 				}
 
-				foreach (IApedNewCompound oNewCompound in mySelectedCompounds.Values)
+				foreach (IApedNewCompound oNewCompound in new ArrayList(mySelectedCompounds.Values))
 				{
 					// The parent form is refreshed so the current name is painted before the clone
 					// call runs.
