@@ -958,12 +958,12 @@ namespace BelneLia.APED.Controls
 							myWorkingIDatabanks.Add(rn.Databank.Name, rn.Databank);
 						}
 					}
-
-					// The list boxes and grid are rebuilt only when the manager returns a
-					// collection; otherwise they keep their previous content.
-					SetupListBoxs();
-					TabControl.SetWorkingReactionsForEditCtl(myWorkingIReactions.Values);
 				}
+
+				// The list boxes and grid are rebuilt from the working lists cleared above, also
+				// when the manager returns no collection.
+				SetupListBoxs();
+				TabControl.SetWorkingReactionsForEditCtl(myWorkingIReactions.Values);
 			}
 			buttonAddSelectedComps.Enabled = false;
 		}
