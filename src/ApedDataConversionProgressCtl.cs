@@ -798,7 +798,6 @@ namespace BelneLia.APED.Controls
                         {
                             string strMsg = "There is no databank available for converting DIPPR Access database.";
                             System.Windows.Forms.MessageBox.Show(strMsg, "APED", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
-                            mybProgress = false;
 
                         }
                     }
@@ -822,7 +821,6 @@ namespace BelneLia.APED.Controls
 					{
                         string strMsg = "There is no databank available for converting Citation Access database.";
                         System.Windows.Forms.MessageBox.Show(strMsg, "APED", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
-						mybProgress = false;
 					}
 				}
 

@@ -371,6 +371,56 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Equal("0.5", tb.Uncertainty);
 				Assert.Contains("Import finished", File.ReadAllText(Path.Combine(myFolder, "DataConversion.log")));
 				Assert.Contains("MORE.dat", File.ReadAllText(Path.Combine(myFolder, "DataConversionTime.log")));
+
+				// The DIPPR dialog closed without a databank: the data file is still imported and the run reaches its report.
+				string later = Write("LATER.dat", "DATABANK LATER\nReport for TB (SI Units) from LATER in X\nTOLUENE 383.8\n");
+				start.Tree.SelectedNode = Node(start.Tree.Nodes[0].Nodes, name);
+				boxes = TestEnvironment.WithModal<ApedDIPPRDatabankForm>(() => RunMenu<ApedDatabanksWizardForm>(start, "Data&banks", "&Add, import or clone databanks...", wizard =>
+				{
+					object import = ImportPage(wizard, false);
+					PickFiles(import, 2, later);
+					PickFiles(import, 4, dippr);
+					report = RunToReport(wizard, import);
+					Press(wizard, "buttonCancel");
+				}), form => { });
+				Assert.Contains("There is no databank available for converting DIPPR Access database.", Assert.Single(boxes));
+				Assert.Equal(new[] { "LATER.dat Data file Succeeded" }, report);
+				db.EnumerateDatabanks(out banks);
+				Assert.Equal(383.8, Value(db, banks["LATER"], "TOLUENE", "TB"));
+				start.Close();
+			}
+		}
+
+		[Fact]
+		public void ListFilesImportTheFilesTheyInclude()
+		{
+			string name = NewName();
+			Write("LISTED.inp", "DATABANK LISTED\nReport for TB (SI Units) from LISTED in X\nMETHANE 111.66\n");
+			Write("struct.mdb", "DATABANK STRUCT\nCOMPOUND ETHANE\n");
+			Write("dippr.mdb", "COMPONENT 7 BENZENE\n");
+			Write("citations.mdb", "CITATION 7\n");
+			// A system list: its first Access file is imported with the list, the second is DIPPR
+			// data and the third citations, for which no databank is named here.
+			string system = Write("apvxx.lst", "set aptop=" + myFolder + "\ninclude \"%aptop%/LISTED.inp\"\n"
+				+ "include \"%aptop%/struct.mdb\"\ninclude \"%aptop%/dippr.mdb\"\ninclude \"%aptop%/citations.mdb\"\n");
+			using (ApedManagerForm start = StartWithDatabase(name, "BANK1"))
+			{
+				start.Tree.SelectedNode = Node(start.Tree.Nodes[0].Nodes, name);
+				List<string> report = null;
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabanksWizardForm>(start, "Data&banks", "&Add, import or clone databanks...", wizard =>
+				{
+					object import = ImportPage(wizard, false);
+					PickFiles(import, 3, system);
+					report = RunToReport(wizard, import);
+					Press(wizard, "buttonCancel");
+				}));
+				Assert.Contains("There is no databank available for converting Citation Access database.", Assert.Single(boxes));
+				Assert.Equal(new[] { "apvxx.lst Data file Succeeded" }, report);
+				IDatabase db = ((ApedDatabase)start.ApedDatabases[name]).Database;
+				IDatabankCollection banks;
+				db.EnumerateDatabanks(out banks);
+				Assert.Equal(111.66, Value(db, banks["LISTED"], "METHANE", "TB"));
+				Assert.NotNull(banks["STRUCT"]);
 				start.Close();
 			}
 		}
