@@ -664,8 +664,9 @@ namespace BelneLia.APED.Controls
 
                             // apvxx and factvxx lists are rewritten into a single list file, and
                             // their NIST, DIPPR and citation entries are split out. Per-file
-                            // timing is not reported for these lists.
-                            if (lstFile1.Contains("apvxx") || lstFile1.Contains("factvxx"))
+                            // timing is not reported for these lists. apvxx1.lst is left to the
+                            // next branch, which takes each include as a bare path.
+                            if ((lstFile1.Contains("apvxx") && !lstFile1.Contains("apvxx1.lst")) || lstFile1.Contains("factvxx"))
                             {
                                 mybAPlst = true;
                                 this.myReportTime = false;

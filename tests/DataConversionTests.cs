@@ -421,6 +421,21 @@ namespace BelneLia.APED.Controls.Tests
 				db.EnumerateDatabanks(out banks);
 				Assert.Equal(111.66, Value(db, banks["LISTED"], "METHANE", "TB"));
 				Assert.NotNull(banks["STRUCT"]);
+
+				// An apvxx1 list is not rewritten: each file it includes is imported on its own.
+				Write("LATER.inp", "DATABANK LATER\nReport for TB (SI Units) from LATER in X\nETHANE 184.55\n");
+				string bare = Write("apvxx1.lst", "set aptop=" + myFolder + "\ninclude \"%aptop%/LATER.inp\"\n");
+				boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabanksWizardForm>(start, "Data&banks", "&Add, import or clone databanks...", wizard =>
+				{
+					object import = ImportPage(wizard, false);
+					PickFiles(import, 3, bare);
+					report = RunToReport(wizard, import);
+					Press(wizard, "buttonCancel");
+				}));
+				Assert.Empty(boxes);
+				Assert.Equal(new[] { "LATER.inp Data file Succeeded" }, report);
+				db.EnumerateDatabanks(out banks);
+				Assert.Equal(184.55, Value(db, banks["LATER"], "ETHANE", "TB"));
 				start.Close();
 			}
 		}
