@@ -1841,7 +1841,12 @@ namespace BelneLia.APED.Controls
                 myHashPropertyRegressionInfo[propName] = helpInfo;
             }
             gridControl1.get_Cell(tempRow + 1, nPropertyDescCol).Style.Value = "Citation";
+            if (propVal != null && propVal.CitationList != null)
+                myHashPropertyCitations[propName] = propVal.CitationList;
             gridControl1.get_Cell(tempRow + 2, nPropertyDescCol).Style.Value = "Note";
+            // The Note row shows a pending added or changed note, else the stored one, else "".
+            myHashPropertyNotes[propName] = (apedPropVal.bNote == ApedChangeType.Add || apedPropVal.bNote == ApedChangeType.Change
+                ? apedPropVal.Note : propVal == null ? null : propVal.Notes) ?? "";
             //
             gridControl1.get_Cell(mynTitile, col).Style.Value = compName1;
             gridControl1.get_Cell(mynTitile + 1, col).Style.Value = compName2;
@@ -2304,7 +2309,8 @@ namespace BelneLia.APED.Controls
                         myApedPropertyValue.bNote = ApedChangeType.NoChange;
                     }
                 }
-                // An empty note is held as null and drops its lookup entry.
+                // An empty note is held as null and drops its lookup entry, which the redraw below
+                // fills again with the stored note, or "".
                 if (newNote != "")
                     myHashPropertyNotes[propertyName] = newNote;
                 else

@@ -231,6 +231,10 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
 				{
 					Type(grid, 4, 2, "2.5");
+					// The value has no note: its Note row opens an empty box to type one in.
+					Assert.Equal("Note", grid.get_Cell(10, 1).Style.Value);
+					Raise(grid, "LButtonClickedRowCol", new LButtonClickedRowColEventArgs(10, 2, System.Drawing.Point.Empty));
+					((TextBox)Field(edit, "textBoxDescription")).Text = "From VLE data";
 					Click(edit, "buttonChange");
 					Click(edit, "buttonSave");
 				}));
@@ -239,6 +243,7 @@ namespace BelneLia.APED.Controls.Tests
 			ICollection databanks, compounds1, compounds2, properties, values;
 			db.GetAllBinaryPropertyValues(null, null, null, null, null, out databanks, out compounds1, out compounds2, out properties, true, out values);
 			Assert.Equal(new double[] { 1, 2.5, 3, 4, 0.3 }, (double[])((IPropertyValue)Assert.Single(values)).Value);
+			Assert.Equal("From VLE data", ((IPropertyValue)Assert.Single(values)).Notes);
 		}
 
 		[Fact]
@@ -503,7 +508,9 @@ namespace BelneLia.APED.Controls.Tests
 			SqlServerDatabase db = NewDatabase(out bank1, out bank2);
 			AddProperty(db, "NRTL", InteractionType.Binary, "AIJ", "AJI", "CIJ");
 			IPropertyValue value = null;
-			db.AddBinaryPropertyValue(bank1, "ETHANOL", "WATER", "NAME", "NRTL", new double[] { 1, 2, 0.3 }, null, null, null, null, null, ref value);
+			ICitation citation = null;
+			db.AddCitation("SMITH2001", "Ethanol and water VLE", null, null, null, null, null, null, null, "J. Smith", ref citation);
+			db.AddBinaryPropertyValue(bank1, "ETHANOL", "WATER", "NAME", "NRTL", new double[] { 1, 2, 0.3 }, null, null, null, citation, "Fitted at 1 bar", ref value);
 			IpRegressHelpInfo info = new IpRegressHelpInfo("BANK1", "NRTL", "ETHANOL", "NAME", "WATER", "NAME");
 			info.ParamType = IpHelpInfoType.IpHelpInfoTypeVLE;
 			info.Temp_Limits.Lower = 300;
@@ -522,6 +529,14 @@ namespace BelneLia.APED.Controls.Tests
 					regression => shown = regression.Text + " " + ((TextBox)Field(regression, "textBoxTempFrom")).Text + "-" + ((TextBox)Field(regression, "textBoxTempTo")).Text
 						+ " " + ((ComboBox)Field(regression, "comboBoxPress1")).SelectedItem));
 				Assert.Equal("VLE Regression information: NRTL - ETHANOL, WATER 300-350 Pressure, bar", shown);
+				// The Citation and Note rows show the value's stored citation and note.
+				Assert.Empty(WithModal<ApedCitationForm>(() => Raise(grid, "LButtonClickedRowCol", new LButtonClickedRowColEventArgs(7, 2, System.Drawing.Point.Empty)),
+					citations => shown = string.Join(",", Items(Field(citations, "apedCitationCtl1"), "comboBoxName")) + " " + ((TextBox)Field(Field(citations, "apedCitationCtl1"), "textBoxTitle")).Text));
+				Assert.Equal("SMITH2001 Ethanol and water VLE", shown);
+				Raise(grid, "LButtonClickedRowCol", new LButtonClickedRowColEventArgs(8, 2, System.Drawing.Point.Empty));
+				TextBox note = (TextBox)Field(Field(form.View, "apedBinaryEditCtl1"), "textBoxDescription");
+				Assert.Equal("Fitted at 1 bar", note.Text);
+				Assert.True(note.Enabled);
 			}
 		}
 
