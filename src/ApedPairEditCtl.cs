@@ -1620,6 +1620,7 @@ namespace BelneLia.APED.Controls
 		
 			gridControl1.get_Cell(nStartRow, nPropertyDescCol).Style.Value = "Regression Info";
 			gridControl1.get_Cell(nStartRow + 1, nPropertyDescCol).Style.Value = "Citation";
+			myCitation = thisPropertyValue == null ? null : thisPropertyValue.Citation;
             gridControl1.get_Cell(nStartRow + 2, nPropertyDescCol).Style.Value = "Note";
             gridControl1.get_Cell(nStartRow + 3, nPropertyDescCol).Style.Value = "History";
 

@@ -250,6 +250,12 @@ namespace BelneLia.APED.Controls.Tests
 		public void PairParametersOfACompoundAndAnIonPairAreEditedAndSubmitted()
 		{
 			SqlServerDatabase db = ImportedDatabase(ImportedValues);
+			ICitation citation = null;
+			db.AddCitation("CHEN1982", "Electrolyte NRTL", null, null, null, null, null, null, null, "C. Chen", ref citation);
+			ICollection databanks = null, compounds1 = null, compounds2 = null, properties = null, values = null;
+			db.GetAllPairPropertyValues(null, null, null, null, null, ref databanks, ref compounds1, ref compounds2, ref properties, true, ref values);
+			IPropertyValue stored = (IPropertyValue)Assert.Single(values);
+			db.UpdatePropertyValue(ref stored, true, stored.Value, null, null, null, citation, null);
 			using (ApedManagerForm form = OpenHost(db))
 			{
 				Select(form, db, DialogResult.OK, "Pair");
@@ -265,6 +271,10 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Equal(new object[] { "NA+ CL-" }, Items(edit, "comboBoxCompoundsI"));
 				GridControl grid = (GridControl)Field(edit, "gridControl1");
 				Assert.Equal("D", grid.get_Cell(4, 1).Style.Value);
+				// The Citation row shows the value's stored citation.
+				Assert.Equal("Citation", grid.get_Cell(6, 1).Style.Value);
+				Raise(grid, "LButtonClickedRowCol", new LButtonClickedRowColEventArgs(6, 2, System.Drawing.Point.Empty));
+				Assert.Contains("Electrolyte NRTL", ((TextBox)Field(edit, "textBoxDescription")).Text);
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
 				{
 					Type(grid, 4, 2, "0.3");
@@ -273,7 +283,6 @@ namespace BelneLia.APED.Controls.Tests
 				}));
 				Assert.Empty(Submit(edit, "buttonOK"));
 			}
-			ICollection databanks = null, compounds1 = null, compounds2 = null, properties = null, values = null;
 			db.GetAllPairPropertyValues(null, null, null, null, null, ref databanks, ref compounds1, ref compounds2, ref properties, true, ref values);
 			Assert.Equal(new double[] { 8, 0.3 }, (double[])((IPropertyValue)Assert.Single(values)).Value);
 		}
