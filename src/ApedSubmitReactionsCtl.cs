@@ -237,15 +237,16 @@ namespace BelneLia.APED.Controls
 			this.gridControl1[0,5].Style.Value = sOldValueCol;
 			this.gridControl1[0,6].Style.Value = sNewValueCol;
 	
-			// Runs after the column count is set so the range covers columns 2 to 6.
+			// Runs after the column count is set so the range covers columns 1 to 6.
 			this.SetReadyOnly(this.gridControl1.ColCount);
 		}
 
 		private void SetReadyOnly(int nCols)
 		{
-			// Columns 2 and up are disabled. Column 1 stays enabled, and SelectAll and UnSelectAll
-			// only touch rows whose column 1 cell is enabled.
-			Stingray.Grid.Range dataCells = Stingray.Grid.Range.Cols(2,nCols);
+			// All columns are disabled. The grid has no check column: column 1 holds the change
+			// category, so SelectAll and UnSelectAll, which only touch enabled column 1 cells, leave
+			// it as it is.
+			Stingray.Grid.Range dataCells = Stingray.Grid.Range.Cols(1,nCols);
 			Stingray.Grid.Style dataStyle = new Stingray.Grid.Style();
 			dataStyle.Enabled = false;
 			this.gridControl1.SetStyleRange(dataCells, dataStyle);

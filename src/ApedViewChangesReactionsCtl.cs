@@ -252,13 +252,14 @@ namespace BelneLia.APED.Controls
         }
 
         /// <summary>
-        /// Disables column 2 through nCols, so only column 1 can be interacted with. SelectAll and
-        /// UnSelectAll touch only enabled cells in column 1.
+        /// Disables column 1 through nCols. The grid has no check column: column 1 holds the change
+        /// category, so SelectAll and UnSelectAll, which touch only enabled cells in column 1, leave
+        /// it as it is.
         /// </summary>
         private void SetReadyOnly(int nCols)
         {
-            // set readyonly for col 2 through the last col
-            Stingray.Grid.Range range = Stingray.Grid.Range.Cols(2, nCols);
+            // set readyonly for col 1 through the last col
+            Stingray.Grid.Range range = Stingray.Grid.Range.Cols(1, nCols);
             Stingray.Grid.Style style = new Stingray.Grid.Style();
             style.Enabled = false;
 
@@ -1101,8 +1102,8 @@ namespace BelneLia.APED.Controls
         }
 
         /// <summary>
-        /// Writes "1" into every enabled cell of column 1, the change kind column. Disabled rows
-        /// are left unchanged.
+        /// Writes "1" into every enabled cell of column 1, the change kind column. SetReadyOnly
+        /// disables the whole column, so every row keeps its text.
         /// </summary>
         public void SelectAll()
         {
@@ -1116,7 +1117,8 @@ namespace BelneLia.APED.Controls
         }
 
         /// <summary>
-        /// Clears every enabled cell of column 1. Disabled rows keep their text.
+        /// Clears every enabled cell of column 1. SetReadyOnly disables the whole column, so every
+        /// row keeps its text.
         /// </summary>
         public void UnSelectAll()
         {

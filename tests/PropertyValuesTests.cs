@@ -297,8 +297,18 @@ namespace BelneLia.APED.Controls.Tests
 			IReaction reaction = null;
 			db.AddReaction(bank1, "H2O-DISS", "DISS", new ArrayList { "H2O", "H3O+", "OH-" }, new ArrayList { -2.0, 1.0, 1.0 },
 				new ArrayList { null, null, null }, new ArrayList { 132.9, -13445.9, -22.47, 0.0 }, "MOLE-GAMMA", "", "", new ArrayList(), "", ref reaction);
+			IPropertyValue value = null;
+			db.AddPropertyValue(bank1, Compound(db, "WATER"), AddProperty(db, "TC", InteractionType.Unary), new double[] { 647.1 }, null, null, null, null, null, ref value);
 			using (ApedManagerForm form = OpenHost(db))
 			{
+				// A pure value change is pending as well, so View Changes opens on its Pure tab.
+				ApedPureEditCtl pureEdit = WaterPureEdit(form, db);
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() =>
+				{
+					Type((GridControl)Field(pureEdit, "gridControl1"), 1, 3, "650");
+					Click(pureEdit, "buttonChange");
+					Click(pureEdit, "buttonSave");
+				}));
 				Select(form, db, DialogResult.OK, "Reactions");
 				ApedReactionsTabCtl tab = (ApedReactionsTabCtl)form.View;
 				ApedReactionsViewCtl view = (ApedReactionsViewCtl)Field(tab, "apedReactionsViewCtl1");
@@ -323,6 +333,18 @@ namespace BelneLia.APED.Controls.Tests
 				}
 				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => Click(edit, "buttonApply")));
 				Assert.Equal(new object[] { "H2O-DISS (changed)", "WATER-FORM (new)" }, Items(edit, "listBoxReactions"));
+				// Select All and Unselect All on the Pure tab of View Changes reach the Reactions tab too, which has no
+				// check column: its Category cells keep their text.
+				Assert.Empty(WithModal<ApedViewChangesForm>(() => Click(edit, "buttonViewChanges"), changes =>
+				{
+					GridControl grid = (GridControl)Field(Field(changes.apedViewChangesTabCtl1, "apedViewChangesReactionsCtl1"), "gridControl1");
+					Assert.Equal("Pure", ((TabControl)Field(changes.apedViewChangesTabCtl1, "tabControlViewChanges")).SelectedTab.Text);
+					Click(changes, "buttonSelectAll");
+					Assert.StartsWith("Edit Reaction|", Rows(grid)[0]);
+					Click(changes, "buttonUnselectAll");
+					Assert.StartsWith("Edit Reaction|", Rows(grid)[0]);
+					Assert.StartsWith("Add Reaction|", Rows(grid)[1]);
+				}));
 				Assert.Empty(Submit(edit, "buttonSubmit"));
 			}
 			ICollection stored = null;
@@ -332,6 +354,7 @@ namespace BelneLia.APED.Controls.Tests
 			Assert.Equal(133.5, (double)reactions[0].EqConsts[0]);
 			Assert.Equal("WATER-FORM", reactions[1].Name);
 			Assert.Equal(new object[] { -1.0, -1.0, 2.0 }, reactions[1].Coefficients.ToArray());
+			Assert.Equal(new double[] { 650 }, PureValue(db, bank1, "WATER"));
 		}
 
 		[Fact]
