@@ -42,6 +42,7 @@ namespace BelneLia.APED.Controls
 		private SortedList	myAllCitations;
 		private bool	mybDatabanks;
 		private IReactionManager myReactionManager;
+		private int myReactionsSubmitted;
 		private IIdentifier myIdentifier;
 		private IIdentifierValue myIdentifierValue;
 		private ICompound myCompound;
@@ -267,9 +268,11 @@ namespace BelneLia.APED.Controls
 
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
+			bool bSubmitted = false;
 			try 
 			{
 				SubmitAll();
+				bSubmitted = true;
 			}
 			catch (GatewayException ex)
 			{
@@ -287,12 +290,14 @@ namespace BelneLia.APED.Controls
 			}
 			finally
 			{
-				// Because this runs in finally, the other windows are notified and both change
-				// lists are cleared even when SubmitAll stopped partway. Any entries not yet
-				// submitted are dropped with the lists.
+				// Because this runs in finally, the other windows are notified of what was written
+				// even when SubmitAll stopped partway. The change lists are cleared only when it
+				// finished; otherwise only the reaction changes already written are dropped, and
+				// the rest stay pending to be submitted again.
 				this.OnSubmitOKClicked();
-				if (myApedDatabase  != null && myApedDatabase.AllChangedProperties  != null) ((SortedList)myApedDatabase.AllChangedProperties).Clear();
-                if (myApedDatabase != null && myApedDatabase.AllChangedReactions != null) ((SortedList)myApedDatabase.AllChangedReactions).Clear();
+				if (bSubmitted && myApedDatabase  != null && myApedDatabase.AllChangedProperties  != null) ((SortedList)myApedDatabase.AllChangedProperties).Clear();
+                if (bSubmitted && myApedDatabase != null && myApedDatabase.AllChangedReactions != null) ((SortedList)myApedDatabase.AllChangedReactions).Clear();
+				else if (myApedDatabase != null && myApedDatabase.AllChangedReactions != null) for (int i = 0; i < myReactionsSubmitted; i++) ((SortedList)myApedDatabase.AllChangedReactions).RemoveAt(0);
 				this.Close();
 			}
 		}
@@ -334,6 +339,8 @@ namespace BelneLia.APED.Controls
 			{
 				for (int i = 0; i < reactionSortedList.Count; i++)
 				{
+					// The entries before this one are written.
+					myReactionsSubmitted = i;
 					ReactionChangeObject reactionChangeObject = (ReactionChangeObject)reactionSortedList.GetByIndex(i);
 					newReactionObject = (ReactionObject)reactionChangeObject.NewReactionObject;
 					// A change without a new reaction deletes the old one.
@@ -346,7 +353,7 @@ namespace BelneLia.APED.Controls
 					// A reaction is replaced by deleting it by name and adding it again. A failed
 					// delete is ignored so that reactions not yet in the database still get added.
 					// AddReaction is outside any try, so an exception there propagates to
-					// buttonOK_Click and ends the loop.
+					// buttonOK_Click and ends the loop; this entry and the later ones stay pending.
 					try
 					{
 						myReactionManager.DeleteReaction(newReactionObject.Name);

@@ -605,6 +605,26 @@ namespace BelneLia.APED.Controls.Tests
 				Assert.Contains("Delete the reaction ESTER", Assert.Single(TestEnvironment.AnswerMessageBoxes(() => Click(edit, "buttonDelete"), DialogResult.Yes)));
 				Assert.Equal(new object[] { "ESTER (deleted)" }, Items(edit, "listBoxReactions"));
 				Assert.Empty(Submit(edit, "buttonSubmit"));
+
+				// Two deletions, the second of a reaction someone removed meanwhile: the submit stops there. The
+				// first is written and no longer pending; the second stays pending and goes through once it is back.
+				foreach (string name in new[] { "ACETAL", "HYDRATE" })
+					db.AddReaction(bank2, name, "STOIC", new ArrayList { "CH3OH", "H2O" }, new ArrayList { -1.0, 1.0 }, new ArrayList { null, null },
+						new ArrayList(), "", "", "", new ArrayList(), "", ref reaction);
+				((TabControl)Field(tab, "tabControlReactions")).SelectedIndex = 0;
+				Click(view, "buttonSearchReactions");
+				((TabControl)Field(tab, "tabControlReactions")).SelectedIndex = 1;
+				for (int i = 0; i < 2; i++)
+				{
+					((ListBox)Field(edit, "listBoxReactions")).SelectedIndex = i;
+					Assert.Single(TestEnvironment.AnswerMessageBoxes(() => Click(edit, "buttonDelete"), DialogResult.Yes));
+				}
+				db.DeleteReaction("HYDRATE");
+				Assert.Contains("HYDRATE is not in the database", Assert.Single(Submit(edit, "buttonSubmit")));
+				Assert.Equal(new object[] { "HYDRATE (deleted)" }, Items(edit, "listBoxReactions"));
+				db.AddReaction(bank2, "HYDRATE", "STOIC", new ArrayList { "CH3OH", "H2O" }, new ArrayList { -1.0, 1.0 }, new ArrayList { null, null },
+					new ArrayList(), "", "", "", new ArrayList(), "", ref reaction);
+				Assert.Empty(Submit(edit, "buttonSubmit"));
 			}
 			int count = -1;
 			db.GetAllReactionsCount(null, ref count);
