@@ -350,13 +350,15 @@ namespace BelneLia.APED.Controls
 						mybDatabanks = true;
 						continue;
 					}
-					// A reaction is replaced by deleting it by name and adding it again. A failed
-					// delete is ignored so that reactions not yet in the database still get added.
+					// A reaction is replaced by deleting it by name and adding it again. A new
+					// reaction deletes nothing, so one named like a stored reaction is refused by
+					// AddReaction instead of replacing it. A failed delete is ignored so that the
+					// reaction still gets added.
 					// AddReaction is outside any try, so an exception there propagates to
 					// buttonOK_Click and ends the loop; this entry and the later ones stay pending.
 					try
 					{
-						myReactionManager.DeleteReaction(newReactionObject.Name);
+						if (!reactionChangeObject.IsNewReaction) myReactionManager.DeleteReaction(newReactionObject.Name);
 					}
 					catch
 					{

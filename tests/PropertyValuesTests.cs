@@ -297,6 +297,8 @@ namespace BelneLia.APED.Controls.Tests
 			IReaction reaction = null;
 			db.AddReaction(bank1, "H2O-DISS", "DISS", new ArrayList { "H2O", "H3O+", "OH-" }, new ArrayList { -2.0, 1.0, 1.0 },
 				new ArrayList { null, null, null }, new ArrayList { 132.9, -13445.9, -22.47, 0.0 }, "MOLE-GAMMA", "", "", new ArrayList(), "", ref reaction);
+			db.AddReaction(bank2, "ETHOXIDE", "STOIC", new ArrayList { "C2H5OH", "CH3OH" }, new ArrayList { -1.0, 1.0 }, new ArrayList { null, null },
+				new ArrayList(), "", "", "", new ArrayList(), "", ref reaction);
 			IPropertyValue value = null;
 			db.AddPropertyValue(bank1, Compound(db, "WATER"), AddProperty(db, "TC", InteractionType.Unary), new double[] { 647.1 }, null, null, null, null, null, ref value);
 			using (ApedManagerForm form = OpenHost(db))
@@ -346,8 +348,24 @@ namespace BelneLia.APED.Controls.Tests
 					Assert.StartsWith("Add Reaction|", Rows(grid)[1]);
 				}));
 				Assert.Empty(Submit(edit, "buttonSubmit"));
+
+				// A new reaction named like a stored one that the search did not list is refused and stays pending.
+				Click(edit, "buttonNew");
+				((TextBox)Field(edit, "textBoxName")).Text = "ETHOXIDE";
+				((ComboBox)Field(edit, "comboBoxType")).Text = "STOIC";
+				for (int i = 1; i < 3; i++)
+				{
+					((ComboBox)Field(edit, "comboBoxSpecies")).Text = names[i];
+					Click(edit, "buttonAddSpecies");
+					Type(species, i, 2, coefficients[i]);
+				}
+				Assert.Empty(TestEnvironment.AnswerMessageBoxes(() => Click(edit, "buttonApply")));
+				Assert.Contains("ETHOXIDE already exists", Assert.Single(Submit(edit, "buttonSubmit")));
+				Assert.Contains("ETHOXIDE (new)", Items(edit, "listBoxReactions"));
 			}
 			ICollection stored = null;
+			db.GetCompoundsReactions(new ArrayList { "C2H5OH" }, "ALIAS", null, ref stored);
+			Assert.Equal(new object[] { "C2H5OH", "CH3OH" }, ((ReactionObject)Assert.Single(stored)).Synonyms.ToArray());
 			db.GetCompoundsReactions(new ArrayList { "H2O" }, "ALIAS", null, ref stored);
 			ReactionObject[] reactions = new ArrayList(stored).ToArray(typeof(ReactionObject)) as ReactionObject[];
 			Assert.Equal(2, reactions.Length);
