@@ -208,6 +208,23 @@ namespace BelneLia.APED.Controls.Tests
 			return Field<object>(wizard, "apedImportDFMSFilesCtl1");
 		}
 
+		/// <summary>
+		/// Databanks &gt; Add, import or clone databanks... importing the files pick chooses on the import page, to the
+		/// report and out of the wizard; returns the report rows.
+		/// </summary>
+		private static List<string> ImportIntoDatabanks(ApedManagerForm start, Action<object> pick)
+		{
+			List<string> report = null;
+			RunMenu<ApedDatabanksWizardForm>(start, "Data&banks", "&Add, import or clone databanks...", wizard =>
+			{
+				object import = ImportPage(wizard, false);
+				pick(import);
+				report = RunToReport(wizard, import);
+				Press(wizard, "buttonCancel");
+			});
+			return report;
+		}
+
 		/// <summary>Finish, the conversion, Report; returns the report rows (name, description, status).</summary>
 		private static List<string> RunToReport(Form wizard, object import)
 		{
@@ -375,13 +392,10 @@ namespace BelneLia.APED.Controls.Tests
 				// The DIPPR dialog closed without a databank: the data file is still imported and the run reaches its report.
 				string later = Write("LATER.dat", "DATABANK LATER\nReport for TB (SI Units) from LATER in X\nTOLUENE 383.8\n");
 				start.Tree.SelectedNode = Node(start.Tree.Nodes[0].Nodes, name);
-				boxes = TestEnvironment.WithModal<ApedDIPPRDatabankForm>(() => RunMenu<ApedDatabanksWizardForm>(start, "Data&banks", "&Add, import or clone databanks...", wizard =>
+				boxes = TestEnvironment.WithModal<ApedDIPPRDatabankForm>(() => report = ImportIntoDatabanks(start, import =>
 				{
-					object import = ImportPage(wizard, false);
 					PickFiles(import, 2, later);
 					PickFiles(import, 4, dippr);
-					report = RunToReport(wizard, import);
-					Press(wizard, "buttonCancel");
 				}), form => { });
 				Assert.Contains("There is no databank available for converting DIPPR Access database.", Assert.Single(boxes));
 				Assert.Equal(new[] { "LATER.dat Data file Succeeded" }, report);
@@ -407,13 +421,7 @@ namespace BelneLia.APED.Controls.Tests
 			{
 				start.Tree.SelectedNode = Node(start.Tree.Nodes[0].Nodes, name);
 				List<string> report = null;
-				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabanksWizardForm>(start, "Data&banks", "&Add, import or clone databanks...", wizard =>
-				{
-					object import = ImportPage(wizard, false);
-					PickFiles(import, 3, system);
-					report = RunToReport(wizard, import);
-					Press(wizard, "buttonCancel");
-				}));
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => report = ImportIntoDatabanks(start, import => PickFiles(import, 3, system)));
 				Assert.Contains("There is no databank available for converting Citation Access database.", Assert.Single(boxes));
 				Assert.Equal(new[] { "apvxx.lst Data file Succeeded" }, report);
 				IDatabase db = ((ApedDatabase)start.ApedDatabases[name]).Database;
@@ -425,13 +433,7 @@ namespace BelneLia.APED.Controls.Tests
 				// An apvxx1 list is not rewritten: each file it includes is imported on its own.
 				Write("LATER.inp", "DATABANK LATER\nReport for TB (SI Units) from LATER in X\nETHANE 184.55\n");
 				string bare = Write("apvxx1.lst", "set aptop=" + myFolder + "\ninclude \"%aptop%/LATER.inp\"\n");
-				boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabanksWizardForm>(start, "Data&banks", "&Add, import or clone databanks...", wizard =>
-				{
-					object import = ImportPage(wizard, false);
-					PickFiles(import, 3, bare);
-					report = RunToReport(wizard, import);
-					Press(wizard, "buttonCancel");
-				}));
+				boxes = TestEnvironment.AnswerMessageBoxes(() => report = ImportIntoDatabanks(start, import => PickFiles(import, 3, bare)));
 				Assert.Empty(boxes);
 				Assert.Equal(new[] { "LATER.inp Data file Succeeded" }, report);
 				db.EnumerateDatabanks(out banks);
@@ -486,13 +488,7 @@ namespace BelneLia.APED.Controls.Tests
 			{
 				start.Tree.SelectedNode = Node(start.Tree.Nodes[0].Nodes, name);
 				List<string> report = null;
-				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => RunMenu<ApedDatabanksWizardForm>(start, "Data&banks", "&Add, import or clone databanks...", wizard =>
-				{
-					object import = ImportPage(wizard, false);
-					PickFiles(import, 1, good, bad, later);
-					report = RunToReport(wizard, import);
-					Press(wizard, "buttonCancel");
-				}));
+				List<string> boxes = TestEnvironment.AnswerMessageBoxes(() => report = ImportIntoDatabanks(start, import => PickFiles(import, 1, good, bad, later)));
 				Assert.Single(boxes);
 				Assert.StartsWith("APED Fatal Error", boxes[0]);
 				Assert.Contains("resume data conversion", boxes[0]);
